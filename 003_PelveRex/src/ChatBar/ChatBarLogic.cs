@@ -1,0 +1,12 @@
+/*
+ * Declares ChatBarLogic with only a parameterless constructor.
+ */
+namespace PelveRex.ChatBar
+{
+    public class ChatBarLogic
+    {
+        public ChatBarLogic()
+        {
+        }
+    }
+}

@@ -1,0 +1,26 @@
+namespace PelveRex.userControl
+{
+    partial class ChatBarControl
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Name = "ChatBarControl";
+            this.Size = new System.Drawing.Size(241, 274);
+            this.ResumeLayout(false);
+        }
+    }
+}
