@@ -9,7 +9,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using MelsaRia.VallaZaControl.VallaZaButton;
-using MelsaRia.VallaZaControl.VallaZaTextBox;
 using MelsaRia.VallaZaForm;
 using PelveRex.userControl;
 using LoginBusiness;

@@ -13,8 +13,6 @@ using System.Text;
 using System.IO;
 using System.Collections;
 using System.Threading;
-using CommonLib.Utility;
-using CommonLib.Security;
 using RealComVcard;
 
 namespace PelveRex

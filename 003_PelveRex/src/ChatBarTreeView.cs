@@ -10,8 +10,6 @@ using CommonLib;
 using System.Data.SQLite;
 using MelsaRia.RealCommonMenu;
 using MenuItemLib;
-using RadioButtonEx;
-using CloudRealImage = CommonLib.CommonForClient.CloudRealImage;
 using PelveRex.ChatBar.Controls;
 
 namespace PelveRex

@@ -8,7 +8,6 @@
  * the send window already holds, then passes the rest back through setReceiver.
  */
 using MelsaRia;
-using MelsaRia.VallaZaControl.VallaZaButton;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,7 +18,6 @@ using VallaZaVcard;
 using CSearchLib;
 using MelsaRia.VallaZaForm;
 using MelsaRia.VallaZaControl.VallaZaCheckBox;
-using MelsaRia.VallaZaControl.VallaZaComboBox;
 
 namespace PelveRex
 {

@@ -16,7 +16,6 @@ using PelveRex.userControl;
 using MelsaRia.VallaZaControl.VallaZaButton;
 using MelsaRia.VallaZaForm;
 using CloudStoreAPI;
-using CSearch;
 using ServerAPI;
 using ForwardContainer;
 using PelveRex;

@@ -4,7 +4,6 @@
  */
 using System;
 using System.Windows.Forms;
-using RealTalk.Utility;
 namespace PelveRex
 {
     class ContactCacheObj

@@ -8,7 +8,6 @@
  */
 using System;
 using System.Data.SQLite;
-using Common;
 using System.Diagnostics;
 
 namespace PelveRex

@@ -2,7 +2,6 @@
  * Appends contact cards as text lines to a file whose path is fixed at construction. GetInstance
  * returns logInstance when it is set, and otherwise a new instance for the given path.
  */
-using CommonLib.Chat.DataBase;
 using System.Data.SQLite;
 using System.IO;
 

@@ -11,20 +11,14 @@ using System.Drawing;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using ClassLibrary1;
 using System.Management;
 using ICSharpCode.SharpZipLib.Zip;
-using SMSMessage;
 using PelbeRia;
 using VallaZaVcard;
 using MelsaRia;
-using MenuItemLib;
-using PelveRex.controls;
 using PelveRex.userControl;
 using PelveRex.ChatBar;
-using NetWorkLib;
 using CommonLib;
-using NetWorkProxy;
 using PelveRex;
 
 namespace PelveRex
@@ -82,7 +76,7 @@ namespace PelveRex
         /// parameter count error. Here display defaults to true, isStranger to false and barid to
         /// 0.
         /// </summary>
-        private delegate void callCharForm(int conid, string fn, string pNumber, SMSMessage.SMSMessage sms, Image image, bool display = true, bool isStranger = false, int barid = 0);
+        private delegate void callCharForm(int conid, string fn, string pNumber, SMSMessage sms, Image image, bool display = true, bool isStranger = false, int barid = 0);
 
         /// <summary>
         /// 不同意单聊添加好友修改备注标识的好友
@@ -92,7 +86,7 @@ namespace PelveRex
         /// <param name="pNumber"></param>
         /// <param name="sms"></param>
         /// <param name="display"></param>
-        private delegate void callCharForm1(int conid, string fn, string pNumber, SMSMessage.SMSMessage sms, bool display = true);
+        private delegate void callCharForm1(int conid, string fn, string pNumber, SMSMessage sms, bool display = true);
 
         private delegate void callFlashCharForm(ChatForm cf);
 

@@ -3,31 +3,13 @@ using System.Drawing; //窗体图片
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using RealComMobileMessageBusiness;
 using LoginBusiness;
 using MelsaRia;
-using MelsaRia.RealComForm;
 using MelsaRia.RealComControl;
-using MelsaRia.RealComControl.RealComTextBox;
 using MelsaRia.RealComControl;
-using Matrix.Xml.Messaging;
-using WIDattr;
-using NetWorkProxy;
-using CRealTreeView;
-using RealComIPCClient;
 using ComboxEx;
-using RadioButtonEx;
-using RealTalk;
 using System.Management;
-using HistoryRecord.HistoryBusiness;
-using ExitSpaceInvaders;
-using RealTalk.RealComHelp;
-using RealTalk.RealComMenu;
-using RealTalk.InterFaceIPCClient;
-using Business.ContactBusiness;
 using CommonLib;
-using RealTalk.UserInfoManage;
-using RealTalk.Expand;
 
 namespace PelveRex
 {

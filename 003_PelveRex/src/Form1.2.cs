@@ -17,14 +17,11 @@ using System.ComponentModel;
 using System.Drawing;
 
 
-using TalkClientSocket;
 
-using PlayMediaClass;
 using System.Net.NetworkInformation;
 
 
 using System.Net.Sockets;
-using CommonUtils;
 using LoginBusiness;
 
 using RealComVcard;
@@ -36,16 +33,11 @@ using System.Drawing.Imaging;
 
 
 
-using SoapHttpClient;
 
-using RealTalk.Common.Db;
-using RealTalk.Common.Tools;
 
 using System.Linq;
 
-using RealTalk.GetPhyMachine;
 
-using RealTalk.BaiDuFunction;
 
 using System.Management;
 

@@ -15,24 +15,12 @@ using System.Collections;
 using System.Windows.Forms;    
 using System.Drawing;
 using MelsaRia.VallaZaForm;
-using MelsaRia.VallaZaBtn;
 using System.Drawing.Imaging;
 using PelveRex.userControl;
-using MelsaRia.ScrollBarEx;
-using PelveRex.HttpRequest;
-using PelbeRia.Common;
-using PelbeRia.Packet;
-using PelbeRia.Packet.SubPacket;
-using PelbeRia.Socket;
 using System.Management;
 /*使用的公共类*/
-using PelveRex.group;
-using PelveRex.member;
 using PelveRex.ChatBar;
 using PelveRex.Contact;
-using PelveRex.SearchControl;
-using VallaZa.Socket;
-using VallaZaCommon;
 
 
 namespace PelveRex
@@ -229,13 +217,13 @@ namespace PelveRex
                 // Entries of any other terminal type are left unchanged.
                 if (toModForm_attr.type == PelbeRia.Common.TERMINAL_TYPE.TERMINAL_TYPE_WINDOWSMOBILE) //Windows mobile
                 {
-                    (toModForm_attr.form as PelveRex.Contact.ModifyConForm).IsAllowModifyInfo = bl; //窗体的状态 和 commonSet的配置
-                    (toModForm_attr.form as PelveRex.Contact.ModifyConForm).BlockUI_UnEnabledModifyInfo_ByFlag(bl);
+                    (toModForm_attr.form as ModifyConForm).IsAllowModifyInfo = bl; //窗体的状态 和 commonSet的配置
+                    (toModForm_attr.form as ModifyConForm).BlockUI_UnEnabledModifyInfo_ByFlag(bl);
                 }
                 else if (toModForm_attr.type == PelbeRia.Common.TERMINAL_TYPE.TERMINAL_TYPE_ANDROID) 
                 {
-                    (toModForm_attr.form as PelveRex.Contact.ModifyConForm_PermitRepeat).IsAllowModifyInfo = bl;
-                    (toModForm_attr.form as PelveRex.Contact.ModifyConForm_PermitRepeat).BlockUI_UnEnabledModifyInfo_ByFlag(bl);
+                    (toModForm_attr.form as ModifyConForm_PermitRepeat).IsAllowModifyInfo = bl;
+                    (toModForm_attr.form as ModifyConForm_PermitRepeat).BlockUI_UnEnabledModifyInfo_ByFlag(bl);
 
                 }
             }

@@ -24,12 +24,10 @@ using ICSharpCode.SharpZipLib.Zip;
 
 using VallaZaVcard;
 
-using PelveRex.ContactList;
 
 using CSearchLib;
 using System.Management;
 using System.Diagnostics;
-using PelveRex.NetWorkProxy;
 using System.Drawing.Imaging;
 
 

@@ -14,24 +14,12 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using MelsaRia;
-using MelsaRia.ResourceManage;
 using MelsaRia.VallaZaForm;
-using VallaZaNetWork;
 using VallaZaVcard;
 using PelveRex.userControl;
-using VallaZaDatabase;
-using VallaZaDatabase.Sms;
-using VallaZaSMS;
-using VallaZaSMS.Sms;
-using VallaZaSMS.SmsPDU;
 
-using VallaZa;
-using VallaZa.BLL;
-using VallaZa.Model;
-using VallaZa.UI;
 
 using System.Security;
-using CloudSearchUpdate;
 using CSearchLib;
 namespace PelveRex
 {

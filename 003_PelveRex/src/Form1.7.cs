@@ -17,35 +17,26 @@ using Microsoft.Win32;
 using System.Collections;
 using System.IO;
 using System.Management;
-using IWshRuntimeLibrary;
 using System.Drawing.Imaging;
 
-using TaskbarNotifier;
 
 
-using MelsaRia.VallaZaBase;
 using MelsaRia.VallaZaForm;
-using MelsaRia.VallaZaPanel;
 
-using PopMsgWin;
 using MelsaRia.VallaZaControl;
 
 using VallaZaVcard;
 using PelbeRia;
 
-using ComponentArt.Web.Visualization.Charting;
 
 using CSearchLib;
 using ICSharpCode.SharpZipLib.GZip;
-using ICSharpCode.SharpZipLib.Checksums;
 using ICSharpCode.SharpZipLib.Zip;
 
-using ComponentArt.Web.Visualization.Charting.Design;
 
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 
-using RealContactPanel.RealPinyin4Net;
 
 using System.Data.SQLite;
 using System.Xml;

@@ -10,15 +10,11 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using MelsaRia.VallaZaPanel;
 
 
 using System.Collections.Generic;
-using PelveRex.BusinessLogicLayer;
-using MessagePacket;
 using System.IO;
 using VallaZaVcard;
-using Sunrise.Spell;
 using LitJson;
 using PelbeRia;
 using PelveRex.userControl;

@@ -10,23 +10,14 @@ using System.Net.Sockets;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Windows.Forms;
-using VallaZaMobile.ProperObj.Contact;
-using VallaZaMobile.ProperObj.Message;
 using PelveRex;
 using PelveRex.ChatBar;
-using PelveRex.contactGroupComPonent;
-using PelveRex.FriendNotifyControl;
-using PelveRex.LockControl;
 using PelveRex.RealTipForm;
 using MelsaRia.VallaZaForm;
 using PelveRex.userControl;
-using VallaZaUtility;
-using VallaZaUtility.Drawing;
 using VallaZaVcard;
-using RealTalk.RealClass;
 using Timer = System.Timers.Timer;
 using System.Diagnostics;
-using CloudSearch;
 
 namespace PelveRex
 {

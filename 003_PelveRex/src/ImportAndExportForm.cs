@@ -7,7 +7,6 @@
  * and exported cards advance a shared progress count through imPortOK, which shows the success
  * label once HaveNum reaches TotalNum.
  */
-using RealComClass;
 using MelsaRia.RealComControl;
 using MelsaRia.RealComControl.RealComButton;
 using MelsaRia.RealComControl.RealComTextBox;

@@ -14,7 +14,6 @@ using System.Data.SQLite;
 using VallaZaVcard;
 using System.Collections;
 
-using MenuItemLib;
 using PelbeRia;
 
 

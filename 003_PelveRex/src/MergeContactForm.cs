@@ -7,14 +7,9 @@
  * one message sender and leave htUniqueId empty. Load ticks everything, any item click clears
  * select-all, and confirm reads either all of htUniqueId or the ticked boxes' tags.
  */
-using FusionCom;
 using PelbeRia;
-using VallaZaLog;
-using VallaZaRegister;
 using MelsaRia.VallaZaControl;
 using MelsaRia.VallaZaControl.VallaZaCheckBox;
-using TalleTo.Resample.Util;
-using TalleTo.WindowsAPI_s;
 using System;
 using System.Collections;
 using System.Collections.Generic;

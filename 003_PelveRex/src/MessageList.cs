@@ -3,12 +3,11 @@
  * backing list is created only by the first AddMSG call.
  */
 using System.Collections.Generic; 
-using SMSMessage; 
 namespace PelveRex
 {
     public class MessageList
     {
-        private List<SMSMessage.SMSMessage> _messageList;//消息列表集合
+        private List<SMSMessage> _messageList;//消息列表集合
 
         public MessageList()
         {
@@ -19,14 +18,14 @@ namespace PelveRex
         /// <summary>
         /// 获取全部消息的数组
         /// </summary>
-        public SMSMessage.SMSMessage[] MSGS
+        public SMSMessage[] MSGS
         {
             get
             {
                 // Before any add, this returns an empty array rather than null; otherwise ToArray
                 // returns a new array that callers can change without touching the list.
                 if (_messageList == null)
-                    return new SMSMessage.SMSMessage[0];
+                    return new SMSMessage[0];
                 return _messageList.ToArray();
             }
         }
@@ -35,12 +34,12 @@ namespace PelveRex
         /// 向消息列表中添加消息
         /// </summary>
         /// <param name="message">要向消息列表中添加的消息</param>
-        public void AddMSG(SMSMessage.SMSMessage message)
+        public void AddMSG(SMSMessage message)
         {
             if (_messageList == null)
             {
                 // The first call both creates the list and stores its message.
-                _messageList = new List<SMSMessage.SMSMessage>();
+                _messageList = new List<SMSMessage>();
                 _messageList.Add(message);
             }
             else

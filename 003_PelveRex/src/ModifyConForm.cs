@@ -25,16 +25,13 @@ using CSharpWin;
 using MenuItemLib;
 using PelbeRia;
 
-using PelbeRia.Common;
 using MelsaRia.VallaZaForm;
 using MelsaRia.VallaZaControl;
-using MelsaRia.VallaZaTreeView;
 
 using MelsaRia.VallaZaControl.VallaZaButton;
 
 using MelsaRia.VallaZaControl.VallaZaTextBox;
 using VallaZaVcard;
-using NetWorkProxy;
 
 
 

@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using MelsaRia.RealComControl;
 using CSharpWin;
 using System.IO;
-using ICSharpCode.SharpZipLib.Checksums;
 using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.Core;
 using System.Collections.Generic;

@@ -17,9 +17,7 @@ using CommonLib;
 using Microsoft.Win32;
 using System.Management;
 using System.Data.SQLite;
-using SMSMessage;
 using PelveRex.userControl;
-using MenuItemEx;
 using MelsaRia;
 
 namespace PelveRex

@@ -9,18 +9,10 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-using RealTalk;
-using RealTalk.Utility;
-using RealTalk.Algorithm;
-using RealTalk.Algorithm.CGroup;
 
 using MelsaRia;
-using MelsaRia.Utility;
 using MelsaRia.RealComForm;
 
-using RealCom.userControl;
-using RealCom.UtilTools;
-using RealTalk.CommonObject;
 using PelveRex.userControl;
 namespace PelveRex
 {

@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Drawing.Drawing2D;
 using System.Drawing;
-using NetResearch;
 
 namespace PelveRex
 { 

@@ -19,7 +19,6 @@ using CSearchLib;
 using MelsaRia;
 using MelsaRia.VallaZaForm;
 using PelveRex.userControl;
-using MelsaRia.VallaZaControl.VallaZaButton;
 using MelsaRia.VallaZaControl.VallaZaContextMenu;
 using PelbeRia;
 

@@ -14,7 +14,6 @@ using PelveRex.ChatBar;
 using System;
 using System.Net.Sockets;
 using System.Collections;
-using NetWorkProxy;
 
 namespace PelveRex
 {

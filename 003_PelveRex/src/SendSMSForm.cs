@@ -10,7 +10,6 @@
 #region Using directives
 
 using RealComVcard;
-using SMSMessage;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -258,7 +257,7 @@ namespace PelveRex
         /// </summary>
         private bool packetSMStosend(System.Collections.Generic.List<string> phonelist)
         {
-            SMSMessage.SMSMessage sms = new SMSMessage.SMSMessage();
+            SMSMessage sms = new SMSMessage();
             bool flag = false;
             for (int i = 0; i < phonelist.Count; i++)
             {

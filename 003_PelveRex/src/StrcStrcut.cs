@@ -1,13 +1,12 @@
 /*
  * Holds one conversation record and fills it either from an instant chat message (TalkingMsg) or
- * from a phone text (SMSMessage.SMSMessage). MsgType marks which source was used: the chat
+ * from a phone text (SMSMessage). MsgType marks which source was used: the chat
  * constructor sets 0 and the text constructor sets 1. For texts, the numeric TYPE code decides the
  * direction, which end gets the ADR number, and the Isreceived flag. S_chartformInfo carries the
  * start-up settings that a conversation window is opened with.
  */
 using System;
 using System.Collections;
-using SMSMessage;
 using System.Data.SQLite;
 using ICSharpCode.SharpZipLib.GZip;
 
@@ -315,7 +314,7 @@ namespace PelveRex
         /// Leaves _errorInfo null and both ids 0; direction is resolved below from TYPE, which is
         /// stored first.
         /// </summary>
-        public ChatRecordStruct(SMSMessage.SMSMessage sms)
+        public ChatRecordStruct(SMSMessage sms)
         {
             this._id = 0;
             this._msgType = 1;

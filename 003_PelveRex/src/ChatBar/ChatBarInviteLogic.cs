@@ -2,9 +2,7 @@
  * Checks an invitation request and forwards it to the chat server through the
  * SendPacketToChatServer given at construction or through ChatServer.
  */
-using Jaldanex.Community.NativeInterface.STU;
 using LoginBusiness;
-using MelsaRia.RealComControl.RealComCheckBox;
 
 namespace PelveRex.ChatBar
 {

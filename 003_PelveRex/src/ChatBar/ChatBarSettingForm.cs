@@ -16,7 +16,6 @@ namespace PelveRex.ChatBar
     using PelveRex.userControl;
     using MelsaRia.VallaZaControl.VallaZaButton;
     using MelsaRia.VallaZaForm;
-    using SMSMessage;
     using System;
     using System.Collections;
     using System.ComponentModel;

@@ -11,9 +11,7 @@ using System.Collections;
 using MelsaRia.RealComControl.RealComCheckBox;
 using System.Windows.Forms;
 using LoginBusiness;
-using SMSMessageList;
 using PelveRex.ChatBar;
-using Jaldanex.Community.NativeInterface.STU;
 
 namespace PelveRex.ChatBar
 {

@@ -11,8 +11,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using MelsaRia;
-using RealCom.userControl;
-using RealTalk.Utility;
 using PelveRex;
 namespace PelveRex.userControl
 {

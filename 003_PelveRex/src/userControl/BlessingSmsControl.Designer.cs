@@ -1,5 +1,3 @@
-using MelsaRia.RealComForm;
-using MelsaRia.RealComControl.RealComLabel;
 
 namespace PelveRex.userControl
 {

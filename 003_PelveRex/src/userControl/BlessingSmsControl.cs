@@ -11,7 +11,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using MelsaRia.RealComForm;
 using MelsaRia.RealComControl.RealComLabel;
 using System.Drawing.Drawing2D;
 

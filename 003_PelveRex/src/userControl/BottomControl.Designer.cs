@@ -1,5 +1,4 @@
 using MelsaRia.RealComControl;
-using PelveRex.userControl.SmallCtrl;
 
 namespace PelveRex.userControl
 {

@@ -18,11 +18,7 @@ using MelsaRia.RealComControl;
 using MelsaRia.RealComControl.RealComContextMenu;
 using RealComVcard;
 using Microsoft.Win32;
-using PelveRex.chatVideoFormContainer;
-using PelveRex.groupSetForm;
 using System.Linq;
-using PelveRex.userControl.SmallCtrl;
-using PelveRex.loginForm;
 
 namespace PelveRex.userControl
 {

@@ -16,8 +16,6 @@ using PelveRex.userControl;
 using System.Collections;
 using RealComVcard;
 using MelsaRia.RealComControl.RealComContextMenu;
-using CallLogNode;
-using PelveRex.chatUserControl;
 
 namespace PelveRex.userControl
 {

@@ -13,7 +13,6 @@ using MelsaRia.VallaZaControl.VallaZaContextMenu;
 using System.Windows.Forms;
 using System.Drawing;
 using MelsaRia;
-using VallaZamon;
 using PelveRex.ChatBar;
 using System.Collections;
 using LitJson;

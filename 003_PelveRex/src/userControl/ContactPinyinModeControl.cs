@@ -17,10 +17,8 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using PelbeRia;
-using VallaZaNetWork.NoticeServerPacket;
 using MelsaRia.VallaZaControl.VallaZaContextMenu;
 using VallaZaVcard;
-using Sunrise.Spell;
 
 #endregion
 

@@ -105,7 +105,7 @@ namespace PelveRex.userControl
 		{
             this.countLabel = new System.Windows.Forms.Label();
             this.progressUnderPanel1 = new PelveRex.ProgressUnderPanel();
-            this.progressOnPanel1 = new PelveRex.ProgressOnPanel();
+            this.progressOnPanel1 = new PelveRex.userControl.ProgressOnPanel();
             this.progressUnderPanel1.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -27,7 +27,7 @@ namespace PelveRex.userControl
     /// A user control hosted by Form1; much of its work is reading and setting the parent's flags
     /// and calling the parent's methods, so the order of those calls matters.
     /// </summary>
-    public class LoginPanel : CloudRealUserControl
+    public partial class LoginPanel : CloudRealUserControl
     {
         public const int USER = 0x0400;
         /// <summary>

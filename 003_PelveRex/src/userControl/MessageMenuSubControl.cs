@@ -10,7 +10,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
-using CloudRealTreeView;
 
 
 namespace PelveRex.userControl

@@ -11,8 +11,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using PelveRex;
-using PelveRex.service;
-using PelveRex.chatbarServices;
 
 namespace PelveRex.userControl
 {

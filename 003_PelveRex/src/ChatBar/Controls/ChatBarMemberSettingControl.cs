@@ -7,10 +7,7 @@
  * the columns and head images. Right-click builds a context menu; its items, like the buttons,
  * only forward the click, and the chosen member is read through GetSelectedMember.
  */
-using PelveRex.ChatBar.Entity;
-using PelveRex.ChatBar.ServiceAgent;
 using MelsaRia.RealComControl.RealComListView;
-using MelsaRia.RealComControl.RealComToolStrip;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using CRTV;
 using System.Drawing;
-using VallaZamunication;
 
 namespace PelveRex.ChatBar.Controls
 {
