@@ -1,0 +1,1 @@
+// Other names of one class: each resolves to the fullest, so that call sites stay as written.

@@ -1,0 +1,1 @@
+// Other names of one skin class, shared by both programs: each resolves to the fullest.
