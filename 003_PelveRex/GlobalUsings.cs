@@ -1,1 +1,3 @@
 // Other names of one class: each resolves to the fullest, so that call sites stay as written.
+global using TorraTixImage = PelveRex.CloudRealImage;
+global using TorraTixComboxImage = PelveRex.CloudRealImage;
