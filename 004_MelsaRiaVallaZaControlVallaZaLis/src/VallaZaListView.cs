@@ -651,7 +651,6 @@ namespace MelsaRia.VallaZaControl.VallaZaListView
                 }
             }
 
-            g.Dispose();
         }
         #endregion
 
@@ -704,7 +703,6 @@ namespace MelsaRia.VallaZaControl.VallaZaListView
                     g.DrawRectangle(new Pen(new SolidBrush(this._separatorLineClr)), cutRect);
                 }
             }
-            g.Dispose();
         }
         #endregion
 
