@@ -1,1 +1,4 @@
 // Other names of one class: each resolves to the fullest, so that call sites stay as written.
+global using TorraTixUserControl = PelveRex.userControl.CloudRealUserControl;
+global using TorratixCommonTreeView = PelveRex.CloudrealCommonTreeView;
+global using PelveRexgressBarStatic = PelveRex.userControl.PelveRexgressBar.PelveRexgressBarStatic;

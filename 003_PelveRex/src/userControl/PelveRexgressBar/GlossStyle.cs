@@ -1,0 +1,12 @@
+/*
+ * Which edge of the box a gloss painter lights: the top, the bottom or both.
+ */
+namespace PelveRex.userControl.PelveRexgressBar
+{
+    public enum GlossStyle
+    {
+        Top,
+        Bottom,
+        Both
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * A painter of a progress bar's filled part: it paints the box it is given, whose width the bar
+ * has already cut to the bar's value.
+ */
+using System.Drawing;
+
+namespace PelveRex.userControl.PelveRexgressBar
+{
+    public interface IProgressPainter : System.IDisposable
+    {
+        void PaintProgress(Rectangle box, Graphics g);
+    }
+}

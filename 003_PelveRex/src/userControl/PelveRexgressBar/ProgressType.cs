@@ -1,0 +1,10 @@
+/*
+ * How a ProgressBarEx shows its value: Smooth fills the bar from the left in proportion to it.
+ */
+namespace PelveRex.userControl.PelveRexgressBar
+{
+    public enum ProgressType
+    {
+        Smooth
+    }
+}
