@@ -459,11 +459,11 @@ namespace PelveRex {
                     // Int32.Parse throw.
                     if (imgData.type == PelbeRia.Common.HEAD_IMAGE_TYPE.SYS) {
 
-                        contactlistPanel.ThreadSetSysHeadImageAndUserInfo(phoneNumber, Int32.Parse(imgData.base64Date), true, String.Empty, String.Empty);
+                        contactlistPanel.ThreadSetSysHeadImageAndUserInfo(phoneNumber, Int32.Parse(imgData.base64Date), true, String.Empty, String.Empty, cco.Sex);
                         localContactlistPanel.ThreadSetSysHeadImageAndUserInfo(phoneNumber, Int32.Parse(imgData.base64Date), true, String.Empty, String.Empty);
-                        recentlyControlPanel.ThreadSetSysHeadImageAndUserInfo(phoneNumber, Int32.Parse(imgData.base64Date), true, String.Empty, String.Empty);
+                        recentlyControlPanel.ThreadSetSysHeadImageAndUserInfo(phoneNumber, Int32.Parse(imgData.base64Date), true, String.Empty, String.Empty, cco.Sex);
 
-                        sendPacketToChatServer.sendPacketGetContactHeadById(cco.userID, phoneNumber, 1, Int32.Parse(imgData.base64Date));
+                        sendPacketToChatServer.sendPacketGetContactHeadById(cco.userID, phoneNumber, 1, Int32.Parse(imgData.base64Date), null);
 
                     }
                     else if (imgData.type == PelbeRia.Common.HEAD_IMAGE_TYPE.DIY) {
@@ -476,8 +476,8 @@ namespace PelveRex {
                                 if (serverImage != null) {
 
                                     this.localContactlistPanel.ThreadSetServerHeadImageAndUserInfo(phoneNumber, ref serverImage, true, String.Empty, String.Empty);
-                                    this.contactlistPanel.ThreadSetServerHeadImageAndUserInfo(phoneNumber, ref serverImage, true, String.Empty, String.Empty);
-                                    this.recentlyControlPanel.ThreadSetServerHeadImageAndUserInfo(phoneNumber, ref serverImage, true, String.Empty, String.Empty);
+                                    this.contactlistPanel.ThreadSetServerHeadImageAndUserInfo(phoneNumber, ref serverImage, true, String.Empty, String.Empty, cco.Sex);
+                                    this.recentlyControlPanel.ThreadSetServerHeadImageAndUserInfo(phoneNumber, ref serverImage, true, String.Empty, String.Empty, cco.Sex);
                                 }
 
 
@@ -1000,7 +1000,7 @@ namespace PelveRex {
                 // existing window is kept and displayed.
                 try
                 {
-                    chatFormList.Add(pNumber, new ChatForm(conid, this, fn, pNumber, thisNickname, thisUserid, sms));
+                    chatFormList.Add(pNumber, new ChatForm(conid, this, fn, pNumber, thisNickname, thisUserid, sms, null, false));
                 }
                 catch { }
 

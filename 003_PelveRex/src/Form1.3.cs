@@ -706,7 +706,7 @@ namespace PelveRex
                 rt.ShowDialog();
                 return;
             }
-            Form addContactForm = new ModifyConForm_PermitRepeat(this.sendPacketToMobileServer, addedContact) { Name = "AddContactForm" };
+            Form addContactForm = new ModifyConForm_PermitRepeat(this.sendPacketToMobileServer, addedContact, 0, null) { Name = "AddContactForm" };
             addContactForm.Show();
         }
 
@@ -767,7 +767,7 @@ namespace PelveRex
 
                 
                 this._myName = string.Empty;
-                this.myPhoneNumber = string.Empty;
+                myPhoneNumber = string.Empty;
                 Common_s.CurrUserId = 0;
                 Common_s.CurrUserNickName =string.Empty;
                 Common_s.CurrUserPhoneNum = string.Empty;

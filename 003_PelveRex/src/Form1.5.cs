@@ -68,7 +68,7 @@ namespace PelveRex
                         msg.Contentbytes = packetRecv.GetField(chatTextFieldNumber).GetByteArray();
                         // Stamped with the local receive time converted by ConvertDateTimeILong;
                         // the server's sendTime is not used in this branch.
-                        msg.Sendtime = this.ConvertDateTimeILong(DateTime.Now);
+                        msg.Sendtime = ConvertDateTimeILong(DateTime.Now);
                         msg.Isreceviced = true;
                         // Found by a linear scan of htPhoneChatStateR for an entry whose userID
                         // equals senderId. If none matches, the result is null, and the Hashtable

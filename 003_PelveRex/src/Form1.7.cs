@@ -1266,10 +1266,10 @@ namespace PelveRex
                     _htPhoneNumVcards.Clear();
                     htLocalityList.Clear();
 
-                    if (this.restoringForm != null)
+                    if (restoringForm != null)
                     {
-                        this.restoringForm.isClearContactFinished = true;
-                        this.restoringForm.Restore();
+                        restoringForm.isClearContactFinished = true;
+                        restoringForm.Restore();
                     }
                 }
                 #endregion
@@ -1293,10 +1293,10 @@ namespace PelveRex
                     messageChatModeControl.threadFreshInitTreeView();
                     messagePanelControl.threadFreshInitTreeView();
 
-                    if (this.restoringForm != null)
+                    if (restoringForm != null)
                     {
-                        this.restoringForm.isClearSmsFinished = true;
-                        this.restoringForm.Restore();
+                        restoringForm.isClearSmsFinished = true;
+                        restoringForm.Restore();
                     }
                 }
                 #endregion
@@ -1315,10 +1315,10 @@ namespace PelveRex
                     callReceivedModeControl.threadFreshInitTreeView();
                     callUnReceivedModeControl.threadFreshInitTreeView();
 
-                    if (this.restoringForm != null)
+                    if (restoringForm != null)
                     {
-                        this.restoringForm.isClearCallLogFinished = true;
-                        this.restoringForm.Restore();
+                        restoringForm.isClearCallLogFinished = true;
+                        restoringForm.Restore();
                     }
                 }
                 #endregion
