@@ -447,14 +447,6 @@ namespace PelveRex
         }
 
         /// <summary>
-        /// The main view may be maximized, unlike the login and lock views.
-        /// </summary>
-        public void SetEnableMaxForm()
-        {
-            this.MaximizeBox = true;
-        }
-
-        /// <summary>
         /// A click on the state icon of the header offers the online states.
         /// </summary>
         private void onlineState_MouseClick(object sender, MouseEventArgs e)
