@@ -4,3 +4,4 @@ global using TorraTixComboxImage = PelveRex.CloudRealImage;
 global using TorraTixUserControl = PelveRex.userControl.CloudRealUserControl;
 global using TorratixCommonTreeView = PelveRex.CloudrealCommonTreeView;
 global using PelveRexgressBarStatic = PelveRex.userControl.PelveRexgressBar.PelveRexgressBarStatic;
+global using DeviceObject = USBCommon.DeviceObject;
