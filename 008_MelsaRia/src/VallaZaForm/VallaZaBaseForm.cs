@@ -92,9 +92,10 @@ namespace MelsaRia.VallaZaForm
             foreach (Button btn in new Button[] { btn_close, btn_max, btn_mini })
             {
                 FormSystemBtn flag = btn == btn_close ? FormSystemBtn.Close : btn == btn_max ? FormSystemBtn.Max : FormSystemBtn.Min;
-                btn.Visible = (formSystemBtnSet & flag) != 0;
+                bool shown = (formSystemBtnSet & flag) != 0;
+                btn.Visible = shown;
                 btn.ForeColor = formTitleForeClr;
-                if (btn.Visible)
+                if (shown)
                 {
                     x -= btn.Width;
                     btn.Location = new Point(x, 2);

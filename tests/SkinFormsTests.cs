@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using MelsaRia.VallaZaForm;
+using PelveRex;
+using Xunit;
+
+namespace Tests
+{
+    // Skinned base form and its dialogs, opened for real (DISPLAY must name a running X server).
+    public class SkinFormsTests
+    {
+        static void OnUiThread(Action body)
+        {
+            Exception error = null;
+            Thread t = new Thread(() => { try { body(); } catch (Exception e) { error = e; } });
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            Assert.True(t.Join(20000), "a window was left open");
+            if (error != null)
+                throw error;
+        }
+
+        // Runs act on the first visible form of type T once the message loop shows it.
+        static void WhenShown<T>(Action<T> act) where T : Form
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null)
+                    return;
+                timer.Stop();
+                act(form);
+            };
+            timer.Start();
+        }
+
+        static void Click(Form form, string name)
+        {
+            ((Button)form.Controls.Find(name, false).Single()).PerformClick();
+        }
+
+        [Fact]
+        public void ExceptionTipShowsTheMessageAndCloseButtonEndsIt()
+        {
+            OnUiThread(() =>
+            {
+                string title = null;
+                bool messageShown = false;
+                WhenShown<VallaZaExceptionTipForm>(f =>
+                {
+                    title = f.Text;
+                    messageShown = f.Controls.Cast<Control>().Any(c => c.Text == "配置文件错误!");
+                    Click(f, "btn_close");
+                });
+                // returns only once the modal tip is closed
+                new VallaZaExceptionHandle("配置文件错误!").showTipForm();
+                Assert.Equal("提示", title);
+                Assert.True(messageShown);
+            });
+        }
+
+        [Fact]
+        public void ConfirmReportsOkOnlyWhenOkIsChosen()
+        {
+            OnUiThread(() =>
+            {
+                VallaZaConfirmForm ok = new VallaZaConfirmForm("确认删除此聊天记录？");
+                WhenShown<VallaZaConfirmForm>(f => Click(f, "btnOK"));
+                ok.ShowDialog();
+                Assert.True(ok.isSelectedOK);
+
+                VallaZaConfirmForm closed = new VallaZaConfirmForm("确认删除此聊天记录？");
+                WhenShown<VallaZaConfirmForm>(f => Click(f, "btn_close"));
+                closed.ShowDialog();
+                Assert.False(closed.isSelectedOK);
+            });
+        }
+
+        [Fact]
+        public void CloseButtonOnlyHidesWhenAsked()
+        {
+            OnUiThread(() =>
+            {
+                VallaZaBaseForm form = new VallaZaBaseForm { IsHideFormWithCloseBtn = true };
+                form.Show();
+                Application.DoEvents();
+                Click(form, "btn_close");
+                Assert.False(form.Visible);
+                Assert.False(form.IsDisposed);
+                form.IsHideFormWithCloseBtn = false;
+                form.Show();
+                Click(form, "btn_close");
+                Assert.True(form.IsDisposed);
+            });
+        }
+    }
+}
