@@ -45,10 +45,12 @@ static void trim(const char **b, const char **e)
     while (*e > *b && isspace((unsigned char)(*e)[-1])) (*e)--;
 }
 
+/* Names are compared without case and without surrounding blanks on either side. */
 static int same(const char *b, const char *e, const char *name)
 {
-    size_t n = strlen(name);
-    return (size_t)(e - b) == n && strncasecmp(b, name, n) == 0;
+    const char *nb = name, *ne = name + strlen(name);
+    trim(&nb, &ne);
+    return e - b == ne - nb && strncasecmp(b, nb, ne - nb) == 0;
 }
 
 /*
