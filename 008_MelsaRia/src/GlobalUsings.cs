@@ -3,3 +3,4 @@ global using RealComBaseForm = MelsaRia.VallaZaForm.VallaZaBaseForm;
 global using RealComMainBaseForm = MelsaRia.VallaZaForm.VallaZaMainBaseForm;
 global using RealComExceptionTipForm = PelveRex.VallaZaExceptionTipForm;
 global using RealComConfirmForm = PelveRex.VallaZaConfirmForm;
+global using CloudRealPanel = PelveRex.userControl.CloudRealPanel;
