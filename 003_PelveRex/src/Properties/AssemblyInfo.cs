@@ -1,0 +1,2 @@
+// Lets the tests reach the client's internal classes.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
