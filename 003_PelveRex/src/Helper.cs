@@ -24,7 +24,7 @@ using System.Xml;
 
 namespace PelveRex
 {
-    class Helper
+    partial class Helper
     {
         public static Size COMMON_BUTTON_SIZE = new Size(75, 23);//通用按钮尺寸  
 
