@@ -181,7 +181,7 @@ namespace PelveRex
         public enum RetunCode
         {
             NORMAL_ERROR = 0,
-            PASSWORD_ERROR = 12
+            PASSWORD_ERROR = 8
         }
 
         private static Dictionary<int, string> returnCodeTexts = new Dictionary<int, string>
