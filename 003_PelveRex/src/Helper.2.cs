@@ -560,6 +560,19 @@ namespace PelveRex
         }
         #endregion
 
+        #region 菜单
+        /// <summary>The entry of a menu with the given Name, or null.</summary>
+        public static MelsaRia.VallaZaControl.VallaZaContextMenu.VallaZaToolStripMenuItem GetCorrespondingMenuItem(MelsaRia.VallaZaControl.VallaZaContextMenu.VallaZaContextMenu menu, string itemName)
+        {
+            return menu.Items[itemName] as MelsaRia.VallaZaControl.VallaZaContextMenu.VallaZaToolStripMenuItem;
+        }
+
+        public static MelsaRia.RealComControl.RealComContextMenu.RealComToolStripMenuItem GetCorrespondingMenuItem(MelsaRia.RealComControl.RealComContextMenu.RealComContextMenu menu, string itemName)
+        {
+            return menu.Items[itemName] as MelsaRia.RealComControl.RealComContextMenu.RealComToolStripMenuItem;
+        }
+        #endregion
+
         #region 日期
         /// <summary>Milliseconds since 1970-01-01, with no time-zone conversion.</summary>
         public static long ConvertDateTimeILong(DateTime time)
