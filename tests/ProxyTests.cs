@@ -1,0 +1,114 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using NetWorkProxy;
+using Xunit;
+
+namespace Tests
+{
+    public class ProxyTests
+    {
+        [Fact]
+        public void SavedProxyRecordIsReadBackFirst()
+        {
+            CNetWorkConfig config = CNetWorkConfig.GetIntance();
+            config.CreateDataBase();
+            config.DeleteDatas();
+            config.WriteFile(new ProxyInfo { Type = (short)ProxyInfo.ProxyType.HTTP, ProxyAddress = "127.0.0.1", ProxyPort = 8080 });
+            config.WriteFile(new ProxyInfo { Type = (short)ProxyInfo.ProxyType.SOCKS5, ProxyAddress = "127.0.0.2", ProxyPort = 1080, User = "u", Pwd = "p" });
+            config.WriteFile(new ProxyInfo { Type = (short)ProxyInfo.ProxyType.HTTP, ProxyAddress = "127.0.0.3", ProxyPort = 3128 });
+
+            ArrayList list = config.ReadFile();
+            config.DeleteDatas();
+            ArrayList afterDelete = config.ReadFile();
+            Directory.Delete(Path.Combine(Application.StartupPath, "Users"), true);
+
+            Assert.Equal(2, list.Count);
+            ProxyInfo first = (ProxyInfo)list[0];
+            Assert.Equal((short)ProxyInfo.ProxyType.HTTP, first.Type);
+            Assert.Equal("127.0.0.3", first.ProxyAddress);
+            Assert.Equal(3128, first.ProxyPort);
+            ProxyInfo second = (ProxyInfo)list[1];
+            Assert.Equal("u", second.User);
+            Assert.Equal("p", second.Pwd);
+            Assert.Empty(afterDelete);
+        }
+
+        [Fact]
+        public void ConnectsThroughSocks5ProxyWithLogin()
+        {
+            TcpListener target = new TcpListener(IPAddress.Loopback, 0);
+            target.Start();
+            Task.Run(() =>
+            {
+                using (Socket s = target.AcceptSocket())
+                {
+                    byte[] buf = new byte[4];
+                    int n = s.Receive(buf);
+                    s.Send(Encoding.ASCII.GetBytes("re:" + Encoding.ASCII.GetString(buf, 0, n)));
+                }
+            });
+            int proxyPort = StartSocks5Proxy("user", "secret");
+
+            ProxyInfo info = new ProxyInfo { Type = (short)ProxyInfo.ProxyType.SOCKS5, ProxyAddress = "127.0.0.1", ProxyPort = proxyPort,
+                User = "user", Pwd = "secret", Address = "127.0.0.1", Port = ((IPEndPoint)target.LocalEndpoint).Port };
+            Socket socket = new ProxySocket(info).GetProxySocket();
+            socket.Send(Encoding.ASCII.GetBytes("ping"));
+            byte[] reply = new byte[16];
+            int got = 0;
+            while (got < 7) got += socket.Receive(reply, got, reply.Length - got, SocketFlags.None);
+            new ProxySocket(info).Realse(ref socket);
+            target.Stop();
+
+            Assert.Equal("re:ping", Encoding.ASCII.GetString(reply, 0, got));
+            Assert.Null(socket);
+        }
+
+        [Fact]
+        public void Socks5ProxyRefusingTheLoginThrows()
+        {
+            int proxyPort = StartSocks5Proxy("user", "secret");
+            ProxyInfo info = new ProxyInfo { Type = (short)ProxyInfo.ProxyType.SOCKS5, ProxyAddress = "127.0.0.1", ProxyPort = proxyPort,
+                User = "user", Pwd = "wrong", Address = "127.0.0.1", Port = 1 };
+
+            Assert.ThrowsAny<SocketException>(() => new ProxySocket(info).GetProxySocket());
+        }
+
+        /// <summary>
+        /// A one-connection SOCKS5 proxy (RFC 1928/1929, IPv4 targets) that relays to the target asked for.
+        /// </summary>
+        private static int StartSocks5Proxy(string user, string pwd)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Task.Run(() =>
+            {
+                Socket client = listener.AcceptSocket();
+                listener.Stop();
+                byte[] b = new byte[512];
+                client.Receive(b, 2, SocketFlags.None);
+                client.Receive(b, b[1], SocketFlags.None);
+                client.Send(new byte[] { 5, 2 });
+                int n = client.Receive(b);
+                string u = Encoding.UTF8.GetString(b, 2, b[1]);
+                string p = Encoding.UTF8.GetString(b, 3 + b[1], b[2 + b[1]]);
+                bool ok = u == user && p == pwd;
+                client.Send(new byte[] { 1, (byte)(ok ? 0 : 1) });
+                if (!ok) { client.Close(); return; }
+                client.Receive(b, 10, SocketFlags.None);
+                IPEndPoint ep = new IPEndPoint(new IPAddress(new[] { b[4], b[5], b[6], b[7] }), b[8] << 8 | b[9]);
+                Socket upstream = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                upstream.Connect(ep);
+                client.Send(new byte[] { 5, 0, 0, 1, 127, 0, 0, 1, 0, 0 });
+                NetworkStream a = new NetworkStream(client, true), c = new NetworkStream(upstream, true);
+                Task.WhenAny(a.CopyToAsync(c), c.CopyToAsync(a)).ContinueWith(t => { a.Close(); c.Close(); });
+            });
+            return ((IPEndPoint)listener.LocalEndpoint).Port;
+        }
+    }
+}
