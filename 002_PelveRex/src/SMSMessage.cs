@@ -4,7 +4,7 @@
  */
 namespace PelveRex
 {
-    public class SMSMessage
+    public partial class SMSMessage
     {
         private int _id;
         private int _messagePro;
