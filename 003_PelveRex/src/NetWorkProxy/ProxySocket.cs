@@ -145,13 +145,14 @@ namespace NetWorkProxy
 
         private void Socks5Connect(Socket socket)
         {
+            // SOCKS5 address types: 1 IPv4, 3 domain name (length first), 4 IPv6.
             byte[] address;
             byte addressType;
             IPAddress ip;
             if (IPAddress.TryParse(info_.Address, out ip))
             {
                 address = ip.GetAddressBytes();
-                addressType = (byte)(address.Length == 4 ? AddressType.IP : AddressType.IPV6);
+                addressType = (byte)(address.Length == 4 ? 1 : 4);
             }
             else
             {
@@ -159,7 +160,7 @@ namespace NetWorkProxy
                 address = new byte[name.Length + 1];
                 address[0] = (byte)name.Length;
                 name.CopyTo(address, 1);
-                addressType = (byte)AddressType.DOMAINNAME;
+                addressType = 3;
             }
             byte[] request = new byte[6 + address.Length];
             request[0] = 5;

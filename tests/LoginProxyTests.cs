@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class ProxyTests
+    public class LoginProxyTests
     {
         [Fact]
         public void SavedProxyRecordIsReadBackFirst()
@@ -26,7 +26,7 @@ namespace Tests
             ArrayList list = config.ReadFile();
             config.DeleteDatas();
             ArrayList afterDelete = config.ReadFile();
-            Directory.Delete(Path.Combine(Application.StartupPath, "Users"), true);
+            File.Delete(Path.Combine(Application.StartupPath, "Users", "network.db"));
 
             Assert.Equal(2, list.Count);
             ProxyInfo first = (ProxyInfo)list[0];
