@@ -6,7 +6,7 @@ dotnet build tests/Tests.csproj -nologo -v q
 dotnet build 001_RealTalkApkInstaller/RealTalkApkInstaller.csproj -nologo -v q
 cp 003_PelveRex/System.Data.SQLite.dll.config tests/bin/Debug/net48/
 # the runner runs from the tests' folder, so that the program folder the code reads (Application.StartupPath) is that one
-cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/* tests/bin/Debug/net48/
+cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/*.* tests/bin/Debug/net48/
 set +e
 MONO_IOMAP=all mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow | tee /tmp/xunit.out
 rc=${PIPESTATUS[0]}
