@@ -1,17 +1,15 @@
 /*
  * The rich text box of the chat windows, which also holds pictures and controls in its text.
- * InsertImage puts a picture into the text at the caret as an RTF picture (PNG data), on a line of
- * its own. InsertControl makes a control (a file's preview panel) a child of the box at the caret
- * and leaves as many empty lines below the caret as the control is high, plus Spacing pixels; the
- * control is moved with its place in the text whenever the box scrolls, changes or resizes, and is
- * dropped when the box is emptied. getLXBObjects lists what was inserted, in order.
+ * InsertControl makes a control (a file's preview panel) a child of the box at the caret, on a
+ * line of its own, and leaves as many empty lines under it as the control is high, plus Spacing
+ * pixels; the control is moved with its place in the text whenever the box scrolls, changes or
+ * resizes, and is dropped when the box is emptied. InsertImage inserts a picture the same way, in
+ * a picture box (Mono's rich text box cannot take RTF pictures at the caret). getLXBObjects lists
+ * the pictures and controls inserted, in order.
  */
 using System;
 using System.Collections;
 using System.Drawing;
-using System.Drawing.Imaging;
-using System.IO;
-using System.Text;
 using System.Windows.Forms;
 
 namespace PelveRex.MyRichTextBox
@@ -48,25 +46,23 @@ namespace PelveRex.MyRichTextBox
             this.Resize += new EventHandler(this.PlaceControls);
         }
 
+        /// <summary>
+        /// Shows the picture in the text at the caret, at its own size up to the box's width.
+        /// </summary>
         public void InsertImage(Image image)
         {
             if (image == null)
             {
                 return;
             }
-            StartOwnLine();
-            StringBuilder hex = new StringBuilder();
-            using (MemoryStream ms = new MemoryStream())
-            {
-                image.Save(ms, ImageFormat.Png);
-                foreach (byte b in ms.ToArray())
-                {
-                    hex.Append(b.ToString("x2"));
-                }
-            }
-            this.SelectedRtf = @"{\rtf1{\pict\pngblip\picw" + image.Width + @"\pich" + image.Height
-                + @"\picwgoal" + image.Width * 15 + @"\pichgoal" + image.Height * 15 + " " + hex + "}}";
-            _objects.Add(image);
+            PictureBox picture = new PictureBox();
+            picture.BackColor = Color.Transparent;
+            picture.Image = image;
+            picture.SizeMode = PictureBoxSizeMode.Zoom;
+            int width = Math.Min(image.Width, Math.Max(this.ClientSize.Width - 30, 16));
+            picture.Size = new Size(width, image.Height * width / Math.Max(image.Width, 1));
+            InsertControl(picture);
+            _objects[_objects.Count - 1] = image;
         }
 
         public void InsertControl(Control control)
