@@ -65,3 +65,7 @@ namespace PelveRex.ChatBar
         }
     }
 }
+
+// ChatBarSettingForm names these namespaces in usings; nothing lives in them.
+namespace Pinyin { }
+namespace VallaZaandCommon { }

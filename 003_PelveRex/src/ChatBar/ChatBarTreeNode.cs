@@ -47,3 +47,6 @@ namespace PelveRex
         }
     }
 }
+
+// ChatBarTreeView names this namespace in a using; nothing lives in it.
+namespace MelsaRia.RealCommonMenu { }
