@@ -72,6 +72,8 @@ namespace PelveRex.ChatBar
             SetCenterScreen();
             this.TopMost = isTopMost;
             this.contentLabel.EventHandlerLinkClk = new EventHandler(delegate { });
+            // The label fits its height to the text while it paints; paint it again at that height.
+            this.contentLabel.Resize += new EventHandler(delegate { this.contentLabel.Invalidate(); });
 
             bool oneButton = type == ChatBarTip_Type.WARNING_COMMON || type == ChatBarTip_Type.TIP_WITHLINK;
             this.cancelBtn.Visible = !oneButton;
@@ -125,12 +127,11 @@ namespace PelveRex.ChatBar
             for (int i = 0; i < texts.Count; i++)
             {
                 RadioButton rb = new RadioButton();
-                rb.AutoSize = true;
                 rb.Text = (string)texts[i];
-                rb.Location = new Point(x, 4);
+                rb.Bounds = new Rectangle(x, 4, TextRenderer.MeasureText(rb.Text, rb.Font).Width + 24, 20);
                 rb.Checked = (i + 1 == checkedIndex) || (i == 0 && (checkedIndex < 1 || checkedIndex > texts.Count));
                 this.radioPanel.Controls.Add(rb);
-                x += rb.PreferredSize.Width + 12;
+                x += rb.Width + 12;
             }
         }
 
@@ -178,7 +179,7 @@ namespace PelveRex.ChatBar
             // 
             // imagePb
             // 
-            this.imagePb.BackColor = System.Drawing.Color.Transparent;
+            this.imagePb.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(240)))), ((int)(((byte)(247)))), ((int)(((byte)(252)))));
             this.imagePb.Image = System.Drawing.SystemIcons.Warning.ToBitmap();
             this.imagePb.Location = new System.Drawing.Point(16, 44);
             this.imagePb.Name = "imagePb";
@@ -188,7 +189,7 @@ namespace PelveRex.ChatBar
             // 
             // contentLabel
             // 
-            this.contentLabel.BackColor = System.Drawing.Color.Transparent;
+            this.contentLabel.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(240)))), ((int)(((byte)(247)))), ((int)(((byte)(252)))));
             this.contentLabel.Location = new System.Drawing.Point(16, 46);
             this.contentLabel.Name = "contentLabel";
             this.contentLabel.Size = new System.Drawing.Size(340, 60);
@@ -204,7 +205,7 @@ namespace PelveRex.ChatBar
             // 
             // radioPanel
             // 
-            this.radioPanel.BackColor = System.Drawing.Color.Transparent;
+            this.radioPanel.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(240)))), ((int)(((byte)(247)))), ((int)(((byte)(252)))));
             this.radioPanel.Location = new System.Drawing.Point(16, 114);
             this.radioPanel.Name = "radioPanel";
             this.radioPanel.Size = new System.Drawing.Size(340, 28);

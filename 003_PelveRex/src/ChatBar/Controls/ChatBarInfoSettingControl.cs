@@ -142,9 +142,9 @@ namespace PelveRex.ChatBar.Controls
             // 
             // idLabel
             // 
-            this.idLabel.AutoSize = true;
             this.idLabel.Location = new System.Drawing.Point(76, 14);
             this.idLabel.Name = "idLabel";
+            this.idLabel.Size = new System.Drawing.Size(200, 14);
             // 
             // nameLabel
             // 
