@@ -5,3 +5,4 @@ global using TorraTixUserControl = PelveRex.userControl.CloudRealUserControl;
 global using TorratixCommonTreeView = PelveRex.CloudrealCommonTreeView;
 global using PelveRexgressBarStatic = PelveRex.userControl.PelveRexgressBar.PelveRexgressBarStatic;
 global using DeviceObject = USBCommon.DeviceObject;
+global using CreateTalleToBarForm = PelveRex.ChatBar.CreateRealTalkBarForm;
