@@ -1,0 +1,8 @@
+/*
+ * Namespaces the client's files import but take nothing from (RealComSaveClass.cs among them):
+ * declared empty so those using lines resolve.
+ */
+namespace CommonLib.DBHelper { }
+namespace MelsaRia.RealControl { }
+namespace MelsaRia.RealComVScrollBar { }
+namespace RealTimeCloudMeeting.Rules { }
