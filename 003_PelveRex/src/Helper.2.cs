@@ -253,6 +253,27 @@ namespace PelveRex
         }
 
         /// <summary>
+        /// A socket connected to host:port through the proxy (directly for NONE); login, when
+        /// given, supplies the proxy's user and password.
+        /// </summary>
+        public static System.Net.Sockets.Socket GetProxySocket(NetWorkProxy.ProxyInfo.ProxyType type, string proxyAddress, int proxyPort, string host, int port, NetWorkProxy.ProxyInfo login = null)
+        {
+            NetWorkProxy.ProxyInfo info = new NetWorkProxy.ProxyInfo();
+            info.Type = (short)type;
+            info.ProxyAddress = proxyAddress;
+            info.ProxyPort = proxyPort;
+            info.Address = host;
+            info.AddressType = (byte)AddressType.DOMAINNAME;
+            info.Port = port;
+            if (login != null)
+            {
+                info.User = login.User;
+                info.Pwd = login.Pwd;
+            }
+            return new NetWorkProxy.ProxySocket(info).GetProxySocket();
+        }
+
+        /// <summary>
         /// True when the answer saved from the update server names a newer version than the
         /// installed one; false when either file or version is missing.
         /// </summary>

@@ -1,8 +1,12 @@
 /*
- * Namespaces the client's files import but take nothing from (RealComSaveClass.cs among them):
+ * Namespaces the client's files import but take nothing from (RealComSaveClass.cs and
+ * GetServersIpPort_FromProxy.cs):
  * declared empty so those using lines resolve.
  */
 namespace CommonLib.DBHelper { }
 namespace MelsaRia.RealControl { }
 namespace MelsaRia.RealComVScrollBar { }
 namespace RealTimeCloudMeeting.Rules { }
+namespace PelbeRia.Module { }
+namespace NetWorkService { }
+namespace UdpNetWorkService { }
