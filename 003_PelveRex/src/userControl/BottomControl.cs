@@ -94,8 +94,8 @@ namespace PelveRex.userControl
         /// </summary>
         public int onlineState = 0;//判断当前用户是否是在线用户
 
-        private RealComVcard.vCard _currConVCard = null;
-        public RealComVcard.vCard CurrConVCard
+        private vCard _currConVCard = null;
+        public vCard CurrConVCard
         {
             get { return _currConVCard; }
             set { _currConVCard = value; }

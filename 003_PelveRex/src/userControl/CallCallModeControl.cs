@@ -899,7 +899,7 @@ namespace PelveRex.userControl
                 string phoneNum = node.CallLogObj.ADR;
                 if (_form1.HtPhoneNumVcards.Contains(phoneNum))
                 {
-                    RealComVcard.vCard temp_Vcard = _form1.HtPhoneNumVcards[phoneNum] as RealComVcard.vCard;
+                    vCard temp_Vcard = _form1.HtPhoneNumVcards[phoneNum] as vCard;
                     if (!vcards.Contains(temp_Vcard.UniqueId))
                     {
                         vcards.Add(temp_Vcard.UniqueId, temp_Vcard);
@@ -908,7 +908,7 @@ namespace PelveRex.userControl
                 else
                 {
                     //生成一个APhone chat中不存在的Vcard
-                    RealComVcard.vCard temp_Vcard = new RealComVcard.vCard();
+                    vCard temp_Vcard = new vCard();
                     temp_Vcard.FormattedName = node.CallLogObj.FN;
                     temp_Vcard.Phones.Add(new vCardPhone(node.CallLogObj.ADR));
                     //生成一个唯一的ID                                      
@@ -1058,7 +1058,7 @@ namespace PelveRex.userControl
         /// cards with at least one phone can match. If an editor for the card is already open, it
         /// is only brought forward and no number is added.
         /// </summary>
-        private void selectForm_SelectContactEventHandler(RealComVcard.vCard card, ContactChatObj cco, Image imgHead, bool isNeedRegetVCard = false)
+        private void selectForm_SelectContactEventHandler(vCard card, ContactChatObj cco, Image imgHead, bool isNeedRegetVCard = false)
         {
             vCard tempVCard = null;
             if (isNeedRegetVCard)
