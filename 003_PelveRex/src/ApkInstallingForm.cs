@@ -108,7 +108,7 @@ namespace PelveRex
                 string deviceStr = _mainForm.currentDeviceToConnectStr;
                 // Runs once before the loop to set the phone's install location; its output is
                 // read but not used.
-                _proc.StartInfo.Arguments = " -s " + deviceStr + "  shell pm setInstallLocation 0\"";
+                _proc.StartInfo.Arguments = " -s " + deviceStr + "  shell pm setInstallLocation 0";
                 _proc.Start();
                 // Reading the output to the end before WaitForExit keeps adb from blocking on a
                 // full output pipe.

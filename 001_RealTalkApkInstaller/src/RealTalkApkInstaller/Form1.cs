@@ -720,7 +720,7 @@ namespace RealTalkApkInstaller
                 // so it stays a single adb argument.
                 string quotedDeviceId = "\"" + deviceId.Replace("\"", "") + "\"";
 
-                pro.StartInfo.Arguments = " -s " + quotedDeviceId + "  shell pm setInstallLocation " + installPosition.ToString() + "\"";
+                pro.StartInfo.Arguments = " -s " + quotedDeviceId + "  shell pm setInstallLocation " + installPosition.ToString();
                 pro.Start();
                 string data1 = pro.StandardOutput.ReadToEnd();
                 pro.WaitForExit();
