@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using LoginBusiness;
 using NetWorkProxy;
 using Xunit;
 
@@ -13,6 +14,44 @@ namespace Tests
 {
     public class LoginProxyTests
     {
+        [Fact]
+        public void LoginRecordsAreStoredAndReadBackMostRecentFirst()
+        {
+            string file = Path.GetTempFileName();
+            CLoginConfig config = CLoginConfig.GetIntance();
+            config.ConnectStr = "Data Source=" + file + ";password=test;";
+            LoginParamer byPhone = new LoginParamer { Phone = "13800000001", Password = "pw1", BRember = true, Status = 1, IMSI = "460001", BLast = true, LoginTime = 100 };
+            LoginParamer byAccount = new LoginParamer { Account = 12345, Password = "pw2", Status = 2, BLast = true, LoginTime = 200 };
+            config.WriteFile(byPhone);
+            config.WriteFile(byAccount);
+            bool known = config.QueytFile(byPhone);
+            bool unknown = config.QueytFile(new LoginParamer { Phone = "13800000009" });
+            config.UpdateAutoLogin("", "12345", true);
+            byPhone.LoginTime = 300;
+            byPhone.Password = "pw3";
+            config.UpdateFile(byPhone);
+
+            ArrayList list = config.ReadFile();
+            File.Delete(file);
+
+            Assert.True(known);
+            Assert.False(unknown);
+            Assert.Equal(2, list.Count);
+            LoginParamer first = (LoginParamer)list[0], second = (LoginParamer)list[1];
+            Assert.Equal("13800000001", first.Phone);
+            Assert.Equal("pw3", first.Password);
+            Assert.True(first.BRember);
+            Assert.False(first.Auto);
+            Assert.True(first.BLast);
+            Assert.Equal("460001", first.IMSI);
+            Assert.Equal(300, first.LoginTime);
+            Assert.Equal(12345, second.Account);
+            Assert.True(second.Auto);
+            Assert.True(second.BRember);
+            Assert.False(second.BLast);
+            Assert.Equal(2, second.Status);
+        }
+
         [Fact]
         public void SavedProxyRecordIsReadBackFirst()
         {
