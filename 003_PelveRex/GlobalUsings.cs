@@ -21,3 +21,5 @@ global using TorratixCommonTreeView = PelveRex.CloudrealCommonTreeView;
 global using PelveRexgressBarStatic = PelveRex.userControl.PelveRexgressBar.PelveRexgressBarStatic;
 global using DeviceObject = USBCommon.DeviceObject;
 global using CreateTalleToBarForm = PelveRex.ChatBar.CreateRealTalkBarForm;
+global using RealComButtonWithFloat = PelveRex.userControl.VallaZaButtonWithFloat;
+global using CloudRealTree = PelveRex;

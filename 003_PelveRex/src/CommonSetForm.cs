@@ -11,17 +11,11 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using VallaZaCommonLib;
 using PelveRex.userControl;
 using MelsaRia.VallaZaControl.VallaZaButton;
 using MelsaRia.VallaZaForm;
-using CloudStoreAPI;
-using ServerAPI;
-using ForwardContainer;
 using PelveRex;
-using PelveRex.api;
 using PelveRex.userControl.setting;
-using ServerAPI.managers;
 
 namespace PelveRex
 {

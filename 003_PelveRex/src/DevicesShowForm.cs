@@ -89,14 +89,12 @@ namespace PelveRex
             for (int i = 0; i < serials.Count; i++)
             {
                 string serial = (string)serials[i];
-                DeviceObject device = new DeviceObject();
-                device.DeviceString = serial;
                 string name = Helper.ReadDeviceDiyName(serial);
                 if (string.IsNullOrWhiteSpace(name))
                 {
                     name = Helper.ReadDeviceModel(serial);
                 }
-                device.DeviceCompany = name;
+                DeviceObject device = new DeviceObject(serial, name, DeviceObject.DEVICE_STATE.DEVICE);
 
                 DevicesUserControl row = new DevicesUserControl(device, _mainForm, i);
                 if (!connectState && _mainForm != null && _mainForm.IsLocalConnect_ && serial == _mainForm.currentDeviceToConnectStr)

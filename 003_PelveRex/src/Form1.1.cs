@@ -134,7 +134,7 @@ namespace PelveRex
         /// <summary>The receive loop reads while this is set, and waits for myResetChatServerEvent otherwise.</summary>
         public bool chatServerThreadOn;
         private bool createChartServerState = true;
-        private AutoResetEvent myResetChatServerEvent = new AutoResetEvent(false);
+        public AutoResetEvent myResetChatServerEvent = new AutoResetEvent(false);
         private AutoResetEvent myResetSendToChatServerEvent = new AutoResetEvent(false);
         private bool isConnect_ { get { return IsConnect; } }
         private static object serversLock = new object();

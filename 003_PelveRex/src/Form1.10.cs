@@ -22,9 +22,7 @@ using RealComVcard;
 using LoginBusiness;
 using System.Runtime.InteropServices;
 using MelsaRia.RealComForm;
-using MelsaRia.RealComPanel;
 using CommonLib;
-using PelveRex.CustomControl.Search;
 using PelveRex.ChatBar;
 
 namespace PelveRex

@@ -19,7 +19,6 @@ using System.Threading;
 using MelsaRia.VallaZaForm;
 using MelsaRia.VallaZaControl;
 using MelsaRia.VallaZaControl.VallaZaContextMenu;
-using MelsaRia.VallaZaControl.VallaZaList;
 
 namespace PelveRex
 {

@@ -20,7 +20,6 @@ using PelveRex.userControl;
 using System.Management;
 /*使用的公共类*/
 using PelveRex.ChatBar;
-using PelveRex.Contact;
 
 
 namespace PelveRex

@@ -14,17 +14,12 @@ using System.Windows.Forms;
 using PelveRex;
 using PelveRex.userControl;
 using PelveRex.ChatBar;
-using PelveRex.DataBase;
 using CSearchLib;
 using ComboxEx;
 using MenuItemLib;
 using NetWorkProxy;
-using MelsaRia.RealComStyleMsgBox;
 using MelsaRia.RealComForm;
 using LoginBusiness;
-using TalleToResources;
-using API = MelsaRia.RealComAPIs.NativeMethods_API;
-using RealComPacket;
 
 namespace PelveRex {
     /// <summary>

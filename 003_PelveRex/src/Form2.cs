@@ -22,12 +22,9 @@ using System.Runtime.InteropServices;
 using PelbeRia;
 using System.Net.Sockets;
 using System.Net;
-using PelveRex.WindowFromState;
 using PelveRex.MyRichTextBox;
 using PelveRex.userControl;
 using System.Data.SQLite;
-using VallaZaVedio;
-using VallaZaVcardTool;
 
 namespace PelveRex
 {

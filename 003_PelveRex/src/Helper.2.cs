@@ -146,6 +146,17 @@ namespace PelveRex
         public static Form CurrRegistForm = null;
         public static Form CurrGetPwdForm = null;
 
+        /// <summary>The main window, set by its constructor.</summary>
+        public static Form1 MAINFORM = null;
+        /// <summary>The head-image editor while open, so that it is brought forward instead of opened twice.</summary>
+        public static ModifyHeadImg CurrModifyHeadForm = null;
+        /// <summary>The connection to the registration server that RegistProcess opens.</summary>
+        public static SendPacketToChatServer SendPacketToRegServer = null;
+        /// <summary>The kind of phone connected (Form1.GetTerminalType).</summary>
+        public static PelbeRia.Common.TERMINAL_TYPE CurrTerminalType = PelbeRia.Common.TERMINAL_TYPE.TERMINAL_TYPE_NONE;
+        /// <summary>The contact being added from a number, filled before the contact editor opens.</summary>
+        public static VallaZaVcard.vCard CurrConCard = new VallaZaVcard.vCard();
+
         public static Keys CurrCaptureScreenHotKey = Keys.Control | Keys.Alt;
         public static Keys OtherKey = Keys.A;
         public static string DefaultCaptureScreenHotKeyString = "Ctrl + Alt + A";
@@ -407,6 +418,12 @@ namespace PelveRex
         /// vCard text for the phone: CRLF line ends, no blank lines, a final CRLF. ParseVCardString
         /// gives it back unchanged.
         /// </summary>
+        public static string GetNumFromVCard(VallaZaVcard.vCard card)
+        {
+            // The first number of the card, or empty when it has none.
+            return card != null && card.Phones.Count > 0 ? card.Phones[0].FullNumber : string.Empty;
+        }
+
         public static string PackVCardString(string vCardText)
         {
             return NormalizeVCardLines(vCardText);

@@ -16,8 +16,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Resources;
 using System.Windows.Forms;
-using CGlobalClass;
-using JalveDex.Framework.Common;
 
 namespace CSearchLib
 {

@@ -104,7 +104,7 @@ namespace PelveRex.userControl
 		private void InitializeComponent()
 		{
             this.countLabel = new System.Windows.Forms.Label();
-            this.progressUnderPanel1 = new PelveRex.ProgressUnderPanel();
+            this.progressUnderPanel1 = new PelveRex.userControl.ProgressUnderPanel();
             this.progressOnPanel1 = new PelveRex.userControl.ProgressOnPanel();
             this.progressUnderPanel1.SuspendLayout();
             this.SuspendLayout();

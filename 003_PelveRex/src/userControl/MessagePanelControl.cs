@@ -17,7 +17,6 @@ using CSearchLib;
 using PelbeRia;
 using MelsaRia.RealComControl.RealComContextMenu;
 using RealComVcard;
-using MelsaRia.RealComControl.RealComMessageBox;
 using MelsaRia.RealComControl;
 using System.Collections;
 using NetWorkProxy;

@@ -15,7 +15,6 @@ using System.Windows.Forms.VisualStyles;
 using System.Windows.Forms.ComponentModel;
 using System.Windows.Forms.Design;
 using MelsaRia.RealComControl.RealComButton;
-using CommonCaptionCtrl;
 
 namespace PelveRex.userControl
 {

@@ -10,10 +10,8 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using System.Collections;
 using System.Windows.Forms.VisualStyles;
-using TorraTixMessageManage;
 using VallaZa.VallaZaResource;
 using VallaZa.VallaZaResource.ContactMsgManage;
-using CSearchLib.XMLConfig;
 using GreyScaleImage;
 
 namespace PelveRex.ChatBar.Controls
