@@ -339,7 +339,7 @@ namespace RealTalkApkInstaller
             if (_isInstallSucc)
             {
                 Process p = new Process();
-                string exePath = System.Windows.Forms.Application.StartupPath + "\\RealTalk.exe";
+                string exePath = Path.Combine(System.Windows.Forms.Application.StartupPath, "RealTalk.exe");
                 if (!File.Exists(exePath))
                 {
                     return;
