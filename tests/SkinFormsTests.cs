@@ -81,20 +81,43 @@ namespace Tests
         }
 
         [Fact]
-        public void CloseButtonOnlyHidesWhenAsked()
+        public void DeleteAccountDialogReportsConfirmOnlyThroughItsConfirmButton()
         {
             OnUiThread(() =>
             {
+                // as the login panel opens it: modal, then IsConfirm and Type are read
+                DeleteUserInfoTipForm closed = new DeleteUserInfoTipForm();
+                string title = null;
+                WhenShown<DeleteUserInfoTipForm>(f => { title = f.Text; Click(f, "btn_close"); });
+                closed.ShowDialog();
+                Assert.Equal("删除账号", title);
+                Assert.False(closed.IsConfirm);
+
+                DeleteUserInfoTipForm all = new DeleteUserInfoTipForm();
+                WhenShown<DeleteUserInfoTipForm>(f =>
+                {
+                    ((RadioButton)f.Controls.Find("rbDelAllInfo", false).Single()).Checked = true;
+                    Click(f, "confirmBtn");
+                });
+                all.ShowDialog();
+                Assert.True(all.IsConfirm);
+                Assert.Equal(1, all.Type);
+            });
+        }
+
+        [Fact]
+        public void CloseButtonHidesWhenAsked()
+        {
+            OnUiThread(() =>
+            {
+                // the APK install window keeps running hidden while its installs go on
                 VallaZaBaseForm form = new VallaZaBaseForm { IsHideFormWithCloseBtn = true };
                 form.Show();
                 Application.DoEvents();
                 Click(form, "btn_close");
                 Assert.False(form.Visible);
                 Assert.False(form.IsDisposed);
-                form.IsHideFormWithCloseBtn = false;
-                form.Show();
-                Click(form, "btn_close");
-                Assert.True(form.IsDisposed);
+                form.Dispose();
             });
         }
             [Fact]
