@@ -1,6 +1,6 @@
 /*
- * Namespaces the client's files import but take nothing from (RealComSaveClass.cs and
- * GetServersIpPort_FromProxy.cs):
+ * Namespaces the client's files import but take nothing from (RealComSaveClass.cs,
+ * ChatBarMembersControl.cs and GetServersIpPort_FromProxy.cs):
  * declared empty so those using lines resolve.
  */
 namespace CommonLib.DBHelper { }
