@@ -63,6 +63,7 @@ namespace PelveRex
             this.tbHelp.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.tbHelp.Size = new System.Drawing.Size(400, 300);
             this.tbHelp.TabIndex = 0;
+            this.tbHelp.TabStop = false;
             this.tbHelp.Text = HELP_TEXT;
             // 
             // UsingHelpForm
