@@ -1,14 +1,18 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using CSearchLib;
 using MelsaRia.RealComControl.RealComLabel;
+using PelbeRia;
 using PelveRex;
 using PelveRex.MyRichTextBox;
 using PelveRex.userControl;
+using VallaZaVcard;
 using Xunit;
 
 namespace Tests
@@ -209,6 +213,114 @@ namespace Tests
             button.image_Clicked += (s, e) => clicks++;
             Raise(box, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
             Assert.Equal(1, clicks);
+        }
+
+        private static vCard Card(string name, string phone)
+        {
+            string tel = phone == null ? "" : "TEL;CELL:" + phone + "\r\n";
+            return new vCard(new StringReader("BEGIN:VCARD\r\nVERSION:2.1\r\nUID:" + name + "\r\nFN:" + name + "\r\n" + tel + "END:VCARD\r\n"));
+        }
+
+        [Fact]
+        public void ContactsAreGroupedByTheHomeRegionOfTheirNumberWithUnknownLast()
+        {
+            ContactLocationModeControl panel = new ContactLocationModeControl(null, null, null, new Size(200, 300), new Hashtable());
+            vCard zhang = Card("张三", "13800000001"), li = Card("李四", "13800000002");
+            panel.threadAddContact(Card("无号码", null));
+            panel.threadAddContact(li);
+            panel.threadAddContact(Card("王五", "13500000003"));
+            panel.threadAddContact(zhang);
+
+            // LOCATION.DATA: 1380000 is 广东广州, 1350000 上海
+            List<ContactRootNode> roots = panel.contactTreeView.Nodes.Cast<ContactRootNode>().ToList();
+            Assert.Equal(3, roots.Count);
+            Assert.Equal("未知", roots[2].FirsterLetterString);
+            ContactRootNode guangzhou = roots.Single(r => r.FirsterLetterString == "广东广州");
+            Assert.Equal(new[] { "张三", "李四" }, guangzhou.Nodes.Cast<ContactTreeNode>().Select(n => n.Card.FormattedName).ToArray());
+            Assert.Equal("(0/2)", guangzhou.TipText);
+            Assert.Contains(roots, r => r.FirsterLetterString == "上海");
+
+            // a region whose last contact goes is gone too
+            panel.threadRemoveContact(roots.Single(r => r.FirsterLetterString == "上海").Nodes.Cast<ContactTreeNode>().Single().Card.UniqueId);
+            Assert.Equal(2, panel.contactTreeView.Nodes.Count);
+            Assert.Equal("(0/2)", guangzhou.TipText);
+        }
+
+        /// <summary>Imports 新人, 张三, 李四 into a phone book holding 张三 and 李四, answering every duplicate prompt with the choice.</summary>
+        private static void Import(int choice, out int prompts, out string[] sent, out bool closed)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "BEGIN:VCARD\r\nVERSION:2.1\r\nFN:新人\r\nTEL;CELL:13900000001\r\nEND:VCARD\r\n" +
+                "BEGIN:VCARD\r\nVERSION:2.1\r\nFN:张三\r\nTEL;CELL:13900000002\r\nEND:VCARD\r\n" +
+                "BEGIN:VCARD\r\nVERSION:2.1\r\nFN:李四\r\nTEL;CELL:13900000003\r\nEND:VCARD\r\n");
+            Hashtable book = new Hashtable { { "1", Card("张三", "13800000001") }, { "2", Card("李四", "13800000002") }, { 0, null } };
+            using (ListeningPhone phone = new ListeningPhone())
+            {
+                ImportAndExportForm form = new ImportAndExportForm(1, book, phone.Mobile);
+                bool formClosed = false;
+                form.FormClosed += (s, e) => formClosed = true;
+                form.Show();
+                ((MelsaRia.RealComControl.RealComTextBox.RealComTextBox)Field(form, "importPathTb")).text = file;
+                HashSet<ImportCheckForm> asked = new HashSet<ImportCheckForm>();
+                Timer answer = new Timer { Interval = 50 };
+                answer.Tick += (s, e) =>
+                {
+                    ImportCheckForm ask = Application.OpenForms.OfType<ImportCheckForm>().FirstOrDefault(f => f.Visible);
+                    if (ask == null || !asked.Add(ask)) return;
+                    ((CheckBox)Field(ask, "cbForAll")).Checked = choice == 2 || choice == 4;
+                    string button = choice == -1 ? "stopBtn" : choice >= 3 ? "importBtn" : "skipBtn";
+                    ((Button)Field(ask, button)).PerformClick();
+                };
+                answer.Start();
+                typeof(ImportAndExportForm).GetMethod("realComButtonImport_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                answer.Stop();
+                prompts = asked.Count;
+                closed = formClosed;
+                sent = phone.Frames().Where(f => f.PacketType == 1003).Select(f => new vCard(new StringReader(f.GetField(1).GetStringVal())).FormattedName).ToArray();
+                form.Dispose();
+            }
+            File.Delete(file);
+        }
+
+        [Theory]
+        [InlineData(1, 2, new[] { "新人" })]                 // skip: asked again at the next duplicate
+        [InlineData(2, 1, new[] { "新人" })]                 // skip all later duplicates
+        [InlineData(3, 2, new[] { "新人", "张三", "李四" })]  // import anyway
+        [InlineData(4, 1, new[] { "新人", "张三", "李四" })]  // import all later duplicates
+        public void EachDuplicateChoiceDecidesWhatTheImportSendsAndWhetherItAsksAgain(int choice, int expectedPrompts, string[] expectedSent)
+        {
+            Import(choice, out int prompts, out string[] sent, out bool closed);
+            Assert.Equal(expectedPrompts, prompts);
+            Assert.Equal(expectedSent, sent);
+            Assert.False(closed);
+        }
+
+        [Fact]
+        public void StoppingAtADuplicateSendsNoDuplicateAndAsksNoMore()
+        {
+            // (the window's Close right after the modal prompt is sometimes not acted on under Mono)
+            Import(-1, out int prompts, out string[] sent, out bool closed);
+            Assert.Equal(1, prompts);
+            Assert.Equal(new[] { "新人" }, sent);
+        }
+
+        [Fact]
+        public void ANumberTakenFromAnSmsIsDialledThroughThePhoneLink()
+        {
+            using (ListeningPhone phone = new ListeningPhone())
+            {
+                PNumberForm form = new PNumberForm("13800000001(广东广州)", phone.Mobile);
+                Assert.Equal("13800000001", ((TextBox)Field(form, "tbNumber")).Text);
+                Assert.Equal("广东广州", ((Label)Field(form, "lbLocation")).Text);
+                bool closed = false;
+                form.FormClosed += (s, e) => closed = true;
+                form.Show();
+                ((Button)Field(form, "callBtn")).PerformClick();
+                CFusionPacket call = phone.Frames().Single();
+                Assert.Equal(4000, call.PacketType);
+                Assert.Equal("13800000001", call.GetField(1).GetStringVal());
+                Assert.True(closed);
+            }
         }
     }
 }

@@ -516,7 +516,7 @@ namespace PelbeRia
                     cmd.Parameters.AddWithValue("@code", phoneNum);
                     conn.Open();
                     dr = cmd.ExecuteReader();
-                    if (dr.HasRows)
+                    if (dr.Read())
                     {
                         string location = dr.GetValue(0).ToString();
 
@@ -588,7 +588,7 @@ namespace PelbeRia
                     dr = cmd.ExecuteReader();
                     // No row means no fromnum is at or below the key; null is returned after the
                     // connection is closed.
-                    if (dr.HasRows)
+                    if (dr.Read())
                     {
                         string location = dr.GetValue(0).ToString();
                         return location;
