@@ -69,7 +69,7 @@ namespace PelveRex
             }
             imgListFaces.ImageSize = new Size(30, 30);
             imgListFaces.ColorDepth = ColorDepth.Depth32Bit;
-            string[] files = Directory.GetFiles(Application.StartupPath+"\\image\\faces\\");
+            string[] files = Directory.GetFiles(Application.StartupPath+"/image/faces/");
             for (int i = 0; i < files.Length; i++)
             {
                 Image img = Image.FromFile(files[i]);

@@ -3586,7 +3586,7 @@ namespace PelveRex
             imgListFaces.ImageSize = new Size(30, 30);
             imgListFaces.ColorDepth = ColorDepth.Depth32Bit;
 
-            string[] facesImg = Directory.GetFiles(Application.StartupPath + @"\image\faces\");
+            string[] facesImg = Directory.GetFiles(Application.StartupPath + "/image/faces/");
             for (int i = 0; i < facesImg.Length; i++)
             {
                 Image tmpImg = Image.FromFile(facesImg[i]);

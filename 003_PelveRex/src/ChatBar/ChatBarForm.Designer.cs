@@ -2373,7 +2373,7 @@ namespace PelveRex.ChatBar
                 imgListFaces = new ImageList();
             imgListFaces.ImageSize = new Size(30, 30);
             imgListFaces.ColorDepth = ColorDepth.Depth32Bit;
-            string[] pngPaths = Directory.GetFiles(Application.StartupPath + @"\image\faces\");
+            string[] pngPaths = Directory.GetFiles(Application.StartupPath + "/image/faces/");
             for (int i = 0; i < pngPaths.Length; i++)
             {
                 Image png = Image.FromFile(pngPaths[i]);
