@@ -79,6 +79,8 @@ namespace Tests
                     error = e;
                 }
                 form?.Close();
+                // the receive loops see their sockets close and report it to the window: let that through
+                PumpUntil(() => false, 1);
             });
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
@@ -96,10 +98,10 @@ namespace Tests
             return port;
         }
 
-        /// <summary>Pumps the message loop until done holds, for at most 30 s.</summary>
-        static bool PumpUntil(Func<bool> done)
+        /// <summary>Pumps the message loop until done holds, for at most the given seconds.</summary>
+        static bool PumpUntil(Func<bool> done, int seconds = 30)
         {
-            for (DateTime end = DateTime.Now.AddSeconds(30); DateTime.Now < end; Thread.Sleep(20))
+            for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(20))
             {
                 Application.DoEvents();
                 if (done())

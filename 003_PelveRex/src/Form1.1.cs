@@ -512,6 +512,10 @@ namespace PelveRex
             createChartServerState = false;
             chatServerThreadOn = false;
             packetTimer_.Stop();
+            if (_contactCacheLogic != null)
+            {
+                _contactCacheLogic.CloseDBConnection();
+            }
             closeChatServerSocket();
             if (c != null)
             {

@@ -490,13 +490,14 @@ namespace PelveRex
         #endregion
 
         #region 窗体
-        /// <summary>Every open window, keyed by its handle.</summary>
+        /// <summary>Every open window but the main one, keyed by its handle.</summary>
         public static Hashtable GetAllOpenedForms()
         {
             Hashtable ht = new Hashtable();
             foreach (Form form in Application.OpenForms)
             {
-                ht[form.Handle] = form;
+                if (form != MAINFORM)
+                    ht[form.Handle] = form;
             }
             return ht;
         }
