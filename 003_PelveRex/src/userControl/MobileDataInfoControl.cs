@@ -1349,7 +1349,7 @@ namespace PelveRex.userControl
             // MobileDataInfoControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.White;
             this.Controls.Add(this.pbExternCard);
             this.Controls.Add(this.lbExternCardSpaceRemain);

@@ -61,7 +61,7 @@ namespace PelveRex.userControl
             // MobileDataManageForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(538, 618);
             this.Controls.Add(this.mobileDataInfoControl);
             this.Name = "MobileDataManageForm";
