@@ -163,7 +163,7 @@ namespace PelveRex
 
         public static bool IsNeedWriteNewConToNewCache = false;
         public static bool IsReadCacheToGetNewConFinished = false;
-        public static bool IsWriteNewCacheFinished = false;
+        public static bool IsWriteNewCacheFinished = true; // false only while a login rewrites the contact cache
         public static ArrayList ListNewConFromCache = new ArrayList();
 
         /// <summary>Open contact-edit windows, keyed by window handle.</summary>
