@@ -317,7 +317,7 @@ namespace CSearchLib
             string number = "";
 
             string path = System.Windows.Forms.Application.StartupPath + path_;
-            Bitmap btm = new Bitmap(path);
+            Bitmap btm = new Bitmap(path.Replace('\\', '/'));
             CSingleContactResult result = null;
             foreach (DictionaryEntry de in hash_)
             {

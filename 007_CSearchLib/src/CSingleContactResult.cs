@@ -290,7 +290,7 @@ namespace CSearchLib
             // paint.
             string fullpath = path_ + imgpath_;
                 
-            using (Bitmap bmp = new Bitmap(fullpath))
+            using (Bitmap bmp = new Bitmap(fullpath.Replace('\\', '/')))
             {
                 // 拉伸方法
                 DrawRect(grap, bmp, new Rectangle(0, 0, this.Width, this.Height), new Rectangle(2, 2, 2, 2));

@@ -488,7 +488,7 @@ namespace CSearchLib
             // The image is read from disk on every highlighted paint, and the Bitmap constructor
             // throws if the file cannot be loaded.
             string path = path_ + imgpath_;
-            using (Bitmap img = new Bitmap(path))
+            using (Bitmap img = new Bitmap(path.Replace('\\', '/')))
             {
                 // lr is Rectangle(2, 2, 2, 2), so Left and Top are 2, while Right and Bottom (X +
                 // Width and Y + Height) are 4. The border strips are therefore 2 pixels on the top

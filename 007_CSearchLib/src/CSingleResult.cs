@@ -98,7 +98,7 @@ namespace CSearchLib
             // missing file makes the Bitmap constructor throw.
             string fullpath = path_ + imgpath_;
                 
-            using (Bitmap bmp = new Bitmap(fullpath))
+            using (Bitmap bmp = new Bitmap(fullpath.Replace('\\', '/')))
             {
                 // 拉伸方法
                 grap.DrawImage(bmp, 0, 0, this.Width, this.Height);
