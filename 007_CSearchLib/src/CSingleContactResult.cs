@@ -56,7 +56,7 @@ namespace CSearchLib
         // 当前执行程序文件目录
         private string path_ = Application.StartupPath;
         // 选中背景图片
-        const string imgpath_ = @"\image\common\select.png";
+        const string imgpath_ = @"\image\Common\select.png";
 
         /// <summary>
         /// FontColor reads and writes bcolor_, which is the text colour, while BackGroundColor

@@ -24,7 +24,7 @@ namespace CSearchLib
         /// <summary>
         /// Appended to the startup folder to load the focus background on each highlighted paint.
         /// </summary>
-        const string imgpath_ = "\\image\\common\\select.png";
+        const string imgpath_ = "\\image\\Common\\select.png";
 
 
         //字体大小
