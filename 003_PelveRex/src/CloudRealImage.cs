@@ -35,7 +35,7 @@ namespace PelveRex
             {
                 // Example: "img/a.png" becomes StartupPath\img\a.png. Exceptions other than the
                 // two caught below propagate to the caller.
-                img = Image.FromFile(startFolder + "\\" + fileName);
+                img = Image.FromFile((startFolder + "\\" + fileName).Replace('\\', System.IO.Path.DirectorySeparatorChar));
             }
             catch (ArgumentException)
             {

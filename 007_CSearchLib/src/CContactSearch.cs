@@ -895,7 +895,7 @@ namespace CSearchLib
         /// The contact table searched by SearchChar: values must be vCard objects, since the loop
         /// casts each one.
         /// </summary>
-        private System.Collections.Hashtable hash_;
+        private System.Collections.Hashtable hash_ = new System.Collections.Hashtable();
 
         /// <summary>
         /// Setting it replaces the table as given, without the per-phone splitting InitParam does.
