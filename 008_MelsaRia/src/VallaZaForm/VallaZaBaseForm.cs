@@ -62,7 +62,7 @@ namespace MelsaRia.VallaZaForm
         {
             this.FormBorderStyle = FormBorderStyle.None;
             this.DoubleBuffered = true;
-            this.SetStyle(ControlStyles.ResizeRedraw, true);
+            this.SetStyle(ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor, true);
             btn_close = NewSystemButton("btn_close", "×", new EventHandler(btn_close_Click));
             btn_max = NewSystemButton("btn_max", "□", new EventHandler(btn_max_Click));
             btn_mini = NewSystemButton("btn_mini", "－", new EventHandler(btn_mini_Click));
