@@ -271,6 +271,7 @@ namespace PelveRex {
                 } else {
                     this.listPanel.Controls.Clear();
                     messagePanelControl.freshSize(this.listPanel.Size);
+                    this.listPanel.Controls.Add(messagePanelControl);
                     messagePanelControl.setFouce();
                 }
             }

@@ -600,15 +600,15 @@ namespace PelveRex
         #endregion
 
         #region 菜单
-        /// <summary>The entry of a menu with the given Name, or null.</summary>
+        /// <summary>The entry of a menu with the given Name, or null (also for a menu not built yet).</summary>
         public static MelsaRia.VallaZaControl.VallaZaContextMenu.VallaZaToolStripMenuItem GetCorrespondingMenuItem(MelsaRia.VallaZaControl.VallaZaContextMenu.VallaZaContextMenu menu, string itemName)
         {
-            return menu.Items[itemName] as MelsaRia.VallaZaControl.VallaZaContextMenu.VallaZaToolStripMenuItem;
+            return menu == null ? null : menu.Items[itemName] as MelsaRia.VallaZaControl.VallaZaContextMenu.VallaZaToolStripMenuItem;
         }
 
         public static MelsaRia.RealComControl.RealComContextMenu.RealComToolStripMenuItem GetCorrespondingMenuItem(MelsaRia.RealComControl.RealComContextMenu.RealComContextMenu menu, string itemName)
         {
-            return menu.Items[itemName] as MelsaRia.RealComControl.RealComContextMenu.RealComToolStripMenuItem;
+            return menu == null ? null : menu.Items[itemName] as MelsaRia.RealComControl.RealComContextMenu.RealComToolStripMenuItem;
         }
         #endregion
 
