@@ -148,7 +148,6 @@ namespace PelveRex
             Pen pen = new Pen(new SolidBrush(Common_s.formBackColor));
             Rectangle rec = new Rectangle(this.panel1.Location.X - 1, this.groupComboBox.Location.Y - 1,
                                           this.panel1.Width + 2, this.panel1.Height + 2);
-            gra.Dispose();
         }
 
         /// <summary>
