@@ -608,6 +608,7 @@ namespace PelveRex.userControl
         {
             bcfImPort = new ImportAndExportForm(1, _htvcards, _sendPacketToMobileServer);
             bcfImPort.ShowDialog();
+            bcfImPort = null;
         }
         //合并联系人
         private void mergeContacts_Click(object sender, EventArgs e)

@@ -1754,7 +1754,7 @@ namespace PelveRex.userControl
                         {
                             ContactTreeNode ctn = new ContactTreeNode(card, _allSpellFirstLover);
                             ctn.Checked = false;
-                            root.Nodes.Insert(root.Nodes.Count + 1, ctn);
+                            root.Nodes.Insert(root.Nodes.Count, ctn);
                             isAdd = 1;
                             root.updateAllCount(root.Nodes.Count);
                             break;
@@ -1815,7 +1815,7 @@ namespace PelveRex.userControl
                     {
                         ContactTreeNode ctn = new ContactTreeNode(card, _allSpellFirstLover);
                         ctn.Checked = false;
-                        root.Nodes.Insert(root.Nodes.Count + 1, ctn);
+                        root.Nodes.Insert(root.Nodes.Count, ctn);
                         isAdd = 1;
                         root.updateAllCount(root.Nodes.Count);
                     }
