@@ -250,6 +250,8 @@ namespace PelveRex
             RestoringForm restoringForm = new RestoringForm(zipFilePath);
             restoringForm.form1 = form1;
             Form1.restoringForm = restoringForm;
+            // A result ends ShowDialog first: under Mono, Hide alone leaves the other windows disabled.
+            this.DialogResult = DialogResult.OK;
             this.Hide();
             restoringForm.Show();
         }
