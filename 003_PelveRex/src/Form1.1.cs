@@ -313,6 +313,9 @@ namespace PelveRex
             {
                 chatServer = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             }
+            // connectSocket logs in again right after connecting (back from offline), so the
+            // sender counts as connected while it runs.
+            sendPacketToChatServer.IsChatServerConnect = true;
             connectSocket(_serverIP, _serverPort, chatServer);
             sendPacketToChatServer.IsChatServerConnect = IsConnect;
             // The receive loop is woken for the new socket.
