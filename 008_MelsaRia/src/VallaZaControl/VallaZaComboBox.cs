@@ -2,8 +2,8 @@
  * A skinned combo box whose entries are a plain string array: Items sets and reads that array,
  * SelectIndex the selected entry (-1 for none), Texts the shown text. Giving a new array keeps the
  * selected position, moved back to the last entry when the new array is shorter, so a box showing
- * day 31 shows day 28 once given a month of 28 days. SelectIndexChange tells its handlers the new
- * index whenever an entry gets selected.
+ * day 31 shows day 28 once given a month of 28 days; a box with no selection shows its first entry,
+ * unannounced. SelectIndexChange tells its handlers the new index whenever an entry gets selected.
  */
 using System;
 using System.Windows.Forms;
@@ -17,6 +17,7 @@ namespace MelsaRia.VallaZaControl.VallaZaComboBox
         public event SelectIndexChangeEventHandler SelectIndexChange;
 
         private string[] items = null;
+        private bool quiet = false;
 
         public new string[] Items
         {
@@ -29,10 +30,9 @@ namespace MelsaRia.VallaZaControl.VallaZaComboBox
                 if (items != null && items.Length > 0)
                 {
                     base.Items.AddRange(items);
-                    if (index >= 0)
-                    {
-                        SelectedIndex = Math.Min(index, items.Length - 1);
-                    }
+                    quiet = index < 0;
+                    SelectedIndex = Math.Max(0, Math.Min(index, items.Length - 1));
+                    quiet = false;
                 }
             }
         }
@@ -79,7 +79,7 @@ namespace MelsaRia.VallaZaControl.VallaZaComboBox
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
-            if (SelectedIndex >= 0 && SelectIndexChange != null)
+            if (!quiet && SelectedIndex >= 0 && SelectIndexChange != null)
             {
                 SelectIndexChange(this, SelectedIndex);
             }
