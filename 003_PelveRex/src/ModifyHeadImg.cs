@@ -1595,7 +1595,7 @@ namespace PelveRex
                 Directory.CreateDirectory(directory);
             }
             string path = directory + "\\" + fileName;
-            imgSrc.Save(path);
+            imgSrc.Save(path.Replace('\\', Path.DirectorySeparatorChar));
         }
 
         /// <summary>

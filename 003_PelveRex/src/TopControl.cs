@@ -1306,7 +1306,7 @@ namespace PelveRex
                 {
                     System.IO.Directory.CreateDirectory(directory);
                 }
-                img.Save(directory + "\\" + filename);
+                img.Save((directory + "\\" + filename).Replace('\\', Path.DirectorySeparatorChar));
             }
             catch (Exception)
             {
