@@ -230,13 +230,17 @@ namespace PelveRex
             goToLockTimer.Elapsed += new System.Timers.ElapsedEventHandler(goToLockTimerOut);
 
             // The dispatcher is asked for the server addresses in the background; the update check
-            // needs its update URL, and is skipped when the installer has just started the client.
+            // needs its update URL (without one it is skipped), and is skipped when the installer has just
+            // started the client.
             Thread lookup = new Thread(() =>
             {
                 GetServersIpPort();
-                if (args0 != "99")
+                if (args0 != "99" && Common_s.UpdateURL != "")
                 {
-                    VersionCheck_FromServer();
+                    // Its prompt is a window, so it runs on the window's thread (Mono shows no
+                    // dialog opened from this one).
+                    while (!IsHandleCreated) Thread.Sleep(200);
+                    Invoke(new MethodInvoker(VersionCheck_FromServer));
                 }
             });
             lookup.IsBackground = true;
