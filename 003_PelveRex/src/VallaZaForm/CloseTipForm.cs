@@ -77,7 +77,9 @@ namespace MelsaRia.VallaZaForm
             {
                 if (SendPacketToChatServer != null && SendPacketToChatServer.IsChatServerConnect)
                     SendPacketToChatServer.sendLogOutRequestPacket();
-                mainForm.Close();
+                // Closed once this dialog's own loop has ended: closed from inside it, the main
+                // window went away under Mono but its message loop kept the program running.
+                mainForm.BeginInvoke(new MethodInvoker(mainForm.Close));
             }
             else
             {
