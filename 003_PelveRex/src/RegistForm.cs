@@ -45,7 +45,6 @@ namespace PelveRex
         private VallaZaButton btnRegist;
         private VallaZaButton btnCancel;
 
-        private SendPacketToChatServer _sendPacketToRegServer = null;
         private LoginPanel parent_ = null;
         private CLoginHelper helper_ = null;
         private int _waitSeconds = 0;
@@ -67,7 +66,6 @@ namespace PelveRex
         public RegistForm(SendPacketToChatServer sendPacketToRegServer)
         {
             InitializeComponent();
-            _sendPacketToRegServer = sendPacketToRegServer;
 
             this.SetCenterScreen();
             this.SetUnableMaxForm();

@@ -52,11 +52,6 @@ namespace PelveRex
 
         //发送的包列表(与聊天服务器共用)
         private Hashtable _sendPacketList;
-        public Hashtable SendPacketList
-        {
-            get { return _sendPacketList; }
-            set { _sendPacketList = value; }
-        }
 
         //是否已连接手机
         private bool _isConnectMobile;

@@ -26,10 +26,7 @@ namespace PelveRex.userControl
 
         private IContainer components = null;
         private Form1 _form1;
-        private Form1 _parentCtrl = null;
         private SendPacketToMobileServer _sendPacketToMobileServer;
-        private SendPacketToChatServer _sendPacketToChatServer;
-        private Hashtable _htFirstLetterVcards;
         private EventHandler _eventHandlerAddCon;
         private VallaZaContextMenu _conMenu;
 
@@ -40,8 +37,6 @@ namespace PelveRex.userControl
             InitializeComponent();
             _form1 = form1;
             _sendPacketToMobileServer = sendPacketToMobileServer;
-            _sendPacketToChatServer = sendPacketToChatServer;
-            _htFirstLetterVcards = htFirstLetterVcards;
             Size = size;
             contactTreeView.Location = new Point(0, 0);
             contactTreeView.ItemHeight = 30;
@@ -85,10 +80,6 @@ namespace PelveRex.userControl
 
         public void SetParentCtrl(Form1 parent)
         {
-            if (parent != null)
-            {
-                _parentCtrl = parent;
-            }
         }
 
         public void freshSize(Size size)
