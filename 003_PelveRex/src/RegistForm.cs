@@ -5,7 +5,8 @@
  * The registration server closes the link after each reply, so ConnectRegServer opens a fresh one
  * through RegistProcess before every request. While a code is awaited the button counts down
  * from the helper's one-second ticks. A successful registration closes the form; the login
- * panel's helper then saves the account and shows RegistSucessForm.
+ * panel's helper then saves the account and shows RegistSucessForm. PwdChangeForm is this form
+ * with another code request type and request.
  */
 using System;
 using System.Drawing;
@@ -24,7 +25,7 @@ namespace PelveRex
         /// <summary>
         /// 获取验证码请求类型: 100注册
         /// </summary>
-        private const byte VALCODE_FLAG_REGIST = 100;
+        protected byte valCodeFlag = 100;
         /// <summary>
         /// 等待验证码回复的最长秒数
         /// </summary>
@@ -37,16 +38,16 @@ namespace PelveRex
         private VallaZaButton btnGetValCode;
         private Label lbValCode;
         private VallaZaTextBox tbValCode;
-        private Label lbPwd;
+        protected Label lbPwd;
         private VallaZaTextBox tbPwd;
         private Label lbPwdAgain;
         private VallaZaTextBox tbPwdAgain;
         private Label lbErrorTip;
-        private VallaZaButton btnRegist;
+        protected VallaZaButton btnRegist;
         private VallaZaButton btnCancel;
 
-        private LoginPanel parent_ = null;
-        private CLoginHelper helper_ = null;
+        protected LoginPanel parent_ = null;
+        protected CLoginHelper helper_ = null;
         private int _waitSeconds = 0;
         /// <summary>
         /// True from sending the registration until its reply, so that a success reported through
@@ -296,7 +297,7 @@ namespace PelveRex
             _waitSeconds = VALCODE_WAIT_SECONDS;
             helper_.Finished = false;
             helper_.SetValCodeTimer();
-            helper_.GetValCode(phone, VALCODE_FLAG_REGIST);
+            helper_.GetValCode(phone, valCodeFlag);
         }
 
         /// <summary>
@@ -332,12 +333,17 @@ namespace PelveRex
             param.Phone = phone;
             param.Password = tbPwd.text;
             param.ValCode = tbValCode.text.Trim();
-            _isRegisting = true;
             btnRegist.Enabled = false;
+            Send(param);
+        }
+
+        protected virtual void Send(LoginParamer param)
+        {
+            _isRegisting = true;
             helper_.Regist(param);
         }
 
-        private void ValCodeTick()
+        protected void ValCodeTick()
         {
             if (InvokeRequired)
             {
@@ -362,7 +368,7 @@ namespace PelveRex
         /// <summary>
         /// Answer to the code request, or, while a registration is pending, its success (101).
         /// </summary>
-        private void AfterGetValCode(bool blSucc)
+        protected void AfterGetValCode(bool blSucc)
         {
             if (InvokeRequired)
             {
@@ -383,7 +389,7 @@ namespace PelveRex
             }
         }
 
-        private void AfterGetResult(bool blSucc)
+        protected void AfterGetResult(bool blSucc)
         {
             if (InvokeRequired)
             {
