@@ -18,7 +18,6 @@ namespace PelveRex
 {
     public class DevicesShowForm : VallaZaBaseForm
     {
-        private System.ComponentModel.IContainer components = null;
         private ConnectMobilePanel connectMobilePanel;
 
         private Form1 _mainForm = null;
@@ -38,15 +37,6 @@ namespace PelveRex
 
             _mainForm = mainForm;
             ShowDevices(connectState);
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -15,7 +15,6 @@ namespace PelveRex
     {
         private int result = 0;
 
-        private System.ComponentModel.IContainer components = null;
         private Label lbTip;
         private CheckBox cbForAll;
         private MelsaRia.RealComControl.RealComButton.RealComButton importBtn;
@@ -37,15 +36,6 @@ namespace PelveRex
         public int getResult()
         {
             return result;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -16,7 +16,6 @@ namespace PelveRex
         private SendPacketToMobileServer _sendPacketToMobileServer;
         private Form1 _mainForm = null;
 
-        private System.ComponentModel.IContainer components = null;
         private Label lbNumber;
         private TextBox tbNumber;
         private Label lbLocation;
@@ -57,15 +56,6 @@ namespace PelveRex
             {
             }
             lbLocation.Text = location ?? "";
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

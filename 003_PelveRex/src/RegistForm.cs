@@ -31,7 +31,6 @@ namespace PelveRex
         /// </summary>
         private const int VALCODE_WAIT_SECONDS = 60;
 
-        private System.ComponentModel.IContainer components = null;
         private Panel plClient;
         private Label lbPhone;
         private VallaZaTextBox tbPhone;
@@ -86,15 +85,6 @@ namespace PelveRex
             helper_.SetRegForm_AfterGetReaultDe += new CLoginHelper.SetRegForm_AfterGetResultDeleg(AfterGetResult);
             helper_.ValCodeEvent += new CLoginHelper.ValCodeDelegate(ValCodeTick);
             Common_s.CurrRegistForm = this;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -15,7 +15,6 @@ namespace PelveRex
 {
     public class RegistSucessForm : VallaZaBaseForm
     {
-        private System.ComponentModel.IContainer components = null;
         private Label lbTitle;
         private Label lbAccount;
         private VallaZaButton btnLogin;
@@ -43,15 +42,6 @@ namespace PelveRex
                 lbAccount.Text = "您的账号：" + param_.Phone + "（" + param_.Account + "）";
             }
             btnLogin.Enabled = (param_ != null);
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -23,7 +23,6 @@ namespace PelveRex
         /// </summary>
         public Form1 form1 = null;
 
-        private System.ComponentModel.IContainer components = null;
         private Label lbTip;
         private Panel plFiles;
         private Label lbNoFileTip;
@@ -43,15 +42,6 @@ namespace PelveRex
             base.FormTitleForeClr = Common_s.FormTitleForeColor;
 
             LoadBackupFiles();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -24,7 +24,6 @@ namespace PelveRex
             "四、网络设置\r\n" +
             "    需要通过代理上网时，点击“网络设置”选择代理类型并填写代理服务器。";
 
-        private System.ComponentModel.IContainer components = null;
         private TextBox tbHelp;
 
         public UsingHelpForm()
@@ -37,15 +36,6 @@ namespace PelveRex
             this.BackColor = Common_s.formBackColor;
             this.BackgroundImage = Common_s.FORM_BACKGROUDIMAGE;
             this.FormTitleForeClr = Common_s.FormTitleForeColor;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -2,7 +2,6 @@
  * The strip a search box puts under its list of results: a grey hint that the Down key walks into
  * the list and Enter takes the highlighted row. The search box sets its width to the list's width.
  */
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -10,21 +9,11 @@ namespace CSearchLib
 {
     public class CSearchEnterResult : UserControl
     {
-        private IContainer components = null;
         private Label lbText;
 
         public CSearchEnterResult()
         {
             InitializeComponent();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

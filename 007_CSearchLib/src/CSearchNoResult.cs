@@ -3,7 +3,6 @@
  * "no result" line. The search box stacks it like a result row, so only its height matters to the
  * caller.
  */
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -11,21 +10,11 @@ namespace CSearchLib
 {
     public class CSearchNoResult : UserControl
     {
-        private IContainer components = null;
         private Label lbText;
 
         public CSearchNoResult()
         {
             InitializeComponent();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

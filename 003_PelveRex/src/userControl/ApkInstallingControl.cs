@@ -14,7 +14,6 @@ namespace PelveRex.userControl
     {
         public ApkInstallControl.APKINFO _apkInfo;
 
-        private System.ComponentModel.IContainer components = null;
         private PictureBox pbApkIcon;
         private Label lbApkName;
         private Label lbApkVersion;
@@ -29,15 +28,6 @@ namespace PelveRex.userControl
             lbApkName.Text = apkInfo.apkName;
             lbApkVersion.Text = apkInfo.apkVersion;
             lbApkSize.Text = apkInfo.apkSize;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -4,7 +4,6 @@
  * with the slot as sender; an empty slot raises nothing.
  */
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -12,7 +11,6 @@ namespace MelsaRia.RealComControl.RealComLabel
 {
     public class BlessingSmsSingleControl : UserControl
     {
-        private IContainer components = null;
         private Label lbContent;
 
         public event EventHandler EventHandlerConfirm;
@@ -20,15 +18,6 @@ namespace MelsaRia.RealComControl.RealComLabel
         public BlessingSmsSingleControl()
         {
             InitializeComponent();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -11,7 +11,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -24,7 +23,6 @@ namespace PelveRex.userControl
     {
         private const string UNKNOWN_REGION = "未知";
 
-        private IContainer components = null;
         private Form1 _form1;
         private SendPacketToMobileServer _sendPacketToMobileServer;
         private EventHandler _eventHandlerAddCon;
@@ -45,15 +43,6 @@ namespace PelveRex.userControl
             contactTreeView.MouseClick += contactTreeView_MouseClick;
             contactTreeView.MouseDoubleClick += contactTreeView_MouseDoubleClick;
             contactTreeView.KeyDown += contactTreeView_KeyDown;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -12,7 +12,6 @@ namespace PelveRex.userControl
 {
     public class LockPanel : CloudRealUserControl
     {
-        private System.ComponentModel.IContainer components = null;
         private Label lbLock;
         private Label lbTip;
         private Label lbAccount;
@@ -24,15 +23,6 @@ namespace PelveRex.userControl
         {
             InitializeComponent();
             form1 = form;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

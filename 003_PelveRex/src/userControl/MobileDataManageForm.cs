@@ -15,7 +15,6 @@ namespace PelveRex.userControl
 {
     public class MobileDataManageForm : VallaZaBaseForm
     {
-        private System.ComponentModel.IContainer components = null;
         private MobileDataInfoControl mobileDataInfoControl;
 
         private Form1 form1 = null;
@@ -35,15 +34,6 @@ namespace PelveRex.userControl
             mobileDataInfoControl.RestoreBtnClickHandler = new EventHandler(restore_Click);
             mobileDataInfoControl.InstallApkEventHandler = new EventHandler(installApk_Click);
             mobileDataInfoControl.SelectDeviceEventHandler = new EventHandler(selectDevice_Click);
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -13,7 +13,6 @@
  */
 using System;
 using System.Collections;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using MelsaRia.RealComControl.RealComContextMenu;
@@ -22,8 +21,6 @@ namespace PelveRex.userControl
 {
     public class NewMenuControl : CloudRealUserControl
     {
-        private IContainer components = null;
-
         private const int TAB_HEIGHT = 33;
         private const int SUB_HEIGHT = 27;
 
@@ -68,15 +65,6 @@ namespace PelveRex.userControl
             InitializeComponent(width);
             freshSizeChanged(width);
             SelectedState = 1;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent(int width)

@@ -16,7 +16,6 @@ namespace PelveRex.userControl
 {
     public class SoundSetControl : UserControl
     {
-        private System.ComponentModel.IContainer components = null;
         private Label lbCaption;
         private CheckBox cbSilent;
         private CheckBox cbOnline;
@@ -55,15 +54,6 @@ namespace PelveRex.userControl
                 }
             }
             ApplySilent();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -12,7 +12,6 @@ namespace PelveRex.userControl.setting
 {
     public class NoticSetControl : UserControl
     {
-        private System.ComponentModel.IContainer components = null;
         private Label lbCaption;
         private CheckBox cbSendSmsNotice;
 
@@ -30,15 +29,6 @@ namespace PelveRex.userControl.setting
             InitializeComponent();
             ini = iniclass;
             cbSendSmsNotice.Checked = (ini == null) || ini.IniReadValue("NoticeSet", "SendSMS_Notice") != "0";
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

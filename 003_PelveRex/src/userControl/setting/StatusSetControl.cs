@@ -11,7 +11,6 @@ namespace PelveRex.userControl.setting
 {
     public class StatusSetControl : UserControl
     {
-        private System.ComponentModel.IContainer components = null;
         private Label lbCaption;
 
         private EventHandler _eventHandlerControlsValueChanged;
@@ -25,15 +24,6 @@ namespace PelveRex.userControl.setting
         public StatusSetControl(INIClass iniclass)
         {
             InitializeComponent();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
