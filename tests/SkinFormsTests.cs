@@ -44,7 +44,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ExceptionTipShowsTheMessageAndCloseButtonEndsIt()
+        public void ExceptionTipShowsTheMessageAndCloseButtonEndsTheProgram()
         {
             OnUiThread(() =>
             {
@@ -56,8 +56,12 @@ namespace Tests
                     messageShown = f.Controls.Cast<Control>().Any(c => c.Text == "配置文件错误!");
                     Click(f, "btn_close");
                 });
-                // returns only once the modal tip is closed
-                new VallaZaExceptionHandle("配置文件错误!").showTipForm();
+                // Inside the program's message loop, as the program would call it: Application.Exit then ends this
+                // loop (OnUiThread fails if it doesn't). Outside a loop, its quit message would stay queued for
+                // whichever thread first opened a window, and end that thread's next modal dialog at once.
+                Form program = new Form();
+                program.Shown += (s, e) => new VallaZaExceptionHandle("配置文件错误!").showTipForm();
+                Application.Run(program);
                 Assert.Equal("提示", title);
                 Assert.True(messageShown);
             });

@@ -283,25 +283,17 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(1, 2, new[] { "新人" })]                 // skip: asked again at the next duplicate
-        [InlineData(2, 1, new[] { "新人" })]                 // skip all later duplicates
-        [InlineData(3, 2, new[] { "新人", "张三", "李四" })]  // import anyway
-        [InlineData(4, 1, new[] { "新人", "张三", "李四" })]  // import all later duplicates
-        public void EachDuplicateChoiceDecidesWhatTheImportSendsAndWhetherItAsksAgain(int choice, int expectedPrompts, string[] expectedSent)
+        [InlineData(1, 2, new[] { "新人" }, false)]                 // skip: asked again at the next duplicate
+        [InlineData(2, 1, new[] { "新人" }, false)]                 // skip all later duplicates
+        [InlineData(3, 2, new[] { "新人", "张三", "李四" }, false)]  // import anyway
+        [InlineData(4, 1, new[] { "新人", "张三", "李四" }, false)]  // import all later duplicates
+        [InlineData(-1, 1, new[] { "新人" }, true)]                 // stop: the window closes
+        public void EachDuplicateChoiceDecidesWhatTheImportSendsAndWhetherItAsksAgain(int choice, int expectedPrompts, string[] expectedSent, bool expectedClosed)
         {
             Import(choice, out int prompts, out string[] sent, out bool closed);
             Assert.Equal(expectedPrompts, prompts);
             Assert.Equal(expectedSent, sent);
-            Assert.False(closed);
-        }
-
-        [Fact]
-        public void StoppingAtADuplicateSendsNoDuplicateAndAsksNoMore()
-        {
-            // (the window's Close right after the modal prompt is sometimes not acted on under Mono)
-            Import(-1, out int prompts, out string[] sent, out bool closed);
-            Assert.Equal(1, prompts);
-            Assert.Equal(new[] { "新人" }, sent);
+            Assert.Equal(expectedClosed, closed);
         }
 
         [Fact]
