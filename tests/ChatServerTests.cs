@@ -144,6 +144,7 @@ namespace Tests
             ChatBarChatLogDBOperator db = new ChatBarChatLogDBOperator(uid);
             Assert.True(db.SaveLogService(new ChatBarChatLog { BarId = 1001, MsgType = 1, Content = "周六见", SenderId = 10002, SenderNickname = "李四", SendTime = 1700000000, IsSelfSend = false }));
             ArrayList logs = new ChatBarChatLogDBOperator(uid).GetAllChatLogService("1001");
+            Directory.Delete(Path.Combine(System.Windows.Forms.Application.StartupPath, "Users", uid), true);
             ChatBarChatLog log = Assert.IsType<ChatBarChatLog>(Assert.Single(logs));
             Assert.Equal("周六见", log.Content);
             Assert.Equal(10002, log.SenderId);

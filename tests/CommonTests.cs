@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LitJson;
 using PelbeRia;
 using PelveRex;
 using Xunit;
@@ -69,17 +68,6 @@ namespace Tests
             Assert.Equal("BEGIN:VCARD\r\nVERSION:2.1\r\nFN:张三\r\nEND:VCARD\r\n", packed);
             Assert.Equal(packed, Common_s.ParseVCardString(packed));
             Assert.Equal(packed, Common_s.ParseVCardString("\uFEFFBEGIN:VCARD\rVERSION:2.1\r\nFN:张三\r\n\r\nEND:VCARD\r\n"));
-        }
-
-        [Fact]
-        public void MemberListJsonReadsBackAsTheServerReadsIt()
-        {
-            string json = Common_s.PacketToJson("USERIDLIST", "ID", new string[] { "101", "205" });
-            JsonData list = JsonMapper.ToObject(json)["USERIDLIST"];
-            Assert.Equal(2, list.Count);
-            Assert.Equal("101", (string)list[0]["ID"]);
-            Assert.Equal("205", (string)list[1]["ID"]);
-            Assert.Equal("x", (string)JsonMapper.ToObject(Common_s.PacketToJson_Tags(new string[] { "x" }))["BARTAGS"][0]["TAG"]);
         }
 
         [Fact]

@@ -78,8 +78,10 @@ namespace Tests
                 Assert.True(ok.isSelectedOK);
 
                 VallaZaConfirmForm closed = new VallaZaConfirmForm("确认删除此聊天记录？");
-                WhenShown<VallaZaConfirmForm>(f => Click(f, "btn_close"));
+                bool shown = false;
+                WhenShown<VallaZaConfirmForm>(f => { shown = true; Click(f, "btn_close"); });
                 closed.ShowDialog();
+                Assert.True(shown);
                 Assert.False(closed.isSelectedOK);
             });
         }

@@ -108,11 +108,13 @@ namespace Tests
             return new vCard(new StringReader("BEGIN:VCARD\r\nVERSION:2.1\r\nFN:" + name + "\r\nTEL;CELL:" + phone + "\r\nEND:VCARD\r\n"));
         }
 
-        /// <summary>Backs up 2 contacts, 12 SMS and 1 call log as BackupForm does and opens the zip in RestoringForm.</summary>
-        private static RestoringForm BackupAndOpen()
+        [Fact]
+        public void ABackupIsListedByTheRestoreWindowWithItsCountsAndRestoredToThePhone()
         {
+            // backs up 2 contacts, 12 SMS and 1 call log as BackupForm does
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
+            string config = Helper.ConfigFilePath;
             Helper.ConfigFilePath = Path.Combine(dir, "AssistantConfig.xml");
             File.Copy(Path.Combine(Application.StartupPath, "AssistantConfig.xml"), Helper.ConfigFilePath);
             Helper.isStopBackup = false;
@@ -133,53 +135,37 @@ namespace Tests
             RestoringForm form = new RestoringForm(dir + "\\phone1.zip");
             form.Show();
             Helper.isStopRestore = false;
-            return form;
-        }
+            List<string> items = ((Control)Field(form, "panel2")).Controls.OfType<VallaZaCheckBox>().Select(c => c.Texts).ToList();
+            Assert.Equal(new[] { "联系人(2)", "短信(12)", "通话记录(1)" }, items);
 
-        [Fact]
-        public void ABackupIsListedByTheRestoreWindowWithItsCounts()
-        {
-            RestoringForm form = BackupAndOpen();
-            try
-            {
-                List<string> items = ((Control)Field(form, "panel2")).Controls.OfType<VallaZaCheckBox>().Select(c => c.Texts).ToList();
-                Assert.Equal(new[] { "联系人(2)", "短信(12)", "通话记录(1)" }, items);
-            }
-            finally
-            {
-                form.Close();
-            }
-        }
-
-        [Fact]
-        public void ARestoreSendsTheBackedUpItemsBackToThePhone()
-        {
-            RestoringForm form = BackupAndOpen();
+            List<CFusionPacket> frames;
             using (ListeningPhone phone = new ListeningPhone())
             {
                 ((BackupLogic)Field(form, "logic")).Restore(true, true, true, (string)Field(form, "vcfFilePath"), phone.Mobile);
-                List<CFusionPacket> frames = phone.Frames();
-                form.Close();
-
-                string[] cards = frames.Where(f => f.PacketType == 1003).Select(f => f.GetField(1).GetStringVal()).ToArray();
-                Assert.Equal(2, cards.Length);
-                Assert.Contains(cards, c => c.Contains("张三") && c.Contains("13800000001"));
-                Assert.Contains(cards, c => c.Contains("李四"));
-
-                // SMS go in batches of ten, in the phone's own list format
-                JsonData[] smsBatches = frames.Where(f => f.PacketType == 3500).Select(f => JsonMapper.ToObject(f.GetField(1).GetStringVal())["MSGS"]).ToArray();
-                Assert.Equal(new[] { 10, 2 }, smsBatches.Select(b => b.Count).ToArray());
-                List<string> bodies = smsBatches.SelectMany(b => b.Cast<JsonData>()).Select(m => (string)m["BODY"]).ToList();
-                bodies.Sort(StringComparer.Ordinal);
-                List<string> expected = Enumerable.Range(1, 12).Select(i => "短信" + i).ToList();
-                expected.Sort(StringComparer.Ordinal);
-                Assert.Equal(expected, bodies);
-
-                JsonData call = JsonMapper.ToObject(frames.Single(f => f.PacketType == 3502).GetField(1).GetStringVal())["CALLLOGS"][0];
-                Assert.Equal("13800000002", (string)call["ADR"]);
-                Assert.Equal(35, (int)call["TIME_LENGTH"]);
-                Assert.Equal(4, (int)call["TYPE"]);
+                frames = phone.Frames();
             }
+            form.Close();
+            Helper.ConfigFilePath = config;
+            Directory.Delete(dir, true);
+
+            string[] cards = frames.Where(f => f.PacketType == 1003).Select(f => f.GetField(1).GetStringVal()).ToArray();
+            Assert.Equal(2, cards.Length);
+            Assert.Contains(cards, c => c.Contains("张三") && c.Contains("13800000001"));
+            Assert.Contains(cards, c => c.Contains("李四"));
+
+            // SMS go in batches of ten, in the phone's own list format
+            JsonData[] smsBatches = frames.Where(f => f.PacketType == 3500).Select(f => JsonMapper.ToObject(f.GetField(1).GetStringVal())["MSGS"]).ToArray();
+            Assert.Equal(new[] { 10, 2 }, smsBatches.Select(b => b.Count).ToArray());
+            List<string> bodies = smsBatches.SelectMany(b => b.Cast<JsonData>()).Select(m => (string)m["BODY"]).ToList();
+            bodies.Sort(StringComparer.Ordinal);
+            List<string> expected = Enumerable.Range(1, 12).Select(i => "短信" + i).ToList();
+            expected.Sort(StringComparer.Ordinal);
+            Assert.Equal(expected, bodies);
+
+            JsonData call = JsonMapper.ToObject(frames.Single(f => f.PacketType == 3502).GetField(1).GetStringVal())["CALLLOGS"][0];
+            Assert.Equal("13800000002", (string)call["ADR"]);
+            Assert.Equal(35, (int)call["TIME_LENGTH"]);
+            Assert.Equal(4, (int)call["TYPE"]);
         }
 
         [Fact]
