@@ -12,40 +12,29 @@ namespace Tests
     // invite and settings logic put on the wire.
     public class ChatBarTests
     {
-        [Fact]
-        public void BarNameIsRequiredAndShort()
+        delegate bool Check<T>(T value, ref string err);
+
+        // A value passes quietly, or fails with a text for the user.
+        static bool Passes<T>(Check<T> check, T value)
         {
             string err = "";
-            Assert.True(ChatBarCheckHelp.CheckChatBarName("周末登山", ref err));
-            Assert.False(ChatBarCheckHelp.CheckChatBarName("  ", ref err));
-            Assert.NotEqual("", err);
+            bool ok = check(value, ref err);
+            Assert.Equal(ok, err == "");
+            return ok;
         }
 
         [Fact]
-        public void BarAboutMayBeEmptyButNotLong()
+        public void BarFieldsAreCheckedBeforeSending()
         {
-            string err = "";
-            Assert.True(ChatBarCheckHelp.CheckChatBarAbout("", ref err));
-            Assert.False(ChatBarCheckHelp.CheckChatBarAbout(new string('a', 101), ref err));
-            Assert.NotEqual("", err);
-        }
-
-        [Fact]
-        public void BarRemarkMayBeEmptyButNotLong()
-        {
-            string err = "";
-            Assert.True(ChatBarCheckHelp.CheckChatBarRemark("", ref err));
-            Assert.False(ChatBarCheckHelp.CheckChatBarRemark(new string('a', 21), ref err));
-            Assert.NotEqual("", err);
-        }
-
-        [Fact]
-        public void BarNeedsOneToFiveTags()
-        {
-            string err = "";
-            Assert.True(ChatBarCheckHelp.CheckChatBarTags(new[] { "足球", "80后" }, ref err));
-            Assert.False(ChatBarCheckHelp.CheckChatBarTags(new string[0], ref err));
-            Assert.NotEqual("", err);
+            // name required, about up to 100 and remark up to 20 characters (both may be empty), one to five tags
+            Assert.True(Passes<string>(ChatBarCheckHelp.CheckChatBarName, "周末登山"));
+            Assert.False(Passes<string>(ChatBarCheckHelp.CheckChatBarName, "  "));
+            Assert.True(Passes<string>(ChatBarCheckHelp.CheckChatBarAbout, ""));
+            Assert.False(Passes<string>(ChatBarCheckHelp.CheckChatBarAbout, new string('a', 101)));
+            Assert.True(Passes<string>(ChatBarCheckHelp.CheckChatBarRemark, ""));
+            Assert.False(Passes<string>(ChatBarCheckHelp.CheckChatBarRemark, new string('a', 21)));
+            Assert.True(Passes<string[]>(ChatBarCheckHelp.CheckChatBarTags, new[] { "足球", "80后" }));
+            Assert.False(Passes<string[]>(ChatBarCheckHelp.CheckChatBarTags, new string[0]));
         }
 
         // A chat-server connection whose far end the test reads.

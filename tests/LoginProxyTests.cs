@@ -79,7 +79,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ConnectsThroughSocks5ProxyWithLogin()
+        public void Socks5ProxyRelaysForTheRightLoginAndRefusesAWrongOne()
         {
             TcpListener target = new TcpListener(IPAddress.Loopback, 0);
             target.Start();
@@ -106,15 +106,9 @@ namespace Tests
 
             Assert.Equal("re:ping", Encoding.ASCII.GetString(reply, 0, got));
             Assert.Null(socket);
-        }
 
-        [Fact]
-        public void Socks5ProxyRefusingTheLoginThrows()
-        {
-            int proxyPort = StartSocks5Proxy("user", "secret");
-            ProxyInfo info = new ProxyInfo { Type = (short)ProxyInfo.ProxyType.SOCKS5, ProxyAddress = "127.0.0.1", ProxyPort = proxyPort,
-                User = "user", Pwd = "wrong", Address = "127.0.0.1", Port = 1 };
-
+            info.ProxyPort = StartSocks5Proxy("user", "secret");
+            info.Pwd = "wrong";
             Assert.ThrowsAny<SocketException>(() => new ProxySocket(info).GetProxySocket());
         }
 
