@@ -40,24 +40,13 @@ namespace Tests
         // A chat-server connection whose far end the test reads.
         static SendPacketToChatServer Connect(out Socket far)
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            Socket near = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            near.Connect((IPEndPoint)listener.LocalEndpoint);
-            far = listener.AcceptSocket();
-            listener.Stop();
-            return new SendPacketToChatServer(near, new Hashtable(), true);
+            return new SendPacketToChatServer(TestNet.Pair(out far), new Hashtable(), true);
         }
 
         static CFusionPacket Receive(Socket far)
         {
-            byte[] buf = new byte[10240];
-            far.ReceiveTimeout = 5000;
-            int n = far.Receive(buf);
-            byte[] data = new byte[n];
-            System.Array.Copy(buf, data, n);
-            CFusionPacket packet = new CFusionPacket();
-            Assert.True(packet.ReadFromBuffer(data));
+            CFusionPacket packet = TestNet.ReadFrame(far);
+            Assert.NotNull(packet);
             return packet;
         }
 

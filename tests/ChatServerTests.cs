@@ -46,29 +46,13 @@ namespace Tests
             public int Id;
         }
 
+        // The next frame of the given type, or the error reply (type 0) in its place.
         static CFusionPacket Read(Socket sock, short type)
         {
-            sock.ReceiveTimeout = 5000;
-            while (true)
-            {
-                byte[] head = ReadExact(sock, 9, null);
-                int len = (head[5] << 24) | (head[6] << 16) | (head[7] << 8) | head[8];
-                CFusionPacket p = new CFusionPacket();
-                Assert.True(p.ReadFromBuffer(ReadExact(sock, len, head)));
+            for (CFusionPacket p; (p = TestNet.ReadFrame(sock)) != null;)
                 if (p.PacketType == type || p.PacketType == 0)
                     return p;
-            }
-        }
-
-        static byte[] ReadExact(Socket sock, int n, byte[] prefix)
-        {
-            int start = prefix == null ? 0 : prefix.Length;
-            byte[] buf = new byte[start + n];
-            if (prefix != null)
-                prefix.CopyTo(buf, 0);
-            for (int got = 0; got < n; )
-                got += sock.Receive(buf, start + got, n - got, SocketFlags.None);
-            return buf;
+            throw new TimeoutException("no frame " + type);
         }
 
         // As the program logs in: CLoginHelper sends the phone (200), Form1 hashes the challenge
@@ -77,6 +61,7 @@ namespace Tests
         {
             Client c = new Client { Sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp) };
             c.Sock.Connect("127.0.0.1", chatPort);
+            c.Sock.ReceiveTimeout = 5000;
             c.Sender = new SendPacketToChatServer(c.Sock, new Hashtable(), true);
             new CLoginHelper(c.Sender).LoginServer(new LoginParamer { Phone = phone, Password = password });
             string challenge = Read(c.Sock, 201).GetField(1).GetStringVal();

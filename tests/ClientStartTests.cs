@@ -70,7 +70,7 @@ namespace Tests
                 try
                 {
                     form = new Form1("");
-                    form.androidConnectPort = FreePort();   // the local end of adb's forward
+                    form.androidConnectPort = TestNet.FreePort();   // the local end of adb's forward
                     form.Show();
                     body(form);
                 }
@@ -87,15 +87,6 @@ namespace Tests
             Assert.True(t.Join(60000), "the client did not finish");
             if (error != null)
                 throw error;
-        }
-
-        static int FreePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
 
         /// <summary>Pumps the message loop until done holds, for at most the given seconds.</summary>

@@ -21,59 +21,6 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The phone's end of the link: a socket the test listens on, and the frames that reach it.</summary>
-    public class ListeningPhone : IDisposable
-    {
-        private readonly Socket phone;
-        public readonly SendPacketToMobileServer Mobile;
-
-        public ListeningPhone()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            Socket client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
-            phone = listener.AcceptSocket();
-            listener.Stop();
-            phone.ReceiveTimeout = 1500;
-            Mobile = new SendPacketToMobileServer(client, new Hashtable(), true);
-        }
-
-        /// <summary>Every frame received until the link stays quiet.</summary>
-        public List<CFusionPacket> Frames()
-        {
-            List<CFusionPacket> frames = new List<CFusionPacket>();
-            for (byte[] head; (head = Read(9)) != null;)
-            {
-                int size = BitConverter.ToInt32(head.Skip(5).Reverse().ToArray(), 0);
-                CFusionPacket packet = new CFusionPacket();
-                Assert.True(packet.ReadFromBuffer(head.Concat(Read(size)).ToArray()));
-                frames.Add(packet);
-            }
-            return frames;
-        }
-
-        private byte[] Read(int count)
-        {
-            byte[] buffer = new byte[count];
-            try
-            {
-                for (int got = 0; got < count; got += phone.Receive(buffer, got, count - got, SocketFlags.None)) { }
-            }
-            catch (SocketException)
-            {
-                return null;
-            }
-            return buffer;
-        }
-
-        public void Dispose()
-        {
-            Mobile.MoblieServerSocket.Close();
-            phone.Close();
-        }
-    }
-
     public class WindowsPart1Tests
     {
         private static INIClass NewIni(string content, out string dir)
