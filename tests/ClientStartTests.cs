@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
+using CSearchLib;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -112,19 +115,55 @@ namespace Tests
             });
         }
 
+        static void LogIn(Form1 form)
+        {
+            Assert.True(PumpUntil(() => form.loginPanel != null && form.loginPanel.Visible));
+            form.loginPanel.FillText(new LoginParamer { Phone = "13800000001", Password = "111111", BRember = true, Status = 1 });
+            ((Button)form.loginPanel.Controls.Find("loginButton", true).Single()).PerformClick();
+        }
+
         [Fact]
         public void AMemberLoginOpensTheMainViewWithThePhonesContacts()
         {
             RunClient(form =>
             {
-                Assert.True(PumpUntil(() => form.loginPanel != null && form.loginPanel.Visible));
-                form.loginPanel.FillText(new LoginParamer { Phone = "13800000001", Password = "111111", BRember = true, Status = 1 });
-                ((Button)form.loginPanel.Controls.Find("loginButton", true).Single()).PerformClick();
-
+                LogIn(form);
                 Assert.True(PumpUntil(() => form.isLoginSuccessed && form.top != null && form.top.Visible && form.HtVcards.Count == 4),
                     "main view with the phone's 4 contacts; login " + form.isLoginSuccessed + ", contacts " + form.HtVcards.Count);
                 Assert.DoesNotContain(form.loginPanel, form.Controls.Cast<Control>());
                 Assert.Contains("张三", form.HtVcards.Values.Cast<vCard>().Select(c => c.FormattedName));
+            });
+        }
+
+        [Fact]
+        public void AKeywordSearchListsThePhonesMessagesHoldingItNewestFirstAndOpensTheChatOfThePickedOne()
+        {
+            RunClient(form =>
+            {
+                LogIn(form);
+                Assert.True(PumpUntil(() => form.messageSearchTextBox != null && form.htMessages.Count == 5), "the phone's 5 messages");
+                // the message tab shows the search box
+                typeof(Form1).GetMethod("messagePictureBox_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                // 5 "明天的会改到下午三点" is newer than 2 "好的，七点见"
+                List<CSingleMessageResult> rows = WindowsPart2Tests.SearchRows(form.messageSearchTextBox, "点");
+                Assert.Equal(new[] { 5, 2 }, rows.Select(r => r.SmsMessage.ID).ToArray());
+
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(rows[1], new object[] { new KeyEventArgs(Keys.Enter) });
+                Assert.True(PumpUntil(() => Application.OpenForms.OfType<ChatForm>().Any(), 10), "no chat window");
+                ChatForm chat = Application.OpenForms.OfType<ChatForm>().Single();
+                Assert.Equal("13800000002", typeof(ChatForm).GetField("_contactPhoneNum", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat));
+                chat.Close();
+
+                // more hits than a page of 8 get a pager; a word in no message gets the no-result row
+                for (int i = 0; i < 10; i++)
+                    form.htMessages.Add("v" + i, new SMSMessage { ID = 100 + i, ADR = "10690000", BODY = "验证码" + i, DATE = (1797600000000 + i).ToString(), TYPE = 11 });
+                Assert.Equal(8, WindowsPart2Tests.SearchRows(form.messageSearchTextBox, "验证码").Count);
+                CSinglePage pager = (CSinglePage)WindowsPart2Tests.Field(form.messageSearchTextBox, "page_");
+                Assert.Equal(2, pager.TotalPage);
+                typeof(CSinglePage).GetMethod("picAfter_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pager, new object[] { null, EventArgs.Empty });
+                Assert.Equal(new[] { 101, 100 }, ((Control)WindowsPart2Tests.Field(form.messageSearchTextBox, "cSearchGroup")).Controls.Cast<CSingleMessageResult>().Select(r => r.SmsMessage.ID).ToArray());
+                Assert.Empty(WindowsPart2Tests.SearchRows(form.messageSearchTextBox, "没有的字"));
+                Assert.IsType<CSearchNoResult>(((Control)WindowsPart2Tests.Field(form.messageSearchTextBox, "cSearchGroup")).Controls[0]);
             });
         }
     }

@@ -12,7 +12,7 @@ namespace Tests
     // Skinned base form and its dialogs, opened for real (DISPLAY must name a running X server).
     public class SkinFormsTests
     {
-        static void OnUiThread(Action body)
+        internal static void OnUiThread(Action body)
         {
             Exception error = null;
             Thread t = new Thread(() => { try { body(); } catch (Exception e) { error = e; } });
@@ -24,7 +24,7 @@ namespace Tests
         }
 
         // Runs act on the first visible form of type T once the message loop shows it.
-        static void WhenShown<T>(Action<T> act) where T : Form
+        internal static void WhenShown<T>(Action<T> act) where T : Form
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += delegate

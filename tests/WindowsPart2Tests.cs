@@ -5,8 +5,10 @@ using System.IO;
 using System.Linq;
 using System.Drawing;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using CSearchLib;
+using MelsaRia.RealComControl.RealComContextMenu;
 using MelsaRia.RealComControl.RealComLabel;
 using PelbeRia;
 using PelveRex;
@@ -19,7 +21,7 @@ namespace Tests
 {
     public class WindowsPart2Tests
     {
-        private static object Field(object o, string name)
+        internal static object Field(object o, string name)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
             {
@@ -41,56 +43,16 @@ namespace Tests
             return sms;
         }
 
-        private static List<CSingleMessageResult> SearchRows(CMessageSearch box, string text)
+        internal static List<CSingleMessageResult> SearchRows(CMessageSearch box, string text)
         {
-            TextBox txt = (TextBox)Field(box, "txtSearch");
-            txt.Visible = true;
-            txt.Text = text;
+            // the user clicks the hint to get the text box, types and clicks the search picture
+            Raise((Control)Field(box, "_searchTipLabel"), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+            ((TextBox)Field(box, "txtSearch")).Text = text;
             typeof(CMessageSearch).GetMethod("picSearch_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { null, EventArgs.Empty });
             List<CSingleMessageResult> rows = new List<CSingleMessageResult>();
             foreach (Control c in ((Control)Field(box, "cSearchGroup")).Controls)
                 if (c is CSingleMessageResult) rows.Add((CSingleMessageResult)c);
             return rows;
-        }
-
-        [Fact]
-        public void MessageSearchListsTheTextsHoldingTheWordNewestFirstAndHandsOnThePick()
-        {
-            Hashtable htMessages = new Hashtable();
-            htMessages.Add("1", Sms(1, "明天开会", 1000));
-            htMessages.Add("2", Sms(2, "晚上吃饭", 3000));
-            htMessages.Add("3", Sms(3, "开会改到后天", 2000));
-            CMessageSearch box = new CMessageSearch();
-            box.InitParam(htMessages);
-            SMSMessage shown = null;
-            box.OnMessageShowed += new CMessageSearch.MessageShowedEventHandler(s => shown = s);
-
-            List<CSingleMessageResult> rows = SearchRows(box, "开会");
-            Assert.Equal(new[] { 3, 1 }, rows.ConvertAll(r => r.SmsMessage.ID).ToArray());
-
-            Raise(rows[1], "OnKeyDown", new KeyEventArgs(Keys.Enter));
-            Assert.Same(htMessages["1"], shown);
-            Assert.False(((Control)Field(box, "palFill")).Visible);
-        }
-
-        [Fact]
-        public void MessageSearchPagesLongListsAndSaysWhenNothingMatches()
-        {
-            Hashtable htMessages = new Hashtable();
-            for (int i = 0; i < 10; i++) htMessages.Add(i, Sms(i, "验证码" + i, 1000 + i));
-            CMessageSearch box = new CMessageSearch();
-            box.InitParam(htMessages);
-
-            Assert.Equal(8, SearchRows(box, "验证码").Count);
-            CSinglePage pager = (CSinglePage)Field(box, "page_");
-            Assert.Equal(2, pager.TotalPage);
-            typeof(CSinglePage).GetMethod("picAfter_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pager, new object[] { null, EventArgs.Empty });
-            List<CSingleMessageResult> rows = new List<CSingleMessageResult>();
-            foreach (Control c in ((Control)Field(box, "cSearchGroup")).Controls) rows.Add((CSingleMessageResult)c);
-            Assert.Equal(new[] { 1, 0 }, rows.ConvertAll(r => r.SmsMessage.ID).ToArray());
-
-            Assert.Empty(SearchRows(box, "没有的字"));
-            Assert.IsType<CSearchNoResult>(((Control)Field(box, "cSearchGroup")).Controls[0]);
         }
 
         [Fact]
@@ -296,22 +258,47 @@ namespace Tests
             Assert.Equal(expectedClosed, closed);
         }
 
+        private static RealComToolStripMenuItem Item(ToolStripItem entry, string name)
+        {
+            return ((ToolStripMenuItem)entry).DropDown.Items.OfType<RealComToolStripMenuItem>().Single(i => i.Name == name);
+        }
+
         [Fact]
-        public void ANumberTakenFromAnSmsIsDialledThroughThePhoneLink()
+        public void TheNumbersOfAnSmsAreOfferedAndTheChosenOneIsDialledThroughThePhoneLink()
         {
             using (ListeningPhone phone = new ListeningPhone())
             {
-                PNumberForm form = new PNumberForm("13800000001(广东广州)", phone.Mobile);
-                Assert.Equal("13800000001", ((TextBox)Field(form, "tbNumber")).Text);
-                Assert.Equal("广东广州", ((Label)Field(form, "lbLocation")).Text);
-                bool closed = false;
-                form.FormClosed += (s, e) => closed = true;
-                form.Show();
-                ((Button)Field(form, "callBtn")).PerformClick();
+                SkinFormsTests.OnUiThread(() =>
+                {
+                    // the message panel as the main window holds it, the phone linked locally, one number in the phone book
+                    Form1 main = (Form1)FormatterServices.GetUninitializedObject(typeof(Form1));
+                    typeof(Form1).GetField("isLocalConnect_", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+                    SendPacketToMobileServer mobile = phone.Mobile;
+                    MessagePanelControl panel = new MessagePanelControl(ref mobile, null, new Panel { Size = new Size(392, 500) }, new Hashtable(), new Hashtable(), new Hashtable(), main);
+                    panel.HtPhoneNums = new Hashtable { { "13800138000", "张三" } };
+                    MethodInfo extract = typeof(MessagePanelControl).GetMethod("addExtractNumItemSubMenu", BindingFlags.Instance | BindingFlags.NonPublic);
+
+                    // "提取号码": each number of the body and the sender once, the ones in the phone book not to be saved again
+                    RealComToolStripMenuItem numbers = new RealComToolStripMenuItem();
+                    extract.Invoke(panel, new object[] { numbers, new SMSMessage { BODY = "回复1确认，call 13800138000 or 010-62345678, again 13800138000", ADR = "10086" } });
+                    List<ToolStripItem> entries = numbers.DropDown.Items.Cast<ToolStripItem>().ToList();
+                    Assert.Equal(new[] { "13800138000", "01062345678", "10086" }, entries.Select(i => i.Text).ToArray());
+                    Assert.False(Item(entries[0], "addContactItem").Enabled);
+                    Assert.True(Item(entries[1], "addContactItem").Enabled && Item(entries[1], "makeCallItem").Enabled);
+                    RealComToolStripMenuItem none = new RealComToolStripMenuItem();
+                    extract.Invoke(panel, new object[] { none, new SMSMessage { BODY = "你好", ADR = "" } });
+                    Assert.False(none.Enabled);
+
+                    // pointing at a number, then "呼叫", opens the dialling window on it; its call button dials
+                    string shown = null;
+                    SkinFormsTests.WhenShown<PNumberForm>(f => { shown = ((TextBox)Field(f, "tbNumber")).Text; ((Button)Field(f, "callBtn")).PerformClick(); });
+                    ((RealComToolStripMenuItem)entries[1]).EventHandlerMouseEnter(entries[1], EventArgs.Empty);
+                    Item(entries[1], "makeCallItem").PerformClick();
+                    Assert.Equal("01062345678", shown);
+                });
                 CFusionPacket call = phone.Frames().Single();
                 Assert.Equal(4000, call.PacketType);
-                Assert.Equal("13800000001", call.GetField(1).GetStringVal());
-                Assert.True(closed);
+                Assert.Equal("01062345678", call.GetField(1).GetStringVal());
             }
         }
     }
