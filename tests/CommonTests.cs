@@ -1,6 +1,17 @@
-using System.Collections.Generic;
+// The checks, number extraction, vCard packing and reply texts of Common_s, through the windows
+// that use them: the invite list, the SMS receiver box, the contact editor's send and the
+// registration reply.
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using LoginBusiness;
+using MelsaRia.VallaZaControl.VallaZaCheckBox;
 using PelbeRia;
 using PelveRex;
+using VallaZaVcard;
 using Xunit;
 
 namespace Tests
@@ -8,27 +19,15 @@ namespace Tests
     public class CommonTests
     {
         [Fact]
-        public void PacketWithEveryFieldKindOfTheSendersReadsBackFieldByField()
+        public void PacketFieldsOfEveryKindReadBackAndGoOnTheWireAsTheServerReadsThem()
         {
-            // the kinds sendPacketWebchartMsg and sendPacketLoginInit put in: byte, int, byte[], long, string, short
+            // the phone's storage sizes come as longs; the link and chat tests cover the other kinds
             CFusionPacket sent = new CFusionPacket(500);
-            sent.SetField(new CFusionField(1, (byte)7));
-            sent.SetField(new CFusionField(2, -123456));
-            sent.SetField(new CFusionField(3, new byte[] { 1, 2, 3, 250 }, 4));
             sent.SetField(new CFusionField(4, 1234567890123L));
-            sent.SetField(new CFusionField(5, "13800138000 你好"));
             sent.SetField(new CFusionField(6, (short)-2));
-            byte[] buf = sent.WriteToBuffer(1024);
-
             CFusionPacket read = new CFusionPacket();
-            Assert.True(read.ReadFromBuffer(buf));
-            Assert.Equal(500, read.PacketType);
-            Assert.Equal(sent.TranId, read.TranId);
-            Assert.Equal(7, read.GetField(1).GetByteVal());
-            Assert.Equal(-123456, read.GetField(2).GetIntVal());
-            Assert.Equal(new byte[] { 1, 2, 3, 250 }, read.GetField(3).GetByteArray());
+            Assert.True(read.ReadFromBuffer(sent.WriteToBuffer(1024)));
             Assert.Equal(1234567890123L, read.GetField(4).GetLongLongVal());
-            Assert.Equal("13800138000 你好", read.GetField(5).GetStringVal());
             Assert.Equal(-2, read.GetField(6).GetShortVal());
             Assert.Null(read.GetField(7));
 
@@ -39,43 +38,83 @@ namespace Tests
             Assert.Equal(new byte[] { 2, 0, 30, (byte)(request.TranId >> 8), (byte)request.TranId, 0, 0, 0, 7, 0, 1, 0, 0, 0, 1, 3 }, wire);
         }
 
-        [Fact]
-        public void PhoneNumberChecksTellMobileFromDialableNumbers()
+        private static vCard Card(string id, string name, params string[] phones)
         {
-            Assert.True(Common_s.CheckIsPhoneNum("13800138000"));
-            Assert.True(Common_s.CheckIsPhoneNum("+86 138-0013-8000"));
-            Assert.False(Common_s.CheckIsPhoneNum("10086"));
-            Assert.False(Common_s.CheckIsPhoneNum("23800138000"));
-            Assert.True(Common_s.CheckIsTelephoneNum("10086"));
-            Assert.False(Common_s.CheckIsTelephoneNum("12a45"));
-            Assert.Equal("13800138000", Common_s.parsePhoneNumFromString("13800138000(北京)"));
-            Assert.Equal(string.Empty, Common_s.parsePhoneNumFromString("张三"));
+            return new vCard(new StringReader("BEGIN:VCARD\r\nVERSION:2.1\r\nUID:" + id + "\r\nFN:" + name + "\r\n"
+                + string.Concat(phones.Select(p => "TEL;CELL:" + p + "\r\n")) + "END:VCARD\r\n"));
         }
 
         [Fact]
-        public void NumbersAreExtractedFromTextAndFromTheReceiverBox()
+        public void TheInviteListOffersOnlyMobileNumbersNotYetRegistered()
         {
-            Assert.Equal(new List<string> { "13800138000", "01062345678" },
-                Common_s.getNumbersInStr("回复1确认，call 13800138000 or 010-62345678, again 13800138000"));
-            Assert.Equal(new List<string> { "13800138000", "10086" },
-                Common_s.getNumbersInStrForSendSMS("张三<13800138000>;移动<10086>;bad<x>;"));
+            Hashtable cards = new Hashtable
+            {
+                { "1", Card("1", "张三", "13800138000", "+86 138-0013-8002", "10086", "23800138000") },
+                { "2", Card("2", "李四", "13800138001") },
+            };
+            Hashtable states = new Hashtable { { "13800138001", new ContactChatObj { onlineState = ContactChatObj.OnlineState.online } } };
+            InviteForm form = new InviteForm(null, cards, states);
+            Control panel = (Control)typeof(InviteForm).GetField("selectPanel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            // after the select-all box
+            Assert.Equal(new[] { "13800138000", "+86 138-0013-8002" }, panel.Controls.OfType<VallaZaCheckBox>().Skip(1).Select(c => c.Name).ToArray());
+            form.Dispose();
         }
 
         [Fact]
-        public void VCardTextIsPackedWithCrlfLinesAndParsesBackUnchanged()
+        public void TheSmsReceiverBoxGivesTheNumbersOfItsEntries()
         {
-            string packed = Common_s.PackVCardString("BEGIN:VCARD\nVERSION:2.1\n\nFN:张三\nEND:VCARD");
-            Assert.Equal("BEGIN:VCARD\r\nVERSION:2.1\r\nFN:张三\r\nEND:VCARD\r\n", packed);
-            Assert.Equal(packed, Common_s.ParseVCardString(packed));
-            Assert.Equal(packed, Common_s.ParseVCardString("\uFEFFBEGIN:VCARD\rVERSION:2.1\r\nFN:张三\r\n\r\nEND:VCARD\r\n"));
+            // as the contact picker reads it back: one entry from the window's receiver, more typed after
+            SendSMSForm form = new SendSMSForm(new Hashtable(), "13800138000", 1, "张三", null);
+            RichTextBox box = (RichTextBox)typeof(SendSMSForm).GetField("textBoxSMSReceiver", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            box.AppendText("移动<10086>;bad<x>;");
+            Assert.Equal(new object[] { "13800138000", "10086" }, form.SetSelectedUserList().ToArray());
+            form.Dispose();
         }
 
         [Fact]
-        public void ReturnCodesGetTheirText()
+        public void AnEditedContactGoesToThePhoneAsOneCardOfCrlfLines()
         {
-            Assert.Equal("密码错误", Common_s.HandleErrorReturnString((int)Common_s.RetunCode.PASSWORD_ERROR));
-            Assert.Equal("手机号码已经存在", Common_s.HandleErrorReturnString(2));
-            Assert.Equal("未知错误(77)", Common_s.HandleErrorReturnString(77));
+            using (ListeningPhone phone = new ListeningPhone())
+            {
+                // saved as the message and call panels open it to add a number to a contact (forced modify)
+                ModifyConForm_PermitRepeat form = new ModifyConForm_PermitRepeat(phone.Mobile, Card("7", "张三", "13800138000"), 1, null, null, true, true);
+                form.Show();
+                typeof(ModifyConForm_PermitRepeat).GetMethod("btnConfirm_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                string card = phone.Frames().Single().GetField(1).GetStringVal();
+                form.Dispose();
+                Assert.StartsWith("BEGIN:VCARD\r\n", card);
+                Assert.EndsWith("END:VCARD\r\n", card);
+                Assert.DoesNotContain("\r\n\r\n", card);
+                Assert.DoesNotContain("\n", card.Replace("\r\n", ""));
+                Assert.Contains("UID:7\r\n", card);
+                Assert.Contains("13800138000", card);
+            }
+        }
+
+        [Fact]
+        public void ARefusedRegistrationTellsTheUserWhyAndTheFormToAskAgain()
+        {
+            SkinFormsTests.OnUiThread(() =>
+            {
+                // the registration (100) answered with failure 2
+                CFusionPacket request = new CFusionPacket(100);
+                Hashtable sent = new Hashtable { { request.TranId, request } };
+                CFusionPacket reply = new CFusionPacket(0) { TranId = request.TranId };
+                reply.SetField(new CFusionField(1, 2));
+                CLoginHelper helper = new CLoginHelper(null);
+                bool? registered = null;
+                helper.SetRegForm_AfterGetReaultDe += ok => registered = ok;
+                string text = null;
+                SkinFormsTests.WhenShown<VallaZaConfirmForm>(f =>
+                {
+                    text = string.Concat(f.Controls.Cast<Control>().Select(c => c.Text));
+                    ((Button)f.Controls.Find("btnOK", false).Single()).PerformClick();
+                });
+                helper.OperatePacket(null, reply, sent, false);
+                Assert.Contains("手机号码已经存在。请重新获取验证码。", text);
+                Assert.False(registered);
+            });
         }
     }
 }
