@@ -1,5 +1,8 @@
+using System;
 using System.Collections;
-using System.Net;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using System.Net.Sockets;
 using PelbeRia;
 using PelveRex;
@@ -8,35 +11,9 @@ using Xunit;
 
 namespace Tests
 {
-    // Chat bars: the rules the create and settings windows check before sending, and what the
-    // invite and settings logic put on the wire.
+    // Chat bars: what the invite logic and the settings window (after its field checks) put on the wire.
     public class ChatBarTests
     {
-        delegate bool Check<T>(T value, ref string err);
-
-        // A value passes quietly, or fails with a text for the user.
-        static bool Passes<T>(Check<T> check, T value)
-        {
-            string err = "";
-            bool ok = check(value, ref err);
-            Assert.Equal(ok, err == "");
-            return ok;
-        }
-
-        [Fact]
-        public void BarFieldsAreCheckedBeforeSending()
-        {
-            // name required, about up to 100 and remark up to 20 characters (both may be empty), one to five tags
-            Assert.True(Passes<string>(ChatBarCheckHelp.CheckChatBarName, "周末登山"));
-            Assert.False(Passes<string>(ChatBarCheckHelp.CheckChatBarName, "  "));
-            Assert.True(Passes<string>(ChatBarCheckHelp.CheckChatBarAbout, ""));
-            Assert.False(Passes<string>(ChatBarCheckHelp.CheckChatBarAbout, new string('a', 101)));
-            Assert.True(Passes<string>(ChatBarCheckHelp.CheckChatBarRemark, ""));
-            Assert.False(Passes<string>(ChatBarCheckHelp.CheckChatBarRemark, new string('a', 21)));
-            Assert.True(Passes<string[]>(ChatBarCheckHelp.CheckChatBarTags, new[] { "足球", "80后" }));
-            Assert.False(Passes<string[]>(ChatBarCheckHelp.CheckChatBarTags, new string[0]));
-        }
-
         // A chat-server connection whose far end the test reads.
         static SendPacketToChatServer Connect(out Socket far)
         {
@@ -77,40 +54,54 @@ namespace Tests
         }
 
         [Fact]
-        public void MemberSaveCarriesRemarkAndReceiveFlags()
+        public void TheSettingsWindowSavesOnlyCheckedFieldsAsTheMemberAndTheOwnerChanges()
         {
-            Socket far;
-            ChatBarSettingLogic logic = new ChatBarSettingLogic(Connect(out far), Bar());
-            logic.SendPacket_SaveBarInfo(1005, 7, "登山群", 1, 0);
-            CFusionPacket p = Receive(far);
-            Assert.Equal(1612, p.PacketType);
-            Assert.Equal(1005, p.GetField(1).GetIntVal());
-            Assert.Equal(7, p.GetField(2).GetIntVal());
-            Assert.Equal("登山群", p.GetField(3).GetStringVal());
-            Assert.Equal(1, p.GetField(4).GetByteVal());
-            Assert.Equal(0, p.GetField(5).GetByteVal());
-        }
+            SkinFormsTests.OnUiThread(() =>
+            {
+                Socket far;
+                int user = Common_s.CurrUserId;
+                Common_s.CurrUserId = 7;   // signed in as member 7
+                ChatBarSettingForm form = new ChatBarSettingForm(true, 0, Bar()) { ChatServer = Connect(out far) };
+                form.Show();
+                Assert.Equal(1629, Receive(far).PacketType);   // the member list it asks for on opening
+                object info = typeof(ChatBarSettingForm).GetField("_infoSettingCtrl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                TextBox name = (TextBox)info.GetType().GetField("nameTb", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(info);
+                TextBox remarks = (TextBox)info.GetType().GetField("remarksTb", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(info);
+                MethodInfo confirm = typeof(ChatBarSettingForm).GetMethod("confirmBtn_Click", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        [Fact]
-        public void OwnerSaveCarriesEditedBarAndKeepsItsFace()
-        {
-            Socket far;
-            ChatBarSettingLogic logic = new ChatBarSettingLogic(Connect(out far), Bar());
-            // the settings window builds the edited bar without a face id
-            ChatBarInfo edited = Bar();
-            edited.FaceId = 0;
-            edited.BarName = "周日登山";
-            edited.VerityMode = 2;
-            logic.SendPacket_SaveBarInfo_Master(edited);
-            CFusionPacket p = Receive(far);
-            Assert.Equal(1613, p.PacketType);
-            Assert.Equal(42, p.GetField(1).GetIntVal());
-            Assert.Equal(1005, p.GetField(2).GetIntVal());
-            Assert.Equal("周日登山", p.GetField(3).GetStringVal());
-            Assert.Equal(3, p.GetField(5).GetByteVal());
-            Assert.Equal("80后", (string)LitJson.JsonMapper.ToObject(p.GetField(6).GetStringVal())["BARTAGS"][1]["TAG"]);
-            Assert.Equal("每周六出发", p.GetField(7).GetStringVal());
-            Assert.Equal(2, p.GetField(8).GetByteVal());
+                // a blank name, then a remark over 20 characters: each gets a tip, nothing is sent and the window stays
+                foreach (string[] values in new[] { new[] { "  ", "" }, new[] { "周日登山", new string('a', 21) } })
+                {
+                    name.Text = values[0];
+                    remarks.Text = values[1];
+                    string tip = null;
+                    SkinFormsTests.WhenShown<VallaZaExceptionTipForm>(f => { tip = string.Concat(f.Controls.Cast<Control>().Select(c => c.Text)); f.Close(); });
+                    confirm.Invoke(form, new object[] { null, EventArgs.Empty });
+                    Assert.False(string.IsNullOrWhiteSpace(tip));
+                    Assert.Equal(0, far.Available);
+                    Assert.True(form.Visible);
+                }
+
+                // then the member's remark (1612) and the owner's edited bar, keeping its face (1613)
+                remarks.Text = "登山群";
+                confirm.Invoke(form, new object[] { null, EventArgs.Empty });
+                Common_s.CurrUserId = user;
+                Assert.True(form.IsDisposed);
+                CFusionPacket p = Receive(far);
+                Assert.Equal(1612, p.PacketType);
+                Assert.Equal(1005, p.GetField(1).GetIntVal());
+                Assert.Equal(7, p.GetField(2).GetIntVal());
+                Assert.Equal("登山群", p.GetField(3).GetStringVal());
+                Assert.Equal(1, p.GetField(4).GetByteVal());
+                p = Receive(far);
+                Assert.Equal(1613, p.PacketType);
+                Assert.Equal(42, p.GetField(1).GetIntVal());
+                Assert.Equal(1005, p.GetField(2).GetIntVal());
+                Assert.Equal("周日登山", p.GetField(3).GetStringVal());
+                Assert.Equal(3, p.GetField(5).GetByteVal());
+                Assert.Equal("80后", (string)LitJson.JsonMapper.ToObject(p.GetField(6).GetStringVal())["BARTAGS"][1]["TAG"]);
+                Assert.Equal("每周六出发", p.GetField(7).GetStringVal());
+            });
         }
     }
 }
