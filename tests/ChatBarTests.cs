@@ -103,5 +103,37 @@ namespace Tests
                 Assert.Equal("每周六出发", p.GetField(7).GetStringVal());
             });
         }
+
+        [Theory]
+        [InlineData("btnOK", true)]
+        [InlineData("btn_close", false)]
+        public void CancellingChangedSettingsAsksAndSavesOnlyWhenTheUserAgrees(string answer, bool saved)
+        {
+            SkinFormsTests.OnUiThread(() =>
+            {
+                Socket far;
+                int user = Common_s.CurrUserId;
+                Common_s.CurrUserId = 7;
+                ChatBarSettingForm form = new ChatBarSettingForm(false, 0, Bar()) { ChatServer = Connect(out far) };
+                form.Show();
+                Assert.Equal(1629, Receive(far).PacketType);
+                object info = typeof(ChatBarSettingForm).GetField("_infoSettingCtrl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                ((TextBox)info.GetType().GetField("remarksTb", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(info)).Text = "登山群";
+                string asked = null;
+                SkinFormsTests.WhenShown<VallaZaConfirmForm>(f =>
+                {
+                    asked = string.Concat(f.Controls.Cast<Control>().Select(c => c.Text));
+                    ((Button)f.Controls.Find(answer, false).Single()).PerformClick();
+                });
+                typeof(ChatBarSettingForm).GetMethod("cacelBtn_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                Common_s.CurrUserId = user;
+                Assert.Contains("您已经做了修改，是否保存？", asked);
+                Assert.True(form.IsDisposed);
+                if (saved)
+                    Assert.Equal("登山群", Receive(far).GetField(3).GetStringVal());
+                else
+                    Assert.Equal(0, far.Available);
+            });
+        }
     }
 }

@@ -68,25 +68,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ConfirmReportsOkOnlyWhenOkIsChosen()
-        {
-            OnUiThread(() =>
-            {
-                VallaZaConfirmForm ok = new VallaZaConfirmForm("确认删除此聊天记录？");
-                WhenShown<VallaZaConfirmForm>(f => Click(f, "btnOK"));
-                ok.ShowDialog();
-                Assert.True(ok.isSelectedOK);
-
-                VallaZaConfirmForm closed = new VallaZaConfirmForm("确认删除此聊天记录？");
-                bool shown = false;
-                WhenShown<VallaZaConfirmForm>(f => { shown = true; Click(f, "btn_close"); });
-                closed.ShowDialog();
-                Assert.True(shown);
-                Assert.False(closed.isSelectedOK);
-            });
-        }
-
-        [Fact]
         public void DeleteAccountDialogReportsConfirmOnlyThroughItsConfirmButton()
         {
             OnUiThread(() =>
