@@ -5,8 +5,6 @@ using CSearchLib;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using LoginBusiness;
@@ -112,6 +110,22 @@ namespace Tests
                 Assert.True(PumpUntil(() => form.loginPanel != null && form.loginPanel.Visible));
                 Assert.Contains(form.loginPanel, form.Controls.Cast<Control>());
                 Assert.False(form.isLoginSuccessed);
+            });
+        }
+
+        [Fact]
+        public void TheMainWindowHidesAtTheTopEdgeOnlyWhileTheSettingAllowsIt()
+        {
+            RunClient(form =>
+            {
+                Assert.True(PumpUntil(() => form.loginPanel != null && form.loginPanel.Visible));
+                form.Location = new System.Drawing.Point(1000, 0);   // at the top edge, away from the pointer
+                PumpUntil(() => false, 1);
+                Assert.Equal(0, form.Top);
+                form.AllowAppressHide = true;   // as the settings page's dock-hide option sets it
+                Assert.True(PumpUntil(() => form.Top == 3 - form.Height, 5), "not hidden: top " + form.Top);
+                form.AllowAppressHide = false;
+                Assert.True(PumpUntil(() => form.Top == 0, 5), "not shown again: top " + form.Top);
             });
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -106,39 +105,6 @@ namespace Tests
                 Assert.False(form.IsDisposed);
                 form.Dispose();
             });
-        }
-            [Fact]
-        public void MainFormHidesAtTopEdgeOnlyWhenAllowed()
-        {
-            OnUiThread(() =>
-            {
-                VallaZaMainBaseForm form = new VallaZaMainBaseForm { StartPosition = FormStartPosition.Manual, Bounds = new Rectangle(1000, 0, 200, 100) };
-                int hidden = 0, shown = 0;
-                form.FormHideDeleg += () => hidden++;
-                form.FormShowDeleg += () => shown++;
-                form.Show();
-                Pump(600);
-                Assert.Equal(0, form.Top);
-                form.AllowAppressHide = true;
-                Pump(600);
-                Assert.Equal(1, hidden);
-                Assert.Equal(3 - 100, form.Top);
-                form.AllowAppressHide = false;
-                Pump(600);
-                Assert.Equal(1, shown);
-                Assert.Equal(0, form.Top);
-                form.Close();
-            });
-        }
-
-        static void Pump(int ms)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
         }
     }
 }
