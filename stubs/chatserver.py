@@ -284,6 +284,8 @@ class Conn:
             for x in bars:
                 for w in srv.subs.get(x["id"], ()):
                     srv.push(w, 1635, {1: i(x["id"]), 2: i(self.uid), 3: b(1)})
+            # a client without contacts sends no 260: its kept messages follow a little later
+            threading.Timer(3, self.deliver_pending).start()
             return
         if t == 2:
             return reply(3, {})
@@ -308,12 +310,7 @@ class Conn:
                 u = st.by_phone(pn)
                 states.append({"ID": u["id"] if u else 0, "PN": pn, "STATE": srv.state_of(u["id"]) if u else 0})
             reply(261, {1: s(json.dumps({"USERSTATELIST": states}, ensure_ascii=False))})
-            for m in me.pop("pending", []):  # one-to-one messages kept while it was offline
-                fields = {1: b(1), 2: i(m["sender"]), 3: base64.b64decode(m["body"]), 4: q(m["time"]), 5: s(m["phone"])}
-                if m.get("bar"):
-                    fields[8] = i(m["bar"])
-                self.send(500, 0, fields)
-            return st.save()
+            return self.deliver_pending()
         if t == 1030:
             u = st.user(get_i(f, 2)) or st.by_phone(get_s(f, 3))
             if not u:
@@ -356,6 +353,19 @@ class Conn:
                 st.save()
             return
         self.handle_bar(t, tran, f, me, reply, ok, fail)
+
+    def deliver_pending(self):
+        """One-to-one messages kept while the user was offline, as 500 frames (after its 260/261)."""
+        with self.srv.st.lock:
+            me = self.srv.st.user(self.uid)
+            if me is None or not me.get("pending"):
+                return
+            for m in me.pop("pending"):
+                fields = {1: b(1), 2: i(m["sender"]), 3: base64.b64decode(m["body"]), 4: q(m["time"]), 5: s(m["phone"])}
+                if m.get("bar"):
+                    fields[8] = i(m["bar"])
+                self.send(500, 0, fields)
+            self.srv.st.save()
 
     def handle_bar(self, t, tran, f, me, reply, ok, fail):
         srv, st = self.srv, self.srv.st
@@ -488,7 +498,8 @@ class Conn:
 
     def member_change(self, bar, op, who, text, reply, fail):
         srv, st, members, me = self.srv, self.srv.st, bar["members"], self.uid
-        left = lambda uid, code: {1: i(bar["id"]), 2: i(uid), 3: s(bar["name"]), 4: b(code), 5: s(st.user(uid)["nick"])}
+        # field 3 is the nickname of who left, was kicked or dismissed (the client's handlers show it)
+        left = lambda uid, code: {1: i(bar["id"]), 2: i(uid), 3: s(st.user(uid)["nick"]), 4: b(code), 5: s(st.user(uid)["nick"])}
         if op == 3:  # join or ask to join
             if str(me) in members:
                 return reply(1603, srv.bar_fields(bar, bar["creator"], 3))

@@ -937,7 +937,7 @@ namespace PelveRex
                 // Common_s.CurrUserId and CurrUserPhoneNum are set only here. Later branches that
                 // compare against them, such as the online sound, creator flags and member lists,
                 // rely on this reply having arrived first.
-                Common_s.CurrUserId = account;
+                Common_s.CurrUserId = thisUserid = account;
                 Common_s.CurrUserPhoneNum = phoneNumber;
 
                 if (headType1 == 1)//系统头像

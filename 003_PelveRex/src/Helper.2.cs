@@ -46,10 +46,11 @@ namespace PelveRex
             return USER_INFO_DIRECTIONARY + "\\" + userId + "\\recentlyContact.db";
         }
 
-        /// <summary>Files received in chats; ends with a separator so a file name can follow.</summary>
+        /// <summary>Files received in chats (Users\<id>\ReceivedFile\, where the open and save
+        /// actions look); ends with a separator so a file name can follow.</summary>
         public static string getReceiveFilePath(string userId)
         {
-            return USER_INFO_DIRECTIONARY + "\\" + userId + "\\RecvFiles\\";
+            return USER_INFO_DIRECTIONARY + "\\" + userId + "\\ReceivedFile\\";
         }
         #endregion
 

@@ -1,0 +1,34 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using PelveRex;
+using Xunit;
+
+namespace Tests
+{
+    // Chat-window jobs through the client's own code.
+    public class ChatJobsTests
+    {
+        // J45: a file in a received message is written where the open/save question looks for it,
+        // Users\<id>\ReceivedFile\<name> (the name without any path the sender gave).
+        [Fact]
+        public void ReceivedFileLandsWhereOpenAndSaveLookForIt()
+        {
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "image", "faces"));
+            byte[] data = Encoding.UTF8.GetBytes("发票内容");
+            byte[] name = Encoding.UTF8.GetBytes(@"C:\docs\报告.txt");
+            byte[] body = BitConverter.GetBytes(1).Concat(BitConverter.GetBytes(3)).Concat(BitConverter.GetBytes(data.Length))
+                .Concat(data).Concat(BitConverter.GetBytes(name.Length)).Concat(name).ToArray();
+
+            Hashtable got = new ChatBytesConvert(90045).getHtfromBytes(body, false);
+
+            string dir = Path.Combine(Application.StartupPath, "Users", "90045", "ReceivedFile");
+            Assert.Equal("报告.txt", ((S_inputMsg)got[0]).filename);
+            Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, "报告.txt")));
+            Directory.Delete(Path.Combine(Application.StartupPath, "Users", "90045"), true);
+        }
+    }
+}
