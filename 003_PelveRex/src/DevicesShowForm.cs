@@ -64,7 +64,7 @@ namespace PelveRex
             // DevicesShowForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(372, 262);
             this.Controls.Add(this.connectMobilePanel);
             this.Name = "DevicesShowForm";
