@@ -757,6 +757,7 @@ namespace PelveRex
                 ltf.PointToScreen(formLocation);
                 ltf.Location = formLocation;
                 ltf.EventHandlerOk += new EventHandler(lockForm);
+                ltf.Show();
                 SetModifyConForm_CannotModifyInfo(false);
             }
         }

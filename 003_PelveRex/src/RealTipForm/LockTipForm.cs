@@ -184,6 +184,7 @@ namespace PelveRex.RealTipForm
         /// </summary>
         public void ThreadCheckLock()
         {
+            if (IsDisposed) return;
             if (InvokeRequired)
             {
                 //控件的同步线程调用方式，给出调用该方法名称，参数，代理类型
