@@ -43,6 +43,16 @@ namespace Tests
             Directory.Delete(dir, true);
         }
 
+        [Fact]
+        public void TheHotkeyPageNeverShownKeepsTheSavedHotkey()
+        {
+            // the settings window saves every page, also the hotkey page the user never opened
+            INIClass ini = NewIni("[HotKeySet]\r\nSendMode=1\r\nCaptureScreen=Control#Alt#A#\r\n", out string dir);
+            Assert.True(new HotKeySetControl(ini).SaveChange());
+            Assert.Equal("Control#Alt#A#", new INIClass(dir + "\\RealTalk.ini").IniReadValue("HotKeySet", "CaptureScreen"));
+            Directory.Delete(dir, true);
+        }
+
         private static object Field(object o, string name)
         {
             return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);

@@ -5,8 +5,8 @@
  * combination held in Common_s. GetKeyDataString and GetKeyDataByString translate between Keys
  * names and the friendlier text shown in the box. SaveChange writes the send mode, then either
  * clears the hotkey or re-registers it under id 100 on the main form's window through user32,
- * falling back to "无" when Windows refuses. Any radio click or hotkey text change raises the
- * value-changed handler supplied by the host.
+ * falling back to "无" when Windows refuses; a page never shown leaves the hotkey as it is. Any
+ * radio click or hotkey text change raises the value-changed handler supplied by the host.
  */
 using System;
 using System.Windows.Forms;
@@ -153,6 +153,13 @@ namespace PelveRex.userControl
             // registration below fails and the method returns false.
             sendmode = getSetValue();
             ini.IniWriteValue("HotKeySet", "SendMode", sendmode.ToString());
+
+            // The box is filled by the Load handler: on a page never shown it is empty, and the
+            // hotkey in the INI file and Common_s stays as it is.
+            if (this.tbHotKeys.Text == "")
+            {
+                return true;
+            }
 
             // An incomplete or cleared hotkey removes whatever is registered under id 100, stores
             // "None" in the INI file and still counts as success.
