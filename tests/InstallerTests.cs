@@ -1,6 +1,8 @@
 extern alias installer;
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using installer::RealTalkApkInstaller;
 using Xunit;
@@ -38,6 +40,41 @@ namespace Tests
                 Assert.True(iconFound);
                 Assert.Equal(48, ((PictureBox)form.Controls.Find("pictureBox1", true)[0]).Image.Width);   // the 160 dpi icon
             }
+        }
+
+        [Fact]
+        public void AnApkThePhoneIsTooOldForGetsTheTooOldReason()
+        {
+            // the stand-in phone (adb.exe, beside the runner) at API level 7, below the sample's minSdkVersion 8
+            string phone = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(phone);
+            File.WriteAllText(Path.Combine(phone, "device.json"), "{\"serial\": \"STANDIN0001\", \"apiLevel\": 7}");
+            Environment.SetEnvironmentVariable("PHONE_DATA", phone);
+            string shown = null;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                if (box == null) return;
+                timer.Stop();
+                shown = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+                box.Close();
+            };
+            try
+            {
+                using (Form1 form = new Form1())
+                {
+                    typeof(Form1).GetField("_apkFilePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, Path.Combine(Root, "tests", "data", "sample.apk"));
+                    timer.Start();
+                    typeof(Form1).GetMethod("InstallAPKs", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { "STANDIN0001", (byte)1 });
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PHONE_DATA", null);
+                Directory.Delete(phone, true);
+            }
+            Assert.Equal("安装失败：您的手机系统版本过低，不支持此APK", shown);
         }
     }
 }
