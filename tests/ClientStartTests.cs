@@ -166,6 +166,7 @@ namespace Tests
                 Assert.True(PumpUntil(() => Application.OpenForms.OfType<ChatForm>().Any(), 10), "no chat window");
                 ChatForm chat = Application.OpenForms.OfType<ChatForm>().Single();
                 Assert.Equal("13800000002", typeof(ChatForm).GetField("_contactPhoneNum", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat));
+                Assert.Equal(((Control)WindowsPart2Tests.Field(form.messageSearchTextBox, "palTop")).Height, form.messageSearchTextBox.Height);   // folded back to its strip
                 chat.Close();
 
                 // more hits than a page of 8 get a pager; a word in no message gets the no-result row

@@ -189,6 +189,7 @@ namespace CSearchLib
             }
             cSearchGroup.SetControlsLocation();
             palFill.Visible = true;
+            palFill.Height = height;
             this.Height = palTop.Height + height;
             this.ResumeLayout(false);
         }
