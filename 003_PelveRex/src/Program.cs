@@ -1,9 +1,11 @@
 /*
- * Starts the client only when no other copy already holds a mutex named after the product. A
+ * Starts the client only when no other copy already holds a mutex and a lock on a file (in the temp
+ * folder) named after the product. A
  * second copy shows a notice and exits; if its first argument is "99", it exits silently instead.
  * The first copy installs a UI-thread exception logger and runs Form1 with its first argument.
  */
 using System;
+using System.IO;
 using System.Windows.Forms;
 using System.Threading;
 
@@ -18,10 +20,13 @@ namespace PelveRex
         static void Main(string[] args)
         {
             bool bRet = false;
-            // bRet is true only if this process created the mutex; the using block keeps the mutex
-            // held until Run returns.
+            // bRet is true only if this process created the mutex and locked the file; the using
+            // blocks keep both held until Run returns. Mono's named mutex is seen by this process
+            // only, a byte-range lock on the file by the others too.
             using (new System.Threading.Mutex(true, Application.ProductName, out bRet))
+            using (FileStream instanceLock = new FileStream(Path.Combine(Path.GetTempPath(), Application.ProductName + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
             {
+                try { instanceLock.Lock(0, 1); } catch (IOException) { bRet = false; }
 
                 if (bRet)
                 {
