@@ -119,7 +119,7 @@ namespace ComboxEx
             // ComboxEx
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.Transparent;
             this.Controls.Add(this.Inputpanel);
             this.ForeColor = System.Drawing.Color.Transparent;

@@ -36,6 +36,7 @@ namespace ComboxEx
             // 
             this.text.AutoSize = true;
             this.text.Font = new System.Drawing.Font("宋体", 12F);
+            this.text.ForeColor = System.Drawing.Color.Black;
             this.text.Location = new System.Drawing.Point(1, 5);
             this.text.Name = "text";
             this.text.Size = new System.Drawing.Size(80, 16);
@@ -62,7 +63,7 @@ namespace ComboxEx
             // ComboxItem
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.White;
             this.Controls.Add(this.closeBtn);
             this.Controls.Add(this.text);

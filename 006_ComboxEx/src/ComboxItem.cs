@@ -8,6 +8,7 @@
  */
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -17,8 +18,17 @@ namespace ComboxEx
     {
         private Color focusColor = Color.FromArgb(49, 151, 200);
 
-        [DllImport("User32.dll", EntryPoint = "SendMessage")]
-        private static extern IntPtr SendMessage(IntPtr hWnd, uint Msg, int wParam, int lParam);
+        /// <summary>
+        /// user32's SendMessage reaches no window of this program under Mono: the message goes to
+        /// the host's window procedure here, as SendMessage hands it on, and lParam keeps the whole
+        /// pointer in a 64-bit process.
+        /// </summary>
+        private static IntPtr SendMessage(IntPtr hWnd, uint Msg, int wParam, IntPtr lParam)
+        {
+            object[] args = { Message.Create(hWnd, (int)Msg, (IntPtr)wParam, lParam) };
+            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Control.FromHandle(hWnd), args);
+            return ((Message)args[0]).Result;
+        }
         public const int USER = 0x400;
         /// <summary>
         /// Both messages are numbered above WM_USER (0x400), the range Windows leaves for
@@ -55,11 +65,11 @@ namespace ComboxEx
                         if (null != form)
                         {
                             // The number is copied into unmanaged memory as an ANSI string and its
-                            // address travels in lParam, cast to int, so the host can read it
+                            // address travels in lParam, so the host can read it
                             // during the call; SendMessage waits for the host's window procedure
                             // before returning.
                             IntPtr strName = Marshal.StringToHGlobalAnsi(this.text.Text);
-                            SendMessage(form.Handle, WM_DELACCOUNT, 0, (int)strName);
+                            SendMessage(form.Handle, WM_DELACCOUNT, 0, strName);
 
                         }
                     }
@@ -88,7 +98,7 @@ namespace ComboxEx
                         if (null != form)
                         {
                             // Both wParam and lParam are 0; the message carries no data.
-                            SendMessage(form.Handle, WM_SELECTACCOUNT, 0, 0);
+                            SendMessage(form.Handle, WM_SELECTACCOUNT, 0, IntPtr.Zero);
 
                         }
                     }
