@@ -564,6 +564,13 @@ namespace PelveRex
             // values leave the icon as it is. In state 3 only lock icons are used: Online and Hide
             // give iconLockOnline, and anything else gives iconLockOffline. State 1 always shows
             // iconDownLine.
+            if (this.InvokeRequired)
+            {
+                // Mono redraws the tray icon on the window's thread: an icon set from another
+                // thread (the chat server's answer to a state change) raced that redraw and lost it.
+                this.Invoke(new MethodInvoker(freshCurNotifyIcon));
+                return;
+            }
             if (forcedDownLineByServer)
             {
             }
