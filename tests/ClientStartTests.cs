@@ -3,11 +3,14 @@ using System.Collections.Generic;
 using System.Reflection;
 using CSearchLib;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using LoginBusiness;
+using PelbeRia;
 using PelveRex;
 using VallaZaVcard;
 using Xunit;
@@ -146,6 +149,36 @@ namespace Tests
                     "main view with the phone's 4 contacts; login " + form.isLoginSuccessed + ", contacts " + form.HtVcards.Count);
                 Assert.DoesNotContain(form.loginPanel, form.Controls.Cast<Control>());
                 Assert.Contains("张三", form.HtVcards.Values.Cast<vCard>().Select(c => c.FormattedName));
+            });
+        }
+
+        // J12: the user's custom head, as the chat server's 1031 reply brings it after an avatar change, is kept
+        // under Users\HeadImage, where TopControl reads it back at the next login's LoadHead (under Mono
+        // the copy was not saved and the read threw, stopping the main view half-way).
+        [Fact]
+        public void AnOwnCustomHeadFromTheServerIsReadBackAtTheNextLogin()
+        {
+            RunClient(form =>
+            {
+                LogIn(form);
+                Assert.True(PumpUntil(() => form.isLoginSuccessed && form.top != null && form.top.Visible));
+                int id = form.loginPanel.GetLoginHelper().LoginParam.Account;
+                Bitmap red = new Bitmap(60, 60);
+                using (Graphics g = Graphics.FromImage(red))
+                    g.Clear(Color.Red);
+                MemoryStream png = new MemoryStream();
+                red.Save(png, ImageFormat.Png);
+                CFusionPacket reply = new CFusionPacket(1031);
+                reply.SetField(new CFusionField(1, id));
+                reply.SetField(new CFusionField(2, "13800000001"));
+                reply.SetField(new CFusionField(3, (byte)0));
+                reply.SetField(new CFusionField(4, png.ToArray(), (int)png.Length));
+                form.pickUpAnswer(reply.WriteToBuffer(reply.TotalLength));
+
+                form.top.LoadHead(0);
+                Color shown = ((Bitmap)form.top.GetHeadImg()).GetPixel(30, 30);   // red, through a lossy copy
+                Assert.True(shown.R > 200 && shown.G < 50 && shown.B < 50, shown.ToString());
+                File.Delete(Path.Combine(Application.StartupPath, "Users", "HeadImage", id + ".png"));
             });
         }
 

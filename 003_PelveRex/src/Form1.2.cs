@@ -469,7 +469,7 @@ namespace PelveRex {
                     else if (imgData.type == PelbeRia.Common.HEAD_IMAGE_TYPE.DIY) {
                         string date = "";
                         try {
-                            Image image = Image.FromFile(Common_s.USER_HEADIMAGE_PATH + "\\" + cco.userID.ToString() + ".png");
+                            Image image = Image.FromFile((Common_s.USER_HEADIMAGE_PATH + "\\" + cco.userID.ToString() + ".png").Replace('\\', Path.DirectorySeparatorChar));
                             if (image != null) {
 
                                 byte[] serverImage = PelbeRia.Common.getImageDate(image);

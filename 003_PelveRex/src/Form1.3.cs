@@ -1245,7 +1245,7 @@ namespace PelveRex
                     fileNamePath += "gif";
                     System.IO.File.Delete(fileNamePath);
                 }
-                img.Save(directory + "/" + filename + "." + fileFomat);
+                img.Save((directory + "/" + filename + "." + fileFomat).Replace('\\', System.IO.Path.DirectorySeparatorChar));
 
             }
             catch (Exception )

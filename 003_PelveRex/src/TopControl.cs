@@ -1101,9 +1101,9 @@ namespace PelveRex
             this._userId = userid;
             this._userPhoneNum = phoneNum;
             string userIdStr = this._userId.ToString();
-            // The path is under the application folder, Users\<id>\<id>_my_head., with the
-            // trailing dot as written.
-            this.myHeadImgPath = Application.StartupPath + "\\Users\\" + userIdStr + "\\" + userIdStr + "_my_head.";
+            // The path is under the application folder, Users\<id>\<id>_my_head, the name the
+            // avatar copy is saved under (Mono keeps a trailing dot that Windows drops).
+            this.myHeadImgPath = Application.StartupPath + "\\Users\\" + userIdStr + "\\" + userIdStr + "_my_head";
         }
 
         public void SetMobileServer(SendPacketToMobileServer sendPacketToMobileServer)
@@ -1186,7 +1186,7 @@ namespace PelveRex
             {
                 // Only a DIY entry loads an image, from <id>.png in the head image folder;
                 // Image.FromFile throws if that file is missing.
-                Image customImage = Image.FromFile(Common_s.USER_HEADIMAGE_PATH + "\\" + userId.ToString() + ".png");
+                Image customImage = Image.FromFile((Common_s.USER_HEADIMAGE_PATH + "\\" + userId.ToString() + ".png").Replace('\\', Path.DirectorySeparatorChar));
                 return customImage;
             }
             else if (headImgData.type == PelbeRia.Common.HEAD_IMAGE_TYPE.SYS)
