@@ -129,9 +129,9 @@ namespace PelveRex
                         Image img = icon.ToBitmap();
 
                         string docFileName = fullFilePath;   //显示得文件名称
-                        if (fullFilePath.LastIndexOf("\\") > 0)
+                        if (fullFilePath.LastIndexOfAny(new char[] { '\\', '/' }) > 0)
                         {
-                            int index = fullFilePath.LastIndexOf("\\");
+                            int index = fullFilePath.LastIndexOfAny(new char[] { '\\', '/' });
                             docFileName = fullFilePath.Substring(index + 1, fullFilePath.Length - index - 1);
                         }
 
@@ -464,9 +464,9 @@ namespace PelveRex
                         string fullFilePath = CurrentDir + "\\Users\\" + Common_s.CurrUserId.ToString() + "\\ReceivedFile\\" + fileName;
                         string docFileName = saveFileDialog.FileName;
                         string filePathDes = string.Empty;
-                        if (saveFileDialog.FileName.LastIndexOf("\\") > 0)
+                        if (saveFileDialog.FileName.LastIndexOfAny(new char[] { '\\', '/' }) > 0)
                         {
-                            int index = saveFileDialog.FileName.LastIndexOf("\\");
+                            int index = saveFileDialog.FileName.LastIndexOfAny(new char[] { '\\', '/' });
                             docFileName = saveFileDialog.FileName.Substring(index + 1, saveFileDialog.FileName.Length - index - 1);
                             filePathDes = saveFileDialog.FileName.Substring(0, index);
                         }

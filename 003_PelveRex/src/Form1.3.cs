@@ -173,7 +173,7 @@ namespace PelveRex
                         ArrayList arrContact = waitTipdialog.GetSelectedContacts();
                         for (int i = 0; i < arrContact.Count; i++)
                         {
-                            sendPacketToMobileServer.sendCreateContactPacket((list[i] as ContactCacheObj).VCardContact);
+                            sendPacketToMobileServer.sendCreateContactPacket((arrContact[i] as ContactCacheObj).VCardContact);
                         }
                     }
                     else if (waitTipdialog.HandleType == 2)

@@ -84,6 +84,14 @@ namespace VallaZaVcard
             }
         }
 
+        /// <summary>
+        /// The card's text is its formatted name (FN), as the merge keys duplicates on it.
+        /// </summary>
+        public override string ToString()
+        {
+            return FormattedName;
+        }
+
         private void ReadProperty(string[] head, string value)
         {
             // "item1.TEL" names TEL in group item1; the group is dropped.

@@ -45,7 +45,7 @@ namespace PelveRex.userControl
 
         /// <summary>
         /// Number of message slots created in plBody; setCurrPageContent reads one list entry per
-        /// slot, so a page returned by Logic must hold at least this many entries.
+        /// slot, and a page returned by Logic with fewer entries leaves the last slots empty.
         /// </summary>
         private int _contentSumEveryPage = 4;
         /// <summary>
@@ -544,9 +544,9 @@ namespace PelveRex.userControl
                 {
                     BlessingSmsSingleControl singleControl = c as BlessingSmsSingleControl;
                     // The list is indexed by child position in plBody, which holds only the four
-                    // slots. The list must therefore have at least four entries or indexing
-                    // throws; a null or non-string entry gives a slot with null content.
-                    singleControl.Content = arr[i] as string;
+                    // slots. A slot past the end of a short last page, or a null or non-string
+                    // entry, gets null content and shows empty.
+                    singleControl.Content = i < arr.Count ? arr[i] as string : null;
                 }
             }
         }

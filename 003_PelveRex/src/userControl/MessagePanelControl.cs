@@ -3246,6 +3246,8 @@ namespace PelveRex.userControl
                                                         // and the date shows 3.
                                                         if (msgControlTreeNode.Nodes.Count == 1)
                                                         {
+                                                            // The row leaves the marked list here too, as in the branch below.
+                                                            RemoveNodeFromCheckedList(body);
                                                             if (cloudRealTreeNode.Nodes.Count == 1)
                                                             {
                                                                 _cloudRealTreeView.Nodes.Remove(cloudRealTreeNode);
