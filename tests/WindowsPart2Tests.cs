@@ -95,6 +95,25 @@ namespace Tests
             Assert.Equal("万事如意", picked);
         }
 
+        // J39: the shipped blessingSms.txt holds 春节 (5 texts: pages of 4 and 1), 生日 (3) and 中秋 (2).
+        [Fact]
+        public void GreetingWindowShowsEveryCategoryAndItsShortLastPage()
+        {
+            BlessingSMSForm form = new BlessingSMSForm(new Hashtable(), null);
+            BlessingSmsControl ctrl = (BlessingSmsControl)Field(form, "_blessingSmsCtrl");
+            Control tabs = (Control)Field(ctrl, "plTabs"), pages = (Control)Field(ctrl, "plPages"), body = (Control)Field(ctrl, "plBody");
+            Func<string[]> shown = () => body.Controls.OfType<BlessingSmsSingleControl>().Select(s => s.Content).ToArray();
+            Assert.True(tabs.Controls.Cast<PictureBox>().All(p => p.Image != null), "a category tab has no label");
+
+            Raise(tabs.Controls[2], "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            Assert.Equal(new[] { "月圆人团圆，中秋快乐！", "花好月圆夜，祝你阖家安康。", "", "" }, shown());
+            Raise(tabs.Controls[0], "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            Assert.Equal(2, pages.Controls.Count);
+            Raise(pages.Controls[1], "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            Assert.Equal(new[] { "春节快乐，年年有余！", "", "", "" }, shown());
+            form.Dispose();
+        }
+
         [Fact]
         public void RichTextBoxPutsPicturesAndControlsWhereTheCaretIs()
         {
