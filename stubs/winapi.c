@@ -191,6 +191,7 @@ int ShowWindow(void *hwnd, int cmd) { return 1; }
 int SetWindowPos(void *hwnd, void *after, int x, int y, int cx, int cy, unsigned flags) { return 1; }
 int SetWindowRgn(void *hwnd, void *rgn, int redraw) { return 1; }
 void *CreateRoundRectRgn(int l, int t, int r, int b, int w, int h) { return (void *)1; }
+int FlashWindow(void *hwnd, int invert) { return 0; }            /* a chat window taking a message unseen */
 
 /* ---- imm32: no input method context ---- */
 
