@@ -214,5 +214,76 @@ namespace Tests
                 Assert.IsType<CSearchNoResult>(((Control)WindowsPart2Tests.Field(form.messageSearchTextBox, "cSearchGroup")).Controls[0]);
             });
         }
+
+        // J43: a picture inserted as a screenshot and a file dropped on the chat window's input box, which the box
+        // holds as child controls on lines of their own, go out in their places between the text parts, without
+        // those lines, also after an edit before them; the one-object check sees them too.
+        [Fact]
+        public void APictureAndAFileInTheInputBoxGoOutInTheirPlacesBetweenTheText()
+        {
+            RunClient(form =>
+            {
+                LogIn(form);
+                Assert.True(PumpUntil(() => form.isLoginSuccessed && form.top != null && form.top.Visible));
+                form.addCharform(2, "李四", "13800000002", null, null);
+                ChatForm chat = Application.OpenForms.OfType<ChatForm>().Single();
+                var input = (PelveRex.MyRichTextBox.MyExtRichTextBox)WindowsPart2Tests.Field(chat, "crRichTextBox_input");
+                Func<string, object[], object> call = (name, args) => typeof(ChatForm).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chat, args);
+                string file = Path.Combine(Path.GetTempPath(), "报告.txt");
+                File.WriteAllText(file, "内容");
+
+                call("crRichTextBox_input_DragDrop", new object[] { input, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link) });
+                input.AppendText("和图");
+                input.Select(input.TextLength, 0);
+                call("InsertImageToRichTextBoxHandler", new object[] { new Bitmap(40, 30), EventArgs.Empty });
+                input.AppendText("完");
+                input.Select(0, 0);
+                input.SelectedText = "先";
+                Assert.True((bool)call("GetRichTextboxContainsObject", new object[] { input }));
+
+                byte withObject = 0;
+                var info = (ChatForm.SENDFILE_INFO)((System.Collections.Hashtable)WindowsPart2Tests.Field(chat, "_pasteFileHt"))[ChatForm.SENDFILE_TYPE.FILE];
+                System.Collections.Hashtable ht = ((ChatBytesConvert)WindowsPart2Tests.Field(chat, "chatconvert")).getObjectHtFromRichTextBox(input, info, ref withObject);
+                S_inputMsg[] parts = Enumerable.Range(0, ht.Count).Select(i => (S_inputMsg)ht[i]).ToArray();
+                Assert.Equal(new[] { 1, 3, 1, 2, 1 }, parts.Select(p => p.type).ToArray());
+                Assert.Equal(new object[] { "先", null, "和图", null, "完" }, parts.Select(p => p.type == 1 ? p.obj : null).ToArray());
+                Assert.Equal("报告.txt", parts[1].filename);
+                Assert.Equal(new Size(40, 30), ((Image)parts[3].obj).Size);
+                string saved = Path.Combine(Application.StartupPath, "ChatImage", parts[3].filename);
+                Assert.True(File.Exists(saved), saved);
+                Assert.Equal(1, withObject);
+                File.Delete(saved);
+                File.Delete(file);
+                chat.Close();
+            });
+        }
+
+        // J43: a file copied in the client's own process (Mono hands the list over as a StringCollection, where
+        // Windows gives a string[]) is pasted with Ctrl+V as a dropped one is, under its plain name.
+        [Fact]
+        public void AFileCopiedAndPastedWithCtrlVStandsInTheInputBoxUnderItsPlainName()
+        {
+            RunClient(form =>
+            {
+                LogIn(form);
+                Assert.True(PumpUntil(() => form.isLoginSuccessed && form.top != null && form.top.Visible));
+                form.addCharform(2, "李四", "13800000002", null, null);
+                ChatForm chat = Application.OpenForms.OfType<ChatForm>().Single();
+                var input = (PelveRex.MyRichTextBox.MyExtRichTextBox)WindowsPart2Tests.Field(chat, "crRichTextBox_input");
+                string file = Path.Combine(Path.GetTempPath(), "清单.txt");
+                File.WriteAllText(file, "内容");
+                Clipboard.SetFileDropList(new System.Collections.Specialized.StringCollection { file });
+
+                typeof(ChatForm).GetMethod("crRichTextBox_input_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chat, new object[] { input, new KeyEventArgs(Keys.Control | Keys.V) });
+
+                object panel = input.getLXBObjects().Cast<object>().Single();
+                Assert.Equal("清单.txt", panel.GetType().GetProperty("FileName").GetValue(panel));
+                var info = (ChatForm.SENDFILE_INFO)((System.Collections.Hashtable)WindowsPart2Tests.Field(chat, "_pasteFileHt"))[ChatForm.SENDFILE_TYPE.FILE];
+                Assert.Equal(new[] { "清单.txt", file }, new[] { info.fileName, info.filePath });
+                Clipboard.Clear();
+                File.Delete(file);
+                chat.Close();
+            });
+        }
     }
 }

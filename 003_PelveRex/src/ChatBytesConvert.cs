@@ -615,7 +615,7 @@ namespace PelveRex
             }
             try
             {
-                img.Save(CurrentDir + Common_s.chatimgpath + strFileName, System.Drawing.Imaging.ImageFormat.Png);
+                img.Save((CurrentDir + Common_s.chatimgpath + strFileName).Replace('\\', Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Png);
                 return strFileName;
             }
             catch
@@ -785,12 +785,15 @@ namespace PelveRex
             string mydata = richTextBox2.Text;
             int startindex = 0;
             int indexv = 0;
+            MyExtRichTextBox extRichTextBox = richTextBox2 as MyExtRichTextBox;
 
             for (int i = 0; i < richTextBox2.TextLength; i++)
             {
                 richTextBox2.Select(i, 1);
                 RichTextBoxSelectionTypes seType = richTextBox2.SelectionType;
-                if (seType == RichTextBoxSelectionTypes.Object)
+                int objectEnd = i + 1;   // a picture or file the box holds stands on lines of its own
+                object boxObject = extRichTextBox == null ? null : extRichTextBox.GetObjectAt(i, ref objectEnd);
+                if (seType == RichTextBoxSelectionTypes.Object || boxObject != null)
                 {
                     string s = mydata.Substring(startindex, i - startindex);//object  char
                     if (s != null && s != "")
@@ -817,7 +820,7 @@ namespace PelveRex
                     }
 
                     richTextBox2.Copy();
-                    Image img = Clipboard.GetImage();
+                    Image img = boxObject is Image ? new Bitmap((Image)boxObject) : Clipboard.GetImage();
                     Clipboard.Clear();
                     if (img != null)
                     {
@@ -843,6 +846,8 @@ namespace PelveRex
                             indexv++;
                         }
                     }
+                    startindex = objectEnd;
+                    i = objectEnd - 1;
                 }
                 if (i == richTextBox2.TextLength - 1)
                 {
@@ -852,7 +857,7 @@ namespace PelveRex
                     {
                         curhashtable.Add(indexv, s_msg);
                     }
-                    if (i == 0)
+                    if (i == startindex)
                     {
                         curhashtable.Add(indexv, s_msg);
                     }

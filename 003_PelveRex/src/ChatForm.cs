@@ -820,6 +820,7 @@ namespace PelveRex
 
             //for drag and drop
             crRichTextBox_input.AllowDrop = true;
+            crRichTextBox_input.DragEnter += crRichTextBox_input_DragEnter;
             crRichTextBox_input.DragDrop += crRichTextBox_input_DragDrop;
             if (this.ReceiverId == 0)
             {
@@ -2166,6 +2167,7 @@ namespace PelveRex
                 if (_sendMode == 1)
                 {
                     e.Handled = true;
+                    e.SuppressKeyPress = true;
                     buttonSend_Click(sender, e);
                 }
             }
@@ -2175,6 +2177,7 @@ namespace PelveRex
                 if (_sendMode == 2)
                 {
                     e.Handled = true;
+                    e.SuppressKeyPress = true;
                     buttonSend_Click(sender, e);
                 }
             }
@@ -2877,13 +2880,13 @@ namespace PelveRex
                     Bitmap tmpbmp = new Bitmap(image, 600, 600 * image.Size.Height / image.Size.Width);
 
                     Clipboard.SetDataObject(tmpbmp, false);
-                    crRichTextBox_input.Paste();
+                    crRichTextBox_input.InsertImage(tmpbmp);
                     tmpbmp.Dispose();
                 }
                 else
                 {
                     Clipboard.SetDataObject(image, false);
-                    crRichTextBox_input.Paste();
+                    crRichTextBox_input.InsertImage(image);
                 }
                 image.Dispose();
             }
@@ -2918,6 +2921,10 @@ namespace PelveRex
                 if (iData.GetDataPresent(typeof(Bitmap)))
                 {
                     crRichTextBox_input.Paste();
+                }
+                else
+                {
+                    crRichTextBox_input.InsertImage(MyRichTextBox.MyExtRichTextBox.ClipboardImage);
                 }
             }
             else if (Clipboard.ContainsFileDropList())
@@ -3189,7 +3196,7 @@ namespace PelveRex
                 rt.SelectionLength = rt.Text.Length;
                 string aa = rt.SelectionType.ToString();
                 rt.SelectionLength = 0;
-                if (aa.Contains("Object"))
+                if (aa.Contains("Object") || rt is MyRichTextBox.MyExtRichTextBox && ((MyRichTextBox.MyExtRichTextBox)rt).getLXBObjects().Count > 0)
                 {
                     return true;
                 }
@@ -3224,7 +3231,11 @@ namespace PelveRex
             }
             else if (Clipboard.ContainsFileDropList())
             {
-                Array arrayFileName = (Array)(Clipboard.GetDataObject().GetData(DataFormats.FileDrop));
+                Array arrayFileName = new ArrayList(Clipboard.GetFileDropList() ?? new System.Collections.Specialized.StringCollection()).ToArray();
+                if (arrayFileName.Length == 0)
+                {
+                    return null;
+                }
 
                 if (arrayFileName.Length > 1 || GetRichTextboxContainsObject(rt))
                 {
@@ -3258,9 +3269,9 @@ namespace PelveRex
                 Image tmpImg = tmpIcon.ToBitmap();
                 string tmpFileName = fileName;
                 int index;
-                if (fileName.LastIndexOf(@"\") > 0)
+                if (fileName.LastIndexOfAny(new char[] { '\\', '/' }) > 0)
                 {
-                    index = fileName.LastIndexOf(@"\");
+                    index = fileName.LastIndexOfAny(new char[] { '\\', '/' });
                     tmpFileName = fileName.Substring(index + 1, fileName.Length - index - 1);
                 }
 
@@ -3339,9 +3350,9 @@ namespace PelveRex
             Image tmpImg = tmpIcon.ToBitmap();
             string tmpFileName = fileName;
             int index;
-            if (fileName.LastIndexOf(@"\") > 0)
+            if (fileName.LastIndexOfAny(new char[] { '\\', '/' }) > 0)
             {
-                index = fileName.LastIndexOf(@"\");
+                index = fileName.LastIndexOfAny(new char[] { '\\', '/' });
                 tmpFileName = fileName.Substring(index + 1, fileName.Length - index - 1);
             }
 

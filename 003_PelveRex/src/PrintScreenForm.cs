@@ -1270,6 +1270,7 @@ namespace PelveRex
                                 savePicToRichtextBox(Tmap, new EventArgs());
                             }
                             Clipboard.SetImage(Tmap);
+                            MyRichTextBox.MyExtRichTextBox.ClipboardImage = Tmap;
                             map.Dispose();
 
                             this.Close();
@@ -1654,6 +1655,7 @@ namespace PelveRex
                     savePicToRichtextBox(Tmap, new EventArgs());
                 }
                 Clipboard.SetImage(Tmap);
+                MyRichTextBox.MyExtRichTextBox.ClipboardImage = Tmap;
                 map.Dispose();
 
                 this.Close();

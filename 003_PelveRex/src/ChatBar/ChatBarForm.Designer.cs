@@ -756,13 +756,13 @@ namespace PelveRex.ChatBar
                 {
                     Bitmap bp_thumbnail = new Bitmap(bp, 600, 600 * bp.Size.Height / bp.Size.Width);
                     Clipboard.SetDataObject(bp_thumbnail, false);
-                    crRichTextBox_input.Paste();
+                    crRichTextBox_input.InsertImage(bp_thumbnail);
                     bp_thumbnail.Dispose();
                 }
                 else
                 {
                     Clipboard.SetDataObject(bp, false);
-                    crRichTextBox_input.Paste();
+                    crRichTextBox_input.InsertImage(bp);
                 }
 
                 bp.Dispose();
@@ -1847,6 +1847,7 @@ namespace PelveRex.ChatBar
                 if (_sendMode == 1)
                 {
                     e.Handled = true;
+                    e.SuppressKeyPress = true;
                     //enter发送消息
                     ButtonSend_Click(sender, e);
                 }
@@ -1857,6 +1858,7 @@ namespace PelveRex.ChatBar
                 if (_sendMode == 2)
                 {
                     e.Handled = true;
+                    e.SuppressKeyPress = true;
                     //ctrl+enter发送消息
                     ButtonSend_Click(sender, e);
                 }
@@ -2161,6 +2163,10 @@ namespace PelveRex.ChatBar
                 if (dataObj.GetDataPresent(typeof(System.Drawing.Bitmap)))
                 {
                     crRichTextBox_input.Paste();
+                }
+                else
+                {
+                    crRichTextBox_input.InsertImage(MyExtRichTextBox.ClipboardImage);
                 }
             }
 
