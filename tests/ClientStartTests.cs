@@ -215,11 +215,9 @@ namespace Tests
             });
         }
 
-        // J43: a picture inserted as a screenshot and a file dropped on the chat window's input box, which the box
-        // holds as child controls on lines of their own, go out in their places between the text parts, without
-        // those lines, also after an edit before them; the one-object check sees them too.
-        [Fact]
-        public void APictureAndAFileInTheInputBoxGoOutInTheirPlacesBetweenTheText()
+        /// <summary>Logs in and hands the one-to-one chat window with 李四 and its input box to body; the window
+        /// is closed afterwards.</summary>
+        static void RunChat(Action<ChatForm, PelveRex.MyRichTextBox.MyExtRichTextBox> body)
         {
             RunClient(form =>
             {
@@ -227,7 +225,19 @@ namespace Tests
                 Assert.True(PumpUntil(() => form.isLoginSuccessed && form.top != null && form.top.Visible));
                 form.addCharform(2, "李四", "13800000002", null, null);
                 ChatForm chat = Application.OpenForms.OfType<ChatForm>().Single();
-                var input = (PelveRex.MyRichTextBox.MyExtRichTextBox)WindowsPart2Tests.Field(chat, "crRichTextBox_input");
+                body(chat, (PelveRex.MyRichTextBox.MyExtRichTextBox)WindowsPart2Tests.Field(chat, "crRichTextBox_input"));
+                chat.Close();
+            });
+        }
+
+        // J43: a picture inserted as a screenshot and a file dropped on the chat window's input box, which the box
+        // holds as child controls on lines of their own, go out in their places between the text parts, without
+        // those lines, also after an edit before them; the one-object check sees them too.
+        [Fact]
+        public void APictureAndAFileInTheInputBoxGoOutInTheirPlacesBetweenTheText()
+        {
+            RunChat((chat, input) =>
+            {
                 Func<string, object[], object> call = (name, args) => typeof(ChatForm).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chat, args);
                 string file = Path.Combine(Path.GetTempPath(), "报告.txt");
                 File.WriteAllText(file, "内容");
@@ -254,7 +264,6 @@ namespace Tests
                 Assert.Equal(1, withObject);
                 File.Delete(saved);
                 File.Delete(file);
-                chat.Close();
             });
         }
 
@@ -263,13 +272,8 @@ namespace Tests
         [Fact]
         public void AFileCopiedAndPastedWithCtrlVStandsInTheInputBoxUnderItsPlainName()
         {
-            RunClient(form =>
+            RunChat((chat, input) =>
             {
-                LogIn(form);
-                Assert.True(PumpUntil(() => form.isLoginSuccessed && form.top != null && form.top.Visible));
-                form.addCharform(2, "李四", "13800000002", null, null);
-                ChatForm chat = Application.OpenForms.OfType<ChatForm>().Single();
-                var input = (PelveRex.MyRichTextBox.MyExtRichTextBox)WindowsPart2Tests.Field(chat, "crRichTextBox_input");
                 string file = Path.Combine(Path.GetTempPath(), "清单.txt");
                 File.WriteAllText(file, "内容");
                 Clipboard.SetFileDropList(new System.Collections.Specialized.StringCollection { file });
@@ -282,7 +286,6 @@ namespace Tests
                 Assert.Equal(new[] { "清单.txt", file }, new[] { info.fileName, info.filePath });
                 Clipboard.Clear();
                 File.Delete(file);
-                chat.Close();
             });
         }
     }
