@@ -42,10 +42,14 @@ namespace RealTalkApkInstaller
         /// </summary>
         private ApkFileInfo _fileVerInfo = null;
         /// <summary>
-        /// Replaced by every startAndroidService call, from whichever thread makes it; the device
-        /// box is filled in the same order, so its index maps onto this list.
+        /// Replaced by every startAndroidService call, from whichever thread makes it, so it can be
+        /// newer than what the device box shows.
         /// </summary>
         private ArrayList _deviceList = null;
+        /// <summary>
+        /// The list the device box was last filled from; the box's index maps onto this list.
+        /// </summary>
+        private ArrayList _shownDeviceList = null;
         /// <summary>
         /// Countdown seconds after success; timer_Tick shows 5 down to 0 and exits on the tick
         /// after 0.
@@ -215,7 +219,7 @@ namespace RealTalkApkInstaller
                 string targetStr2 = "'\r\napplication-icon-240:'";
                 int index2 = data.IndexOf(targetStr2);
                 int length = 0;
-                if (index1 > 0 && index2 > 0)
+                if (data.IndexOf(targetStr) >= 0 && index2 >= index1)
                 {
                     length = index2 - index1;
                     _iconFilePath = data.Substring(index1, length);
@@ -432,8 +436,9 @@ namespace RealTalkApkInstaller
                         }
                     }
 
-                    // Items follow _deviceList order, so btnInstall_Click can use SelectIndex
-                    // directly as a list index.
+                    // Items follow _deviceList order, kept as _shownDeviceList, so btnInstall_Click
+                    // can map SelectIndex back onto the device shown.
+                    _shownDeviceList = _deviceList;
                     cbDevices.Items = texts;
                     if (cbDevices.Items.Length > 0)
                     {
@@ -634,9 +639,16 @@ namespace RealTalkApkInstaller
                     return;
                 }
 
-                // SelectIndex indexes _deviceList directly, relying on the device box being filled
-                // in list order.
-                string deviceId = (_deviceList[cbDevices.SelectIndex] as DeviceObject).DeviceString;
+                // SelectIndex indexes the list the device box was last filled from; if that device
+                // is no longer listed after the refresh, the box is redrawn from the new list.
+                int shownIndex = cbDevices.SelectIndex;
+                DeviceObject shownDevice = (_shownDeviceList != null && shownIndex >= 0 && shownIndex < _shownDeviceList.Count) ? _shownDeviceList[shownIndex] as DeviceObject : null;
+                string deviceId = shownDevice != null ? shownDevice.DeviceString : null;
+                if (!_deviceList.Cast<DeviceObject>().Any(d => d.DeviceString == deviceId))
+                {
+                    checkDeviceHandle();
+                    deviceId = null;
+                }
                 if (string.IsNullOrWhiteSpace(deviceId))
                 {
                     MessageBox.Show("请选择设备。");
@@ -918,9 +930,10 @@ namespace RealTalkApkInstaller
                 }
                 return false;
             }
+            ZipInputStream s = null;
             try
             {
-                ZipInputStream s = new ZipInputStream(File.OpenRead(zipFilePath.Trim()));
+                s = new ZipInputStream(File.OpenRead(zipFilePath.Trim()));
                 ZipEntry theEntry;
                 while ((theEntry = s.GetNextEntry()) != null)
                 {
@@ -953,8 +966,11 @@ namespace RealTalkApkInstaller
                                 // Rewinds before decoding, because writing left the position at
                                 // the end.
                                 ms.Seek(0, SeekOrigin.Begin);
-                                Image imagetemp = Image.FromStream(ms);
-                                this.pictureBox1.Image = imagetemp;
+                                using (Image streamImage = Image.FromStream(ms))
+                                {
+                                    Image imagetemp = new Bitmap(streamImage);
+                                    this.pictureBox1.Image = imagetemp;
+                                }
 
                                 ms.Close();
                             }
@@ -971,6 +987,13 @@ namespace RealTalkApkInstaller
             catch
             {
                 return false;
+            }
+            finally
+            {
+                if (s != null)
+                {
+                    s.Close();
+                }
             }
         }
 
