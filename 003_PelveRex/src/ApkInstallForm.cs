@@ -137,8 +137,8 @@ namespace PelveRex
 
 		/// <summary>
 		/// Runs on the worker thread. Blank paths and paths already in _htApkFilePath are skipped.
-		/// Only index Length-1 passes true to setUI; with three files the calls are false, false,
-		/// true.
+		/// Index Length-1 passes true to setUI, and a closing call with no row passes true again;
+		/// with three files the calls are false, false, true, then true.
 		/// </summary>
 		private void InitApkInfoControl(string[] fileNames)
 		{
@@ -146,27 +146,31 @@ namespace PelveRex
 			{
 				for (int i = 0; i < fileNames.Length; i++)
 				{
-					if (!string.IsNullOrWhiteSpace(fileNames[i]) && !this._htApkFilePath.ContainsKey(fileNames[i]))
+					lock (this._htApkFilePath)
 					{
-						ApkInstallControl ctrl = new ApkInstallControl(fileNames[i]);
-						// The row is 20 pixels narrower than the panel; docking to the top then
-						// stacks the rows.
-						ctrl.Size = new Size(this.plApks.Width - 20, ctrl.Height);
-						ctrl.Dock = DockStyle.Top;
-						ctrl.CheckedChangedEvent += new ApkInstallControl.CheckedChangedDelegate(this.ctrl_CheckedChangedEvent);
-						// The path is recorded before the row reaches the UI, so a repeat of the
-						// path later in the same batch is skipped.
-						this._htApkFilePath.Add(fileNames[i], ctrl);
-						if (i < (fileNames.Length - 1))
+						if (!string.IsNullOrWhiteSpace(fileNames[i]) && !this._htApkFilePath.ContainsKey(fileNames[i]))
 						{
-							this.setUI(ctrl, false);
-						}
-						else
-						{
-							this.setUI(ctrl, true);
+							ApkInstallControl ctrl = new ApkInstallControl(fileNames[i]);
+							// The row is 20 pixels narrower than the panel; docking to the top then
+							// stacks the rows.
+							ctrl.Size = new Size(this.plApks.Width - 20, ctrl.Height);
+							ctrl.Dock = DockStyle.Top;
+							ctrl.CheckedChangedEvent += new ApkInstallControl.CheckedChangedDelegate(this.ctrl_CheckedChangedEvent);
+							// The path is recorded before the row reaches the UI, so a repeat of the
+							// path later in the same batch is skipped.
+							this._htApkFilePath.Add(fileNames[i], ctrl);
+							if (i < (fileNames.Length - 1))
+							{
+								this.setUI(ctrl, false);
+							}
+							else
+							{
+								this.setUI(ctrl, true);
+							}
 						}
 					}
 				}
+				this.setUI(null, true);
 			}
 		}
 
@@ -516,7 +520,23 @@ namespace PelveRex
 		{
 			if (base.InvokeRequired)
 			{
-				base.Invoke(new setUIDelegate(this.setUI), new object[] { ctrl, isFinished });
+				try
+				{
+					base.Invoke(new setUIDelegate(this.setUI), new object[] { ctrl, isFinished });
+				}
+				catch (ObjectDisposedException)
+				{
+				}
+				catch (InvalidOperationException)
+				{
+				}
+			}
+			else if (ctrl == null)
+			{
+				if (isFinished)
+				{
+					this.btnOk.Enabled = true;
+				}
 			}
 			else if (ctrl != null)
 			{
