@@ -89,6 +89,7 @@ namespace PelveRex
             // unfinished.
             if ((_mainForm == null) || string.IsNullOrWhiteSpace(_mainForm.currentDeviceToConnectStr))
             {
+                this.IsHideFormWithCloseBtn = false;
                 return;
             }
             string curDir = Application.StartupPath;
@@ -102,6 +103,7 @@ namespace PelveRex
             _proc.StartInfo.RedirectStandardError = true;
             _proc.StartInfo.CreateNoWindow = true;
             _proc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+            int i = 0;
 
             try
             {
@@ -116,7 +118,7 @@ namespace PelveRex
                 _proc.WaitForExit();
                 string tips = "";
 
-                for (int i = 0; i < _apkList.Count; i++)
+                for (i = 0; i < _apkList.Count; i++)
                 {
                     // The connection is checked before each package. If it is lost, a modal notice
                     // is shown from this worker thread, and the form is then closed through
@@ -138,11 +140,13 @@ namespace PelveRex
                     output = _proc.StandardOutput.ReadToEnd();//执行过后产生的消息
                     _proc.WaitForExit();
                     bool isSucc = false;
+                    bool lowStorage = false;
                     // On a storage failure, the package is copied to a fixed temp file in the
                     // application folder and installed once more from there, and the copy is
                     // deleted. output then holds the retry's reply.
                     if (output.Contains("FAILED_INSUFFICIENT_STORAGE"))
                     {
+                        lowStorage = true;
                         string tempPath = Application.StartupPath + "\\tempApkRealTalk.apk";
                         if (System.IO.File.Exists(tempPath))
                         {
@@ -171,9 +175,9 @@ namespace PelveRex
                         }
                         else if (output.IndexOf("FAILED_MEDIA_UNAVAILABLE") > 0)
                         {
-                            // tips is not reset between packages, so this tests the message left
-                            // by an earlier package.
-                            if (tips.Contains("空间不足"))
+                            // Tests whether this package's first attempt failed for lack of
+                            // space.
+                            if (lowStorage)
                             {
                                 tips = "安装失败:空间不足";
                             }
@@ -204,6 +208,13 @@ namespace PelveRex
             catch (Exception err)
             {
                 Debug.Print(err.ToString());
+                if (!(err is System.Threading.ThreadAbortException))
+                {
+                    for (; i < _apkList.Count; i++)
+                    {
+                        installFinishedHandler(((PelveRex.userControl.ApkInstallControl.APKINFO)(_apkList[i])).filePath, false, err.Message);
+                    }
+                }
             }
             // Reached after the loop or after a caught error, but not after the return on a lost
             // connection.
@@ -252,7 +263,7 @@ namespace PelveRex
                             iCtrl.setFinished(isSucc, err);
                             // Besides updating the row, this prepares a notice naming the app and
                             // its result when the window is hidden.
-                            if ((!this.Visible)||this.MinimizeBox)
+                            if ((!this.Visible)||(this.WindowState == FormWindowState.Minimized))
                             {
                                 if (isSucc)
                                 {
