@@ -130,6 +130,10 @@ namespace PelveRex
         /// </summary>
         private string m_strDBName;
         /// <summary>
+        /// Full path built by the constructor, used when the manager has to be created again.
+        /// </summary>
+        private string m_strDBPath;
+        /// <summary>
         /// Holds the WriteDbEvent subscribers. The batch methods invoke it without first checking
         /// it for null.
         /// </summary>
@@ -165,6 +169,7 @@ namespace PelveRex
             string fileStr = String.Empty;
             // For example, directory C:\Data and name Backup.db give C:\Data\Backup.db.
             fileStr = fileDir + "\\" + m_strDBName;
+            m_strDBPath = fileStr;
 
             // 数据库文件放置目录不存在则新建
             if (!System.IO.Directory.Exists(fileDir))
@@ -215,7 +220,7 @@ namespace PelveRex
             // only the one that is null.
             if (dbMgr == null)
             {
-                dbMgr = new DBManager(m_strDBName);
+                dbMgr = new DBManager(m_strDBPath);
             }
             if (dbConn == null)
             {
@@ -285,11 +290,14 @@ namespace PelveRex
             string sql = "SELECT COUNT(*) FROM sqlite_master where type='table' and name=@name;";
             cmd.CommandText = sql;
             cmd.Parameters.Add(new SQLiteParameter("@name", tblname));
-            SQLiteDataReader reader = cmd.ExecuteReader();
-            while (reader.Read())
+            using (SQLiteDataReader reader = cmd.ExecuteReader())
             {
-                n = reader.GetInt32(0);
+                while (reader.Read())
+                {
+                    n = reader.GetInt32(0);
+                }
             }
+            cmd.Dispose();
 
             if (n < 1)
             {
@@ -669,6 +677,7 @@ namespace PelveRex
                     tmpSms.SmsProtocolType = reader.GetByte(7);
                     tmpList.Add(tmpSms);
                 }
+                reader.Close();
                 CloseDbConn();
             }
             catch
@@ -695,12 +704,13 @@ namespace PelveRex
                 return null;
             }
             ArrayList tmpList = new ArrayList();
+            SQLiteDataReader reader = null;
             try
             {
                 string strQuery = "select * from " + CALLLOG_TABLE_NAME + ";";
                 SQLiteCommand cmd = dbConn.CreateCommand();
                 cmd.CommandText = strQuery;
-                SQLiteDataReader reader = cmd.ExecuteReader();
+                reader = cmd.ExecuteReader();
                 while (reader.Read())
                 {
                     // Positions 0 to 6 are key, id, type, phoneNum, name, date and talkTimeLength,
@@ -715,10 +725,16 @@ namespace PelveRex
                     tmpCallLog.TalkTimeLength = reader.GetInt32(6);
                     tmpList.Add(tmpCallLog);
                 }
+                reader.Close();
                 CloseDbConn();
             }
             catch
             {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
+                CloseDbConn();
                 return null;
             }
             // On success the connection has already been closed by CloseDbConn above, so the next
