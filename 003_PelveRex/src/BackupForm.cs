@@ -181,7 +181,11 @@ namespace PelveRex
         {
             Graphics g = e.Graphics;
             // For the 365x100 panel this draws a rectangle from (1,1) with size 363x98.
-            g.DrawRectangle(new Pen(new SolidBrush(Color.FromArgb(84, 164, 213))), new Rectangle(1, 1, panel1.Width - 2, panel1.Height - 2));
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(84, 164, 213)))
+            using (Pen pen = new Pen(brush))
+            {
+                g.DrawRectangle(pen, new Rectangle(1, 1, panel1.Width - 2, panel1.Height - 2));
+            }
         }
 
         //设置备份文件路径
@@ -820,20 +824,20 @@ namespace PelveRex
         }
 
         /// <summary>
-        /// Calls the click handlers directly, so the buttons' Enabled and Visible states are not
-        /// consulted.
+        /// Calls the click handlers directly; the start handler runs only while the start button
+        /// is enabled and visible.
         /// </summary>
         private void EnterKeyDownHandle()
         {
             EventArgs ex = new EventArgs();
 
             // Enter cancels only when the cancel button has focus; in every other case it starts
-            // the backup checks.
+            // the backup checks if the start button is enabled and visible.
             if (cancelBtn.Focused)
             {
                 cancelBtn_Click(this.cancelBtn, ex);
             }
-            else
+            else if (confirmBtn.Enabled && confirmBtn.Visible)
             {
                 confirmBtn_Click(this.confirmBtn, ex);
             }
