@@ -47,7 +47,7 @@ namespace PelveRex
             Hashtable ht = logic.readAllSms(path);//全部的祝福短信
 
             // At most six entries are passed to the control; e.g. 10 loaded messages still give 6.
-            int numShow = ht.Count;
+            int numShow = ht == null ? 0 : ht.Count;
             if (numShow > 6)
                 numShow = 6;
             _blessingSmsCtrl = new BlessingSmsControl(numShow, 0);
