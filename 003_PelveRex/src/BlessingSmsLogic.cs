@@ -73,7 +73,7 @@ namespace PelveRex
                     Hashtable htPage = new Hashtable();
                     string category = "";  //以category开头的数据
 
-                    while (!smsSR.EndOfStream)
+                    while (strLine != null)
                     {
                         if (strLine.Contains(markStr))
                         {
@@ -107,7 +107,7 @@ namespace PelveRex
                             // the next category header, which stays in strLine for the outer loop.
                             for (int i = 0; i < _everyPageNum; i++)  //一页
                             {
-                                if (strLine.Contains(markStr))
+                                if (strLine == null || strLine.Contains(markStr))
                                 {
                                     isEnd = true;
                                     break;
@@ -119,7 +119,7 @@ namespace PelveRex
 
                             //每页数据到达最大则加入
                             htPage.Add(htPage.Count, listSMS);
-                            if (isEnd || smsSR.EndOfStream)
+                            if (isEnd || strLine == null)
                             {
                                 // Add throws on a category name seen before, and the catch turns
                                 // that into a null result.
