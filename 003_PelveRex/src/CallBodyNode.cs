@@ -218,11 +218,11 @@ namespace PelveRex
         /// <returns></returns>
         public static DateTime GetDateTimeILong(long timeStamp)
         {
-            // Adds the seconds to midnight of 1970-01-01 with no time-zone conversion. AddSeconds
+            // Adds the seconds to midnight UTC of 1970-01-01 and converts to local time. AddSeconds
             // throws ArgumentOutOfRangeException when the result leaves DateTime's range, and the
             // constructor's catch absorbs that.
             DateTime dateTimeStart = DateTime.Parse("1970-01-01 00:00:00");
-            return dateTimeStart.AddSeconds(timeStamp);
+            return DateTime.SpecifyKind(dateTimeStart, DateTimeKind.Utc).AddSeconds(timeStamp).ToLocalTime();
         }
 
         /// <summary>
