@@ -306,10 +306,11 @@ namespace PelveRex
                         // 120-pixel box.
                         RectangleF namedrawarea = new RectangleF(imageLeft, imageTop, width_ - 120 - 60,16);
                         StringFormat namedrawFormat = new StringFormat();
+                        SolidBrush foreBrush = new SolidBrush(this.ForeColor);
                         namedrawFormat.Trimming = StringTrimming.EllipsisCharacter;
 
 
-                        e.Graphics.DrawString(tcBodyNode.Text, _defaultFont, new SolidBrush(this.ForeColor), namedrawarea, namedrawFormat);
+                        e.Graphics.DrawString(tcBodyNode.Text, _defaultFont, foreBrush, namedrawarea, namedrawFormat);
 
 
                         //时间
@@ -317,18 +318,20 @@ namespace PelveRex
                         imageTop = e.Bounds.Location.Y + 5 + 3;
                         // The date is drawn at width-150, the direction at width-97 and the
                         // duration at width-63; a 300-pixel row gives x=150, 203 and 237.
-                        e.Graphics.DrawString(tcBodyNode.StrDate, _defaultFont, new SolidBrush(this.ForeColor), imageLeft, imageTop);
+                        e.Graphics.DrawString(tcBodyNode.StrDate, _defaultFont, foreBrush, imageLeft, imageTop);
 
                         //呼叫方向
 
                         imageLeft = width_ - 45 - 60+8;
                         imageTop = e.Bounds.Location.Y + 5 + 3;
-                        e.Graphics.DrawString(tcBodyNode.TipText, _defaultFont, new SolidBrush(this.ForeColor), imageLeft, imageTop);
+                        e.Graphics.DrawString(tcBodyNode.TipText, _defaultFont, foreBrush, imageLeft, imageTop);
 
                         //通话时间
                         imageLeft = width_ - 45 - 20 + 2;
                         imageTop = e.Bounds.Location.Y + 5 + 3 ;
-                        e.Graphics.DrawString(tcBodyNode.CallLength, _defaultFont, new SolidBrush(this.ForeColor), imageLeft, imageTop);
+                        e.Graphics.DrawString(tcBodyNode.CallLength, _defaultFont, foreBrush, imageLeft, imageTop);
+                        foreBrush.Dispose();
+                        namedrawFormat.Dispose();
 
                     }
                 }
