@@ -209,17 +209,21 @@ namespace PelveRex.ChatBar
          }
          string table_name = tableNamePrefix + barId;
          int rCount = 0;
-         System.Data.SQLite.SQLiteCommand cmd = dbConn.CreateCommand();
-         // sqlite_master lists every schema object. Filtering by type and exact name gives 1 when
-         // the room table is present and 0 when it is not.
-         string select_count_sql = "SELECT COUNT(*) FROM sqlite_master where type='table' and name=@name;";
-         cmd.CommandText = select_count_sql;
-         cmd.Parameters.Add(new System.Data.SQLite.SQLiteParameter("name", table_name));
-         System.Data.SQLite.SQLiteDataReader sdr = cmd.ExecuteReader();
-         // COUNT(*) always returns one row, so this loop runs once.
-         while (sdr.Read())
+         using (System.Data.SQLite.SQLiteCommand cmd = dbConn.CreateCommand())
          {
-            rCount = sdr.GetInt32(0);
+            // sqlite_master lists every schema object. Filtering by type and exact name gives 1 when
+            // the room table is present and 0 when it is not.
+            string select_count_sql = "SELECT COUNT(*) FROM sqlite_master where type='table' and name=@name;";
+            cmd.CommandText = select_count_sql;
+            cmd.Parameters.Add(new System.Data.SQLite.SQLiteParameter("name", table_name));
+            using (System.Data.SQLite.SQLiteDataReader sdr = cmd.ExecuteReader())
+            {
+               // COUNT(*) always returns one row, so this loop runs once.
+               while (sdr.Read())
+               {
+                  rCount = sdr.GetInt32(0);
+               }
+            }
          }
          if (rCount >= 1)
          {
@@ -324,23 +328,27 @@ namespace PelveRex.ChatBar
             ChatBarChatLog log = null;
             string sql = "select * from " + tableNamePrefix + barId +
                " where id = @id;";
-            System.Data.SQLite.SQLiteCommand cmd = dbConn.CreateCommand();
-            cmd.CommandText = sql;
-            cmd.Parameters.Add(new System.Data.SQLite.SQLiteParameter("id", logId));
-            System.Data.SQLite.SQLiteDataReader sdr = cmd.ExecuteReader();
-            // id is the primary key, so at most one row comes back; when none does, log stays
-            // null.
-            while (sdr.Read())
+            using (System.Data.SQLite.SQLiteCommand cmd = dbConn.CreateCommand())
             {
-               log = new ChatBarChatLog();
-               log.ChatLogId = sdr.GetInt32(0);
-               log.BarId = sdr.GetInt32(1);
-               log.MsgType = sdr.GetByte(2);
-               log.Content = sdr.GetString(3);
-               log.SenderId = sdr.GetInt32(4);
-               log.SenderNickname = sdr.GetString(5);
-               log.SendTime = sdr.GetInt64(6);
-               log.IsSelfSend = sdr.GetBoolean(7);
+               cmd.CommandText = sql;
+               cmd.Parameters.Add(new System.Data.SQLite.SQLiteParameter("id", logId));
+               using (System.Data.SQLite.SQLiteDataReader sdr = cmd.ExecuteReader())
+               {
+                  // id is the primary key, so at most one row comes back; when none does, log stays
+                  // null.
+                  while (sdr.Read())
+                  {
+                     log = new ChatBarChatLog();
+                     log.ChatLogId = sdr.GetInt32(0);
+                     log.BarId = sdr.GetInt32(1);
+                     log.MsgType = sdr.GetByte(2);
+                     log.Content = sdr.GetString(3);
+                     log.SenderId = sdr.GetInt32(4);
+                     log.SenderNickname = sdr.GetString(5);
+                     log.SendTime = sdr.GetInt64(6);
+                     log.IsSelfSend = sdr.GetBoolean(7);
+                  }
+               }
             }
             return log;
          }
@@ -404,11 +412,9 @@ namespace PelveRex.ChatBar
             string sql = "drop table " + tableNamePrefix + barId;
             System.Data.SQLite.SQLiteCommand cmd = dbConn.CreateCommand();
             cmd.CommandText = sql;
-            if (cmd.ExecuteNonQuery() > 0)
-            {
-               CloseDbConn();
-               return true;
-            }
+            cmd.ExecuteNonQuery();
+            CloseDbConn();
+            return true;
          }
          catch (System.Exception)
          {
@@ -440,23 +446,27 @@ namespace PelveRex.ChatBar
          {
             string sql = "select * from " + tableNamePrefix + barId +
                " where sendTime >= @startTime and sendTime <= @endTime;";
-            System.Data.SQLite.SQLiteCommand cmd = dbConn.CreateCommand();
-            cmd.CommandText = sql;
-            cmd.Parameters.Add(new System.Data.SQLite.SQLiteParameter("startTime", startTime));
-            cmd.Parameters.Add(new System.Data.SQLite.SQLiteParameter("endTime", endTime));
-            System.Data.SQLite.SQLiteDataReader sdr = cmd.ExecuteReader();
-            while (sdr.Read())
+            using (System.Data.SQLite.SQLiteCommand cmd = dbConn.CreateCommand())
             {
-               ChatBarChatLog log = new ChatBarChatLog();
-               log.ChatLogId = sdr.GetInt32(0);
-               log.BarId = sdr.GetInt32(1);
-               log.MsgType = sdr.GetByte(2);
-               log.Content = sdr.GetString(3);
-               log.SenderId = sdr.GetInt32(4);
-               log.SenderNickname = sdr.GetString(5);
-               log.SendTime = sdr.GetInt64(6);
-               log.IsSelfSend = sdr.GetBoolean(7);
-               list.Add(log);
+               cmd.CommandText = sql;
+               cmd.Parameters.Add(new System.Data.SQLite.SQLiteParameter("startTime", startTime));
+               cmd.Parameters.Add(new System.Data.SQLite.SQLiteParameter("endTime", endTime));
+               using (System.Data.SQLite.SQLiteDataReader sdr = cmd.ExecuteReader())
+               {
+                  while (sdr.Read())
+                  {
+                     ChatBarChatLog log = new ChatBarChatLog();
+                     log.ChatLogId = sdr.GetInt32(0);
+                     log.BarId = sdr.GetInt32(1);
+                     log.MsgType = sdr.GetByte(2);
+                     log.Content = sdr.GetString(3);
+                     log.SenderId = sdr.GetInt32(4);
+                     log.SenderNickname = sdr.GetString(5);
+                     log.SendTime = sdr.GetInt64(6);
+                     log.IsSelfSend = sdr.GetBoolean(7);
+                     list.Add(log);
+                  }
+               }
             }
             return list;
          }
@@ -483,15 +493,19 @@ namespace PelveRex.ChatBar
          {
             string sql = "select count(*) from " + tableNamePrefix +
                barId + ";";
-            System.Data.SQLite.SQLiteCommand cmd = dbConn.CreateCommand();
-            cmd.CommandText = sql;
-            int cnt = 0;
-            System.Data.SQLite.SQLiteDataReader sdr = cmd.ExecuteReader();
-            while (sdr.Read())
+            using (System.Data.SQLite.SQLiteCommand cmd = dbConn.CreateCommand())
             {
-               cnt = sdr.GetInt32(0);
+               cmd.CommandText = sql;
+               int cnt = 0;
+               using (System.Data.SQLite.SQLiteDataReader sdr = cmd.ExecuteReader())
+               {
+                  while (sdr.Read())
+                  {
+                     cnt = sdr.GetInt32(0);
+                  }
+               }
+               return cnt;
             }
-            return cnt;
          }
          catch (System.Exception)
          {
