@@ -535,7 +535,7 @@ namespace PelveRex.ChatBar
         {
             _mainForm = form1;
             _chatBarInfo = thisBarInfo;
-            int myId = 111;
+            int myId = myUserID;
             barID = _chatBarInfo.BarId;
             dbop = new ChatBarChatLogDBOperator(myId.ToString(), "Users");
             chatconvert = new ChatBytesConvert(myId);
@@ -923,6 +923,12 @@ namespace PelveRex.ChatBar
                 {
                     bytesToSend = null;
                 }
+                else
+                {
+                    bytesToSend = null;
+                    VallaZaExceptionTipForm form = new VallaZaExceptionTipForm("消息发送失败，请重试。");
+                    form.ShowDialog();
+                }
             }
 
             bool result = true;
@@ -966,11 +972,12 @@ namespace PelveRex.ChatBar
         /// <returns></returns>
         private bool packetMsgToSend(byte[] bytesToSend, byte isIncludeImage)
         {
-            bool sendResult = true;
+            bool sendResult = false;
             if (_mainForm.sendPacketToChatServer.IsChatServerConnect)
             {
                 long sendTime = Common_s.ConvertDateTimeILong(System.DateTime.Now);
                 _mainForm.sendPacketToChatServer.SendPacket_SendBarMessage(_chatBarInfo.BarId, Common_s.CurrUserId, isIncludeImage, bytesToSend, sendTime);
+                sendResult = true;
             }
 
             return sendResult;
@@ -1293,6 +1300,7 @@ namespace PelveRex.ChatBar
 
         private void initeCharLogView()
         {
+            chatLogWebBroswer.Document.ContextMenuShowing -= new HtmlElementEventHandler(Document_ContextMenuShowing);
             chatLogWebBroswer.Document.ContextMenuShowing += new HtmlElementEventHandler(Document_ContextMenuShowing);
             logList = new ArrayList();
             logList = dbop.GetAllChatLogService(barID.ToString());
@@ -1508,6 +1516,7 @@ namespace PelveRex.ChatBar
             {
                 img.Save(filePath);
             }
+            img.Dispose();
             return 0;
         }
 
@@ -2310,7 +2319,17 @@ namespace PelveRex.ChatBar
             try
             {
                 //  通过系统处理打开网页 
-                Process.Start(e.LinkText);
+                string link = e.LinkText;
+                if (link.StartsWith("www.", StringComparison.OrdinalIgnoreCase))
+                {
+                    link = "http://" + link;
+                }
+                Uri uri;
+                if (Uri.TryCreate(link, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps
+                    || uri.Scheme == Uri.UriSchemeFtp || uri.Scheme == Uri.UriSchemeMailto))
+                {
+                    Process.Start(uri.AbsoluteUri);
+                }
             }
             catch (System.ComponentModel.Win32Exception)
             {
@@ -2382,8 +2401,10 @@ namespace PelveRex.ChatBar
             string[] pngPaths = Directory.GetFiles(Application.StartupPath + "/image/faces/");
             for (int i = 0; i < pngPaths.Length; i++)
             {
-                Image png = Image.FromFile(pngPaths[i]);
-                imgListFaces.Images.Add(png);
+                using (Image png = Image.FromFile(pngPaths[i]))
+                {
+                    imgListFaces.Images.Add(new Bitmap(png));
+                }
             }
             if (imgListPopup == null)
                 imgListPopup = new ImageListPopup();
