@@ -797,6 +797,11 @@ namespace PelveRex.ChatBar
             {
                 return;
             }
+            // A double-click on the delete area was already handled by the first click.
+            if ((e.Button == MouseButtons.Left) && this.GetDelBtnRect(node.Bounds, selectedContactTreeView.RowWidth).Contains(e.X, e.Y))
+            {
+                return;
+            }
             // The node is removed first; the unchecking that follows calls DeleteNode again
             // through cb_CheckedChanged, which then finds no match and returns.
             DeleteNode((int)node.Tag);
@@ -806,7 +811,7 @@ namespace PelveRex.ChatBar
         private void selectedContactTreeView_MouseClick(object sender, MouseEventArgs e)
         {
             // Only a left click inside a row's delete area removes the contact; a click elsewhere
-            // on the row does nothing, while a double-click anywhere on a node removes it.
+            // on the row does nothing, while a double-click elsewhere on a node removes it.
             if ((e.Button != MouseButtons.Left))
             {
                 return;
