@@ -178,22 +178,28 @@ namespace PelveRex.ChatBar
         {
             PictureBox btn = (PictureBox)sender;
             Graphics g = e.Graphics;
-            Font f = new Font("黑体", 10);
-            SizeF sf = g.MeasureString("模糊查找", f);
-            // Centres the caption in the tab. For a 100x33 tab and text measuring 64x14, drawing
-            // starts at (18, 9.5).
-            PointF pf = new PointF((btn.Width - sf.Width) / 2, (btn.Height - sf.Height) / 2);
-            g.DrawString("模糊查找", f, new SolidBrush(tabTextForeColorByName), pf);
+            using (Font f = new Font("黑体", 10))
+            using (SolidBrush brush = new SolidBrush(tabTextForeColorByName))
+            {
+                SizeF sf = g.MeasureString("模糊查找", f);
+                // Centres the caption in the tab. For a 100x33 tab and text measuring 64x14, drawing
+                // starts at (18, 9.5).
+                PointF pf = new PointF((btn.Width - sf.Width) / 2, (btn.Height - sf.Height) / 2);
+                g.DrawString("模糊查找", f, brush, pf);
+            }
         }
 
         private void btnSearchByID_Paint(object sender, PaintEventArgs e)
         {
             PictureBox btn = (PictureBox)sender;
             Graphics g = e.Graphics;
-            Font f = new Font("黑体", 10);
-            SizeF sf = g.MeasureString("精确查找", f);
-            PointF pf = new PointF((btn.Width - sf.Width) / 2, (btn.Height - sf.Height) / 2);
-            g.DrawString("精确查找", f, new SolidBrush(tabTextForeColorById), pf);
+            using (Font f = new Font("黑体", 10))
+            using (SolidBrush brush = new SolidBrush(tabTextForeColorById))
+            {
+                SizeF sf = g.MeasureString("精确查找", f);
+                PointF pf = new PointF((btn.Width - sf.Width) / 2, (btn.Height - sf.Height) / 2);
+                g.DrawString("精确查找", f, brush, pf);
+            }
         }
 
         private void idTextBox_KeyDown(object sender, KeyEventArgs e)
@@ -321,6 +327,10 @@ namespace PelveRex.ChatBar
             ChatBarInfo info = new ChatBarInfo();    //两种方法取聊吧信息 
             // Looks the bar up among the stored search results, not on the server.
             info = chatBarSearchLogic.GetBarInfoByBarId(Convert.ToInt32(id), -1); ;
+            if (info == null)
+            {
+                return;
+            }
 
             // Keeps one settings window per bar, found by name; if one is already open, it is
             // restored and focused instead.
