@@ -391,9 +391,27 @@ namespace PelveRex.ChatBar
                             newIsReceivePictures = 1;
                         }
                         this.chatbarSettingLogic.SendPacket_SaveBarInfo(this.barInfo.BarId,Common_s.CurrUserId,remarks,newIsReceiveMsg,newIsReceivePictures);
+
+                        if (this._isMaster && (this.barInfo.Remarks.Trim() != remarks || this.barInfo.BarName != barName || this.barInfo.Notice != notice || this.barInfo.About != about || this.barInfo.VerityMode != verifyMode || !CompareTags(this.barInfo.Tags, tags)))
+                        {
+                            ChatBarInfo info = new ChatBarInfo();
+                            info.BarId = this.barInfo.BarId;
+                            info.Tags = tags;
+                            info.CreatorId = this.barInfo.CreatorId;
+                            info.BarName = barName;
+                            info.IsReceiveMsg = isReceiveMsg;
+                            info.IsReceivePictures = isReceivePictures;
+                            info.VerityMode = verifyMode;
+                            info.Remarks = remarks;
+                            info.Notice = notice;
+                            info.About = about;
+
+                            this.chatbarSettingLogic.SendPacket_SaveBarInfo_Master(info);
+                        }
                     }
-                    // This branch ends the method, so the owner fields below are checked only when
-                    // the personal fields match the stored record.
+                    // This branch ends the method; an owner's changed owner fields went out above
+                    // with the personal ones, so the owner check below runs only when the personal
+                    // fields match the stored record.
                     this.Close();
                     return;
                 }
@@ -555,10 +573,12 @@ namespace PelveRex.ChatBar
         {
             Graphics grows = e.Graphics;
 
-            Pen linePen = new Pen(new SolidBrush(Color.Gray));
-
-            Rectangle myBorder = new Rectangle(0, 0, clientPanel.Width - 2, clientPanel.Height - 2);
-            grows.DrawRectangle(linePen, myBorder);
+            using (SolidBrush lineBrush = new SolidBrush(Color.Gray))
+            using (Pen linePen = new Pen(lineBrush))
+            {
+                Rectangle myBorder = new Rectangle(0, 0, clientPanel.Width - 2, clientPanel.Height - 2);
+                grows.DrawRectangle(linePen, myBorder);
+            }
         }
 
         /// <summary>
@@ -650,7 +670,7 @@ namespace PelveRex.ChatBar
             }
             else if (index == 1)
             {
-                this.Text = "聊吧成员";
+                this.Text = this.isShowOnly ? "聊吧设置" : "聊吧成员";
             }
             else if (index == 2)
             {
