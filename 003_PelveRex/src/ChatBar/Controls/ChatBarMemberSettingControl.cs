@@ -74,6 +74,12 @@ namespace PelveRex.ChatBar.Controls
             set { delMemberEventHandler = value; }
         }
 
+        /// <summary>
+        /// The context menu last shown by a right-click; disposed when it is replaced or when the
+        /// control is disposed.
+        /// </summary>
+        private MelsaRia.RealComControl.RealComContextMenu.RealComContextMenu memberMenu = null;
+
         private EventHandler chatEventHandler = null;
         public EventHandler ChatEventHandler
         {
@@ -198,10 +204,12 @@ namespace PelveRex.ChatBar.Controls
                     ChatBarMemberInfo member = GetSelectedMember();
                     if (member != null)
                     {
-                        MelsaRia.RealComControl.RealComContextMenu.RealComContextMenu _menu = new MelsaRia.RealComControl.RealComContextMenu.RealComContextMenu();
+                        if (memberMenu != null)
+                            memberMenu.Dispose();
 
                         bool isOwn = member.UserId == Common_s.CurrUserId ? true : false;
-                        _menu = CreateConMenu(member.IsStranger, isOwn);
+                        MelsaRia.RealComControl.RealComContextMenu.RealComContextMenu _menu = CreateConMenu(member.IsStranger, isOwn);
+                        memberMenu = _menu;
 
                         //根据右击鼠标的位置显示菜单
                         _menu.Show(sender as Control, e.Location);                        
@@ -476,6 +484,11 @@ namespace PelveRex.ChatBar.Controls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (memberMenu != null))
+            {
+                memberMenu.Dispose();
+                memberMenu = null;
             }
             base.Dispose(disposing);
         }
