@@ -115,6 +115,8 @@ namespace PelveRex.ChatBar.Controls
                                 Image img = (Image)cNode.HeadImage.Clone();
                                 Image imgGray = GetGrayImg(img);
                                 e.Graphics.DrawImage(imgGray, new Rectangle(imgX, imgY, 20, 20));
+                                imgGray.Dispose();
+                                img.Dispose();
                             }
                         }
                         else
@@ -129,9 +131,12 @@ namespace PelveRex.ChatBar.Controls
                         // is clipped to one 16-pixel line RowWidth - 40 wide, with an ellipsis
                         // when longer.
                         RectangleF rectF = new RectangleF(textX, textY, RowWidth - 40, 16);
-                        StringFormat format = new StringFormat();
-                        format.Trimming = StringTrimming.EllipsisCharacter;
-                        e.Graphics.DrawString(((ChatBarMembersTreeNode)e.Node).Text, this.DefaultFont, new SolidBrush(this.ForeColor), rectF, format);
+                        using (StringFormat format = new StringFormat())
+                        using (SolidBrush brush = new SolidBrush(this.ForeColor))
+                        {
+                            format.Trimming = StringTrimming.EllipsisCharacter;
+                            e.Graphics.DrawString(((ChatBarMembersTreeNode)e.Node).Text, this.DefaultFont, brush, rectF, format);
+                        }
 
                     }
                 }
