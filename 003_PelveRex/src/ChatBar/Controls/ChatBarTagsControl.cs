@@ -249,7 +249,13 @@ namespace PelveRex.ChatBar.Controls
                 return;
             // Old chips are removed first so GetLocation starts again at the top-left for the new
             // set.
+            Control[] oldChips = new Control[panel1.Controls.Count];
+            panel1.Controls.CopyTo(oldChips, 0);
             panel1.Controls.Clear();
+            foreach (Control oldChip in oldChips)
+            {
+                oldChip.Dispose();
+            }
             InitIntrestingTags();
         }
 
