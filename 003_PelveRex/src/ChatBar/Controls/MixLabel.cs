@@ -126,6 +126,8 @@ namespace PelveRex.ChatBar.Controls
             if (g == null)
                 return;
 
+            linkArea.Clear();
+
             // Counts lines for the final height; each newline piece and each wrapped piece adds
             // one.
             int h_index = 0;//绘入多个高度索引
@@ -158,6 +160,7 @@ namespace PelveRex.ChatBar.Controls
                     cr = Color.Blue;
                     la.id = linkId;
                 }
+                SolidBrush brush = new SolidBrush(cr);
 
                 //是否超出窗体
                 if (point.X + item_i_size.Width > Width - 75/* 自适应框体边距留出的宽度 */)
@@ -188,7 +191,7 @@ namespace PelveRex.ChatBar.Controls
                     SizeF wordsSize = g.MeasureString(words, ft);
                     SizeF wordsLastSize = g.MeasureString(wordsLast, ft);
 
-                    g.DrawString(words, ft, new SolidBrush(cr),
+                    g.DrawString(words, ft, brush,
                         point, new StringFormat
                         {
                             Trimming = StringTrimming.EllipsisCharacter
@@ -212,7 +215,7 @@ namespace PelveRex.ChatBar.Controls
                         wordsLast = temp + "...";
                     }
 
-                    g.DrawString(wordsLast, ft, new SolidBrush(cr), point,
+                    g.DrawString(wordsLast, ft, brush, point,
                         new StringFormat
                         {
                             Trimming = StringTrimming.EllipsisCharacter
@@ -241,7 +244,7 @@ namespace PelveRex.ChatBar.Controls
                 }
                 else
                 {
-                    g.DrawString(item_i.text, ft, new SolidBrush(cr), point);
+                    g.DrawString(item_i.text, ft, brush, point);
                  
 
                     if (item_i.isLinkType)
@@ -259,6 +262,9 @@ namespace PelveRex.ChatBar.Controls
 
                     width += item_i_size.Width;
                 }
+                brush.Dispose();
+                if (item_i.isLinkType)
+                    ft.Dispose();
             }
 
             // 最终重设整个控件的高度
