@@ -116,9 +116,12 @@ namespace PelveRex
                         // box 16 px high. Text longer than that is cut at a character and ends
                         // with "...".
                         RectangleF rectText = new RectangleF(xloc, yloc, RowWidth-40, 16f);
-                        var StringFormat = new StringFormat();
-                        StringFormat.Trimming = StringTrimming.EllipsisCharacter;
-                        e.Graphics.DrawString(node.Text, DefaultFont, new SolidBrush(this.ForeColor), rectText, StringFormat);
+                        using (var StringFormat = new StringFormat())
+                        using (var textBrush = new SolidBrush(this.ForeColor))
+                        {
+                            StringFormat.Trimming = StringTrimming.EllipsisCharacter;
+                            e.Graphics.DrawString(node.Text, DefaultFont, textBrush, rectText, StringFormat);
+                        }
                     }
                 }
             }
