@@ -222,6 +222,14 @@ intptr_t SHGetFileInfo(const char *path, unsigned attrs, shfileinfo_head *info, 
     return icon != NULL;
 }
 
+/* user32's DestroyIcon frees the bitmap that SHGetFileInfo handed out. */
+int DestroyIcon(void *icon)
+{
+    void *gdip = dlopen("libgdiplus.so.0", RTLD_LAZY);
+    int (*dispose)(void *) = gdip ? dlsym(gdip, "GdipDisposeImage") : NULL;
+    return icon && dispose && dispose(icon) == 0;
+}
+
 /* ---- rapi.dll: no Windows Mobile device is connected ---- */
 
 int CeRapiUninit(void) { return 0; }

@@ -809,9 +809,14 @@ namespace PelveRex
             try
             {
                 ini = new INIClass(Common_s.INICONFIG_FILE_PATH);
-                s_formInfo.noticetype = int.Parse(ini.IniReadValue("NoticeSet", "SendSMS_Notice"));
-                s_formInfo.itemsPerPage = int.Parse(ini.IniReadValue("Config", "ItemsPerPage"));
-                _sendMode = short.Parse(ini.IniReadValue("HotKeySet", "SendMode"));
+                int iniIntValue;
+                short iniShortValue;
+                if (int.TryParse(ini.IniReadValue("NoticeSet", "SendSMS_Notice"), out iniIntValue))
+                    s_formInfo.noticetype = iniIntValue;
+                if (int.TryParse(ini.IniReadValue("Config", "ItemsPerPage"), out iniIntValue))
+                    s_formInfo.itemsPerPage = iniIntValue;
+                if (short.TryParse(ini.IniReadValue("HotKeySet", "SendMode"), out iniShortValue))
+                    _sendMode = iniShortValue;
             }
             catch (Exception)
             {
@@ -1176,6 +1181,7 @@ namespace PelveRex
 
                 VallaZaExceptionTipForm rcfErrorInfo = new VallaZaExceptionTipForm(errorMsg);
                 rcfErrorInfo.ShowDialog();
+                return;
             }
             this._inputMsg = this.crRichTextBox_input.Text;
             bool isSendSucceed = true;
@@ -1519,6 +1525,7 @@ namespace PelveRex
 
         private void initeCharLogView()
         {
+            this.chatLogWebBroswer.Document.ContextMenuShowing -= new HtmlElementEventHandler(Document_ContextMenuShowing);
             this.chatLogWebBroswer.Document.ContextMenuShowing += new HtmlElementEventHandler(Document_ContextMenuShowing);
             this.getLoglist(0, null);
             paginationList(all_loglist);
@@ -1877,12 +1884,13 @@ namespace PelveRex
         {
             callToClickImage = true;
             imagePath = imagePath.Replace("*", "\\");
-            Image image = Image.FromFile(imagePath);
-
-            string path = GetSaveFilePath("聊天记录图片", ".png", "");
-            if (!path.Equals(""))
+            using (Image image = Image.FromFile(imagePath))
             {
-                image.Save(path);
+                string path = GetSaveFilePath("聊天记录图片", ".png", "");
+                if (!path.Equals(""))
+                {
+                    image.Save(path);
+                }
             }
             return 0;
         }
@@ -2103,7 +2111,7 @@ namespace PelveRex
                         else
                         {
                             currentpage = (all_loglist.Count - i) / s_formInfo.itemsPerPage;
-                            if (all_loglist.Count - i % s_formInfo.itemsPerPage > 0)
+                            if ((all_loglist.Count - i) % s_formInfo.itemsPerPage > 0)
                             {
                                 currentpage++;
                             }
@@ -3396,7 +3404,9 @@ namespace PelveRex
             else
                 flags = SHGFI.SHGFI_ICON;
             IntPtr ptr = SHGetFileInfo(strPath, 256, out info, (uint)cbFileInfo, flags);
-            return System.Drawing.Icon.FromHandle(info.hIcon);
+            System.Drawing.Icon icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(info.hIcon).Clone();
+            DestroyIcon(info.hIcon);
+            return icon;
         }
         private struct SHFILEINFO
         {
@@ -3423,6 +3433,9 @@ namespace PelveRex
 
         [DllImport("kernel32.dll")]
         private static extern bool SetProcessWorkingSetSize(IntPtr process, int minSize, int maxSize);
+
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         private enum SHGFI : int
         {
@@ -3600,8 +3613,10 @@ namespace PelveRex
             string[] facesImg = Directory.GetFiles(Application.StartupPath + "/image/faces/");
             for (int i = 0; i < facesImg.Length; i++)
             {
-                Image tmpImg = Image.FromFile(facesImg[i]);
-                imgListFaces.Images.Add(tmpImg);
+                using (Image tmpImg = Image.FromFile(facesImg[i]))
+                {
+                    imgListFaces.Images.Add(new Bitmap(tmpImg));
+                }
             }
 
             if (imgListPopup == null)
