@@ -88,7 +88,7 @@ namespace PelveRex
             // 'T'; //52218..52697
             // no uv: U,V 
             // 'W'; //52698..52979
-            // 'X'; //52980..53640
+            // 'X'; //52980..53688
             // 'Y'; //53689..54480
             // 'Z'; //54481..55289
             #endregion
@@ -96,8 +96,7 @@ namespace PelveRex
             //in order ('A','B',...'Z')
             if (iCnChar >= 45217 && iCnChar <= 45252)
             {
-                // The ranges rise in order with no overlap. There is no I, U or V range, and codes
-                // 53641 to 53688, between X and Y, match no range.
+                // The ranges rise in order with no overlap. There is no I, U or V range.
                 return "A";
             }
             else if (iCnChar >= 45253 && iCnChar <= 45760)
@@ -176,7 +175,7 @@ namespace PelveRex
             {
                 return "W";
             }
-            else if (iCnChar >= 52980 && iCnChar <= 53640)
+            else if (iCnChar >= 52980 && iCnChar <= 53688)
             {
                 return "X";
             }
