@@ -202,8 +202,11 @@ namespace PelveRex
         {
             // After this, panelSet holds one control at index 0, which the tab handlers remove
             // with RemoveAt(0) before adding their own panel.
-            comm.Location = new Point(0, 0);
-            this.panelSet.Controls.Add(comm);
+            if (!isloginStyle)
+            {
+                comm.Location = new Point(0, 0);
+                this.panelSet.Controls.Add(comm);
+            }
             
             // Hover colouring for the general tab is wired in InitializeComponent; the other small
             // tabs get the same handlers here.
