@@ -61,7 +61,10 @@ namespace PelveRex
         {
             //退出异步线程
             if(thread != null)
+            {
                 thread.Abort();
+                thread.Join();
+            }
 
             // Nulling the field after closing lets the lazy checks in the other methods open a
             // fresh operator.
