@@ -3,7 +3,7 @@
  * two picture-box buttons for add and remove. Kinds are stored as ITEMINFO entries in alDrpItem
  * through SetMenuItem or AddDrpItem. The entry given to SetDefaultItem supplies the selector
  * caption strDefaultShowText, and through SetType it switches the text box to digit-only input for
- * phone and fax kinds. Clicking the selector opens a fresh context menu of the entries; a pick
+ * phone and fax kinds. Clicking the selector opens a refilled context menu of the entries; a pick
  * saves the previous kind and the picked entry, then calls the owner's EventHandlerMenuItemClk.
  * Add and remove clicks call the owner's handlers directly, so all three handlers must be set
  * before the user can click, and text edits, picks and clicks all feed IsControlsValueChanged.
@@ -530,9 +530,10 @@ namespace PelveRex
 			{
 				return;
 			}
-			// A new menu is built on every click, and the same shared CMenuExItem objects are
-			// added to it each time.
-			ContextMenu cmDrpBar = new ContextMenu();
+			// One menu is emptied and refilled on every click, and the same shared CMenuExItem
+			// objects are added to it each time.
+			ContextMenu cmDrpBar = cmDrop;
+			cmDrpBar.MenuItems.Clear();
 
 			if(alDrpItem.Count == 0)
 			{
@@ -608,10 +609,12 @@ namespace PelveRex
 			}
 								
 			Graphics g = e.Graphics;
-			Font ft = new Font("宋体", 10);
-			SolidBrush sb = new SolidBrush(Color.Black);
-			// The caption is drawn at (2,5) on every paint of the selector.
-			g.DrawString(strDefaultShowText,ft,sb,new PointF(2,5));
+			using (Font ft = new Font("宋体", 10))
+			using (SolidBrush sb = new SolidBrush(Color.Black))
+			{
+				// The caption is drawn at (2,5) on every paint of the selector.
+				g.DrawString(strDefaultShowText,ft,sb,new PointF(2,5));
+			}
 			// Painting also syncs the kind: the first entry whose text equals the caption passes
 			// its kind to SetType.
 			for (int i = 0; i < alDrpItem.Count; i ++)
