@@ -38,8 +38,8 @@ namespace PelveRex
 
         public void updateRemoveRigstCount()
         {
-            registCount--;
-            // Decrementing from 0 leaves -1 stored and keeps the old tip text.
+            if (registCount > 0) { registCount--; }
+            // Decrementing stops at 0, so the stored count never goes negative.
             if (registCount >= 0)
             {
                 this.TipText = "(" + registCount + "/" + allCount + ")";
