@@ -273,7 +273,10 @@ namespace PelveRex
                         RectangleF rf = new RectangleF(upX, upY, (int)(rowWidth - 40), 16);
                         StringFormat sf = new StringFormat();
                         sf.Trimming = StringTrimming.EllipsisCharacter;
-                        e.Graphics.DrawString(node.Text, _defaultFont, new SolidBrush(this.ForeColor), rf, sf);
+                        using (SolidBrush textBrush = new SolidBrush(this.ForeColor))
+                        {
+                            e.Graphics.DrawString(node.Text, _defaultFont, textBrush, rf, sf);
+                        }
 
                         if (node.ContactChatObj.Mood != String.Empty)
                         {
@@ -286,10 +289,13 @@ namespace PelveRex
                             if (((float)rowWidth - 40 - sizef.Width - 10) > 0)
                             {
                                 rf = new RectangleF(upX, upY, (float)rowWidth - 40 - sizef.Width - 10, 16);
-                                e.Graphics.DrawString(node.ContactChatObj.Mood, _defaultFont, 
-                                    new SolidBrush(System.Drawing.Color.FromArgb(128, 128, 128)), rf, sf);
+                                using (SolidBrush moodBrush = new SolidBrush(System.Drawing.Color.FromArgb(128, 128, 128)))
+                                {
+                                    e.Graphics.DrawString(node.ContactChatObj.Mood, _defaultFont, moodBrush, rf, sf);
+                                }
                             }
                         }
+                        sf.Dispose();
                     }
                 }
             }
