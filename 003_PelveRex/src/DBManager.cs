@@ -140,9 +140,11 @@ namespace PelveRex
             int result = -1;
             try
             {
-                SQLiteCommand command = conn.CreateCommand();
-                command.CommandText = sql;
-                result = command.ExecuteNonQuery();
+                using (SQLiteCommand command = conn.CreateCommand())
+                {
+                    command.CommandText = sql;
+                    result = command.ExecuteNonQuery();
+                }
             }
             catch (Exception e)
             {
