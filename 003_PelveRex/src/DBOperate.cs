@@ -133,15 +133,17 @@ namespace PelveRex
                 SQLiteCommand command = m_conn.CreateCommand();
                 string sql = "select * from AssistTable where userId = "+userId.ToString()+";";
                 command.CommandText = sql;
-                SQLiteDataReader reader = command.ExecuteReader();
                 // Every matching row is read and each one overwrites retTable, so with duplicate
                 // mappings for one id the last row returned wins; with no row, null comes back.
                 // Example: after Create runs for userId 42, the result is "cr_42".
-                while (reader.Read())
+                using (SQLiteDataReader reader = command.ExecuteReader())
                 {
+                    while (reader.Read())
+                    {
 
-                     retTable = (string)reader["tblName"];
-                     
+                         retTable = (string)reader["tblName"];
+                         
+                    }
                 }
 
             }
@@ -315,16 +317,16 @@ namespace PelveRex
                         // _sendTime is fetched by name.
                         int id = reader.GetInt32(0);
                         byte msgtype = reader.GetByte(1);
-                        if (reader.GetString(2) != null)
+                        if (!reader.IsDBNull(2))
                         {
                             ct = reader.GetString(2);
                         }
-                        if (reader.GetString(3) != null)
+                        if (!reader.IsDBNull(3))
                         {
                             sender = reader.GetString(3);
                         }
                         int receiverid = reader.GetInt32(4);
-                        if (reader.GetString(5) != null)
+                        if (!reader.IsDBNull(5))
                         {
                             receiver = reader.GetString(5);
                         }
@@ -333,7 +335,7 @@ namespace PelveRex
                         int smsmessagepro = reader.GetInt32(8);
                         int senderID = reader.GetInt32(9);
 
-                        if (reader.GetString(10) != null)
+                        if (!reader.IsDBNull(10))
                         {
                             sendertel = reader.GetString(10);
                         }
@@ -506,7 +508,7 @@ namespace PelveRex
             {
                 ArrayList retRecords = new ArrayList();
                 SQLiteCommand command = m_conn.CreateCommand();
-                string sql = "select * from " + tblname + " where _phonenumber = @phonenumber;";
+                string sql = "select * from " + tblname + " where _senderPhonenumber = @phonenumber or _receiverPhonenumber = @phonenumber;";
                 // The number is bound as a named parameter, not placed into the statement text.
                 command.Parameters.Add(new SQLiteParameter("phonenumber", phonenumber));
                 command.CommandText = sql;
@@ -868,10 +870,12 @@ namespace PelveRex
             string countSql = "SELECT COUNT(*) FROM sqlite_master where type='table' and name=@name;";
             command.Parameters.Add(new SQLiteParameter("name", tblname));
             command.CommandText = countSql;
-            SQLiteDataReader reader = command.ExecuteReader();
-            while (reader.Read())
+            using (SQLiteDataReader reader = command.ExecuteReader())
             {
-                iCount = reader.GetInt32(0);
+                while (reader.Read())
+                {
+                    iCount = reader.GetInt32(0);
+                }
             }
             if (iCount < 1)
             {
@@ -890,8 +894,7 @@ namespace PelveRex
         /// <returns>信息数量</returns> 
         private int GetRecCount(int userId)
         {
-            // -1 marks no connection or no table, and an empty table gives 0; range callers treat
-            // -1 as a bound that every end index exceeds.
+            // -1 marks no connection or no table, and an empty table gives 0.
             if (m_conn == null)
                 return -1;
             string tblname = GetTableName(userId);
@@ -904,13 +907,33 @@ namespace PelveRex
             // from ten rows, it returns 5 while keys still run up to 10.
             string countSql = "SELECT COUNT(*) FROM " + tblname + ";";
             command.CommandText = countSql;
-            SQLiteDataReader reader = command.ExecuteReader();
             int ret = 0;
-            while (reader.Read())
+            using (SQLiteDataReader reader = command.ExecuteReader())
             {
-                ret = reader.GetInt32(0);
+                while (reader.Read())
+                {
+                    ret = reader.GetInt32(0);
+                }
             }
             return ret;
+        }
+        /// <summary>
+        /// 返回最大记录键值
+        /// </summary>
+        private int GetMaxKey(int userId)
+        {
+            // -1 marks no connection or no table, and an empty table gives 0; range callers treat
+            // -1 as a bound that every end index exceeds.
+            if (m_conn == null)
+                return -1;
+            string tblname = GetTableName(userId);
+            if (tblname == null || !TableIsExist(tblname))
+            {
+                return -1;
+            }
+            SQLiteCommand command = m_conn.CreateCommand();
+            command.CommandText = "SELECT IFNULL(MAX(key), 0) FROM " + tblname + ";";
+            return Convert.ToInt32(command.ExecuteScalar());
         }
         //根据指定范围删除记录
         /// <summary>  
@@ -926,10 +949,10 @@ namespace PelveRex
         public int deleteRecrodByIndex(int start, int end, int userid)
         {
             // start and end are row keys, not positions, and both ends are inclusive. end may not
-            // exceed GetRecCount, which also rejects every call for a contact with no table
-            // because the count is then -1. Example: with 50 rows, start 10 and end 20 delete keys
-            // 10 to 20; end 60 returns 0 without deleting.
-            if (m_conn == null || start < 0 || end < 0 || end > GetRecCount(userid))
+            // exceed GetMaxKey, the highest key present, which also rejects every call for a
+            // contact with no table because it then returns -1. Example: with keys up to 50, start
+            // 10 and end 20 delete keys 10 to 20; end 60 returns 0 without deleting.
+            if (m_conn == null || start < 0 || end < 0 || end > GetMaxKey(userid))
                 return 0;
             string tblname = GetTableName(userid);
             if (tblname == null || (!TableIsExist(tblname)))
@@ -960,10 +983,10 @@ namespace PelveRex
         public ArrayList GetRecPeroid(int userId, int minIndex, int maxIndex)
         {
             // The bounds are the same as in deleteRecrodByIndex: values are keys, inclusive, and
-            // capped by the current row count. Any rejection gives null instead of an empty list.
+            // capped by the highest key present. Any rejection gives null instead of an empty list.
             // Example: minIndex 1 and maxIndex 10 on a 30-row table return the rows keyed 1 to 10
             // that still exist.
-            if (m_conn == null || minIndex < 0 || maxIndex < 0 || maxIndex > GetRecCount(userId))
+            if (m_conn == null || minIndex < 0 || maxIndex < 0 || maxIndex > GetMaxKey(userId))
                 return null;
             string tblname = GetTableName(userId);
             if (tblname == null || (!TableIsExist(tblname)))
@@ -1141,6 +1164,8 @@ namespace PelveRex
             }
             ArrayList retRecs = new ArrayList();
             retRecs = QueryDatesByTime(tblname, timeMin, timeMax);
+            if (retRecs == null)
+                return null;
             // The list is copied to a typed array only to print each record's sender, number, time
             // and content to the console; the list itself is returned as it is.
             ChatRecordStruct[] recArray = (ChatRecordStruct[])retRecs.ToArray(typeof(ChatRecordStruct));
@@ -1173,6 +1198,8 @@ namespace PelveRex
             }
             ArrayList retRecs = new ArrayList();
             retRecs = QueryDatesByPhoneNum(tblname, num);
+            if (retRecs == null)
+                return null;
             // As in the time query, the array copy exists only for console output; callers receive
             // the original list.
             ChatRecordStruct[] recArray = (ChatRecordStruct[])retRecs.ToArray(typeof(ChatRecordStruct));
