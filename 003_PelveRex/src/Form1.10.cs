@@ -1040,13 +1040,16 @@ namespace PelveRex
                     }
                 }
 
-                (chatBarFormList[barId] as ChatBarForm).ThreadDispatchBarMeassage(userId, buffer, memberInfo, null);
+                if (chatBarFormList.Contains(barId))
+                {
+                    (chatBarFormList[barId] as ChatBarForm).ThreadDispatchBarMeassage(userId, buffer, memberInfo, null);
 
-                // The room form is flashed for every message. The sound follows the same setting
-                // and _formState rule as private messages.
-                threadFlashChatBarForm(chatBarFormList[barId] as ChatBarForm);
+                    // The room form is flashed for every message. The sound follows the same setting
+                    // and _formState rule as private messages.
+                    threadFlashChatBarForm(chatBarFormList[barId] as ChatBarForm);
+                }
 
-                if (sountSettingInfo.ifNotice_NewMsg)
+                if (sountSettingInfo.ifNotice_NewMsg && chatBarFormList.Contains(barId))
                 {
                     if (_formState == 2)
                     {
@@ -1427,9 +1430,9 @@ namespace PelveRex
                         // The phone from the JSON is immediately replaced by the local lookup from
                         // user id, so only the local mapping ends up in PhoneNum.
                         memberInfo.PhoneNum = GetPhoneNumByUserId(userId0);
-                        // Birthday must be a numeric string. long.Parse throws otherwise, and the
-                        // outer catch then drops the whole member list.
-                        memberInfo.Birthday = long.Parse(birthday);
+                        // A birthday that is not a numeric string is stored as 0.
+                        long birthdayVal;
+                        memberInfo.Birthday = long.TryParse(birthday, out birthdayVal) ? birthdayVal : 0;
                         memberInfo.HeadId = sysHeadId;
                         memberInfo.Head = Common_s.GetSysImageById(memberInfo.HeadId, 2);
                         memberInfo.Mood = mood;
