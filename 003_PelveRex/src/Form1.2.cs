@@ -283,11 +283,13 @@ namespace PelveRex {
         /// and port.
         /// </summary>
         private void logOutToolStripMenuItem_Click(object sender, System.EventArgs e) {
-            // The logout packet is only sent while connected; the socket is closed either way.
+            // The logout packet is only sent while connected; the socket, if any, is closed either way.
             if (onlineState != (int)ContactChatObj.OnlineState.OfflineState) {
                 this.sendPacketToChatServer.sendLogOutRequestPacket();
             }
-            chatServer.Close();
+            if (chatServer != null) {
+                chatServer.Close();
+            }
             chatServer = null;
             // Removes every child control except RealComButton instances. After a removal the next
             // control moves into index i, so i is stepped back. For example, controls [button,
