@@ -334,7 +334,7 @@ namespace PelveRex
             }
             catch (Exception e)
             {
- 
+                TextLog.GetInstance().WriteLog("GetNewContactFromCache: " + e.ToString());
             }
         }
         #endregion
