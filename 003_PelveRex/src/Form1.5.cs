@@ -237,7 +237,7 @@ namespace PelveRex
                     {
                         // Otherwise the member is removed from the control, then from the bar's
                         // settings window and chat window if they are open.
-                        this.chatBarControl.DelMembers(barId, ht);
+                        this.chatBarControl.DelMembers(barId, members);
 
                         // Settings windows are found by name. For example, bar 42 is
                         // "ChatBarSettingForm42"; DeleteChatBarFormByBarId uses the same
@@ -587,15 +587,15 @@ namespace PelveRex
         private void SetInitConfig()
         {
             // Default sound settings are set first, and the INI file overrides them. Any
-            // exception, for example from loading the skin image, skips all remaining steps,
+            // exception, except one from loading the skin image, skips all remaining steps,
             // including the hotkey setup.
             try
             {
                 //铃声
                 sountSettingInfo.ifNotice_NewMsg = true;
                 // Only the exact string "0" turns a notice flag off; a missing key or any other
-                // value leaves the default. ifSilent starts false and the INI value can only set
-                // it false again.
+                // value leaves the default. ifSilent starts false, and "1", which the sound page
+                // writes for silent mode, sets it true.
                 sountSettingInfo.ifNotice_Online = true;
                 sountSettingInfo.ifNotice_SysMsg = true;
 
@@ -612,6 +612,10 @@ namespace PelveRex
                 if (ifSilent == "0")
                 {
                     sountSettingInfo.ifSilent = false;
+                }
+                else if (ifSilent == "1")
+                {
+                    sountSettingInfo.ifSilent = true;
                 }
                 if (ifNotice_ChangeOnlineState == "0")
                 {
@@ -640,13 +644,17 @@ namespace PelveRex
                 //皮肤
                 string skinFilePath = ini.IniReadValue("Skin", "SkinFilePath");
                 // A non-blank skin path is loaded as the form background; Image.FromFile throws
-                // for a missing file, and the outer catch ends the method.
+                // for a missing file, and that failure is ignored so the hotkey setup still runs.
                 if (!string.IsNullOrWhiteSpace(skinFilePath))
                 {
-                    Common_s.FormBkgImgDefaultFilePath = skinFilePath;
-                    Common_s.FORM_BACKGROUDIMAGE = Image.FromFile(Common_s.FormBkgImgDefaultFilePath);
-                    //判断主体颜色并设置前端颜色
-                    clrMainTone = Common_s.GetMainToneOfImage(200, 60, 80, 30);
+                    try
+                    {
+                        Common_s.FormBkgImgDefaultFilePath = skinFilePath;
+                        Common_s.FORM_BACKGROUDIMAGE = Image.FromFile(Common_s.FormBkgImgDefaultFilePath);
+                        //判断主体颜色并设置前端颜色
+                        clrMainTone = Common_s.GetMainToneOfImage(200, 60, 80, 30);
+                    }
+                    catch { }
                 }
 
                 //热键
@@ -688,11 +696,11 @@ namespace PelveRex
                     // method again merges in keys already set.
                     Common_s.CurrCaptureScreenHotKey |= (Keys)Enum.Parse(typeof(Keys), keykeyString);
                 }
-                // The display text is rebuilt in modifier order. "Ctrl + " is assigned, while
-                // Shift and Alt are appended, so without Ctrl they add to the earlier text. With
+                // The display text is rebuilt in modifier order. "Ctrl + " or an empty string is
+                // assigned first, and Shift and Alt are appended to it. With
                 // no main key, the whole text becomes "无". Example: tokens mapping to Control,
                 // Shift and A give "Ctrl + Shift + " plus the main key's text.
-                if (ifControl) {            Common_s.DefaultCaptureScreenHotKeyString = "Ctrl + "; }
+                if (ifControl) {            Common_s.DefaultCaptureScreenHotKeyString = "Ctrl + "; } else { Common_s.DefaultCaptureScreenHotKeyString = ""; }
                 if (ifShift) {              Common_s.DefaultCaptureScreenHotKeyString += "Shift + "; }
                 if (ifAlt) {                Common_s.DefaultCaptureScreenHotKeyString += "Alt + "; }
                 if (!string.IsNullOrWhiteSpace(otherKeyString)) { Common_s.DefaultCaptureScreenHotKeyString += otherKeyString; } else { Common_s.DefaultCaptureScreenHotKeyString = "无"; }
@@ -872,10 +880,11 @@ namespace PelveRex
                 {
                     // Extra height is filled by stretching a 3-pixel-high strip taken from the
                     // image's bottom rows across the whole form width.
-                    e.Graphics.DrawImage(img, new Rectangle(new Point(0, img.Height), new Size(this.Width, this.Height - img.Height)), img.Width, img.Height - 3, img.Width, 3, GraphicsUnit.Pixel, attr);
+                    e.Graphics.DrawImage(img, new Rectangle(new Point(0, img.Height), new Size(this.Width, this.Height - img.Height)), 0, img.Height - 3, img.Width, 3, GraphicsUnit.Pixel, attr);
                 }
             }
 
+            attr.Dispose();
             base.OnPaint(e);
         }
 
@@ -1075,6 +1084,7 @@ namespace PelveRex
             // so captures do not overlap.
             printScreenFrm.SavePicToRichtextBox += new EventHandler(InsertImageToRichTextBoxHandler);
             printScreenFrm.ShowDialog();
+            printScreenFrm.Dispose();
         }
 
         private void InsertImageToRichTextBoxHandler(object sender, EventArgs e)
