@@ -66,9 +66,11 @@ namespace PelveRex
                             newCard.FormattedName = card.FormattedName;
                             // The key is the current entry count: with keys 0-4 present, the new
                             // entry gets 5, and the next phone gets 6. If that key is already
-                            // taken, this phone is not added.
-                            if (!contactSearchTextBox.Hash.Contains(contactSearchTextBox.Hash.Count))
-                                contactSearchTextBox.Hash.Add(contactSearchTextBox.Hash.Count, newCard);
+                            // taken, the next free key above it is used.
+                            int newKey = contactSearchTextBox.Hash.Count;
+                            while (contactSearchTextBox.Hash.Contains(newKey))
+                                newKey++;
+                            contactSearchTextBox.Hash.Add(newKey, newCard);
                         }
                     }
                 }
@@ -264,6 +266,7 @@ namespace PelveRex
                     VallaZaExceptionTipForm form = new VallaZaExceptionTipForm("手机连接断开，恢复数据终止。请连接手机重试。");
                     // ShowDialog blocks the UI thread until the user dismisses the message.
                     form.ShowDialog();
+                    form.Dispose();
 
                 }
             }
