@@ -1194,19 +1194,22 @@ namespace PelveRex
                     }
 
                     string phoneDeled = Common.getPhoneNumberFromVcard(vcardDel);
-                    foreach (vCardPhone vps in vcardDel.Phones)
+                    if (vcardDel != null)
                     {
-                        if (String.IsNullOrWhiteSpace(vps.FullNumber) == false)
+                        foreach (vCardPhone vps in vcardDel.Phones)
                         {
-                            if (this.HtPhoneChatStateR.Contains(vps.FullNumber))
+                            if (String.IsNullOrWhiteSpace(vps.FullNumber) == false)
                             {
-                                this.HtPhoneChatStateR.Remove(vps.FullNumber);
+                                if (this.HtPhoneChatStateR.Contains(vps.FullNumber))
+                                {
+                                    this.HtPhoneChatStateR.Remove(vps.FullNumber);
+                                }
                             }
                         }
-                    }
 
-                    updateHtPhoneNumVcards(vcardDel, false);
-                    updateSearchData(vcardDel, 2, "");
+                        updateHtPhoneNumVcards(vcardDel, false);
+                        updateSearchData(vcardDel, 2, "");
+                    }
 
                     #region 把联系人通讯录内容做更新并存入本地缓存文件---20130123
                     if (this._contactCacheLogic != null)
@@ -1239,9 +1242,9 @@ namespace PelveRex
                     {
                         if (htCallLogs.Contains(int.Parse(toDelCallLogId)))
                         {
-                            CallLog cllDel = (CallLog)htCallLogs[toDelCallLogId];
+                            CallLog cllDel = (CallLog)htCallLogs[int.Parse(toDelCallLogId)];
 
-                            htCallLogs.Remove(cllDel);
+                            htCallLogs.Remove(int.Parse(toDelCallLogId));
                             DeleteCallLogHtByValue(cllDel);
                         }
                     }
