@@ -402,8 +402,8 @@ namespace PelveRex
         /// <param name="strMsg"></param>
         public void addMsgToMessagePanelControl(string strMsg)
         {
-            // One try wraps the whole loop. A missing field or a failed cast in any message
-            // silently drops that message and every message after it in the same batch.
+            // Each message has its own try. A missing field or a failed cast in a message
+            // silently drops only that message; the rest of the batch is still added.
             try
             {
                 JsonData j = JsonMapper.ToObject(strMsg);
@@ -412,6 +412,8 @@ namespace PelveRex
                 
                 foreach (JsonData jsonData in js)
                 {
+                    try
+                    {
                     SMSMessage mes = new SMSMessage();
                     mes.ADR = (string)jsonData["ADR"];
                     mes.BODY = (string)jsonData["BODY"];
@@ -459,6 +461,8 @@ namespace PelveRex
                         htMessageSort.Add(mes.DATE, mes);
                         messageSort.Add(mes.DATE);
                     }
+                    }
+                    catch (Exception) { }
                 }
             }
             catch (Exception) { }
@@ -470,8 +474,8 @@ namespace PelveRex
         /// <param name="strCall"></param>
         public void addCallLogToCallPanel(string strCall)
         {
-            // As with messages, the first failing record ends the batch and the error is
-            // swallowed.
+            // As with messages, a failing record is skipped and the error is swallowed; the
+            // rest of the batch is still added.
             try
             {
                 JsonData j = JsonMapper.ToObject(strCall);
@@ -479,6 +483,8 @@ namespace PelveRex
                 int jsSize = js.Count;
                 for (int i = 0; i < jsSize; i++)
                 {
+                    try
+                    {
                     CallLog call = new CallLog();
 
                     call.ADR = (string)js[i]["ADR"];
@@ -538,6 +544,8 @@ namespace PelveRex
                     {
                         htCallLogsAll.Add(htCallLogsAll.Count + 1, call);
                     }
+                    }
+                    catch { }
                 }
             }
             catch { }
