@@ -423,6 +423,7 @@ namespace PelveRex
                                         }
                                         if (secondNotReadBytes == secondBytes)
                                         {
+                                            secondNotReadBytes -= secondBytes;
                                             break;
                                         }
                                         else
@@ -430,6 +431,10 @@ namespace PelveRex
                                             secondOffset += secondBytes;
                                             secondNotReadBytes -= secondBytes;
                                         }
+                                    }
+                                    if (secondNotReadBytes != 0)
+                                    {
+                                        continue;
                                     }
                                     byte[] totalrecvPacket = new byte[dataSize + 9];
                                     for (int i = 0; i < 9; i++)
@@ -559,6 +564,11 @@ namespace PelveRex
                                             catch (Exception ex)
                                             {
                                                 TextLog.GetInstance().WriteLog("继续重连2，此处adb无故退出" + ex.ToString());
+                                                this.mobileSocketConnectDownTodo();
+                                                break;
+                                            }
+                                            if (secondBytes == 0)
+                                            {
                                                 this.mobileSocketConnectDownTodo();
                                                 break;
                                             }
