@@ -4,7 +4,7 @@
  * embedded images. A button opens a TCP connection and starts two background threads on the same
  * socket. One thread sends a packet every 200 seconds. The other reads a 9-byte header whose last
  * four bytes give the body length, then reads the body. The shared chatServer field holds the
- * latest socket and is closed on the UI thread through threadRemoveControl. OnPaint and
+ * latest socket, which button3 closes. OnPaint and
  * Form2_MouseClick share onImage and isclick to draw a toggling indicator in a header strip,
  * WndProc gives resize and drag behaviour in place of the missing frame, and two helpers read and
  * delete SQLite rows through m_conn.
@@ -60,8 +60,8 @@ namespace PelveRex
         /// </summary>
         private Socket chatServer;
         /// <summary>
-        /// Chooses the drag area in WndProc: true makes the whole interior inside the 3-pixel
-        /// border act as caption, false limits it to the top band.
+        /// Chooses the drag area in WndProc: true makes the interior inside the 3-pixel border,
+        /// apart from the header strip, act as caption, false limits it to the top band.
         /// </summary>
         private bool AllowMove = true;
 
@@ -117,9 +117,12 @@ namespace PelveRex
            // GetData returns the dropped paths as a string array, or null when the drop carries no
            // file list.
            Array objPath = (Array)e.Data.GetData(DataFormats.FileDrop);
+           if (objPath == null)
+               return;
            string strFilePath = objPath.GetValue(0).ToString();
            Icon icon = GetIcon(strFilePath, false);
            Image img = icon.ToBitmap();
+           icon.Dispose();
            Panel lab = new Panel();
            lab.Size = new Size(40, 40);
            lab.BackgroundImage = img;
@@ -144,8 +147,11 @@ namespace PelveRex
        
         [DllImport("Shell32.dll ")]
         static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, out SHFILEINFO psfi, uint cbfileInfo, SHGFI uFlags);
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
         /// <summary>
-        /// Asks the shell for the icon of the file at strPath and wraps the returned handle; bSmall
+        /// Asks the shell for the icon of the file at strPath and returns a copy of the returned
+        /// handle, which is then destroyed; bSmall
         /// adds SHGFI_SMALLICON, otherwise the large icon is requested.
         /// </summary>
         public static Icon GetIcon(string strPath, bool bSmall)
@@ -160,7 +166,9 @@ namespace PelveRex
             else
                 flags = SHGFI.SHGFI_ICON;
             SHGetFileInfo(strPath, 256, out info, (uint)cbFileInfo, flags);
-            return Icon.FromHandle(info.hIcon);
+            Icon icon = (Icon)Icon.FromHandle(info.hIcon).Clone();
+            DestroyIcon(info.hIcon);
+            return icon;
         }
 
         /// <summary>
@@ -180,9 +188,9 @@ namespace PelveRex
             public IntPtr hIcon;
             public int iIcon;
             public uint dwAttributes;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
             public string szDisplayName;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
             public string szTypeName;
         };
 
@@ -248,8 +256,8 @@ namespace PelveRex
         /// <summary>
         /// Runs once per click: after a 50 ms pause it opens a TCP connection to a fixed server on
         /// port 8888, blocking the UI thread until Connect returns. On success, a receiving thread
-        /// and a sending thread share the new socket; a failed connect is swallowed and no thread
-        /// starts.
+        /// and a sending thread share the new socket; a failed connect closes the socket, shows
+        /// the error and starts no thread.
         /// </summary>
         private void button2_Click(object sender, EventArgs e)
         {
@@ -281,7 +289,11 @@ namespace PelveRex
                     sendToChat.IsBackground = true;
                     sendToChat.Start();
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    chatServer.Close();
+                    MessageBox.Show(ex.Message);
+                }
             }
         }
 
@@ -314,8 +326,8 @@ namespace PelveRex
 
         /// <summary>
         /// Reads one message at a time: first a 9-byte header, then the body whose length the
-        /// header gives. The outer loops never end; any exception is logged to the console and
-        /// TextLog, and reading starts again on the same socket.
+        /// header gives. Once the socket has been closed the thread ends; any other exception is
+        /// logged to the console and TextLog, and reading starts again on the same socket.
         /// </summary>
         private void WaitForChatResponse(Socket chatServer, int number)
         {
@@ -328,8 +340,8 @@ namespace PelveRex
                     while (true)
                     {
                         #region 接受包头
-                        // length counts header bytes still missing; it reaches zero only when one
-                        // Receive returns all 9 bytes.
+                        // length counts header bytes still missing; it reaches zero once all 9
+                        // bytes have arrived.
                         byte[] rec = new byte[9];
                         int i = 0;
                         int length = 9;
@@ -340,20 +352,22 @@ namespace PelveRex
                             try
                             {
                                 // Receive returns how many bytes arrived, which can be fewer than
-                                // asked; a SocketException ends the header loop with length still
-                                // above zero.
-                                i = chatServer.Receive(rec, rec.Length, SocketFlags.None);
+                                // asked; a SocketException or a zero-byte read ends the header
+                                // loop with length still above zero.
+                                i = chatServer.Receive(rec, offset, length, SocketFlags.None);
                             }
                             catch (System.Net.Sockets.SocketException)
                             {
                                 break;
                             }
-                            // A single read of all 9 bytes sets length to zero and calls
-                            // threadRemoveControl, which closes chatServer on the UI thread.
+                            if (i <= 0)
+                            {
+                                break;
+                            }
+                            // The read that completes the header sets length to zero.
                             if (length == i)
                             {
                                 length = length - i;
-                                threadRemoveControl();
                                  break;
                             }
                             else
@@ -365,7 +379,8 @@ namespace PelveRex
                         #endregion
                         #region 如果接受成功
                         // Zero means the header loop ended with a full header; any other value
-                        // means it ended on an exception, and the socket is closed.
+                        // means it ended on an exception or a closed connection, and the socket
+                        // is closed.
                         if (length == 0)
                         {
                             byte[] len = new byte[4];
@@ -447,6 +462,8 @@ namespace PelveRex
                 }
                 catch (SystemException se)
                 {
+                    if (se is ObjectDisposedException)
+                        return;
                     Console.WriteLine("异常！！！！！\n" + se.ToString());
                     TextLog.GetInstance().WriteLog("socket............\n"+se.ToString());
                 }
@@ -460,8 +477,8 @@ namespace PelveRex
         }
 
         /// <summary>
-        /// Called from the receiving thread: Invoke runs it again on the UI thread and blocks the
-        /// caller until that run ends. It closes the chatServer field, not the socket the caller
+        /// Invoke runs it again on the UI thread and blocks the caller until that run ends; no
+        /// thread calls it. It closes the chatServer field, not the socket the caller
         /// was given.
         /// </summary>
         public void threadRemoveControl()
@@ -514,7 +531,8 @@ namespace PelveRex
             {
                 Graphics g = e.Graphics;
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-                Image bg = Image.FromFile("image/contact_bg_on.png");
+                using (Image bg = Image.FromFile("image/contact_bg_on.png"))
+                {
                 Rectangle rect1 = new Rectangle(1, 50, 290, 20);
                 g.DrawImage(bg,
                       rect1,
@@ -523,6 +541,7 @@ namespace PelveRex
                       bg.Width,
                       bg.Height,
                       GraphicsUnit.Pixel);
+                }
 
                 Rectangle rect = new Rectangle(5, 55, 11, 6);
                 g.DrawImage(onImage,
@@ -545,7 +564,8 @@ namespace PelveRex
         /// </summary>
         private void button3_Click(object sender, EventArgs e)
         {
-            chatServer.Close();
+            if (chatServer != null)
+                chatServer.Close();
         }
 
         /// <summary>
@@ -562,12 +582,14 @@ namespace PelveRex
             {
                 Image targetImage = Image.FromFile(dlg.FileName);
 
-                Clipboard.SetDataObject(Image.FromFile(dlg.FileName),false);
+                Image clipImage = Image.FromFile(dlg.FileName);
+                Clipboard.SetDataObject(clipImage,false);
 
                 richTextBox1.Paste();
 
                 targetImage.Dispose();
                 Clipboard.Clear();
+                clipImage.Dispose();
             }
         }
 
@@ -778,6 +800,7 @@ namespace PelveRex
                      string strFilePath = objPath.GetValue(0).ToString();
                      Icon icon = GetIcon(strFilePath, false);
                      Image img = icon.ToBitmap();
+                     icon.Dispose();
                      string strFileName = strFilePath;
                       // LastIndexOf gives -1 when there is no backslash and 0 when the path starts
                       // with one; either way the full path is kept as the name.
@@ -889,8 +912,8 @@ namespace PelveRex
                             m.Result = (IntPtr)15;
                     }
                     // When AllowMove is true, every point with x above 3 and y above 2 that is not
-                    // in the right or bottom band becomes caption, so dragging anywhere there
-                    // moves the window; otherwise only y from 3 to 30 counts.
+                    // in the right or bottom band or the header strip becomes caption, so dragging
+                    // anywhere else there moves the window; otherwise only y from 3 to 30 counts.
                     if (AllowMove)
                     {
 
@@ -903,6 +926,9 @@ namespace PelveRex
                         if (vPoint.Y < 31 && vPoint.Y > 2 && vPoint.X > 3 && vPoint.X < this.Width - 3)
                             m.Result = (System.IntPtr)HTS.HTCAPTION;
                     }
+                    // The header strip stays client area so its clicks reach Form2_MouseClick.
+                    if (new Rectangle(1, 50, 290, 20).Contains(vPoint))
+                        m.Result = (IntPtr)1;
 
                     break;
                 default:
