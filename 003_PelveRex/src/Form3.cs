@@ -88,10 +88,13 @@ namespace PelveRex
         /// </summary>
         private System.Timers.Timer Timer1 = new System.Timers.Timer(1000);
         private Process cmd = new Process();
+        private Process pingProcess;
         private bool AllowMove = true;
         private void button1_Click(object sender, EventArgs e)
         {
-            using (Process process = new Process())
+            StopPing();
+            Process process = new Process();
+            pingProcess = process;
             {
                 // On Windows, -t makes ping repeat until it is stopped, so output keeps arriving
                 // line by line through OutputDataReceived.
@@ -101,12 +104,31 @@ namespace PelveRex
                 process.StartInfo.RedirectStandardInput = false;  // 不重定向输入
                 process.StartInfo.RedirectStandardOutput = true;  // 重定向输出
                 process.StartInfo.CreateNoWindow = true;  // 不创建窗口
+                //回调事件 不停的运行
+                process.OutputDataReceived += new DataReceivedEventHandler(process_OutputDataReceived);
                 process.Start();
                 //获取cmd窗口的输出信息
                 process.BeginOutputReadLine();
-                //回调事件 不停的运行
-                process.OutputDataReceived += new DataReceivedEventHandler(process_OutputDataReceived);
             }
+        }
+
+        private void StopPing()
+        {
+            if (pingProcess == null) return;
+            try
+            {
+                if (!pingProcess.HasExited) pingProcess.Kill();
+            }
+            catch (InvalidOperationException) { }
+            catch (System.ComponentModel.Win32Exception) { }
+            pingProcess.Dispose();
+            pingProcess = null;
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            StopPing();
+            base.OnFormClosed(e);
         }
 
         private void process_OutputDataReceived(object sender, DataReceivedEventArgs e)
