@@ -140,6 +140,8 @@ namespace PelveRex
                 catch (Exception e)
                 {
                     TextLog.GetInstance().WriteLog("\n代理服务器连接异常--- socket connect error!\n" + e.ToString());
+                    if (_proxyServer != null)
+                        _proxyServer.Close();
                     Common_s.Result_ = -2;
                     return;
                 }
@@ -184,6 +186,12 @@ namespace PelveRex
                         }
                         catch (SocketException e)
                         {
+                            ClearUp();
+                            break;
+                        }
+                        if (len <= 0)
+                        {
+                            ClearUp();
                             break;
                         }
                         // A call that delivers exactly the remainder completes the header and sets
