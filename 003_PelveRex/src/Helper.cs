@@ -362,6 +362,7 @@ namespace PelveRex
                 // The archive is created beside the folder, in its parent directory: for
                 // desFolderOrFile "C:\Bak\Contacts" and desZipFileName "c.zip" it is
                 // "C:\Bak\c.zip", and File.Create replaces an existing file of that name.
+                ZipOutputStream s = null;
                 try
                 {
                     //压缩文件的全路径
@@ -370,7 +371,7 @@ namespace PelveRex
                     //获取该文件夹下所有文件的全名称
                     string[] filenames = Directory.GetFiles(desFolderOrFile);
 
-                    ZipOutputStream s = new ZipOutputStream(File.Create(zipFilePath));//创建文件
+                    s = new ZipOutputStream(File.Create(zipFilePath));//创建文件
 
                     Crc32 crc = new Crc32();
 
@@ -425,6 +426,16 @@ namespace PelveRex
                 }
                 catch
                 {
+                    if (s != null)
+                    {
+                        try
+                        {
+                            s.Close();
+                        }
+                        catch
+                        {
+                        }
+                    }
                     return false;
                 }
                 return true;
@@ -455,9 +466,11 @@ namespace PelveRex
                 return null;
             }
 
+            ZipInputStream s = null;
+            FileStream fs = null;
             try
             {
-                ZipInputStream s = new ZipInputStream(File.OpenRead(zipFilePath.Trim()));
+                s = new ZipInputStream(File.OpenRead(zipFilePath.Trim()));
                 ZipEntry entry;
 
                 string rootPath = Path.GetDirectoryName(desFolder.Trim());//获取根目录
@@ -480,7 +493,7 @@ namespace PelveRex
                     string fileName = Path.GetFileName(entry.Name);
                     if (!string.IsNullOrWhiteSpace(fileName))
                     {
-                        FileStream fs = File.Create(desFolder + "\\" + fileName);
+                        fs = File.Create(desFolder + "\\" + fileName);
                         int count = 2048;
                         byte[] data = new byte[count];
                         while (true)
@@ -509,6 +522,20 @@ namespace PelveRex
             catch
             {
                 // Any failure returns null, even when some files were already extracted.
+                try
+                {
+                    if (fs != null)
+                    {
+                        fs.Close();
+                    }
+                    if (s != null)
+                    {
+                        s.Close();
+                    }
+                }
+                catch
+                {
+                }
                 return null;
             }
 
