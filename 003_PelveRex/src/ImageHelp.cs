@@ -35,8 +35,11 @@ namespace PelveRex
             {
                 return null;
             }
-            Image myImg = new Bitmap(stream);
-            return new Bitmap(myImg, size.Width, size.Height);
+            using (stream)
+            using (Image myImg = new Bitmap(stream))
+            {
+                return new Bitmap(myImg, size.Width, size.Height);
+            }
         }
 
         public Image GetResBitmap(string str)
