@@ -490,9 +490,16 @@ namespace PelveRex
             importTomobile(line);
 
             Form1.isImPortContacts = true;
-            // Set after splitting, so a file with no complete card gives a total of 0 and the loop
-            // below does nothing.
+            // Set after splitting; a file with no complete card gives a total of 0, and the import
+            // ends at once with the button enabled again.
             this.TotalNum = htToImport.Count;
+            if (this.TotalNum == 0)
+            {
+                Form1.isImPortContacts = false;
+                imexcontrol.Visible = false;
+                this.realComButtonImport.Enabled = true;
+                return;
+            }
 
             // Stays true while the user should still be asked. Choices 2, 4 and -1 clear it, and
             // the last choice is then reused for every later duplicate. For example, choosing 4 at
@@ -549,7 +556,7 @@ namespace PelveRex
                                 imp_or = -1;
                                 isFirstExistAndWithout = false;
                                 this.Close();
-                                break;
+                                return;
                             }
                         }                        
                     }
