@@ -3,7 +3,7 @@
  * background thread started once the window is shown. For each row it runs adb.exe from the
  * application folder twice against the device in Common_s.MAINFORM.currentDeviceToConnectStr:
  * first setting the install location, then installing the package. The install output sets the
- * row's state. When every row has been tried, the thread hands back to the UI thread, which marks
+ * row's state. When every row has been tried or closing is confirmed, the thread hands back to the UI thread, which marks
  * the install finished and reveals the exit button. Until then, the title-bar close asks for
  * confirmation.
  */
@@ -52,6 +52,11 @@ namespace PelveRex
         /// decide whether closing needs confirmation.
         /// </summary>
         bool isInstallFinish = false;
+        /// <summary>
+        /// Set on the UI thread when closing is confirmed before the install finishes; the worker
+        /// stops at the next row.
+        /// </summary>
+        volatile bool isInstallCancelled = false;
 
         protected override void Dispose(bool disposing)
         {
@@ -175,6 +180,10 @@ namespace PelveRex
             for (int i = 0; i < count; i++)
             {
                 
+                if (isInstallCancelled)
+                {
+                    break;
+                }
                 InstallAPKControl control = panel1.Controls[i] as InstallAPKControl;
                 control.InstallState = InstallAPKControl.INSTALLSTATE.INIT;
                 try
@@ -231,6 +240,12 @@ namespace PelveRex
                 }
                 catch (Exception)
                 {
+                    if (isInstallCancelled)
+                    {
+                        break;
+                    }
+                    control.ErrorMessage = "失败原因：未知原因";
+                    control.InstallState = InstallAPKControl.INSTALLSTATE.ERROR;
                 }
             }
             p.Close();
@@ -259,7 +274,16 @@ namespace PelveRex
             if (this.InvokeRequired)
             {
                 // Invoke blocks the worker until the UI thread has run the else branch.
-                this.Invoke(new threadDelegate(ThreadInstallFinish));
+                try
+                {
+                    this.Invoke(new threadDelegate(ThreadInstallFinish));
+                }
+                catch (ObjectDisposedException)
+                {
+                }
+                catch (InvalidOperationException)
+                {
+                }
             }
             else
             {
@@ -282,6 +306,7 @@ namespace PelveRex
                 confirmFrm.ShowDialog();
                 if (confirmFrm.isSelectedOK)
                 {
+                    isInstallCancelled = true;
                     base.btn_close_Click(sender, e);
                 }
             }
@@ -301,8 +326,11 @@ namespace PelveRex
             Graphics g = e.Graphics;
                 g.SmoothingMode = SmoothingMode.HighQuality;
                 // Draws a one-pixel border, inset by 1 pixel, around the row list.
-                g.DrawRectangle(new Pen(new SolidBrush(Color.FromArgb(84, 164, 213))),
-                new Rectangle(1, 1, this.panel1.Width - 2, this.panel1.Height - 2));//rectagle 边框
+                using (Pen borderPen = new Pen(Color.FromArgb(84, 164, 213)))
+                {
+                    g.DrawRectangle(borderPen,
+                    new Rectangle(1, 1, this.panel1.Width - 2, this.panel1.Height - 2));//rectagle 边框
+                }
         }
         //---------------屏蔽窗口双击放大开始
         protected override void WndProc(ref System.Windows.Forms.Message m)
@@ -310,7 +338,7 @@ namespace PelveRex
             
             // Messages with this id return without reaching base.WndProc; every other message
             // passes through.
-            if (m.Msg == 0x0114)
+            if (m.Msg == 0x00A3)
             {
                 return;//不调用系统才做消息处理，这样在双击过程中系统就不会进行消息处理
             }
