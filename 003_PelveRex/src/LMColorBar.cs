@@ -85,7 +85,10 @@ namespace PelveRex
         {
             // Width - 1 and Height - 1 keep the right and bottom edges of the border inside the
             // control.
-            e.Graphics.DrawRectangle(new Pen(Color.FromArgb(78, 153, 210)), 0, 0, this.Width - 1, this.Height - 1);
+            using (Pen pen = new Pen(Color.FromArgb(78, 153, 210)))
+            {
+                e.Graphics.DrawRectangle(pen, 0, 0, this.Width - 1, this.Height - 1);
+            }
         }
 
         private void lmLabel1_Click(object sender, EventArgs e)
