@@ -268,22 +268,26 @@ namespace LoginBusiness
             using (SQLiteConnection conn = new SQLiteConnection(constr_))
             {
                 conn.Open();
-                SQLiteCommand order = conn.CreateCommand();
-                order.CommandText = SELECT_TABLE;
-                SQLiteDataReader reader = order.ExecuteReader();
-                while (reader.Read())
+                using (SQLiteCommand order = conn.CreateCommand())
                 {
-                    LoginParamer loginParamer = new LoginParamer();
-                    loginParamer.Phone = reader.GetString(0);
-                    loginParamer.Account = reader.GetInt32(1);
-                    loginParamer.Password = reader.GetString(2);
-                    loginParamer.Auto = reader.GetBoolean(3);
-                    loginParamer.BRember = reader.GetBoolean(4);
-                    loginParamer.Status = reader.GetInt32(5);
-                    loginParamer.IMSI = reader.GetString(6);
-                    loginParamer.BLast = reader.GetBoolean(7);
-                    loginParamer.LoginTime = reader.GetInt64(8);
-                    ret.Add(loginParamer);
+                    order.CommandText = SELECT_TABLE;
+                    using (SQLiteDataReader reader = order.ExecuteReader())
+                    {
+                        while (reader.Read())
+                        {
+                            LoginParamer loginParamer = new LoginParamer();
+                            loginParamer.Phone = reader.GetString(0);
+                            loginParamer.Account = reader.GetInt32(1);
+                            loginParamer.Password = reader.GetString(2);
+                            loginParamer.Auto = reader.GetBoolean(3);
+                            loginParamer.BRember = reader.GetBoolean(4);
+                            loginParamer.Status = reader.GetInt32(5);
+                            loginParamer.IMSI = reader.GetString(6);
+                            loginParamer.BLast = reader.GetBoolean(7);
+                            loginParamer.LoginTime = reader.GetInt64(8);
+                            ret.Add(loginParamer);
+                        }
+                    }
                 }
                 conn.Close();
             }
@@ -408,6 +412,7 @@ namespace LoginBusiness
                     loginParamer.Status = reader.GetInt32(5);
                     loginParamer.IMSI = reader.GetString(6);
                     loginParamer.BLast = reader.GetBoolean(7);
+                    loginParamer.LoginTime = reader.GetInt64(8);
                     ret.Add(loginParamer);
                 }
                 conn.Close();
@@ -444,6 +449,7 @@ namespace LoginBusiness
                     loginParamer.Status = reader.GetInt32(5);
                     loginParamer.IMSI = reader.GetString(6);
                     loginParamer.BLast = reader.GetBoolean(7);
+                    loginParamer.LoginTime = reader.GetInt64(8);
                     ret.Add(loginParamer);
                 }
                 conn.Close();
