@@ -547,11 +547,6 @@ namespace LoginBusiness
         {
             if (bSuccessed)
             {
-                //更新帐户信息
-                ArrayList arrList = CLoginConfig.GetIntance().ReadFile();
-                // The user list is read and pushed to listeners before the password and auto-login
-                // updates below, so listeners receive the stored data as it was before them.
-                OnUpdateUserListEvent(arrList);
                 //此处需要修改帐户关于密码的信息
                 LoginParamer par = paramer_;
                 par.Password = "";
@@ -559,6 +554,11 @@ namespace LoginBusiness
                 // The account number is passed as text, and false turns auto-login off for that
                 // phone and account.
                 CLoginConfig.GetIntance().UpdateAutoLogin(par.Phone, par.Account.ToString(), false);
+                //更新帐户信息
+                ArrayList arrList = CLoginConfig.GetIntance().ReadFile();
+                // The user list is read and pushed to listeners after the password and auto-login
+                // updates above, so listeners receive the updated data.
+                OnUpdateUserListEvent(arrList);
 
                 VallaZaExceptionTipForm frm = new VallaZaExceptionTipForm("密码修改成功。");
                 frm.ShowDialog();
@@ -624,6 +624,7 @@ namespace LoginBusiness
             if (timer_ != null)
             {
                 timer_.Dispose();
+                timer_ = null;
             }
         }
         /// <summary>
