@@ -76,11 +76,19 @@ namespace PelveRex
                 }
                 if (isSelected)
                 {
-                    g.DrawString(text, new System.Drawing.Font("微软雅黑", 9), new SolidBrush(System.Drawing.Color.White), rect_f);
+                    using (System.Drawing.Font font = new System.Drawing.Font("微软雅黑", 9))
+                    using (SolidBrush brush = new SolidBrush(System.Drawing.Color.White))
+                    {
+                        g.DrawString(text, font, brush, rect_f);
+                    }
                 }
                 else
                 {
-                    g.DrawString(text, new System.Drawing.Font("微软雅黑", 9), new SolidBrush(this.ForeColor), rect_f);
+                    using (System.Drawing.Font font = new System.Drawing.Font("微软雅黑", 9))
+                    using (SolidBrush brush = new SolidBrush(this.ForeColor))
+                    {
+                        g.DrawString(text, font, brush, rect_f);
+                    }
                 }
                 base.OnPaint(e);
             }
