@@ -358,7 +358,8 @@ namespace PelveRex
         {
             // Each wheel event moves 10 units, capped at Maximum because the setter throws on
             // out-of-range values.
-            selectPanel.VerticalScroll.Value = Math.Min(selectPanel.VerticalScroll.Value + 10, selectPanel.VerticalScroll.Maximum);
+            int step = e.Delta > 0 ? -10 : 10;
+            selectPanel.VerticalScroll.Value = Math.Max(selectPanel.VerticalScroll.Minimum, Math.Min(selectPanel.VerticalScroll.Value + step, selectPanel.VerticalScroll.Maximum));
             // Forces the panel to repaint at the new scroll position.
             this.selectPanel.Refresh();
             this.selectPanel.Invalidate();
@@ -430,6 +431,7 @@ namespace PelveRex
                         {
                             // The tag is the htUniqueId key set in DrawSelectPanel; keys below 0
                             // or above Count are skipped.
+                            if (!(vallazaCheck.Tag is int)) continue;
                             int key = (int)vallazaCheck.Tag;
                             if (key < 0 || key > htUniqueId.Count) continue;
                             ArrayList list = htUniqueId[key] as ArrayList;
