@@ -169,10 +169,10 @@ namespace Tests
             MessageChatModeRootNode root = new MessageChatModeRootNode("", "13800000001", 1);
             Assert.Equal("13800000001", root.Text);
             Assert.Equal("(1)", root.TipText);
-            long today = (long)(DateTime.Today.AddHours(9).AddMinutes(5) - new DateTime(1970, 1, 1)).TotalSeconds;
+            long today = (long)(DateTime.Today.AddHours(9).AddMinutes(5).ToUniversalTime() - new DateTime(1970, 1, 1)).TotalSeconds;
             root.LongLatestTiem = today;
             Assert.Equal("09:05", root.StrLatestTiem);
-            root.LongLatestTiem = (long)(new DateTime(2012, 3, 5, 8, 0, 0) - new DateTime(1970, 1, 1)).TotalSeconds;
+            root.LongLatestTiem = (long)(new DateTime(2012, 3, 5, 8, 0, 0).ToUniversalTime() - new DateTime(1970, 1, 1)).TotalSeconds;
             Assert.Equal("3月5日", root.StrLatestTiem);
         }
 

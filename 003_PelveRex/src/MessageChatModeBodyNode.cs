@@ -80,7 +80,7 @@ namespace PelveRex
             try
             {
                 // Dividing by 1000 turns milliseconds into seconds, so a DATE of 3600000 gives
-                // 3600, shown as 01:00. If DATE does not parse, timeStamp stays 0, the tip is
+                // 3600, shown as 01:00 on a UTC machine. If DATE does not parse, timeStamp stays 0, the tip is
                 // empty and StrDate keeps its previous value.
                 timeStamp = long.Parse(msg.DATE)/1000;
                 System.DateTime dt = new System.DateTime();
@@ -108,8 +108,8 @@ namespace PelveRex
         public static DateTime GetDateTimeILong(long timeStamp)
         {
             long paltime = timeStamp;
-            System.DateTime dtStart = System.DateTime.Parse("1970-01-01 00:00:00");
-            return dtStart.AddSeconds(paltime);
+            System.DateTime dtStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
+            return dtStart.AddSeconds(paltime).ToLocalTime();
         }
         public static String GetDate(DateTime dt)
         {
