@@ -266,17 +266,20 @@ namespace PelveRex
                         Y = e.Bounds.Location.Y + FIRST_AROUND_MARGIN + 3;
                         RectangleF textRect = new RectangleF(X, Y, width_ - 120, 16);
                         StringFormat strFormat = new StringFormat();
+                        SolidBrush foreBrush = new SolidBrush(this.ForeColor);
                         strFormat.Trimming = StringTrimming.EllipsisCharacter;//当一行对于显示字符太多是使用省略号
-                        e.Graphics.DrawString(bodyNode.StrBody, _defaultFont, new SolidBrush(this.ForeColor), textRect, strFormat);
+                        e.Graphics.DrawString(bodyNode.StrBody, _defaultFont, foreBrush, textRect, strFormat);
                         //添加日期
                         X = width_ - 90;
                         Y = e.Bounds.Location.Y + FIRST_AROUND_MARGIN + 3;
-                        e.Graphics.DrawString(bodyNode.StrDate, _defaultFont, new SolidBrush(this.ForeColor), X, Y);
+                        e.Graphics.DrawString(bodyNode.StrDate, _defaultFont, foreBrush, X, Y);
 
                         //添加选中内容
                         X = width_ - 42;
                         Y = e.Bounds.Location.Y + FIRST_AROUND_MARGIN + 3;
-                        e.Graphics.DrawString(bodyNode.TipText, this._defaultFont, new SolidBrush(this.ForeColor), X, Y);//添加注释
+                        e.Graphics.DrawString(bodyNode.TipText, this._defaultFont, foreBrush, X, Y);//添加注释
+                        foreBrush.Dispose();
+                        strFormat.Dispose();
                     }
                 }
             }
