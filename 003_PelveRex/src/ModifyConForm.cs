@@ -1229,6 +1229,7 @@ namespace PelveRex
             Point pt1 = new Point(29, this.btnConfirm.Location.Y - 13);
             Point pt2 = new Point(this.Width - 29, this.btnConfirm.Location.Y - 13);
             graphics.DrawLine(pen, pt1, pt2);
+            pen.Dispose();
 
         }
 
@@ -1849,6 +1850,7 @@ namespace PelveRex
                         break;
 
                     case ContactItemCtrl.INFOTYPE.CONTACT_PAGER:
+                        cic.SetTextBoxCon(contact.strPager);
                         break;
 
                     case ContactItemCtrl.INFOTYPE.CONTACT_EMAILADDR_HOME:
