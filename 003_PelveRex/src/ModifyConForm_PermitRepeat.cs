@@ -197,6 +197,9 @@ namespace PelveRex
         //鼠标是否移入头像
         private Boolean isMouseMove = false;
 
+        //是否已选择过新头像
+        private Boolean _isHeadChanged = false;
+
 
         /// <summary>
         /// Handle of the open more-info window, or IntPtr.Zero when none is open. It is cleared by
@@ -1303,6 +1306,7 @@ namespace PelveRex
             Point pt1 = new Point(29, this.btnConfirm.Location.Y - 13);
             Point pt2 = new Point(this.Width - 29, this.btnConfirm.Location.Y - 13);
             g.DrawLine(pen, pt1, pt2);
+            pen.Dispose();
         }
 
         private void plBtn_Paint(Object obj, PaintEventArgs e)
@@ -1659,6 +1663,16 @@ namespace PelveRex
             if (oldInfoType == newInfoType)
             {
                 return;
+            }
+            if (grpTp == GROUPTYPE.GROUPTYPE_PHONENUMBER)
+            {
+                existPhoneTypeList.Remove(curClkCIC.GetInfoType());
+                existPhoneTypeList.Add(newInfoType);
+            }
+            else if (grpTp == GROUPTYPE.GROUPTYPE_EMAIL)
+            {
+                existEmailTypeList.Remove(curClkCIC.GetInfoType());
+                existEmailTypeList.Add(newInfoType);
             }
             // If some row already uses the new type, the record joins that type's list; otherwise
             // the else branch registers a new key with a one-record list.
@@ -2259,6 +2273,7 @@ namespace PelveRex
         {
             // Replaces only the shown picture; _imgHeadBig keeps the original for Clear.
             pbHead.Image = image;
+            _isHeadChanged = _isHeadChanged || (modHead != null && modHead.isChangedHead);
         }
 
         // 获取联系人信息
@@ -2478,8 +2493,8 @@ namespace PelveRex
                     {
                         // In modify mode, an untouched form closes without sending: no changed
                         // row, same name, no new avatar and no row added or deleted.
-                        // _isForceModify skips this early close, and so does a null modHead.
-                        if (!ifIsModifyItemFlag && !_isValueChanged && modHead != null && modHead.isChangedHead == false && !isAddOrDelete)
+                        // _isForceModify skips this early close.
+                        if (!ifIsModifyItemFlag && !_isValueChanged && !IsHeadChanged() && !isAddOrDelete)
                         {
                             this.Close();
                             return;
@@ -2604,6 +2619,15 @@ namespace PelveRex
                 // Both addresses are always added, even when every part is empty.
                 card.DeliveryAddresses.Add(mAddrHm);
                 card.DeliveryAddresses.Add(mAddrBusi);
+                // The form has no company, web page or address rows, so the loaded card's ones are
+                // kept; the empty addresses above write no line.
+                if (this._card != null)
+                {
+                    card.Organization = this._card.Organization;
+                    card.Department = this._card.Department;
+                    card.Websites.AddRange(this._card.Websites);
+                    card.DeliveryAddresses.AddRange(this._card.DeliveryAddresses);
+                }
                 vCardWriter writer = new vCardStandardWriter();
                 TextWriter tw = new StringWriter();
                 writer.Write(card, tw);
@@ -2620,12 +2644,9 @@ namespace PelveRex
                     }
                     // The avatar is sent before the contact, under the contact's id, and only when
                     // the user picked a new one.
-                    if (modHead != null)
+                    if (IsHeadChanged())
                     {
-                        if (modHead.isChangedHead == true)
-                        {
-                            ModifyConHead(cInfo.lId);
-                        }
+                        ModifyConHead(cInfo.lId);
                     }
 
                     this._sendPacketToMobileServer.sendModifyContactPacket(vContactStr);
@@ -2722,12 +2743,9 @@ namespace PelveRex
                             this._sendPacketToMobileServer.sendCreateContactPacket(vContactStr);
                         }
                     }
-                    if (modHead != null)
-                    {
-                        // Records whether a new avatar was chosen, so the caller can send it once
-                        // the new contact has an id.
-                        _ifAddHeadWhileAddCon = modHead.isChangedHead;
-                    }
+                    // Records whether a new avatar was chosen, so the caller can send it once
+                    // the new contact has an id.
+                    _ifAddHeadWhileAddCon = IsHeadChanged();
                 }
                 // Submit stays disabled until ModifyFailHandle or Clear turns it back on, so
                 // repeated clicks send nothing more.
@@ -2927,7 +2945,7 @@ namespace PelveRex
             {
                 modHead.Close();
                 modHead.Dispose();
-                // With modHead null, submit's checks for isChangedHead are skipped.
+                // With modHead null, submit relies on _isHeadChanged for a chosen avatar.
                 modHead = null;
             }
         }
@@ -2949,6 +2967,11 @@ namespace PelveRex
             }
         }
         #endregion
+
+        private Boolean IsHeadChanged()
+        {
+            return _isHeadChanged || (modHead != null && modHead.isChangedHead);
+        }
 
         //取得一个联系人电话号码
         public string GetOnePhoneNum()
