@@ -839,6 +839,7 @@ namespace PelveRex
             g.DrawRectangle(p, new Rectangle(new Point(pbPreviewSmall.Location.X - 1, pbPreviewSmall.Location.Y - 1), new Size(pbPreviewSmall.Width + 2, pbPreviewSmall.Height + 2)));
 
             g.DrawLine(p, new Point(lbUsedHeadImg.Location.X, lbUsedHeadImg.Location.Y - 12), new Point(base.Width - 23, lbUsedHeadImg.Location.Y - 12));
+            p.Dispose();
             myBrush.Dispose();
         }
 
@@ -888,12 +889,11 @@ namespace PelveRex
                 byte[] bt = null;
                 if (tt.GetFileStream(ref bt))
                 {
-                    // imgLocal and img are both decoded from the same bytes: imgLocal feeds the
+                    // imgLocal is decoded from the bytes and img is a copy of it: imgLocal feeds the
                     // crop math and rotation, and img is what gets scaled for display.
                     Stream stream = new MemoryStream(bt);
                     imgLocal = Image.FromStream(stream);
-                    Bitmap img = new Bitmap(stream);
-                    stream.Close();
+                    Bitmap img = new Bitmap(imgLocal);
                     img.SetResolution(imgLocal.Width, imgLocal.Height);
                     // Drops the frame from any earlier picture so only one crop frame exists.
                     if (plCut != null)
@@ -1267,7 +1267,7 @@ namespace PelveRex
             {
                 // For a landscape picture too large both ways, width decides: 800x600 becomes
                 // 224x168 at y = 42.
-                if (ratio >= 1.0f)   // 图片宽大于图片高
+                if (ratio >= (float)desWidth / (float)desHeight)   // 图片宽高比不小于预览框宽高比
                 {
                     srcWidth = desWidth;
                     srcHeight = (int)(srcWidth / ratio);
@@ -1276,8 +1276,8 @@ namespace PelveRex
                 }
                 else
                 {
-                    // For a portrait picture too large both ways, height decides: 600x800 becomes
-                    // 189x253 at x = 17.
+                    // For a picture relatively narrower than the box and too large both ways,
+                    // height decides: 600x800 becomes 189x253 at x = 17.
                     srcHeight = desHeight;
                     srcWidth = (int)(srcHeight * ratio);
                     x = (desWidth - srcWidth) / 2;
@@ -1332,6 +1332,7 @@ namespace PelveRex
                 plCut.Size = new Size(nCutWidth,nCutWidth);
                 plCut.Location = new Point((pbLocalHead.Width-plCut.Width) / 2, (pbLocalHead.Height-plCut.Height) / 2);
                 plCut.SetParentSize(pbLocalHead.Size);
+                CutAndShowImage();
             }
         }
 
@@ -1362,6 +1363,7 @@ namespace PelveRex
                 plCut.Size = new Size(nCutWidth, nCutWidth);
                 plCut.Location = new Point((pbLocalHead.Width - plCut.Width) / 2, (pbLocalHead.Height - plCut.Height) / 2);
                 plCut.SetParentSize(pbLocalHead.Size);
+                CutAndShowImage();
             }
         }
 
@@ -1620,12 +1622,11 @@ namespace PelveRex
         /// <returns></returns>
         public static byte[] StreamToBytes(Stream stream)
         {
-            // Reads from the current position into an array one byte longer than the stream, so
-            // after a full read the last element stays zero; the stream is rewound afterwards, and
-            // any exception is printed and turned into null.
+            // Reads from the current position into an array the size of the stream; the stream
+            // is rewound afterwards, and any exception is printed and turned into null.
             try
             {
-                byte[] bytes = new byte[stream.Length + 1];
+                byte[] bytes = new byte[stream.Length];
                 int length = stream.Read(bytes, 0, bytes.Length);
                 stream.Seek(0, SeekOrigin.Begin);
                 return bytes;
@@ -1718,10 +1719,12 @@ namespace PelveRex
             graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
             Rectangle rtOut = new Rectangle(0, 0, w,h);
             graphics.DrawImage(imgSrc, rtOut, rtModified, GraphicsUnit.Pixel);
+            graphics.Dispose();
 
             // The high-quality bicubic copy of the source region is then resampled to the
             // requested output size, such as 100x100 or 40x40.
             Bitmap imgNew = new Bitmap(imgDest, nRetPixWidth, nRetPixHeight);
+            imgDest.Dispose();
             return imgNew;
         }
 
