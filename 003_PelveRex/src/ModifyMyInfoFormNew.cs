@@ -123,9 +123,18 @@ namespace PelveRex
             // divider at y 241. The remainder, from y 243 to the bottom, gets a slightly lighter
             // grey. At the designer height of 282 that footer is 39 px tall, and it holds the
             // buttons placed at y 251.
-            g.FillRectangle(new SolidBrush(Color.FromArgb(242, 242, 242)), new Rectangle(0, 0, 134, 243));
-            g.DrawLine(new Pen(new SolidBrush(Color.FromArgb(221, 221, 221))), new Point(0, 241), new Point(this.plClient.Width, 241));
-            g.FillRectangle(new SolidBrush(Color.FromArgb(245, 245, 245)), new Rectangle(0, 243, this.plClient.Width, this.plClient.Height - 243));
+            using (SolidBrush topBrush = new SolidBrush(Color.FromArgb(242, 242, 242)))
+            {
+                g.FillRectangle(topBrush, new Rectangle(0, 0, 134, 243));
+            }
+            using (Pen linePen = new Pen(Color.FromArgb(221, 221, 221)))
+            {
+                g.DrawLine(linePen, new Point(0, 241), new Point(this.plClient.Width, 241));
+            }
+            using (SolidBrush bottomBrush = new SolidBrush(Color.FromArgb(245, 245, 245)))
+            {
+                g.FillRectangle(bottomBrush, new Rectangle(0, 243, this.plClient.Width, this.plClient.Height - 243));
+            }
         }
         #endregion
 
