@@ -28,8 +28,8 @@ namespace PelveRex.NSDBOperate
         #region SQL
 
         /// <summary>
-        /// Starts as a bare file name. A successful constructor replaces it with the full path,
-        /// which is the path ConnectDB later reopens.
+        /// Starts as a bare file name. The constructor replaces it with the full path once the
+        /// folder exists, which is the path ConnectDB later reopens.
         /// </summary>
         private string CONTACTCACHE_DB_NAME = "ContactCache.db";
         private string CONTACTCACHE_DB_TABLE_NAME = "CONTACTCACHE";
@@ -51,6 +51,9 @@ namespace PelveRex.NSDBOperate
 
         // Update By UniqueID
         private readonly string SQL_UPDATE_BYUNIQUEID = "update CONTACTCACHE set VCardContacts = @VCardContacts where UniqueID = @UniqueID;";
+
+        // Rename By UniqueID
+        private readonly string SQL_UPDATE_UNIQUEID = "update CONTACTCACHE set UniqueID = @NewUniqueID where UniqueID = @UniqueID;";
 
         // Delete By UniqueID
         private readonly string SQL_DELETE_BYUNIQUEID = "delete from CONTACTCACHE where UniqueID = @UniqueID";
@@ -89,6 +92,7 @@ namespace PelveRex.NSDBOperate
             {
                 Directory.CreateDirectory(userDir);
             }
+            CONTACTCACHE_DB_NAME = dbFileName;
 
             try
             {
@@ -106,11 +110,9 @@ namespace PelveRex.NSDBOperate
             }
             catch (Exception)
             {
-                // A failure here leaves the name field as the bare file name and skips the table
-                // check.
+                // A failure here skips the table check.
                 return;
             }
-            CONTACTCACHE_DB_NAME = dbFileName;
 
             // TableIsExist goes through IsDbConnect, so a null connection gets one more connect
             // attempt here. If that also fails, neither the check nor CreateCacheTable touches the
@@ -247,12 +249,13 @@ namespace PelveRex.NSDBOperate
                 CreateCacheTable();
             }
             int num = 0;
+            DbTransaction trans = null;
             try
             {
                 // One command object is reused for every insert in the loop.
                 SQLiteCommand cmd = _dbConn.CreateCommand();
 
-                DbTransaction trans = _dbConn.BeginTransaction();
+                trans = _dbConn.BeginTransaction();
                 for (int i = 0; i < contactList.Count; i++)
                 {
                     // An element that is not a ContactCacheObj becomes null here. Reading UniqueId
@@ -294,6 +297,10 @@ namespace PelveRex.NSDBOperate
             }
             catch(Exception)
             {
+                if (trans != null)
+                {
+                    trans.Dispose();
+                }
                 CloseDbConn();
                 return -1;
             }
@@ -416,16 +423,18 @@ namespace PelveRex.NSDBOperate
                 cmd.CommandText = SQL_QUERY_BYISNEW;
                 // Binding true selects only the rows flagged as new contacts.
                 cmd.Parameters.Add(new SQLiteParameter("IsNewContact", true));
-                SQLiteDataReader reader = cmd.ExecuteReader();
-                while (reader.Read())
+                using (SQLiteDataReader reader = cmd.ExecuteReader())
                 {
-                    ContactCacheObj item = new ContactCacheObj();
-                    item.Id = reader.GetInt32(0);
-                    item.UniqueId = reader.GetString(1);
-                    item.VCardContact = reader.GetString(2);
-                    bool isNewContact = reader.GetBoolean(3);
-                    item.IsNewContact = isNewContact;
-                    list.Add(item);
+                    while (reader.Read())
+                    {
+                        ContactCacheObj item = new ContactCacheObj();
+                        item.Id = reader.GetInt32(0);
+                        item.UniqueId = reader.GetString(1);
+                        item.VCardContact = reader.GetString(2);
+                        bool isNewContact = reader.GetBoolean(3);
+                        item.IsNewContact = isNewContact;
+                        list.Add(item);
+                    }
                 }
                 CloseDbConn();
             }
@@ -444,7 +453,8 @@ namespace PelveRex.NSDBOperate
         /// <returns></returns>
         public bool UpdateCache_ByUniqueIDService(string uniqueId, ContactCacheObj obj)
         {
-            // Rewrites the card text of an existing row and returns true. A blank id, a null
+            // Rewrites the card text of an existing row, gives the row the object's UniqueId and
+            // returns true. A blank id, a null
             // object, a missing connection or table, or an id that is not found returns false
             // without writing anything.
             if (String.IsNullOrWhiteSpace(uniqueId) || (obj == null) || (!IsDbConnect()))
@@ -464,11 +474,14 @@ namespace PelveRex.NSDBOperate
                 }
                 SQLiteCommand cmd = _dbConn.CreateCommand();
                 cmd.CommandText = SQL_UPDATE_BYUNIQUEID;
-                // The WHERE clause is matched against obj.UniqueId, so the row that changes is the
-                // one whose UniqueID equals the object's.
-                cmd.Parameters.Add(new SQLiteParameter("UniqueID", obj.UniqueId));
+                // The WHERE clause is matched against the uniqueId argument, so the row that
+                // changes is the one that was checked above.
+                cmd.Parameters.Add(new SQLiteParameter("UniqueID", uniqueId));
                 cmd.Parameters.Add(new SQLiteParameter("VCardContacts", obj.VCardContact));
                 cmd.Parameters.Add(new SQLiteParameter("IsNewContact",obj.IsNewContact));
+                cmd.ExecuteNonQuery();
+                cmd.CommandText = SQL_UPDATE_UNIQUEID;
+                cmd.Parameters.Add(new SQLiteParameter("NewUniqueID", obj.UniqueId));
                 cmd.ExecuteNonQuery();
                 CloseDbConn();
             }
@@ -579,17 +592,20 @@ namespace PelveRex.NSDBOperate
                 cmd.Parameters.Add(new SQLiteParameter("UniqueID", uniqueId));
                 SQLiteDataReader reader = cmd.ExecuteReader();
                 
-                while (reader.Read())
+                using (reader)
                 {
-                    item = new ContactCacheObj();
-                    item.Id = reader.GetInt32(0);
-                    item.UniqueId = reader.GetString(1);
-                    item.VCardContact = reader.GetString(2);
-                    bool isNewContact = reader.GetBoolean(3);
-                    item.IsNewContact = isNewContact;
-                    // Stopping after the first row keeps only one object if several rows share the
-                    // id.
-                    break;
+                    while (reader.Read())
+                    {
+                        item = new ContactCacheObj();
+                        item.Id = reader.GetInt32(0);
+                        item.UniqueId = reader.GetString(1);
+                        item.VCardContact = reader.GetString(2);
+                        bool isNewContact = reader.GetBoolean(3);
+                        item.IsNewContact = isNewContact;
+                        // Stopping after the first row keeps only one object if several rows share the
+                        // id.
+                        break;
+                    }
                 }
                 CloseDbConn();
             }
@@ -642,11 +658,13 @@ namespace PelveRex.NSDBOperate
                 SQLiteCommand cmd = _dbConn.CreateCommand();
                 cmd.CommandText = SQL_QUERY_BYUNIQUEID;
                 cmd.Parameters.Add(new SQLiteParameter("UniqueID", uniqueId));
-                SQLiteDataReader reader = cmd.ExecuteReader();
-                // The loop returns on the first row, so any match at all gives true.
-                while (reader.Read())
+                using (SQLiteDataReader reader = cmd.ExecuteReader())
                 {
-                    return true;
+                    // The loop returns on the first row, so any match at all gives true.
+                    while (reader.Read())
+                    {
+                        return true;
+                    }
                 }
             }
             catch(Exception)
@@ -722,8 +740,8 @@ namespace PelveRex.NSDBOperate
 
         /// <summary>
         /// Probes for the IsNewContact column by reading the fourth column of the first row, and a
-        /// table without that column makes the read throw and return false. An empty table reads no
-        /// row and returns true.
+        /// table without that column makes the read throw and return false. An empty table is
+        /// checked by the column name and returns false when the column is missing.
         /// </summary>
         public bool CheckTableColumn()
         {
@@ -739,6 +757,10 @@ namespace PelveRex.NSDBOperate
             {
                 using (SQLiteDataReader reader = _dbMgr.ExecuteQuery(_dbConn, SQL_QUERY))
                 {
+                    if (reader.GetOrdinal("IsNewContact") < 0)
+                    {
+                        return false;
+                    }
                     while (reader.Read())
                     {
                         ContactCacheObj item = new ContactCacheObj();
