@@ -107,6 +107,7 @@ namespace PelbeRia
         public void ReleaseField()
         {
             list_CFusionField.Clear();
+            m_Length = 0;
         }
         
         /// <summary>
@@ -326,7 +327,7 @@ namespace PelbeRia
                         strFieldValue = string.Format("                  strFieldValue: {0} \r\n", fusionField.GetStringVal());
                         break;
                     case CFusionField.CHAR_ARRAY:
-                        strFieldValue = string.Format("                  strFieldValue: %s \r\n", fusionField.GetByteArray());
+                        strFieldValue = string.Format("                  strFieldValue: {0} \r\n", BitConverter.ToString(fusionField.GetByteArray()));
                         break;
                     // Data types without a case, INT_GROUP among them, print only their type and
                     // length.
