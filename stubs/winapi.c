@@ -192,6 +192,7 @@ int SetWindowPos(void *hwnd, void *after, int x, int y, int cx, int cy, unsigned
 int SetWindowRgn(void *hwnd, void *rgn, int redraw) { return 1; }
 void *CreateRoundRectRgn(int l, int t, int r, int b, int w, int h) { return (void *)1; }
 int FlashWindow(void *hwnd, int invert) { return 0; }            /* a chat window taking a message unseen */
+int DestroyCursor(void *cursor) { return 1; }                    /* LoadCursorFromFile gave no handle */
 
 /* ---- imm32: no input method context ---- */
 

@@ -139,6 +139,9 @@ namespace PelveRex
         [DllImport("user32.dll", EntryPoint = "LoadCursorFromFile", CharSet = CharSet.Auto, SetLastError = true)]
         private static extern IntPtr LoadCursorFromFile(string path);
 
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool DestroyCursor(IntPtr hCursor);
+
         /// <summary>
         /// Custom cursors built from .cur files: colorCursor is the general pointer and the pointer
         /// outside the region, crossCursor is shown over the region while a drawing tool is on.
@@ -219,10 +222,17 @@ namespace PelveRex
                         }
                         else
                         {
-                            // Clearing BSelect sends the next left drag back to region selection;
-                            // annotations already in listBrush and the checked tool are left as
+                            // Clearing BSelect and the drawing tool sends the next left drag back
+                            // to region selection; annotations already in listBrush are left as
                             // they are.
                             BSelect = false;
+                            BTool = false;
+                            this.toolstyle = ToolStyle.None;
+                            this.tsbRect.CheckState = CheckState.Unchecked;
+                            this.tsbTy.CheckState = CheckState.Unchecked;
+                            this.tsbJt.CheckState = CheckState.Unchecked;
+                            this.tsbBrush.CheckState = CheckState.Unchecked;
+                            this.Cursor = colorCursor;
                             rect.Width = 0;
                             rect.Height = 0;
                             // Repaints with a zero-size region, so the dimming again covers the
@@ -299,10 +309,10 @@ namespace PelveRex
                             }
                             else
                             {
-                                // Moving and resizing are allowed only while alBrush is empty,
-                                // that is before any shape or stroke has been started, or after
-                                // undo has cleared it.
-                                if (alBrush.Count < 1)
+                                // Moving and resizing are allowed only while alBrush and
+                                // listBrush are empty, that is before any shape or stroke has
+                                // been started, or after undo has removed every annotation.
+                                if (alBrush.Count < 1 && listBrush.Count < 1)
                                 {
                                     // Hit-tests the press with GetDireTypes, which accepts points
                                     // up to 2 pixels either side of each border.
@@ -701,9 +711,9 @@ namespace PelveRex
                     else
                     {
                         // When hovering with no left button, the cursor shows what a press would
-                        // do, using the same hit-test and the same empty-alBrush condition that
-                        // MouseDown uses to allow a move or resize.
-                        if (alBrush.Count < 1)
+                        // do, using the same hit-test and the same empty-alBrush and
+                        // empty-listBrush condition that MouseDown uses to allow a move or resize.
+                        if (alBrush.Count < 1 && listBrush.Count < 1)
                         {
                             if (TdireTypes == DireTypes.Left_Top || TdireTypes == DireTypes.Right_Bottom)
                             {
@@ -978,25 +988,27 @@ namespace PelveRex
             g.FillRectangle(sbr, 0, rect.Location.Y + rect.Height, this.Width, this.Height - (rect.Location.Y + rect.Height));//第三个矩形
 
             g.FillRectangle(sbr, rect.Location.X + rect.Width, rect.Location.Y, this.Width - (rect.Location.X + rect.Width), rect.Height);//第四个矩形
+            sbr.Dispose();
 
             Font font=new Font("宋体" , 9);
              // A 140 by 50 label box sits 55 pixels above the region's top; it shows width*height
              // and a hint about finishing by double-click.
-             g.FillRectangle(new SolidBrush(Color.FromArgb(200,77,77,77)), rect.Location .X,rect.Location .Y-55, 140, 50);
+             using (SolidBrush lb = new SolidBrush(Color.FromArgb(200,77,77,77))) g.FillRectangle(lb, rect.Location .X,rect.Location .Y-55, 140, 50);
 
-             g.DrawString("区域大小:" + rect.Width.ToString() + "*" + rect.Height.ToString(), font, new SolidBrush(Color.White), rect.Location.X + 10, rect.Location.Y - 45);
-             g.DrawString("双击可快速完成截图", font, new SolidBrush(Color.White), rect.Location.X + 10, rect.Location.Y - 25);
+             g.DrawString("区域大小:" + rect.Width.ToString() + "*" + rect.Height.ToString(), font, Brushes.White, rect.Location.X + 10, rect.Location.Y - 45);
+             g.DrawString("双击可快速完成截图", font, Brushes.White, rect.Location.X + 10, rect.Location.Y - 25);
+             font.Dispose();
 
 
              // A 1-pixel border in a fixed colour marks the region's edge.
-             g.DrawRectangle(new Pen(Color.FromArgb(10, 124, 202)), rect);
+             using (Pen bp = new Pen(Color.FromArgb(10, 124, 202))) g.DrawRectangle(bp, rect);
 
 
             // With no annotations and no tool this block is skipped; the clip keeps the preview
             // and the stored annotations from drawing over the dimmed area.
             if (listBrush.Count > 0 || BTool)
             {
-                g.Clip = new Region(rect);
+                g.SetClip(rect);
 
                 if (BTool)//绘制涂鸦工具临时信息
                 {
@@ -1008,11 +1020,11 @@ namespace PelveRex
                         {
                             if (toolstyle == ToolStyle.Rect)
                             {
-                                g.DrawRectangle(new Pen(this.lmColorBar1.labColor.PaddingColor, lmColorBar1.DrawLineSize), this.currRect);
+                                using (Pen rp = new Pen(this.lmColorBar1.labColor.PaddingColor, lmColorBar1.DrawLineSize)) g.DrawRectangle(rp, this.currRect);
                             }
                             else if (toolstyle == ToolStyle.Ellip)
                             {
-                               g.DrawEllipse(new Pen(this.lmColorBar1.labColor.PaddingColor, lmColorBar1.DrawLineSize), this.currRect);
+                               using (Pen ep = new Pen(this.lmColorBar1.labColor.PaddingColor, lmColorBar1.DrawLineSize)) g.DrawEllipse(ep, this.currRect);
                             }
                             
                         }
@@ -1027,6 +1039,7 @@ namespace PelveRex
                             ppp.CustomEndCap = new AdjustableArrowCap(ppp.Width * 4, ppp.Width * 4, true);
 
                             g.DrawLine(ppp, arrowStartPoint, arrowEndPoint);
+                            ppp.Dispose();
                         }
                     }
                     else if (toolstyle == ToolStyle.Brush)
@@ -1036,7 +1049,7 @@ namespace PelveRex
                         if (alBrush.Count > 1)
                         {
                             Point[] pts = (Point[])alBrush.ToArray(typeof(Point));
-                            g.DrawLines(new Pen(lmColorBar1.labColor.PaddingColor, lmColorBar1.DrawLineSize), pts);
+                            using (Pen lp = new Pen(lmColorBar1.labColor.PaddingColor, lmColorBar1.DrawLineSize)) g.DrawLines(lp, pts);
                         }
                     }
                 }
@@ -1044,11 +1057,11 @@ namespace PelveRex
                 {
                     if (ls.toolStype == ToolStyle.Rect)
                     {
-                        g.DrawRectangle(new Pen(ls.color, ls.lineSize), ls.rect);
+                        using (Pen sp = new Pen(ls.color, ls.lineSize)) g.DrawRectangle(sp, ls.rect);
                     }
                     else if (ls.toolStype == ToolStyle.Ellip)
                     {
-                        g.DrawEllipse(new Pen(ls.color, ls.lineSize), ls.rect);
+                        using (Pen se = new Pen(ls.color, ls.lineSize)) g.DrawEllipse(se, ls.rect);
                     }
                     else if(ls.toolStype==ToolStyle.Arrow)
                     {
@@ -1063,6 +1076,7 @@ namespace PelveRex
                             Point pc2= (Point)ls.lineList[1];
 
                             g.DrawLine(ppp, pc, pc2);
+                            ppp.Dispose();
                         }
                     }
                     else if (ls.toolStype == ToolStyle.Brush)
@@ -1071,7 +1085,7 @@ namespace PelveRex
                         {
                             Point[] pts = (Point[])ls.lineList.ToArray(typeof(Point));
                             
-                            g.DrawLines(new Pen(ls.color, ls.lineSize), pts);
+                            using (Pen sl = new Pen(ls.color, ls.lineSize)) g.DrawLines(sl, pts);
                         }
                     }
                 }
@@ -1177,6 +1191,8 @@ namespace PelveRex
             }
 
 
+            g.Dispose();
+
             // Offers JPG, BMP, PNG and GIF; the suggested name ends with the saved-image counter
             // plus one.
             saveFileDialog1.Filter = "JPG文件|*.jpg|BMP文件|*.bmp|PNG文件|*.png|GIF文件|*.gif";
@@ -1186,7 +1202,7 @@ namespace PelveRex
             // form close; on cancel the session stays open with its region and annotations intact.
             if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                Tmap.Save(saveFileDialog1.FileName);
+                Tmap.Save(saveFileDialog1.FileName, new ImageFormat[] { ImageFormat.Jpeg, ImageFormat.Bmp, ImageFormat.Png, ImageFormat.Gif }[saveFileDialog1.FilterIndex - 1]);
                 Settings.Default.ImageCount = (Settings.Default.ImageCount + 1);
                 Settings.Default.Save();
 
@@ -1195,6 +1211,7 @@ namespace PelveRex
 
                 
             }
+            Tmap.Dispose();
         }
         /// <summary>
         /// 双击完成截图
@@ -1270,6 +1287,7 @@ namespace PelveRex
                                 savePicToRichtextBox(Tmap, new EventArgs());
                             }
                             Clipboard.SetImage(Tmap);
+                            g.Dispose();
                             MyRichTextBox.MyExtRichTextBox.ClipboardImage = Tmap;
                             map.Dispose();
 
@@ -1472,8 +1490,8 @@ namespace PelveRex
             if (this.listBrush.Count > 0)
             {
                 // Clearing alBrush also empties the list of the last arrow or stroke, which is the
-                // entry removed below, and sets its count to zero, so MouseDown again allows
-                // moving and resizing the region.
+                // entry removed below, and sets its count to zero, so once no entry remains
+                // MouseDown again allows moving and resizing the region.
                 this.alBrush.Clear();
 
                 // Any unfinished preview is dropped as well.
@@ -1655,6 +1673,7 @@ namespace PelveRex
                     savePicToRichtextBox(Tmap, new EventArgs());
                 }
                 Clipboard.SetImage(Tmap);
+                g.Dispose();
                 MyRichTextBox.MyExtRichTextBox.ClipboardImage = Tmap;
                 map.Dispose();
 
@@ -1712,6 +1731,11 @@ namespace PelveRex
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing)
+            {
+                if (colorCursor != null) { DestroyCursor(colorCursor.Handle); colorCursor.Dispose(); }
+                if (crossCursor != null) { DestroyCursor(crossCursor.Handle); crossCursor.Dispose(); }
+            }
         }
 
         /// <summary>
