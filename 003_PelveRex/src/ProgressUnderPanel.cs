@@ -75,9 +75,10 @@ namespace PelveRex
 
                     lp1P.CloseFigure();
 
-                    g.FillRegion(lsfBrush1, new Region(lp1P));
+                    using (Region lp1R = new Region(lp1P))
+                        g.FillRegion(lsfBrush1, lp1R);
 
-                    g.DrawArc(new Pen(lsfBrush1), new RectangleF(thisHeight + _drawToX - yuan_r * 2, 11, yuan_r * 2, yuan_r * 2), 270, 180);
+                    g.DrawArc(lp1, new RectangleF(thisHeight + _drawToX - yuan_r * 2, 11, yuan_r * 2, yuan_r * 2), 270, 180);
 
                     int bai_r = 10;
                     // The blue strip spans y 10 to 30 and x 30 + _drawToX - 10 to 230. Its arc
@@ -98,16 +99,24 @@ namespace PelveRex
 
                     svgFill.CloseFigure();
 
-                    g.FillRegion(lsfBrush, new Region(svgFill));
+                    using (Region svgR = new Region(svgFill))
+                        g.FillRegion(lsfBrush, svgR);
 
 
 
                     // Once the bar has any length, both arcs are stroked again over the fills.
                     if (_drawToX > 0)
                     {
-                        g.DrawArc(new Pen(lsfBrush), new RectangleF(30 + _drawToX - bai_r - bai_r, 10, bai_r * 2, bai_r * 2), 270, 180);
-                        g.DrawArc(new Pen(lsfBrush1), new RectangleF(thisHeight + _drawToX - yuan_r * 2, 11, yuan_r * 2, yuan_r * 2), 270, 180);
+                        g.DrawArc(lp, new RectangleF(30 + _drawToX - bai_r - bai_r, 10, bai_r * 2, bai_r * 2), 270, 180);
+                        g.DrawArc(lp1, new RectangleF(thisHeight + _drawToX - yuan_r * 2, 11, yuan_r * 2, yuan_r * 2), 270, 180);
                     }
+
+                    lp1P.Dispose();
+                    svgFill.Dispose();
+                    lp1.Dispose();
+                    lp.Dispose();
+                    lsfBrush1.Dispose();
+                    lsfBrush.Dispose();
 
                 }
                 catch
