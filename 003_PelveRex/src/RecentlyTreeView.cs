@@ -242,7 +242,10 @@ namespace PelveRex
                         RectangleF nodeTextRect = new RectangleF(index, indey, width_ - (SECOND_AROUND_MARGIN + SECOND_AROUND_MARGIN), 16);
                         StringFormat stringFormat = new StringFormat();
                         stringFormat.Trimming = StringTrimming.EllipsisCharacter;
-                        e.Graphics.DrawString(sNode.Text, _defaultFont, new SolidBrush(this.ForeColor), nodeTextRect, stringFormat);
+                        using (SolidBrush textBrush = new SolidBrush(this.ForeColor))
+                        {
+                            e.Graphics.DrawString(sNode.Text, _defaultFont, textBrush, nodeTextRect, stringFormat);
+                        }
                         if (sNode.ContactChatObj != null && sNode.ContactChatObj.Mood != string.Empty)
                         {
                             // Measures the untrimmed name so that the mood text begins right after
@@ -256,11 +259,15 @@ namespace PelveRex
                             if (rowWidth - (SECOND_AROUND_MARGIN + SECOND_AROUND_MARGIN) - sf.Width - 10 > 0)
                             {
                                 nodeTextRect = new RectangleF(index, indey, rowWidth - (SECOND_AROUND_MARGIN + SECOND_AROUND_MARGIN) - sf.Width - 10, 16);
-                                e.Graphics.DrawString(sNode.ContactChatObj.Mood, _defaultFont, new SolidBrush(Color.FromArgb(128, 128, 128)), nodeTextRect, stringFormat);
+                                using (SolidBrush moodBrush = new SolidBrush(Color.FromArgb(128, 128, 128)))
+                                {
+                                    e.Graphics.DrawString(sNode.ContactChatObj.Mood, _defaultFont, moodBrush, nodeTextRect, stringFormat);
+                                }
                             }
 
 
                         }
+                        stringFormat.Dispose();
                     }
 
                 }
