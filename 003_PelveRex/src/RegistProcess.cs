@@ -156,6 +156,7 @@ namespace PelveRex
                 else
                 {
                     Common_s.ConnRegServerSucc_ = 0;
+                    pStreamSocket.Close();
                     pStreamSocket = null;
                     return false;
                 }
@@ -217,6 +218,11 @@ namespace PelveRex
                         catch (SocketException e)
                         {
                             TextLog.GetInstance().WriteLog("\r\n注册异常-- socket recv error!\r\n" + e.ToString());
+                            return;
+                        }
+                        if (dataLen <= 0)
+                        {
+                            Console.WriteLine("注册服务器收包线程退出---  " + DateTime.Now);
                             return;
                         }
                         // When a read completes the header, bufferLen drops to 0, which the check
