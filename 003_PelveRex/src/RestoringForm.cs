@@ -354,7 +354,11 @@ namespace PelveRex
             // Draws a one-pixel frame just outside panel2: with panel2 at (16,42) and size
             // 381x225, the rectangle is at (15,41) with size 383x227.
             Rectangle r = new Rectangle(panel2.Location.X - 1, panel2.Location.Y - 1, panel2.Width + 2, panel2.Height + 2);
-            g.DrawRectangle(new Pen(new SolidBrush(Color.FromArgb(84, 164, 213))), r);
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(84, 164, 213)))
+            using (Pen pen = new Pen(brush))
+            {
+                g.DrawRectangle(pen, r);
+            }
 
         }
         #endregion
@@ -972,6 +976,8 @@ namespace PelveRex
                     }
                     catch
                     {
+                        this.isSms1 = false;
+                        this.isCallLog1 = false;
                     }
                     // Resets Form1's static per-item counters to zero for the next restore.
                     Form1.currContactRestoringValue = 0;
@@ -998,11 +1004,12 @@ namespace PelveRex
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            // 0x100 is the Windows WM_KEYDOWN message, so Enter is handled on key down, and normal
-            // key processing then continues.
+            // 0x100 is the Windows WM_KEYDOWN message, so Enter is handled on key down and is not
+            // passed on to normal key processing.
             if (msg.Msg == 0x100 && keyData == Keys.Enter)
             {
                 EnterKeyDownHandle();
+                return true;
             }
 
             return base.ProcessCmdKey(ref msg, keyData);
