@@ -139,7 +139,10 @@ namespace PelveRex {
             // The search bar's form Y is shifted into panel coordinates, e.g. 38 - 31 - 2 = 5.
             // This gives a 244 by 26 outline starting two pixels above and left of the 242 by 24
             // bar.
-            g.DrawRectangle(new Pen(new SolidBrush(Color.FromArgb(173,173,173))), new Rectangle(searchBar.Location.X - 2, searchBar.Location.Y - _plClient.Location.Y - 2, searchBar.Width + 2, searchBar.Height + 2));
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(173,173,173)))
+            using (Pen pen = new Pen(brush)) {
+                g.DrawRectangle(pen, new Rectangle(searchBar.Location.X - 2, searchBar.Location.Y - _plClient.Location.Y - 2, searchBar.Width + 2, searchBar.Height + 2));
+            }
         }
         #endregion
 
@@ -387,8 +390,9 @@ namespace PelveRex {
         private void confirmItem_Click(object sender, EventArgs e) {
             ContactTreeNode impressionTreeNode = this._contactTree.SelectedNode as ContactTreeNode;
             if (impressionTreeNode == null) {
-                VallaZaExceptionTipForm etf = new VallaZaExceptionTipForm("请选择一个联系人。");
-                etf.ShowDialog();
+                using (VallaZaExceptionTipForm etf = new VallaZaExceptionTipForm("请选择一个联系人。")) {
+                    etf.ShowDialog();
+                }
                 return;
             }
             if (SelectContactEventHandler != null) {
@@ -449,7 +453,10 @@ namespace PelveRex {
         /// </summary>
         private void plBottom_Paint(object sender, PaintEventArgs e) {
             Graphics g = e.Graphics;
-            g.DrawLine(new Pen(new SolidBrush(Color.FromArgb(173, 173, 173))), new Point(0, 1), new Point(plBottom.Width, 1));
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(173, 173, 173)))
+            using (Pen pen = new Pen(brush)) {
+                g.DrawLine(pen, new Point(0, 1), new Point(plBottom.Width, 1));
+            }
         }
 
 
