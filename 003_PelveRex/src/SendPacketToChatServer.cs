@@ -104,7 +104,7 @@ namespace PelveRex
                 packet.SetField(new CFusionField(7, (byte)0x01));
                 packet.SetField(new CFusionField(8, barid));
             }
-            // Any failure while serializing or sending is swallowed, so the caller gets no signal
+            // Any failure while serializing or sending is passed on to the caller, so it learns
             // that the message did not go out.
             try
             {
@@ -114,6 +114,7 @@ namespace PelveRex
             }
             catch
             {
+                throw;
             }
         }
 
