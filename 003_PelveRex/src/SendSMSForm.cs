@@ -124,16 +124,19 @@ namespace PelveRex
         }
 
         /// <summary>
-        /// Every setup step runs inside one try block. A missing or non-numeric SendMode makes
-        /// Int16.Parse throw, which skips the button wiring and the menu setup that follow, with no
-        /// message.
+        /// Every setup step runs inside one try block. A missing or non-numeric SendMode keeps the
+        /// default mode, and the button wiring and the menu setup still follow.
         /// </summary>
         private void SendSMSForm_Load(object sender, EventArgs e)
         {
             try
             {
                 this.ini = new INIClass(Common_s.INICONFIG_FILE_PATH);
-                _sendMode = Int16.Parse(ini.IniReadValue("HotKeySet", "SendMode"));
+                short parsedMode;
+                if (Int16.TryParse(ini.IniReadValue("HotKeySet", "SendMode"), out parsedMode))
+                {
+                    _sendMode = parsedMode;
+                }
                 this.BackColor = Common_s.formBackColor;
                 this.BackgroundImage = Common_s.FORM_BACKGROUDIMAGE;
                 base.FormTitleForeClr = Common_s.FormTitleForeColor;
@@ -252,13 +255,13 @@ namespace PelveRex
         }
         /// <summary>
         /// A single SMSMessage object is reused; every field is reassigned before each send. flag
-        /// keeps only the result of the last number's send, so that result alone decides what the
-        /// caller sees.
+        /// stays true only if every number's send succeeds, and that decides what the caller
+        /// sees.
         /// </summary>
         private bool packetSMStosend(System.Collections.Generic.List<string> phonelist)
         {
             SMSMessage sms = new SMSMessage();
-            bool flag = false;
+            bool flag = phonelist.Count > 0;
             for (int i = 0; i < phonelist.Count; i++)
             {
                 sms.ADR = phonelist[i].ToString();
@@ -269,7 +272,7 @@ namespace PelveRex
                 sms.ID = 100;
                 sms.MP = 1;
                 sms.TYPE = 40;
-                flag = this._sendPacketToMobileServer.sendNewSMSPacketAndReturn(sms);
+                flag = this._sendPacketToMobileServer.sendNewSMSPacketAndReturn(sms) && flag;
             }
             return flag;
         }
