@@ -134,7 +134,11 @@ namespace PelveRex
         private void panel1_Paint(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            g.DrawRectangle(new Pen(new SolidBrush(Color.FromArgb(84, 164, 213))), new Rectangle(plContacts.Location.X - 1, plContacts.Location.Y - 1, plContacts.Width + 2, plContacts.Height + 2));
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(84, 164, 213)))
+            using (Pen pen = new Pen(brush))
+            {
+                g.DrawRectangle(pen, new Rectangle(plContacts.Location.X - 1, plContacts.Location.Y - 1, plContacts.Width + 2, plContacts.Height + 2));
+            }
         }
 
         /// <summary>
