@@ -126,9 +126,12 @@ namespace PelveRex
                         // on the right and ends in an ellipsis when too long. For a 200-pixel row
                         // it starts 5 pixels in and is 160 wide.
                         RectangleF showInfoRect = new RectangleF(showInfoX, showInfoY, rowWidth - IMAGE_WIDTH * 2, 16);
-                        StringFormat infoFormat = new StringFormat();
-                        infoFormat.Trimming = StringTrimming.EllipsisCharacter;
-                        e.Graphics.DrawString(curNode.Text, _defaultFont, new SolidBrush(this.ForeColor), showInfoRect, infoFormat);
+                        using (StringFormat infoFormat = new StringFormat())
+                        using (SolidBrush textBrush = new SolidBrush(this.ForeColor))
+                        {
+                            infoFormat.Trimming = StringTrimming.EllipsisCharacter;
+                            e.Graphics.DrawString(curNode.Text, _defaultFont, textBrush, showInfoRect, infoFormat);
+                        }
 
                         // This is measured from the control's left edge, not the row's X, so for a
                         // 200-pixel row the 14x14 delete icon sits at x 170.
