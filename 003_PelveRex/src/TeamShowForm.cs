@@ -98,10 +98,10 @@ namespace PelveRex
         {
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
-                // The halves are sized from the form's Width and Height, while e.X and e.Y are
-                // relative to showPb. With a Width of 360, clicks with X below 180 page back.
-                Rectangle leftRec = new Rectangle(new Point(0, 0), new Size(this.Width / 2, this.Height));
-                Rectangle rightRec = new Rectangle(new Point(this.Width / 2, 0), new Size(this.Width / 2, this.Height));
+                // The halves are sized from showPb's Width and Height, as e.X and e.Y are
+                // relative to showPb. With a Width of 356, clicks with X below 178 page back.
+                Rectangle leftRec = new Rectangle(new Point(0, 0), new Size(showPb.Width / 2, showPb.Height));
+                Rectangle rightRec = new Rectangle(new Point(showPb.Width / 2, 0), new Size(showPb.Width - showPb.Width / 2, showPb.Height));
                 Point location = new Point(e.X, e.Y);
                 if (leftRec.Contains(location))
                 {
@@ -127,8 +127,8 @@ namespace PelveRex
 
         private void showPb_MouseMove(object sender, MouseEventArgs e)
         {
-            Rectangle leftRec = new Rectangle(new Point(0, 0), new Size(this.Width / 2, this.Height));
-            Rectangle rightRec = new Rectangle(new Point(this.Width / 2, 0), new Size(this.Width / 2, this.Height));
+            Rectangle leftRec = new Rectangle(new Point(0, 0), new Size(showPb.Width / 2, showPb.Height));
+            Rectangle rightRec = new Rectangle(new Point(showPb.Width / 2, 0), new Size(showPb.Width - showPb.Width / 2, showPb.Height));
             Point location = new Point(e.X, e.Y);
             if (leftRec.Contains(location))
             {
@@ -151,6 +151,25 @@ namespace PelveRex
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                if (showPb != null)
+                {
+                    showPb.Image = null;
+                }
+                if (_imgs != null)
+                {
+                    foreach (Bitmap img in _imgs)
+                    {
+                        if (img != null)
+                            img.Dispose();
+                    }
+                }
+                if (_leftCursor != null)
+                    _leftCursor.Dispose();
+                if (_rightCursor != null)
+                    _rightCursor.Dispose();
             }
             base.Dispose(disposing);
         }
