@@ -66,12 +66,13 @@ namespace PelveRex
         public void WriteLog(string msg)
         {
             string filePath = logFileName;
+            StreamWriter sw = null;
 
             try
             {
                 // AppendText creates the file when missing; each entry is a blank line, then the
                 // bracketed local time, three spaces and the message.
-                StreamWriter sw = File.AppendText(filePath);
+                sw = File.AppendText(filePath);
                 string config = "   ";
                 if (File.Exists(filePath))
                 {
@@ -88,6 +89,11 @@ namespace PelveRex
             }
             catch
             { }
+            finally
+            {
+                if (sw != null)
+                    sw.Dispose();
+            }
         }
 
     }
