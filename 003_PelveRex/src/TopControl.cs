@@ -725,7 +725,7 @@ namespace PelveRex
                                     // SetHeadImg. The assignment to pbMyHead.Image after this
                                     // block then replaces what SetHeadImg showed.
                                     this.GetCustHeadDatasAndShowImg(ref imgData);
-                                    img = customImage;
+                                    img = new Bitmap(customImage, pbMyHead.Width - 6, pbMyHead.Height - 6);
                                     this._sendPacketToChatServer.sendPacketGetContactHeadById(this._userId, this._userPhoneNum, 0, 0, imageBase64Code);
                                 }
                             }
@@ -961,7 +961,10 @@ namespace PelveRex
                         _pbDeviceDrop.Location = new Point(this.lbMobileConnStatus.Location.X + lbMobileConnStatus.Size.Width - 2, this.lbMobileConnStatus.Location.Y + 2);
                     }
                     btnFlush.Visible = true;
-                    _pbDeviceDrop.Hide();
+                    if (this._mainForm == null)
+                    {
+                        _pbDeviceDrop.Hide();
+                    }
                 }
                 else
                 {
@@ -1066,12 +1069,19 @@ namespace PelveRex
                     // The full image is kept as the big head and a 57x57 copy is returned. Any
                     // exception, such as a missing or unreadable file, gives null.
                     FileStream myFileStream = new FileStream(myHeadImgPath, FileMode.Open);
-                    Image newImg = Image.FromStream(myFileStream);
-                    this._imgBigHead_Out =  newImg;
+                    try
+                    {
+                        Image newImg = Image.FromStream(myFileStream);
+                        this._imgBigHead_Out =  newImg;
 
-                    Bitmap newImage = new Bitmap(newImg, this.pbMyHead.Width-4, this.pbMyHead.Height-4);
-                    myFileStream.Close();
-                    return newImage;
+                        Bitmap newImage = new Bitmap(newImg, this.pbMyHead.Width-4, this.pbMyHead.Height-4);
+                        myFileStream.Close();
+                        return newImage;
+                    }
+                    finally
+                    {
+                        myFileStream.Close();
+                    }
                 }
                 return null;
             }
@@ -1128,9 +1138,10 @@ namespace PelveRex
 
                 newStream.Close();
                 string imgName = this._userId.ToString() + "_my_head";
-                // From here on myHeadImgPath holds the user's folder, not a file path.
-                myHeadImgPath = Common_s.USER_INFO_DIRECTIONARY + "\\" + this._userId.ToString();
-                CreateImgFile(headImg, myHeadImgPath, imgName, null);
+                // From here on myHeadImgPath holds the path of the saved head file.
+                string imgDirectory = Common_s.USER_INFO_DIRECTIONARY + "\\" + this._userId.ToString();
+                CreateImgFile(headImg, imgDirectory, imgName, null);
+                myHeadImgPath = imgDirectory + "\\" + imgName;
                 SetHeadImg(headImg);
 
                 return true;
@@ -1388,6 +1399,7 @@ namespace PelveRex
                 Graphics g = this.moodShowLabel.CreateGraphics();
                 Rectangle rect = new Rectangle(0, 0, moodShowLabel.Width, moodShowLabel.Height);
                 Common_s.DrawRect(g, _imgInputBk, rect, Rectangle.FromLTRB(10, 10, 10, 10));
+                g.Dispose();
                 _blMoveFlag_Mood = true;
             }
         }
@@ -1538,7 +1550,7 @@ namespace PelveRex
                 this.moodInputTextBox.Hide();
                 this.moodShowLabel.Show();
 
-                if (this.moodInputTextBox.Text != this._mainForm.loginPanel.GetLoginHelper().LoginParam.StrHeart_)
+                if (this.moodShowLabel.Enabled && this.moodInputTextBox.Text != this._mainForm.loginPanel.GetLoginHelper().LoginParam.StrHeart_)
                 {
                     this.MoodShowLabelText = "正在设置心情短语...";
                     this.moodShowLabel.Enabled = false;
@@ -1882,9 +1894,13 @@ namespace PelveRex
             // Inset 3 pixels left and 4 from the top: for example, a 161x22 label gives a 155x16
             // text box. Overlong text ends with an ellipsis.
             RectangleF rect = new RectangleF(3, 4, this.moodShowLabel.Width - 6, this.moodShowLabel.Height - 6);
-            StringFormat format = new StringFormat();
-            format.Trimming = StringTrimming.EllipsisCharacter;
-            e.Graphics.DrawString(this.moodShowLabelText, new Font("宋体", 9.5f), new SolidBrush(this.moodShowLabel.ForeColor), rect, format);
+            using (StringFormat format = new StringFormat())
+            using (Font font = new Font("宋体", 9.5f))
+            using (SolidBrush brush = new SolidBrush(this.moodShowLabel.ForeColor))
+            {
+                format.Trimming = StringTrimming.EllipsisCharacter;
+                e.Graphics.DrawString(this.moodShowLabelText, font, brush, rect, format);
+            }
         }
 
         #region 刷新当前是否连接手机
