@@ -42,10 +42,11 @@ namespace USBCommon.ADBHelper
         public void Run(string fileName, string para)
         {
             System.Text.StringBuilder soutput = new System.Text.StringBuilder();
+            Microsoft.Win32.RegistryKey Reg = null;
             try
             {
                 //改变程序调试状态回复模式
-                Microsoft.Win32.RegistryKey Reg = Microsoft.Win32.Registry.LocalMachine
+                Reg = Microsoft.Win32.Registry.LocalMachine
                     .OpenSubKey(@"software\microsoft\PCHealth\ErrorReporting\", true);
                 // The cast throws if the value is missing or not an int, and the empty catch then
                 // skips the rest of this block, including ShowUI.
@@ -64,13 +65,21 @@ namespace USBCommon.ADBHelper
             catch
             {
             }
+            finally
+            {
+                if (Reg != null)
+                {
+                    Reg.Close();
+                }
+            }
             //设置调试信息，
             m_Error = "";
             m_Output = "";
+            Process myProcess = null;
             try
             {
                 //设置外部进程用的信息
-                Process myProcess = new Process();
+                myProcess = new Process();
 
                 //调用 ADB.exe 来完成ADB调试
                 myProcess.StartInfo.FileName = fileName;
@@ -91,9 +100,14 @@ namespace USBCommon.ADBHelper
                 //将 ADB 进程输出的结果放入数据流中作为ADB调试结果的判断依据
                 while (!myProcess.HasExited)
                 {
-                    // Lines are read while the process runs; a null from ReadLine at end of stream
-                    // still appends a bare line break.
-                    soutput.Append(myProcess.StandardOutput.ReadLine() + "\r\n");
+                    // Lines are read while the process runs; reading stops once ReadLine reports
+                    // the end of the stream.
+                    string line = myProcess.StandardOutput.ReadLine();
+                    if (line == null)
+                    {
+                        break;
+                    }
+                    soutput.Append(line + "\r\n");
                 }
 
                 // Collects whatever was still buffered after the process exited.
@@ -103,6 +117,13 @@ namespace USBCommon.ADBHelper
             catch(Exception ex)
             {
                 m_Error = ex.Message;
+            }
+            finally
+            {
+                if (myProcess != null)
+                {
+                    myProcess.Dispose();
+                }
             }
         }
 
