@@ -278,7 +278,7 @@ namespace PelveRex
                             // The text top is space + 4 = 7 for images taller than 17 pixels, and
                             // space + 3 = 6 otherwise.
                             int y = bmp.Height > 17 ? space + 4 : space + 3;
-                            g.DrawString(content, _font, new SolidBrush(foreColor), new PointF(space + bmp.Width + 1, y));
+                            using (SolidBrush brush = new SolidBrush(foreColor)) g.DrawString(content, _font, brush, new PointF(space + bmp.Width + 1, y));
                         }
                     }
                     else if (_type == 1)
@@ -301,7 +301,7 @@ namespace PelveRex
                             if (!string.IsNullOrWhiteSpace(content))
                             {
                                 int y = bmp.Height > 17 ? space + 4 : space + 3;
-                                g.DrawString(content, _font, new SolidBrush(foreColor), new PointF(space + bmp.Width + 1, y));
+                                using (SolidBrush brush = new SolidBrush(foreColor)) g.DrawString(content, _font, brush, new PointF(space + bmp.Width + 1, y));
                             }
                         }
                         else
@@ -325,7 +325,7 @@ namespace PelveRex
                             if (!string.IsNullOrWhiteSpace(content))
                             {
 
-                                g.DrawString(content, _font, new SolidBrush(foreColor), ptF);
+                                using (SolidBrush brush = new SolidBrush(foreColor)) g.DrawString(content, _font, brush, ptF);
                             }
                             Rectangle rect = new Rectangle(0, 0, this.Width, this.Height);
                             // The frame is drawn last, across the full client rectangle, so it
@@ -357,7 +357,7 @@ namespace PelveRex
                     if (!string.IsNullOrWhiteSpace(content))
                     {
 
-                        g.DrawString(content, _font, new SolidBrush(foreColor), ptF);
+                        using (SolidBrush brush = new SolidBrush(foreColor)) g.DrawString(content, _font, brush, ptF);
                     }
 
                     Rectangle rect = new Rectangle(0, 0, this.Width, this.Height);
@@ -467,6 +467,19 @@ namespace PelveRex
                 if (disposing && (components != null))
                 {
                     components.Dispose();
+                }
+                if (disposing)
+                {
+                    if (_toolTip != null)
+                    {
+                        _toolTip.Dispose();
+                        _toolTip = null;
+                    }
+                    if (_font != null)
+                    {
+                        _font.Dispose();
+                        _font = null;
+                    }
                 }
                 base.Dispose(disposing);
             }
