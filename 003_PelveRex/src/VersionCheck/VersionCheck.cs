@@ -93,11 +93,13 @@ namespace PelveRex.VersionCheck
                 Stream myStream = request.GetRequestStream();
                 myStream.Write(myByte, 0, myByte.Length);
                 myStream.Close();
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                StreamReader strReader = new StreamReader(response.GetResponseStream(), myEncoding);
-                VersionConfigOnServer = strReader.ReadToEnd();
-                response.Close();
-                strReader.Close();
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                using (StreamReader strReader = new StreamReader(response.GetResponseStream(), myEncoding))
+                {
+                    VersionConfigOnServer = strReader.ReadToEnd();
+                    response.Close();
+                    strReader.Close();
+                }
             }
             catch (System.Exception)
             {
