@@ -104,7 +104,9 @@ namespace WMRAPIHelper
 
                 // The first chunk is read before the local file exists. The loop stops when
                 // CeReadFile fails or reports 0 bytes, which marks end of file.
-                long success = CeReadFile(remoteFile, buffer, 4096, ref bytesread, 0);
+                long success = CeReadFile(remoteFile, buffer, buffer.Length, ref bytesread, 0);
+                try
+                {
                 // FileMode.Create replaces any existing local file.
                 localFile = new FileStream(toPath, FileMode.Create);
 
@@ -112,14 +114,17 @@ namespace WMRAPIHelper
                 int byteswritten = 0;
                 while (success != 0x00000000 && bytesread > 0)
                 {
-                    localFile.Write(buffer, (int)byteswritten, (int)bytesread);
+                    localFile.Write(buffer, 0, (int)bytesread);
                     byteswritten += (int)bytesread;
-                    success = CeReadFile(remoteFile, buffer, 4096, ref bytesread, 0);
+                    success = CeReadFile(remoteFile, buffer, buffer.Length, ref bytesread, 0);
                 }
-
+                }
+                finally
+                {
                 // close files
-                localFile.Close();
+                if (localFile != null) localFile.Close();
                 CeCloseHandle(remoteFile);
+                }
             }
         }
         public void RapiFile(string fromPath,string remoteFileName)
@@ -143,10 +148,18 @@ namespace WMRAPIHelper
                 // A second failure reaches the caller as an exception, with no device handle open.
                 throw new Exception("Could not create remote file");
             } 
-            localFile = new FileStream(fromPath, FileMode.Open);
-            // A file under 4 KB shrinks the buffer to the file size. Because buffer is a field,
+            try
+            {
+                localFile = new FileStream(fromPath, FileMode.Open);
+            }
+            catch
+            {
+                CeCloseHandle(remoteFile);
+                throw;
+            }
+            // A non-empty file under 4 KB shrinks the buffer to the file size. Because buffer is a field,
             // later calls on this instance keep the smaller chunk size.
-            if (buffer.Length > localFile.Length)
+            if (localFile.Length > 0 && buffer.Length > localFile.Length)
             {
                 buffer = new byte[(int)localFile.Length];
             }
@@ -164,6 +177,7 @@ namespace WMRAPIHelper
                 // exception is thrown.
                 if (!Convert.ToBoolean(CeWriteFile(remoteFile, buffer, bytesread, ref byteswritten, 0)))
                 {
+                    localFile.Close();
                     CeCloseHandle(remoteFile);
                     throw new Exception("Could not write to remote file");
                 }
@@ -204,12 +218,14 @@ namespace WMRAPIHelper
             }
             // Read the local file and write to the remote file - try to read 4KB chunks
             localFile = new FileStream(fromPath, FileMode.Open);
+            filepos = 0;
             bytesread = localFile.Read(buffer, filepos, buffer.Length);
             while (bytesread > 0)
             {
                 filepos += bytesread;
                 if (!Convert.ToBoolean(CeWriteFile(remoteFile, buffer, bytesread, ref byteswritten, 0)))
                 {
+                    localFile.Close();
                     CeCloseHandle(remoteFile);
                     throw new Exception("Could not write to remote file");
                 }
@@ -219,7 +235,9 @@ namespace WMRAPIHelper
                 }
                 catch (Exception)
                 {
-                    bytesread = 0;
+                    localFile.Close();
+                    CeCloseHandle(remoteFile);
+                    throw;
                 }
             }
             // close files
