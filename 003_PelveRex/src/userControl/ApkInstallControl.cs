@@ -261,12 +261,14 @@ namespace PelveRex.userControl
                 p.StartInfo.Arguments = " d badging \"" + _apkFileName + "\"";
 
                 p.Start();
+                p.BeginErrorReadLine();
 
 
                 // The whole output is read before WaitForExit so the tool cannot stall writing
                 // into a full output pipe.
                 string info = p.StandardOutput.ReadToEnd();
                 p.WaitForExit();
+                p.Dispose();
                 string desStr = "application-icon-160:'";
 
                 // 22 is the length of desStr, so start points just past the opening quote.
@@ -304,16 +306,15 @@ namespace PelveRex.userControl
 
                 //获取应用信息
                 desStr = "versionName='";
-                // The end is the first quote followed by CRLF anywhere in the output, so the
-                // version comes out right only when versionName is the last attribute of the first
-                // line that ends in a quote.
+                // The end is the first quote after the value's start, so only the versionName
+                // value is taken.
                 if (info.IndexOf(desStr) > 0)
                 {
                     //开始位置    
                     start = info.IndexOf(desStr) + desStr.Length;
 
                     endStr = "'\r\n";
-                    end = info.IndexOf(endStr);
+                    end = info.IndexOf('\'', start);
                     length = end - start;
                     apkInfo.apkVersion = info.Substring(start, length);
                 }
@@ -327,7 +328,8 @@ namespace PelveRex.userControl
                     endStr = "'\r\n";
                     end = infoSubStr.IndexOf(endStr);
                     length = end - start;
-                    int minSdk = int.Parse(infoSubStr.Substring(start, length));
+                    int minSdk;
+                    int.TryParse(infoSubStr.Substring(start, length), out minSdk);
                 }
 
                 desStr = "application-label-en:'";
@@ -396,8 +398,8 @@ namespace PelveRex.userControl
             }
             catch
             {
-                // Any failure, such as a missing aapt.exe, an output layout that makes Substring
-                // throw, or a non-numeric sdkVersion, returns whatever fields were filled so far.
+                // Any failure, such as a missing aapt.exe or an output layout that makes Substring
+                // throw, returns whatever fields were filled so far.
                 return apkInfo;
             }
         }
@@ -417,9 +419,10 @@ namespace PelveRex.userControl
             {
                 return null;
             }
+            ZipInputStream zipFile = null;
             try
             {
-                var zipFile = new ZipInputStream(File.OpenRead(zipFilePath.Trim()));
+                zipFile = new ZipInputStream(File.OpenRead(zipFilePath.Trim()));
 
                 ZipEntry entry;
                 Image imageL = null;
@@ -451,7 +454,10 @@ namespace PelveRex.userControl
                                 }
                                 // Rewound so Image.FromStream decodes from the first byte.
                                 streamWriter.Seek(0, SeekOrigin.Begin) ;
-                                imageL = Image.FromStream(streamWriter);
+                                using (Image decoded = Image.FromStream(streamWriter))
+                                {
+                                    imageL = new Bitmap(decoded);
+                                }
                                 streamWriter.Close();
                             }
                         }
@@ -464,6 +470,10 @@ namespace PelveRex.userControl
             catch
             {
                 // An unreadable zip or an undecodable image gives null rather than an exception.
+                if (zipFile != null)
+                {
+                    zipFile.Close();
+                }
                 return null;
             }
         }
