@@ -362,8 +362,14 @@ namespace PelveRex.userControl
                 return;
             }
 
-            // Old buttons are only removed from the panel here, not disposed.
+            // Old buttons are removed from the panel here and then disposed.
+            Control[] oldPages = new Control[plPages.Controls.Count];
+            plPages.Controls.CopyTo(oldPages, 0);
             plPages.Controls.Clear();
+            foreach (Control oldPage in oldPages)
+            {
+                oldPage.Dispose();
+            }
 
             Image img_normal = CloudRealImage.getImage("\\image\\blessingSms\\pageBkg_normal.png");
             Image img_clk = CloudRealImage.getImage("\\image\\blessingSms\\pageBkg_clk.png");
@@ -442,18 +448,25 @@ namespace PelveRex.userControl
             {
                 return;
             }
-            Font ft = new Font("宋体", 9);
-
-            SizeF textSize = g.MeasureString(text, ft);
-            float textLeft = (float)((pb.Width - textSize.Width) / 2.0);
-            float textTop = (float)((pb.Height - textSize.Height) / 2.0);
-            if (_currPage == (int)pb.Tag - 1)
+            using (Font ft = new Font("宋体", 9))
             {
-                g.DrawString(text, ft, new SolidBrush(Color.FromArgb(0, 123, 210)), new PointF(textLeft, textTop));
-            }
-            else
-            {
-                g.DrawString(text, ft, new SolidBrush(Color.FromArgb(122, 122, 122)), new PointF(textLeft, textTop));
+                SizeF textSize = g.MeasureString(text, ft);
+                float textLeft = (float)((pb.Width - textSize.Width) / 2.0);
+                float textTop = (float)((pb.Height - textSize.Height) / 2.0);
+                if (_currPage == (int)pb.Tag - 1)
+                {
+                    using (SolidBrush brush = new SolidBrush(Color.FromArgb(0, 123, 210)))
+                    {
+                        g.DrawString(text, ft, brush, new PointF(textLeft, textTop));
+                    }
+                }
+                else
+                {
+                    using (SolidBrush brush = new SolidBrush(Color.FromArgb(122, 122, 122)))
+                    {
+                        g.DrawString(text, ft, brush, new PointF(textLeft, textTop));
+                    }
+                }
             }
             
         }
@@ -564,9 +577,12 @@ namespace PelveRex.userControl
                     if (c is BlessingSmsSingleControl)
                     {
                         BlessingSmsSingleControl singleControl = c as BlessingSmsSingleControl;
-                        Pen pen = new Pen(new SolidBrush(Color.Gray));
-                        pen.DashStyle = DashStyle.Dot;//虚线
-                        g.DrawLine(pen, new Point(singleControl.Location.X, singleControl.Location.Y + 48), new Point(singleControl.Location.X + singleControl.Width, singleControl.Location.Y + 48));
+                        using (SolidBrush brush = new SolidBrush(Color.Gray))
+                        using (Pen pen = new Pen(brush))
+                        {
+                            pen.DashStyle = DashStyle.Dot;//虚线
+                            g.DrawLine(pen, new Point(singleControl.Location.X, singleControl.Location.Y + 48), new Point(singleControl.Location.X + singleControl.Width, singleControl.Location.Y + 48));
+                        }
                     }
                 }
             }
