@@ -793,6 +793,11 @@ namespace PelveRex.userControl
         {
             if (e.Button == MouseButtons.Left)
             {
+                if (_conMenu != null)
+                {
+                    _conMenu.VisibleChanged -= conMenu_VisibleChanged;
+                    _conMenu.Dispose();
+                }
                 _conMenu = CreateSysMenus();
                 _conMenu.VisibleChanged += new EventHandler(conMenu_VisibleChanged);
                 if (!_conMenu.Visible && !_isShowSysMenu)
