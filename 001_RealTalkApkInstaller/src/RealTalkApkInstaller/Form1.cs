@@ -206,6 +206,7 @@ namespace RealTalkApkInstaller
                 pro.StartInfo.StandardOutputEncoding = System.Text.Encoding.UTF8;
                 pro.StartInfo.Arguments = " d badging \"" + apkFilePath + "\"";
                 pro.Start();
+                pro.BeginErrorReadLine();
                 // All output is read before WaitForExit, because waiting first can block once the
                 // output pipe buffer fills.
                 string data = pro.StandardOutput.ReadToEnd();
@@ -234,12 +235,11 @@ namespace RealTalkApkInstaller
                 targetStr = "versionName='";
                 if (data.IndexOf(targetStr) > 0)
                 {
-                    // The value ends at the first quote followed by CRLF anywhere in the output.
-                    // For example, package: name='x' versionCode='3' versionName='1.2' followed by
-                    // CRLF gives 1.2.
+                    // The value ends at the first quote after its start. For example,
+                    // package: name='x' versionCode='3' versionName='1.2' gives 1.2.
                     index1 = data.IndexOf(targetStr) + targetStr.Length;
                     targetStr2 = "'\r\n";
-                    index2 = data.IndexOf(targetStr2);
+                    index2 = data.IndexOf('\'', index1);
                     length = index2 - index1;
                     fileInfo.Version = data.Substring(index1, length);
                 }
@@ -255,10 +255,13 @@ namespace RealTalkApkInstaller
                     targetStr2 = "'\r\n";
                     index2 = dataSdkLine.IndexOf(targetStr2);
                     length = index2 - index1;
-                    // sdkVersion:'8' parses to 8 and becomes Android 2.2. Non-numeric text makes
-                    // int.Parse throw, and the whole method returns null.
-                    int sdkCode = int.Parse(dataSdkLine.Substring(index1, length));
-                    fileInfo.SdkLowestVersion = getAndroidSdkStr(sdkCode);
+                    // sdkVersion:'8' parses to 8 and becomes Android 2.2. Non-numeric text, such
+                    // as a preview codename, leaves the minimum-OS label empty.
+                    int sdkCode;
+                    if (int.TryParse(dataSdkLine.Substring(index1, length), out sdkCode))
+                    {
+                        fileInfo.SdkLowestVersion = getAndroidSdkStr(sdkCode);
+                    }
                 }
 
                 targetStr = "application-label-en:'";

@@ -278,7 +278,7 @@ namespace PelveRex.userControl
                 string endStr = "'\r\napplication-icon-240:'";
                 int end = info.IndexOf(endStr);
                 int length = 0;
-                if (start > 0 && end > 0)
+                if (info.IndexOf(desStr) >= 0 && end >= start)
                 {
                     length = end - start;
                     _iconFilePath = info.Substring(start, length);
