@@ -181,15 +181,16 @@ namespace WMRAPIHelper
                     CeCloseHandle(remoteFile);
                     throw new Exception("Could not write to remote file");
                 }
-                // A local read error ends the loop as if end of file were reached, so the device
-                // file keeps only the bytes already sent.
+                // A local read error closes both files and reaches the caller.
                 try
                 {
                     bytesread = localFile.Read(buffer, 0, buffer.Length);
                 }
                 catch (Exception)
                 {
-                    bytesread = 0;
+                    localFile.Close();
+                    CeCloseHandle(remoteFile);
+                    throw;
                 }
             }
             // close files
