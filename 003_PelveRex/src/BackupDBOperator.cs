@@ -656,12 +656,13 @@ namespace PelveRex
                 return null;
             }
             ArrayList tmpList = new ArrayList();
+            SQLiteDataReader reader = null;
             try
             {
                 string strQuery = "select * from " + SMS_TABLE_NAME + ";";
                 SQLiteCommand cmd = dbConn.CreateCommand();
                 cmd.CommandText = strQuery;
-                SQLiteDataReader reader = cmd.ExecuteReader();
+                reader = cmd.ExecuteReader();
                 while (reader.Read())
                 {
                     SMSObject tmpSms = new SMSObject();
@@ -682,6 +683,10 @@ namespace PelveRex
             }
             catch
             {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
                 CloseDbConn();
                 return null;
             }

@@ -108,6 +108,7 @@ namespace PelveRex.ChatBar
             userPath = userPath + "\\" + directory + "\\" + userId;
             db_name = string.Empty;
             db_name = userPath + "\\" + CHATBARCHATLOG_DB_NAME;
+            CHATBARCHATLOG_DB_NAME = db_name;
             // CreateDirectory also builds any missing parent folders, so a nested directory
             // argument works on the first run.
             if (!System.IO.Directory.Exists(userPath))
@@ -130,11 +131,10 @@ namespace PelveRex.ChatBar
             }
             catch (System.Exception)
             {
-               // Returning here skips the path assignment below, so the file-name field keeps its
-               // bare value for any later ConnectDB call.
+               // The file-name field already holds the full path, so a later ConnectDB call
+               // opens the same file.
                return;
             }//创建数据库文件以及连接
-            CHATBARCHATLOG_DB_NAME = db_name;
          }
       }
       #endregion Constructor of ChatBarChatLogDBOperator
@@ -531,21 +531,25 @@ namespace PelveRex.ChatBar
             System.Collections.ArrayList list =
                new System.Collections.ArrayList();
             string sql = "select * from " + tableNamePrefix + barId + ";";
-            System.Data.SQLite.SQLiteCommand cmd = dbConn.CreateCommand();
-            cmd.CommandText = sql;
-            System.Data.SQLite.SQLiteDataReader sdr = cmd.ExecuteReader();
-            while (sdr.Read())
+            using (System.Data.SQLite.SQLiteCommand cmd = dbConn.CreateCommand())
             {
-               ChatBarChatLog log = new ChatBarChatLog();
-               log.ChatLogId = sdr.GetInt32(0);
-               log.BarId = sdr.GetInt32(1);
-               log.MsgType = sdr.GetByte(2);
-               log.Content = sdr.GetString(3);
-               log.SenderId = sdr.GetInt32(4);
-               log.SenderNickname = sdr.GetString(5);
-               log.SendTime = sdr.GetInt64(6);
-               log.IsSelfSend = sdr.GetBoolean(7);
-               list.Add(log);
+               cmd.CommandText = sql;
+               using (System.Data.SQLite.SQLiteDataReader sdr = cmd.ExecuteReader())
+               {
+                  while (sdr.Read())
+                  {
+                     ChatBarChatLog log = new ChatBarChatLog();
+                     log.ChatLogId = sdr.GetInt32(0);
+                     log.BarId = sdr.GetInt32(1);
+                     log.MsgType = sdr.GetByte(2);
+                     log.Content = sdr.GetString(3);
+                     log.SenderId = sdr.GetInt32(4);
+                     log.SenderNickname = sdr.GetString(5);
+                     log.SendTime = sdr.GetInt64(6);
+                     log.IsSelfSend = sdr.GetBoolean(7);
+                     list.Add(log);
+                  }
+               }
             }
             // The connection is closed after every full read, so the next call reopens it through
             // IsDbConnect.
