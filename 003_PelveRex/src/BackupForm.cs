@@ -814,11 +814,12 @@ namespace PelveRex
         /// <returns></returns>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            // 0x100 is the Windows key-down message, so Enter acts once per press;
-            // base.ProcessCmdKey still runs afterwards, so the key is not swallowed.
+            // 0x100 is the Windows key-down message, so Enter acts once per press and is not
+            // passed on, so the focused button is not clicked a second time.
             if (msg.Msg == 0x100 && keyData == Keys.Enter)
             {
                 EnterKeyDownHandle();
+                return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);
         }

@@ -737,14 +737,15 @@ namespace PelveRex.ChatBar
         }
 
         /// <summary>
-        /// 0x100 is WM_KEYDOWN. Enter runs the button logic and then still goes to the base
-        /// handler, so the key is not swallowed here.
+        /// 0x100 is WM_KEYDOWN. Enter runs the button logic and is not passed on, so the
+        /// focused button is not clicked a second time.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             if (msg.Msg == 0x100 && keyData == Keys.Return)
             {
                 this.EnterKeyDownHandle();
+                return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);
         }
