@@ -72,8 +72,10 @@ namespace PelveRex
             string[] files = Directory.GetFiles(Application.StartupPath+"/image/faces/");
             for (int i = 0; i < files.Length; i++)
             {
-                Image img = Image.FromFile(files[i]);
-                imgListFaces.Images.Add(img);
+                using (Image img = Image.FromFile(files[i]))
+                {
+                    imgListFaces.Images.Add(new Bitmap(img));
+                }
             }
         }
 

@@ -591,8 +591,12 @@ namespace PelveRex.ChatBar
             try
             {
                 ini = new INIClass(Common_s.INICONFIG_FILE_PATH);
-                itemsPerPage = int.Parse(ini.IniReadValue("Config", "ItemsPerPage"));
-                _sendMode = short.Parse(ini.IniReadValue("HotKeySet", "SendMode"));
+                int iniIntValue;
+                short iniShortValue;
+                if (int.TryParse(ini.IniReadValue("Config", "ItemsPerPage"), out iniIntValue))
+                    itemsPerPage = iniIntValue;
+                if (short.TryParse(ini.IniReadValue("HotKeySet", "SendMode"), out iniShortValue))
+                    _sendMode = iniShortValue;
             }
             catch (Exception) { }
             SetConMenuImg();
