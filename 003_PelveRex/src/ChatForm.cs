@@ -2849,6 +2849,7 @@ namespace PelveRex
             PrintScreenForm form = new PrintScreenForm();
             form.SavePicToRichtextBox += new EventHandler(InsertImageToRichTextBoxHandler);
             form.ShowDialog();
+            form.Dispose();
         }
 
         /// <summary>
@@ -3275,6 +3276,7 @@ namespace PelveRex
 
                 Icon tmpIcon = GetIcon(fileName, false);
                 Image tmpImg = tmpIcon.ToBitmap();
+                tmpIcon.Dispose();
                 string tmpFileName = fileName;
                 int index;
                 if (fileName.LastIndexOfAny(new char[] { '\\', '/' }) > 0)
@@ -3356,6 +3358,7 @@ namespace PelveRex
 
             Icon tmpIcon = GetIcon(fileName, false);
             Image tmpImg = tmpIcon.ToBitmap();
+            tmpIcon.Dispose();
             string tmpFileName = fileName;
             int index;
             if (fileName.LastIndexOfAny(new char[] { '\\', '/' }) > 0)
@@ -3422,9 +3425,9 @@ namespace PelveRex
             public IntPtr hIcon;
             public int iIcon;
             public uint dwAttributes;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
             public string szDisplayName;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
             public string szTypeName;
         }
 

@@ -711,6 +711,7 @@ namespace PelveRex.ChatBar
             PrintScreenForm pf = new PrintScreenForm();
             pf.SavePicToRichtextBox += new EventHandler(InsertImageToRichTextBoxHandler);
             pf.ShowDialog();
+            pf.Dispose();
         }
 
         /// <summary>
