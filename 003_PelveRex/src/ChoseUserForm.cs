@@ -1006,6 +1006,11 @@ namespace PelveRex
             {
                 return;
             }
+            // A double-click on the delete icon was already handled by the first click.
+            if ((e.Button == MouseButtons.Left) && GetDelBtnRect(selectedNode.Bounds, selectedContactTreeView.RowWidth).Contains(e.X, e.Y))
+            {
+                return;
+            }
             // The row is removed first, then the matching box in the current view is unticked; if
             // the untick leads back to DeleteNode, that call finds no row and does nothing.
             DeleteNode((int)selectedNode.Tag);
