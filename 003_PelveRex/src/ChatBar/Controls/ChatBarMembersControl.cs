@@ -132,6 +132,11 @@ namespace PelveRex.ChatBar.Controls
         /// </summary>
         EventHandler chatEventHandler = null;
         EventHandler viewInfoEventHandler = null;
+        /// <summary>
+        /// The context menu last shown by a right-click; disposed when it is replaced or when the
+        /// control is disposed.
+        /// </summary>
+        RealComContextMenu memberMenu = null;
         //聊吧成员排序器
         private MySorter sorter = new MySorter();
         private int masterId = -1;
@@ -204,6 +209,11 @@ namespace PelveRex.ChatBar.Controls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (memberMenu != null))
+            {
+                memberMenu.Dispose();
+                memberMenu = null;
             }
             base.Dispose(disposing);
         }
@@ -292,7 +302,10 @@ namespace PelveRex.ChatBar.Controls
 
                             //创建菜单  根据是否是陌生人分别创建菜单
 
+                            if (memberMenu != null)
+                                memberMenu.Dispose();
                             RealComContextMenu conextMenu = CreateConMenu(memberInfo.IsStranger, addChatUserFlag);
+                            memberMenu = conextMenu;
                             conextMenu.Show(sender as Control, e.Location);
                         }
                     }

@@ -191,11 +191,11 @@ namespace PelveRex.ChatBar.Controls
                     SizeF wordsSize = g.MeasureString(words, ft);
                     SizeF wordsLastSize = g.MeasureString(wordsLast, ft);
 
-                    g.DrawString(words, ft, brush,
-                        point, new StringFormat
-                        {
-                            Trimming = StringTrimming.EllipsisCharacter
-                        });
+                    StringFormat ellipsis = new StringFormat
+                    {
+                        Trimming = StringTrimming.EllipsisCharacter
+                    };
+                    g.DrawString(words, ft, brush, point, ellipsis);
                     
                     //记录画的范围
                     drawRect_first.Location = point;
@@ -215,11 +215,8 @@ namespace PelveRex.ChatBar.Controls
                         wordsLast = temp + "...";
                     }
 
-                    g.DrawString(wordsLast, ft, brush, point,
-                        new StringFormat
-                        {
-                            Trimming = StringTrimming.EllipsisCharacter
-                        });
+                    g.DrawString(wordsLast, ft, brush, point, ellipsis);
+                    ellipsis.Dispose();
 
                     drawRect_last.Location = point;
                     drawRect_last.Size = wordsLastSize;
