@@ -30,12 +30,13 @@ namespace PelveRex
         public void WriteVcard(string vcard)
         {
             string path = logFileName;
+            StreamWriter writer = null;
             try
             {
 
                 // Each call opens the file for appending, writes the card followed by a line break
                 // and closes it; any exception is caught and the call returns silently.
-                StreamWriter writer = File.AppendText(path);
+                writer = File.AppendText(path);
                 if (File.Exists(path))
                 {
                     writer.WriteLine(vcard);
@@ -52,6 +53,11 @@ namespace PelveRex
             catch
             {
                 return;
+            }
+            finally
+            {
+                if (writer != null)
+                    writer.Dispose();
             }
 
         }
