@@ -692,9 +692,9 @@ namespace PelveRex
                     {
                         ifAlt = true;
                     }                                  
-                    // Bits are ORed onto the current CurrCaptureScreenHotKey, so calling this
-                    // method again merges in keys already set.
-                    Common_s.CurrCaptureScreenHotKey |= (Keys)Enum.Parse(typeof(Keys), keykeyString);
+                    // The first token replaces the built-in default and later ones are ORed onto
+                    // it, so a stored "Shift#A#" does not keep the default's Ctrl and Alt.
+                    Common_s.CurrCaptureScreenHotKey = (i == 0 ? Keys.None : Common_s.CurrCaptureScreenHotKey) | (Keys)Enum.Parse(typeof(Keys), keykeyString);
                 }
                 // The display text is rebuilt in modifier order. "Ctrl + " or an empty string is
                 // assigned first, and Shift and Alt are appended to it. With
