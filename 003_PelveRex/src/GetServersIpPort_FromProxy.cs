@@ -250,13 +250,18 @@ namespace PelveRex
                                         break;
                                     }
                                     // On zero bytes or a socket error, reading stops early, and
-                                    // bodyBuffer holds only what arrived.
+                                    // a body short of its length ends the lookup below.
                                     if (recvLen <= 0)
                                         break;
                                     bodyStream.Write(chunk, 0, recvLen);
                                     lenTorecv -= recvLen;
                                 }
                                 bodyBuffer = bodyStream.ToArray();
+                            }
+                            if (bodyBuffer.Length != packetBodyLen)
+                            {
+                                ClearUp();
+                                continue;
                             }
                             // The header is put back in front of the body because
                             // CFusionPacket.ReadFromBuffer parses the whole 9-plus-body frame.
