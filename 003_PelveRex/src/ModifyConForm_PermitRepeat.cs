@@ -1316,6 +1316,7 @@ namespace PelveRex
             Point pt1 = new Point(29, 2);
             Point pt2 = new Point(this.Width - this.vScrollBar.Width - 20, 2);
             g.DrawLine(pen, pt1, pt2);
+            pen.Dispose();
         }
 
         //绘制虚线

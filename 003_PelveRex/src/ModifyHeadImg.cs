@@ -1217,8 +1217,10 @@ namespace PelveRex
                 SYSHEAD sHead = (SYSHEAD)de.Value;
 
                 Color clr = sHead.clrRound;
-                Pen myPen = new Pen(clr);
-                g.DrawRectangle(myPen,rt);
+                using (Pen myPen = new Pen(clr))
+                {
+                    g.DrawRectangle(myPen,rt);
+                }
             }
         }
 

@@ -587,6 +587,7 @@ namespace PelveRex
             p2.Y = p1.Y;
             graphics.DrawLine(pen, p1, p2);
 
+            pen.Dispose();
             b.Dispose();
         }
 
