@@ -563,13 +563,12 @@ namespace PelveRex
         /// The confirmation dialog appears only before the first checked box, and cancelling sends
         /// nothing. The phone connection is checked before each send. If it drops partway, the
         /// earlier numbers have already been sent and the method returns without the success
-        /// notice. isSendSuccess keeps only the last send's result, and that result alone decides
-        /// whether the notice appears.
+        /// notice. The notice appears only if every send succeeds.
         /// </summary>
         private void sendButton_Click_1(object sender, EventArgs e)
         {
             bool hasSelected = false;
-            bool isSendSuccess = false;
+            bool isSendSuccess = true;
             for (int i = 1; i < this.selectPanel.Controls.Count; i++)
             {
                 if (this.selectPanel.Controls[i] is MelsaRia.VallaZaControl.VallaZaCheckBox.VallaZaCheckBox)
@@ -597,7 +596,7 @@ namespace PelveRex
                             cForm.ShowDialog();
                             return;
                         }
-                        isSendSuccess =_sendPacketToMobileServer.sendNewSMSPacketAndReturn(sms);
+                        isSendSuccess = _sendPacketToMobileServer.sendNewSMSPacketAndReturn(sms) && isSendSuccess;
                        
                     }
                 }

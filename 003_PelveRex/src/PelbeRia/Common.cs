@@ -380,14 +380,15 @@ namespace PelbeRia
         /// <returns></returns>
         public static long getMessageDateByMsg(PelveRex.SMSMessage mes)
         {
-            // DATE is parsed as a count of milliseconds and cut down to whole days by integer
-            // division. For example, "172800000" gives 2, and "100000000" gives 1 because the
+            // DATE is parsed as a count of milliseconds since 1970 UTC and cut down to whole local
+            // days. On a UTC machine "172800000" gives 2, and "100000000" gives 1 because the
             // remainder is dropped. A null message, or a null or non-numeric DATE, lands in the
             // catch and gives 0.
             long queryDay = 0;
             try
             {
-                queryDay = long.Parse(mes.DATE) / 1000 / 60 / 60 / 24;
+                System.DateTime local = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddMilliseconds(long.Parse(mes.DATE)).ToLocalTime();
+                queryDay = (long)(local.Date - new System.DateTime(1970, 1, 1)).TotalDays;
             }
             catch (System.Exception)
             {
