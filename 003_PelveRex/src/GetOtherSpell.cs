@@ -13,8 +13,7 @@ namespace PelveRex
     public static class GetOtherSpell
     {
         /// <summary>
-        /// First GB2312 code of each initial in Letters; the last range ends at 55289 and codes
-        /// 53641 to 53688, between X and Y, have none.
+        /// First GB2312 code of each initial in Letters; the last range ends at 55289.
         /// </summary>
         private static readonly int[] RangeStarts = { 45217, 45253, 45761, 46318, 46826, 47010, 47297, 47614, 48119, 49062,
             49324, 49896, 50371, 50614, 50622, 50906, 51387, 51446, 52218, 52698, 52980, 53689, 54481 };
@@ -28,7 +27,7 @@ namespace PelveRex
                 return CnChar;
             }
             int code = bytes[0] * 256 + bytes[1];
-            if (code < RangeStarts[0] || code > 55289 || (code > 53640 && code < 53689))
+            if (code < RangeStarts[0] || code > 55289)
             {
                 return CnChar;
             }
