@@ -428,16 +428,16 @@ namespace PelveRex
 
                     int Id = reader.GetInt32(0);
                     byte msgtype = reader.GetByte(1);
-                    if (reader.GetString(2) != null)
+                    if (!reader.IsDBNull(2))
                     {
                         ct = reader.GetString(2);
                     }
-                    if (reader.GetString(3) != null)
+                    if (!reader.IsDBNull(3))
                     {
                         sender = reader.GetString(3);
                     }
                     int receiverid = reader.GetInt32(4);
-                    if (reader.GetString(5) != null)
+                    if (!reader.IsDBNull(5))
                     {
                         receiver = reader.GetString(5);
                     }
@@ -445,7 +445,7 @@ namespace PelveRex
                     byte smstype = reader.GetByte(7);
                     int smsmessagepro = reader.GetInt32(8);
                     int senderID = reader.GetInt32(9);
-                    if (reader.GetString(10) != null)
+                    if (!reader.IsDBNull(10))
                     {
                         sendertel = reader.GetString(10);
                     }
