@@ -74,11 +74,12 @@ namespace PelveRex.userControl
 
 
                 SolidBrush sb = new SolidBrush(Color.FromArgb(22, 68, 97));
-                g.DrawArc(new Pen(sb), new RectangleF(10 + height / 2, 10, height, width), 90, 180);
+                Pen pen = new Pen(sb);
+                g.DrawArc(pen, new RectangleF(10 + height / 2, 10, height, width), 90, 180);
                 // The rails run from x=30 to x=210 along y=10 and y=30, meeting the arc ends
                 // exactly.
-                g.DrawLine(new Pen(sb), new Point(x + width, y), new Point(x + 200, y));
-                g.DrawLine(new Pen(sb), new Point(x + width, y + height), new Point(x + 200, y + height));
+                g.DrawLine(pen, new Point(x + width, y), new Point(x + 200, y));
+                g.DrawLine(pen, new Point(x + width, y + height), new Point(x + 200, y + height));
 
 
 
@@ -96,7 +97,14 @@ namespace PelveRex.userControl
                 gp2.AddArc(new RectangleF(210 - height / 2, 10, height, width), 270, 180);
                 gp2.CloseFigure();
                 g.FillPath(sbBack, gp2);
-                g.DrawArc(new Pen(sb), new RectangleF(210 - height / 2, 10, height, width), 270, 180);
+                g.DrawArc(pen, new RectangleF(210 - height / 2, 10, height, width), 270, 180);
+
+                gp1.Dispose();
+                gp2.Dispose();
+                pen.Dispose();
+                penback.Dispose();
+                sb.Dispose();
+                sbBack.Dispose();
 
             }
             catch { }
