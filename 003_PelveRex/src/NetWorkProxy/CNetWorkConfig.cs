@@ -68,6 +68,7 @@ namespace NetWorkProxy
                 order.Parameters.Add(new SQLiteParameter("User", info.User ?? ""));
                 order.Parameters.Add(new SQLiteParameter("Pwd", info.Pwd ?? ""));
                 order.ExecuteNonQuery();
+                order.Dispose();
             }
         }
 
@@ -93,6 +94,7 @@ namespace NetWorkProxy
                         ret.Add(info);
                     }
                 }
+                order.Dispose();
             }
             return ret;
         }
@@ -110,6 +112,7 @@ namespace NetWorkProxy
                 SQLiteCommand order = conn.CreateCommand();
                 order.CommandText = sql;
                 order.ExecuteNonQuery();
+                order.Dispose();
             }
         }
     }
