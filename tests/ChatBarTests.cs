@@ -104,6 +104,51 @@ namespace Tests
             });
         }
 
+        [Fact]
+        public void AnOwnerCancellingChangedSettingsAndAgreeingSavesTheBarToo()
+        {
+            SkinFormsTests.OnUiThread(() =>
+            {
+                Socket far;
+                int user = Common_s.CurrUserId;
+                Common_s.CurrUserId = 7;
+                ChatBarSettingForm form = new ChatBarSettingForm(true, 0, Bar()) { ChatServer = Connect(out far) };
+                form.Show();
+                Assert.Equal(1629, Receive(far).PacketType);
+                object info = typeof(ChatBarSettingForm).GetField("_infoSettingCtrl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                ((TextBox)info.GetType().GetField("nameTb", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(info)).Text = "周日登山";
+                ((TextBox)info.GetType().GetField("remarksTb", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(info)).Text = "登山群";
+                SkinFormsTests.WhenShown<VallaZaConfirmForm>(f => ((Button)f.Controls.Find("btnOK", false).Single()).PerformClick());
+                typeof(ChatBarSettingForm).GetMethod("cacelBtn_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                Common_s.CurrUserId = user;
+                Assert.True(form.IsDisposed);
+                Assert.Equal("登山群", Receive(far).GetField(3).GetStringVal());
+                CFusionPacket bar = Receive(far);
+                Assert.Equal(1613, bar.PacketType);
+                Assert.Equal("周日登山", bar.GetField(3).GetStringVal());
+            });
+        }
+
+        // A listed bar is viewed after a search by name was started with no conditions, which drops the stored results.
+        [Fact]
+        public void ViewingAListedBarAfterAnEmptySearchOpensNothing()
+        {
+            SkinFormsTests.OnUiThread(() =>
+            {
+                Socket far;
+                ChatBarSearchForm form = new ChatBarSearchForm(Connect(out far));
+                form.Show();
+                form.AddBarToListView(1, new ArrayList { Bar() }, 1);
+                SkinFormsTests.WhenShown<VallaZaExceptionTipForm>(f => f.Close());
+                typeof(ChatBarSearchForm).GetMethod("searchByNameButton_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                ListView list = (ListView)typeof(ChatBarSearchForm).GetField("resultShowListView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                list.Items[0].Selected = true;
+                typeof(ChatBarSearchForm).GetMethod("ViewBarInfo_Clk", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.Name == "ChatBarSettingForm1005");
+                form.Dispose();
+            });
+        }
+
         [Theory]
         [InlineData("btnOK", true)]
         [InlineData("btn_close", false)]

@@ -152,6 +152,20 @@ namespace Tests
             });
         }
 
+        // Logout (退出登录) after the chat server was lost and could not be reached again returns to the login panel.
+        [Fact]
+        public void ALogoutAfterTheChatConnectionWasLostReturnsToTheLoginPanel()
+        {
+            RunClient(form =>
+            {
+                LogIn(form);
+                Assert.True(PumpUntil(() => form.isLoginSuccessed && form.top != null && form.top.Visible));
+                form.closeChatServerSocket();   // as a lost server and a failed reconnect leave it
+                typeof(Form1).GetMethod("logOutToolStripMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.Contains(form.loginPanel, form.Controls.Cast<Control>());
+            });
+        }
+
         // J12: the user's custom head, as the chat server's 1031 reply brings it after an avatar change, is kept
         // under Users\HeadImage, where TopControl reads it back at the next login's LoadHead (under Mono
         // the copy was not saved and the read threw, stopping the main view half-way).

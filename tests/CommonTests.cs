@@ -72,12 +72,34 @@ namespace Tests
         }
 
         [Fact]
+        public void TheSmsWindowSetsUpItsSendButtonWhenTheIniHasNoSendMode()
+        {
+            INIClass ini = new INIClass(Common_s.INICONFIG_FILE_PATH);
+            string old = ini.IniReadValue("HotKeySet", "SendMode");
+            ini.IniWriteValue("HotKeySet", "SendMode", "");
+            try
+            {
+                SendSMSForm form = new SendSMSForm(new Hashtable(), "13800138000", 1, "张三", null);
+                form.Show();
+                Assert.NotNull(typeof(SendSMSForm).GetField("_sendBtnOptionConMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
+                form.Dispose();
+            }
+            finally
+            {
+                ini.IniWriteValue("HotKeySet", "SendMode", old);
+            }
+        }
+
+        [Fact]
         public void AnEditedContactGoesToThePhoneAsOneCardOfCrlfLines()
         {
             using (ListeningPhone phone = new ListeningPhone())
             {
-                // saved as the message and call panels open it to add a number to a contact (forced modify)
-                ModifyConForm_PermitRepeat form = new ModifyConForm_PermitRepeat(phone.Mobile, Card("7", "张三", "13800138000"), 1, null, null, true, true);
+                // saved as the message and call panels open it to add a number to a contact (forced modify);
+                // the editor has no company, address or web rows, so the card's own ones go out again
+                vCard edited = new vCard(new StringReader("BEGIN:VCARD\r\nVERSION:2.1\r\nUID:7\r\nFN:张三\r\nTEL;CELL:13800138000\r\n"
+                    + "ORG:瑞聊;研发部\r\nADR;HOME:;;天河路1号;广州;;;中国\r\nURL:http://www.example.com\r\nEND:VCARD\r\n"));
+                ModifyConForm_PermitRepeat form = new ModifyConForm_PermitRepeat(phone.Mobile, edited, 1, null, null, true, true);
                 form.Show();
                 typeof(ModifyConForm_PermitRepeat).GetMethod("btnConfirm_Click", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
@@ -89,6 +111,9 @@ namespace Tests
                 Assert.DoesNotContain("\n", card.Replace("\r\n", ""));
                 Assert.Contains("UID:7\r\n", card);
                 Assert.Contains("13800138000", card);
+                Assert.Contains("瑞聊;研发部", card);
+                Assert.Contains("天河路1号", card);
+                Assert.Contains("www.example.com", card);
             }
         }
 

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using LoginBusiness;
 using NetWorkProxy;
+using PelveRex;
 using Xunit;
 
 namespace Tests
@@ -50,6 +51,28 @@ namespace Tests
             Assert.True(second.BRember);
             Assert.False(second.BLast);
             Assert.Equal(2, second.Status);
+        }
+
+        // The server-address lookup that login runs ends when the dispatcher hangs up without an answer.
+        [Fact]
+        public void TheAddressLookupEndsWhenTheDispatcherHangsUp()
+        {
+            TcpListener dispatcher = new TcpListener(IPAddress.Loopback, 0);
+            dispatcher.Start();
+            Task.Run(() => dispatcher.AcceptSocket().Close());
+            INIClass ini = new INIClass(Common_s.INICONFIG_FILE_PATH);
+            string port = ini.IniReadValue("Server", "Port");
+            ini.IniWriteValue("Server", "Port", ((IPEndPoint)dispatcher.LocalEndpoint).Port.ToString());
+            try
+            {
+                Task lookup = Task.Run(() => new GetServersIpPort_FromProxy().StartThread_GetServersIpPort());
+                Assert.True(((IAsyncResult)lookup).AsyncWaitHandle.WaitOne(5000), "the lookup kept reading the closed connection");
+            }
+            finally
+            {
+                ini.IniWriteValue("Server", "Port", port);
+                dispatcher.Stop();
+            }
         }
 
         [Fact]

@@ -1,6 +1,8 @@
-// Tests of phone-side jobs as a user runs them: the contact search lists its hits, and handing on
-// from the restore list to the restoring window leaves the other windows usable.
+// Tests of phone-side jobs as a user runs them: the contact search lists its hits, handing on
+// from the restore list to the restoring window leaves the other windows usable, and contacts
+// added while no phone is linked wait in the cache.
 using System.Collections;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -40,6 +42,26 @@ namespace Tests
                 ((TextBox)Field(search, "txtSearch")).Text = "138000";
                 Assert.Equal(2, ((CSearchGroup)Field(search, "cSearchGroup")).GetCount());
             }
+        }
+
+        // J30: two contacts added with no phone linked, each saved as the contact editor does it:
+        // stored under a marker id, read back for its row id, then rewritten under "N" + that id.
+        [Fact]
+        public void EachContactAddedWithNoPhoneWaitsInTheCacheUnderItsOwnId()
+        {
+            foreach (string name in new[] { "张三", "李四" })
+            {
+                ContactCacheLogic cache = new ContactCacheLogic("90002");
+                ContactCacheObj added = new ContactCacheObj { UniqueId = "&*(", VCardContact = "FN:" + name, IsNewContact = true };
+                cache.AddContact(added);
+                added.UniqueId = "N" + cache.GetContact_ByUniqueId("&*(").Id;
+                added.VCardContact = "UID:" + added.UniqueId + ";FN:" + name;
+                Assert.True(cache.ModifyContact_ByUniqueId("&*(", added));
+            }
+            ArrayList waiting = new ContactCacheLogic("90002").GetAllNewContactFromCache_ArrayList();
+            Directory.Delete(Path.Combine(Application.StartupPath, "Users", "90002"), true);
+
+            Assert.Equal(new[] { "UID:N1;FN:张三", "UID:N2;FN:李四" }, waiting.Cast<ContactCacheObj>().Select(c => c.VCardContact).OrderBy(c => c).ToArray());
         }
 
         [Fact]

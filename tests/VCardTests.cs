@@ -89,6 +89,7 @@ namespace Tests
             }
             Assert.Equal("ZSF", spelling);
             Assert.Equal("ZSF", new ChsSpell().GetChsSpell("张三丰"));
+            Assert.Equal("XX", new ChsSpell().GetChsSpell("薛迅"));   // GB codes 53665-53688 read with X too
             Assert.Equal("zs", Spell.MakeSpellCode("张三", SpellOptions.EnableUnicodeLetter).ToLower());
             Assert.Equal("L鑫", Spell.MakeSpellCodeAndChinese("李鑫", SpellOptions.EnableUnicodeLetter));
         }

@@ -176,6 +176,32 @@ namespace Tests
             Assert.Equal("3月5日", root.StrLatestTiem);
         }
 
+        // The phone stamps calls and texts in milliseconds since 1970 UTC; their rows show the machine's time.
+        [Fact]
+        public void CallAndMessageRowsShowThePhoneTimeInTheMachinesZone()
+        {
+            string tz = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                // 2012-03-04 23:30 UTC is 3月5日 07:30 in Beijing
+                CallLog call = new CallLog();
+                call.ADR = "13800000002"; call.DATE = "1330903800000"; call.TIME_LENGTH = 35;
+                CallBodyNode callRow = new CallBodyNode("李四", call);
+                Assert.Equal("07:30", callRow.TipText);
+                Assert.Equal("3月5日", callRow.StrDate);
+                MessageChatModeBodyNode smsRow = new MessageChatModeBodyNode("张三", Sms(1, "你好", 1330903800000));
+                Assert.Equal("07:30", smsRow.TipText);
+                Assert.Equal("3月5日", smsRow.StrDate);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", tz);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
         [Fact]
         public void ToolBarButtonKeepsItsPressedPictureWhileLatchedOn()
         {
