@@ -140,6 +140,8 @@ namespace PelveRex
                 catch (Exception e)
                 {
                     TextLog.GetInstance().WriteLog("\n代理服务器连接异常--- socket connect error!\n" + e.ToString());
+                    if (_proxyServer != null)
+                        _proxyServer.Close();
                     Common_s.Result_ = -2;
                     return;
                 }
@@ -184,6 +186,12 @@ namespace PelveRex
                         }
                         catch (SocketException e)
                         {
+                            ClearUp();
+                            break;
+                        }
+                        if (len <= 0)
+                        {
+                            ClearUp();
                             break;
                         }
                         // A call that delivers exactly the remainder completes the header and sets
@@ -242,13 +250,18 @@ namespace PelveRex
                                         break;
                                     }
                                     // On zero bytes or a socket error, reading stops early, and
-                                    // bodyBuffer holds only what arrived.
+                                    // a body short of its length ends the lookup below.
                                     if (recvLen <= 0)
                                         break;
                                     bodyStream.Write(chunk, 0, recvLen);
                                     lenTorecv -= recvLen;
                                 }
                                 bodyBuffer = bodyStream.ToArray();
+                            }
+                            if (bodyBuffer.Length != packetBodyLen)
+                            {
+                                ClearUp();
+                                continue;
                             }
                             // The header is put back in front of the body because
                             // CFusionPacket.ReadFromBuffer parses the whole 9-plus-body frame.

@@ -42,10 +42,14 @@ namespace RealTalkApkInstaller
         /// </summary>
         private ApkFileInfo _fileVerInfo = null;
         /// <summary>
-        /// Replaced by every startAndroidService call, from whichever thread makes it; the device
-        /// box is filled in the same order, so its index maps onto this list.
+        /// Replaced by every startAndroidService call, from whichever thread makes it, so it can be
+        /// newer than what the device box shows.
         /// </summary>
         private ArrayList _deviceList = null;
+        /// <summary>
+        /// The list the device box was last filled from; the box's index maps onto this list.
+        /// </summary>
+        private ArrayList _shownDeviceList = null;
         /// <summary>
         /// Countdown seconds after success; timer_Tick shows 5 down to 0 and exits on the tick
         /// after 0.
@@ -202,6 +206,7 @@ namespace RealTalkApkInstaller
                 pro.StartInfo.StandardOutputEncoding = System.Text.Encoding.UTF8;
                 pro.StartInfo.Arguments = " d badging \"" + apkFilePath + "\"";
                 pro.Start();
+                pro.BeginErrorReadLine();
                 // All output is read before WaitForExit, because waiting first can block once the
                 // output pipe buffer fills.
                 string data = pro.StandardOutput.ReadToEnd();
@@ -215,7 +220,7 @@ namespace RealTalkApkInstaller
                 string targetStr2 = "'\r\napplication-icon-240:'";
                 int index2 = data.IndexOf(targetStr2);
                 int length = 0;
-                if (index1 > 0 && index2 > 0)
+                if (data.IndexOf(targetStr) >= 0 && index2 >= index1)
                 {
                     length = index2 - index1;
                     _iconFilePath = data.Substring(index1, length);
@@ -230,12 +235,11 @@ namespace RealTalkApkInstaller
                 targetStr = "versionName='";
                 if (data.IndexOf(targetStr) > 0)
                 {
-                    // The value ends at the first quote followed by CRLF anywhere in the output.
-                    // For example, package: name='x' versionCode='3' versionName='1.2' followed by
-                    // CRLF gives 1.2.
+                    // The value ends at the first quote after its start. For example,
+                    // package: name='x' versionCode='3' versionName='1.2' gives 1.2.
                     index1 = data.IndexOf(targetStr) + targetStr.Length;
                     targetStr2 = "'\r\n";
-                    index2 = data.IndexOf(targetStr2);
+                    index2 = data.IndexOf('\'', index1);
                     length = index2 - index1;
                     fileInfo.Version = data.Substring(index1, length);
                 }
@@ -251,10 +255,13 @@ namespace RealTalkApkInstaller
                     targetStr2 = "'\r\n";
                     index2 = dataSdkLine.IndexOf(targetStr2);
                     length = index2 - index1;
-                    // sdkVersion:'8' parses to 8 and becomes Android 2.2. Non-numeric text makes
-                    // int.Parse throw, and the whole method returns null.
-                    int sdkCode = int.Parse(dataSdkLine.Substring(index1, length));
-                    fileInfo.SdkLowestVersion = getAndroidSdkStr(sdkCode);
+                    // sdkVersion:'8' parses to 8 and becomes Android 2.2. Non-numeric text, such
+                    // as a preview codename, leaves the minimum-OS label empty.
+                    int sdkCode;
+                    if (int.TryParse(dataSdkLine.Substring(index1, length), out sdkCode))
+                    {
+                        fileInfo.SdkLowestVersion = getAndroidSdkStr(sdkCode);
+                    }
                 }
 
                 targetStr = "application-label-en:'";
@@ -432,8 +439,9 @@ namespace RealTalkApkInstaller
                         }
                     }
 
-                    // Items follow _deviceList order, so btnInstall_Click can use SelectIndex
-                    // directly as a list index.
+                    // Items follow _deviceList order, kept as _shownDeviceList, so btnInstall_Click
+                    // can map SelectIndex back onto the device shown.
+                    _shownDeviceList = _deviceList;
                     cbDevices.Items = texts;
                     if (cbDevices.Items.Length > 0)
                     {
@@ -634,9 +642,16 @@ namespace RealTalkApkInstaller
                     return;
                 }
 
-                // SelectIndex indexes _deviceList directly, relying on the device box being filled
-                // in list order.
-                string deviceId = (_deviceList[cbDevices.SelectIndex] as DeviceObject).DeviceString;
+                // SelectIndex indexes the list the device box was last filled from; if that device
+                // is no longer listed after the refresh, the box is redrawn from the new list.
+                int shownIndex = cbDevices.SelectIndex;
+                DeviceObject shownDevice = (_shownDeviceList != null && shownIndex >= 0 && shownIndex < _shownDeviceList.Count) ? _shownDeviceList[shownIndex] as DeviceObject : null;
+                string deviceId = shownDevice != null ? shownDevice.DeviceString : null;
+                if (!_deviceList.Cast<DeviceObject>().Any(d => d.DeviceString == deviceId))
+                {
+                    checkDeviceHandle();
+                    deviceId = null;
+                }
                 if (string.IsNullOrWhiteSpace(deviceId))
                 {
                     MessageBox.Show("请选择设备。");
@@ -918,9 +933,10 @@ namespace RealTalkApkInstaller
                 }
                 return false;
             }
+            ZipInputStream s = null;
             try
             {
-                ZipInputStream s = new ZipInputStream(File.OpenRead(zipFilePath.Trim()));
+                s = new ZipInputStream(File.OpenRead(zipFilePath.Trim()));
                 ZipEntry theEntry;
                 while ((theEntry = s.GetNextEntry()) != null)
                 {
@@ -953,8 +969,11 @@ namespace RealTalkApkInstaller
                                 // Rewinds before decoding, because writing left the position at
                                 // the end.
                                 ms.Seek(0, SeekOrigin.Begin);
-                                Image imagetemp = Image.FromStream(ms);
-                                this.pictureBox1.Image = imagetemp;
+                                using (Image streamImage = Image.FromStream(ms))
+                                {
+                                    Image imagetemp = new Bitmap(streamImage);
+                                    this.pictureBox1.Image = imagetemp;
+                                }
 
                                 ms.Close();
                             }
@@ -971,6 +990,13 @@ namespace RealTalkApkInstaller
             catch
             {
                 return false;
+            }
+            finally
+            {
+                if (s != null)
+                {
+                    s.Close();
+                }
             }
         }
 
