@@ -343,6 +343,18 @@ namespace PelveRex.ChatBar
 
             if (barInfo != null)
             {
+                // Owner save payload built from the edited values, as confirm builds it.
+                ChatBarInfo info = new ChatBarInfo();
+                info.BarId = this.barInfo.BarId;
+                info.Tags = tags;
+                info.CreatorId = this.barInfo.CreatorId;
+                info.BarName = barName;
+                info.IsReceiveMsg = isReceiveMsg;
+                info.IsReceivePictures = isReceivePictures;
+                info.VerityMode = verifyMode;
+                info.Remarks = remarks;
+                info.Notice = notice;
+                info.About = about;
                 VallaZaConfirmForm confirmForm;
                 // Stored remarks are trimmed here before comparing, matching the trimmed value
                 // read from the control.
@@ -394,18 +406,6 @@ namespace PelveRex.ChatBar
 
                         if (this._isMaster && (this.barInfo.Remarks.Trim() != remarks || this.barInfo.BarName != barName || this.barInfo.Notice != notice || this.barInfo.About != about || this.barInfo.VerityMode != verifyMode || !CompareTags(this.barInfo.Tags, tags)))
                         {
-                            ChatBarInfo info = new ChatBarInfo();
-                            info.BarId = this.barInfo.BarId;
-                            info.Tags = tags;
-                            info.CreatorId = this.barInfo.CreatorId;
-                            info.BarName = barName;
-                            info.IsReceiveMsg = isReceiveMsg;
-                            info.IsReceivePictures = isReceivePictures;
-                            info.VerityMode = verifyMode;
-                            info.Remarks = remarks;
-                            info.Notice = notice;
-                            info.About = about;
-
                             this.chatbarSettingLogic.SendPacket_SaveBarInfo_Master(info);
                         }
                     }
@@ -454,18 +454,6 @@ namespace PelveRex.ChatBar
 
                             if (this.chatbarSettingLogic != null)
                             {
-                                ChatBarInfo info = new ChatBarInfo();
-                                info.BarId = this.barInfo.BarId;
-                                info.Tags = tags;
-                                info.CreatorId = this.barInfo.CreatorId;
-                                info.BarName = barName;
-                                info.IsReceiveMsg = isReceiveMsg;
-                                info.IsReceivePictures = isReceivePictures;
-                                info.VerityMode = verifyMode;
-                                info.Remarks = remarks;
-                                info.Notice = notice;
-                                info.About = about;
-
                                 this.chatbarSettingLogic.SendPacket_SaveBarInfo_Master(info);
                             }
                         }
