@@ -420,7 +420,6 @@ namespace PelveRex.ChatBar
          {
             return false;
          }
-         return false;
       }
 
       /// <summary>
