@@ -23,9 +23,8 @@ namespace PelveRex.userControl
     {
 
         /// <summary>
-        /// Point of the last click that was not a right click. The menu handlers pass it to
-        /// GetNodeAt and go on only if some node lies there, then act on SelectedNode. The
-        /// right-click branch never assigns it.
+        /// Point of the last click on the tree. The menu handlers pass it to
+        /// GetNodeAt and go on only if some node lies there, then act on SelectedNode.
         /// </summary>
         System.Drawing.Point _mouseRightButtonClickLoc = new Point(0, 0);
         /// <summary>
@@ -267,6 +266,7 @@ namespace PelveRex.userControl
             if (e.Button == MouseButtons.Right)//右键点击弹出菜单
             {
                 Point boundsOfnodesClik = new Point(e.X, e.Y);
+                _mouseRightButtonClickLoc = boundsOfnodesClik;
                 TreeNode clickNode = callCallTreeView.GetNodeAt(boundsOfnodesClik);
                 if (clickNode != null)
                 {
@@ -886,8 +886,9 @@ namespace PelveRex.userControl
         {
             // Returns null when nothing is checked. A known number maps to its stored vCard keyed
             // by UniqueId, so two records of one contact give one entry. An unknown number gets a
-            // new card whose id is the table's size at that moment: with two entries already
-            // present, the new id is "2".
+            // new card whose id is "tel:" plus the number, so two records of one number give one
+            // entry and no contact's numeric id is taken. InviteForm reads the id after the last
+            // '#' of "name#id", so the id itself holds no '#'.
             if (null == checkedNodeList || checkedNodeList.Count <= 0)
             {
                 return null;
@@ -912,7 +913,7 @@ namespace PelveRex.userControl
                     temp_Vcard.FormattedName = node.CallLogObj.FN;
                     temp_Vcard.Phones.Add(new vCardPhone(node.CallLogObj.ADR));
                     //生成一个唯一的ID                                      
-                    temp_Vcard.UniqueId = vcards.Count.ToString();
+                    temp_Vcard.UniqueId = "tel:" + phoneNum;
                     if (!vcards.Contains(temp_Vcard.UniqueId))
                     {
                         vcards.Add(temp_Vcard.UniqueId, temp_Vcard);
@@ -1003,6 +1004,7 @@ namespace PelveRex.userControl
             {
                 ModifyConForm_PermitRepeat modifyConPm = new ModifyConForm_PermitRepeat(_sendPacketToMobileServer,
                 viewCard, 1,null,null,true,false);
+                modifyConPm.ContactServerInfo = cco;
                 modifyConPm.Show();
             }
 
@@ -1326,18 +1328,21 @@ namespace PelveRex.userControl
                                         n.updateCount(n.Nodes.Count);
                                         flag = 1;
                                         // Landing at index 0 makes it the group's newest record.
-                                        // The group moves to the top only if it is now newer than
-                                        // the first group, for example a group now at 120 against
-                                        // a first group at 100.
+                                        // If the group is now newer than the group above it, it
+                                        // moves up before the first group that is older than it.
                                         if (j == 0)
                                         {
                                             //更新父节点最新记录的值
                                             n.LongLatestTiem = methodCallSeconds;
-                                            long des = (callCallTreeView.Nodes[0] as CallRootNode).LongLatestTiem;
-                                            if (methodCallSeconds > des)//如果比原来的新，就调到最前
+                                            if (i > 0 && methodCallSeconds > (callCallTreeView.Nodes[i - 1] as CallRootNode).LongLatestTiem)//如果比前面的分组新，就上移
                                             {
                                                 callCallTreeView.Nodes.Remove(n);
-                                                callCallTreeView.Nodes.Insert(0, n);
+                                                int pos = 0;
+                                                while (methodCallSeconds <= (callCallTreeView.Nodes[pos] as CallRootNode).LongLatestTiem)
+                                                {
+                                                    pos++;
+                                                }
+                                                callCallTreeView.Nodes.Insert(pos, n);
                                             }
                                         }
                                         break;
@@ -1561,10 +1566,14 @@ namespace PelveRex.userControl
                         int preExplan = 0;//上一次展开先
                         for (int i = 0; i < _explanList.Count; i++)
                         {
-                            // preExplan ends as the first saved index, or stays 0 when the list is
-                            // empty, in which case group 0 is selected.
-                            preExplan = (int)_explanList[0];
+                            // preExplan ends as the first saved index, or stays 0 when no saved
+                            // index still exists, in which case group 0 is selected.
                             int v = (int)_explanList[i];
+                            if (v >= callCallTreeView.Nodes.Count)
+                            {
+                                continue;
+                            }
+                            preExplan = (int)_explanList[0];
                             ((CallRootNode)callCallTreeView.Nodes[v]).Expand();
 
                         }
