@@ -1497,6 +1497,8 @@ namespace PelveRex.userControl
             }
             //更新聊吧列表
             ChatBarInfo info = GetBarInfoByBarId(barId);
+            if (info == null)
+                return;
             // The departed user is wrapped in a one-entry table keyed by user id, the form
             // DelMembers takes.
             Hashtable memSet = new Hashtable();
@@ -1640,12 +1642,15 @@ namespace PelveRex.userControl
                 }
                 else
                 {
-                    // The whole set goes into the cache, skipping known ids, while only the last
-                    // parsed member is passed to an open chat window.
+                    // The whole set goes into the cache, skipping known ids, and every parsed
+                    // member is passed to an open chat window.
                     AddMemberToBar(barId, memSet);
                     if (form1.chatBarFormList.Contains(barId))
                     {
-                        (form1.chatBarFormList[barId] as ChatBarForm).AddMemberNode(mInfo);
+                        foreach (DictionaryEntry de in memSet)
+                        {
+                            (form1.chatBarFormList[barId] as ChatBarForm).AddMemberNode((ChatBarMemberInfo)de.Value);
+                        }
                     }
                 }
             }
