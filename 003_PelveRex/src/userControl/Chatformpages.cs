@@ -207,7 +207,7 @@ namespace PelveRex.userControl
 
         private void ChatFormPages_Load(object sender, EventArgs e)
         {
-            this.label2.Text = "页/" + currentpage + "页";
+            this.label2.Text = "页/" + totalpages + "页";
         }
 
 
@@ -278,7 +278,8 @@ namespace PelveRex.userControl
             if (gotopage < 1)
             {
                 gotopage = 1;
-                totalpages = 1;
+                if (totalpages < 1)
+                    totalpages = 1;
             }
             // The text box is rewritten with the clamped page, so an out-of-range entry is
             // replaced by the page actually shown.
