@@ -333,12 +333,11 @@ namespace PelveRex.userControl
             // their parsed values and the rest stay false or 0.
             S_BasicSet_CommonSet tempset = new S_BasicSet_CommonSet();
             // Each flag is true only when its stored text parses to exactly 1, and any other
-            // integer gives false. A non-numeric or missing value throws into the empty catch,
-            // which skips every later key.
+            // integer gives false. A non-numeric or missing value reads as 0 for that key only.
             try
             {
                 //开机启动
-                if (int.Parse(ini.IniReadValue("CommonSet", "IfStartOnboot")) == 1)
+                if (ReadCommonInt("IfStartOnboot") == 1)
                 {
                     tempset.ifStartOnboot = true;
                 }
@@ -347,7 +346,7 @@ namespace PelveRex.userControl
                     tempset.ifStartOnboot = false;
                 }
                 //自动登录
-                if (int.Parse(ini.IniReadValue("CommonSet", "IfAutoLogin")) == 1)
+                if (ReadCommonInt("IfAutoLogin") == 1)
                 {
                     tempset.ifAutoLogin = true;
                 }
@@ -356,9 +355,9 @@ namespace PelveRex.userControl
                     tempset.ifAutoLogin = false;
                 }
                 //自动登录后的状态
-                tempset.loginState = int.Parse(ini.IniReadValue("CommonSet", "LoginState"));
+                tempset.loginState = ReadCommonInt("LoginState");
                 //关闭行为
-                if (int.Parse(ini.IniReadValue("CommonSet", "OnCloseAct")) == 1)
+                if (ReadCommonInt("OnCloseAct") == 1)
                 {
                     tempset.onCloseAct = true;
                 }
@@ -367,7 +366,7 @@ namespace PelveRex.userControl
                     tempset.onCloseAct = false;
                 }
                 //窗体总在前端
-                if (int.Parse(ini.IniReadValue("CommonSet", "IfOntop")) == 1)
+                if (ReadCommonInt("IfOntop") == 1)
                 {
                     tempset.ifOntop = true;
                 }
@@ -376,7 +375,7 @@ namespace PelveRex.userControl
                     tempset.ifOntop = false;
                 }
                 //窗体贴边缩放行为
-                if (int.Parse(ini.IniReadValue("CommonSet", "IfAutoHide")) == 1)
+                if (ReadCommonInt("IfAutoHide") == 1)
                 {
                     tempset.ifAutoHide = true;
                 }
@@ -393,8 +392,15 @@ namespace PelveRex.userControl
             catch (Exception)
             {
             }
-            // A missing or malformed key yields a partly filled struct rather than an error.
+            // A missing or malformed key leaves only that field at its default rather than an error.
             return tempset;
+        }
+
+        private int ReadCommonInt(string key)
+        {
+            int value;
+            int.TryParse(ini.IniReadValue("CommonSet", key), out value);
+            return value;
         }
 
         /// <summary>
@@ -403,13 +409,14 @@ namespace PelveRex.userControl
         public CommonSetControl(bool a_start,bool a_login,int s_loginstate,bool a_close, bool a_hide,bool o_top)
         {
             // ini is not assigned here or in the struct constructor, so SaveChange needs the
-            // INIClass constructor. isCloseMinimized stays false, which means InitSetView checks
-            // the exit radio button whatever a_close says.
+            // INIClass constructor. isCloseMinimized follows a_close, so InitSetView checks the
+            // radio button that a_close asks for.
             InitializeComponent();
             s_set.ifStartOnboot = a_start;
             s_set.ifAutoLogin = a_login;
             s_set.loginState = s_loginstate;
             s_set.onCloseAct = a_close;
+            s_set.isCloseMinimized = !a_close;
             s_set.ifAutoHide = a_hide;
             s_set.ifOntop = o_top;
         }
@@ -663,8 +670,8 @@ namespace PelveRex.userControl
             try
             {
                 // Opened for writing under HKEY_LOCAL_MACHINE, which needs administrator rights.
-                // If that fails, the catch below only writes a console message and the setting is
-                // left as it was.
+                // If that fails, the catch below writes a console message, tells the user when
+                // autostart was asked for, and the setting is left as it was.
                 RegistryKey local = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
                 if (local == null)
                 {
@@ -690,6 +697,10 @@ namespace PelveRex.userControl
             catch
             {
                 Console.WriteLine("设置开机自启动异常~~");
+                if (isAutoRun)
+                {
+                    MessageBox.Show("设置开机自启动失败，可能需要管理员权限。");
+                }
             }
         }
     }
