@@ -415,6 +415,18 @@ namespace PelveRex.userControl
                             {
                                 // A new menu per click, so enabled states from an earlier right
                                 // click never carry over.
+                                if (_conMenu != null)
+                                {
+                                    foreach (ToolStripItem oldItem in _conMenu.Items)
+                                    {
+                                        ToolStripMenuItem oldMenuItem = oldItem as ToolStripMenuItem;
+                                        if (oldMenuItem != null && oldMenuItem.HasDropDownItems)
+                                        {
+                                            oldMenuItem.DropDown.Dispose();
+                                        }
+                                    }
+                                    _conMenu.Dispose();
+                                }
                                 _conMenu = CreatConContextMenu(cNode.Card);
                                 if (!_form1.IsLocalConnect_)
                                 {
@@ -495,6 +507,10 @@ namespace PelveRex.userControl
                 Point pngLocation = new Point(e.X, e.Y);
                 _mouseRightButtonClickLoc = pngLocation;
                 TreeNode node = contactTreeView.GetNodeAt(pngLocation);
+                if (node == null)
+                {
+                    return;
+                }
 
                 //如果是同一级的 checkbox属性 修改掉 并且释放点击消息，使得鼠标点击 能够选中 TreeNode
                 if (node.Level == 0)
@@ -510,7 +526,10 @@ namespace PelveRex.userControl
                                 (node.Nodes[i] as ContactTreeNode).IsChecked = (node as ContactRootNode).IsChecked;
                                 if ((node as ContactRootNode).IsChecked)
                                 {
-                                    checkedNodeList.Add(node.Nodes[i] as ContactTreeNode);
+                                    if (!checkedNodeList.Contains(node.Nodes[i] as ContactTreeNode))
+                                    {
+                                        checkedNodeList.Add(node.Nodes[i] as ContactTreeNode);
+                                    }
                                 }
                                 else if (!(node as ContactRootNode).IsChecked && checkedNodeList.Contains(node.Nodes[i] as ContactTreeNode))
                                 {
@@ -1576,7 +1595,9 @@ namespace PelveRex.userControl
                 {
                     return null;
                 }
-                Image headImg = Image.FromStream(modHeadStream);
+                Image streamImg = Image.FromStream(modHeadStream);
+                Image headImg = new Bitmap(streamImg);
+                streamImg.Dispose();
                 modHeadStream.Close();
                 return headImg;
             }
@@ -1647,11 +1668,17 @@ namespace PelveRex.userControl
                     int selectedIndex = 0;
                     for (int i = 0; i < explanList.Count; i++)
                     {
-                        // Always the first remembered index; with nothing remembered the selection
+                        // The first remembered index while it still exists; otherwise the selection
                         // falls back to the first header.
-                        selectedIndex = (int)explanList[0];
+                        if ((int)explanList[0] < contactTreeView.Nodes.Count)
+                        {
+                            selectedIndex = (int)explanList[0];
+                        }
                         int current = (int)explanList[i];
-                        (contactTreeView.Nodes[current] as ContactRootNode).Expand();
+                        if (current < contactTreeView.Nodes.Count)
+                        {
+                            (contactTreeView.Nodes[current] as ContactRootNode).Expand();
+                        }
                     }
                     //选中了索引为 selectedIndex的树,并定位到要显示出来的位置(离顶端远一点)
                     contactTreeView.SelectedNode = contactTreeView.Nodes[selectedIndex];
@@ -1914,7 +1941,7 @@ namespace PelveRex.userControl
                                 }
 
                             }
-                            if (!(root.Nodes[j] as ContactTreeNode).ContactChatObj.onlineState.Equals(ContactChatObj.OnlineState.unRegist))
+                            else if (!(root.Nodes[j] as ContactTreeNode).ContactChatObj.onlineState.Equals(ContactChatObj.OnlineState.unRegist))
                             {
                                 counts++;
                             }
@@ -2075,7 +2102,7 @@ namespace PelveRex.userControl
                     }
                     else
                     {
-                        rootNode.Nodes.Insert(authedRootList.Count + i - 1, node);
+                        rootNode.Nodes.Insert(authedRootList.Count + i, node);
                         break;
                     }
                 }
