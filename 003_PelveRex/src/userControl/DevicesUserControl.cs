@@ -147,6 +147,15 @@ namespace PelveRex.userControl
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                if (_renameBtnTooltip != null)
+                    _renameBtnTooltip.Dispose();
+                if (_okBtnTooltip != null)
+                    _okBtnTooltip.Dispose();
+                if (_cancelBtnTooltip != null)
+                    _cancelBtnTooltip.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -366,11 +375,14 @@ namespace PelveRex.userControl
             }
             else//隐藏编辑框
             {
-                // If the name is blank, HideTbAndSave keeps the text box open, but the next two
-                // lines still hide OK and Cancel.
+                // If the name is blank, HideTbAndSave keeps the text box open, and OK and Cancel
+                // stay shown with it.
                 HideTbAndSave();
-                btnCancel.Hide();
-                btnOk.Hide();
+                if (!tbRename.Visible)
+                {
+                    btnCancel.Hide();
+                    btnOk.Hide();
+                }
             }
         }
 
@@ -420,8 +432,11 @@ namespace PelveRex.userControl
             // RenameDeviceEventHandler with this control as the sender.
             btnRename_MouseClick(sender, e);
 
-            btnOk.Hide();
-            btnCancel.Hide();
+            if (!tbRename.Visible)
+            {
+                btnOk.Hide();
+                btnCancel.Hide();
+            }
         }
 
         /// <summary>
@@ -520,9 +535,8 @@ namespace PelveRex.userControl
                 {
                     HideTbAndSave();
 
-                    // Raised even when a blank name stopped the save, because HideTbAndSave does
-                    // not report its result.
-                    if (this.di != null)
+                    // Raised only when the save closed the editor; a blank name leaves it open.
+                    if (!tbRename.Visible && this.di != null)
                         this.di();
                 }
             }
@@ -554,6 +568,7 @@ namespace PelveRex.userControl
             // full output pipe.
             res = P.StandardOutput.ReadToEnd();
             P.WaitForExit();
+            P.Dispose();
 
             deviceNames = DevicesFromResult(res);
 
