@@ -180,6 +180,7 @@ namespace PelveRex.userControl
 
             string currHotKeyStr = this.tbHotKeys.Text;
             currHotKeyStr = currHotKeyStr.Replace("Ctrl", "Control");
+            currHotKeyStr = currHotKeyStr.Replace("NumPad +", "Add");
             string[] currHotKeyStrArry = currHotKeyStr.Split(new string[] { "+" }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < currHotKeyStrArry.Length; i++)
             {
@@ -231,6 +232,7 @@ namespace PelveRex.userControl
             {
                 VallaZaExceptionTipForm form = new VallaZaExceptionTipForm("您设置的热键可能已被系统使用，请重新设置。");
                 form.ShowDialog();
+                form.Dispose();
 
                 this.tbHotKeys.HotKeysResult = Keys.None;
                 this.tbHotKeys.HostKey = Keys.None;
