@@ -587,7 +587,8 @@ namespace PelveRex.userControl
             // phone only.
             param.Account = 0;
 
-            // Nothing in this method enables the panel again; it stays disabled from here on.
+            // Only an account that is not a valid number enables the panel again below; otherwise
+            // it stays disabled from here on.
             SetIsVisable(false);
 
             // Length alone decides the kind: "12345" has 5 characters and becomes Account 12345,
@@ -598,7 +599,17 @@ namespace PelveRex.userControl
             }
             else
             {
-                param.Account = Convert.ToInt32(strAccount);
+                int iAccount;
+                if (!int.TryParse(strAccount, out iAccount))
+                {
+                    SetIsVisable(true);
+                    var form = new RealComExceptionTipForm("账号不正确,请重新输入。");
+                    form.ShowDialog();
+                    ((Control)palAccount).Focus();
+                    return false;
+                }
+                param.Phone = string.Empty;
+                param.Account = iAccount;
             }
 
             param.BRember = pwdcheck_;
