@@ -249,7 +249,6 @@ namespace PelveRex.userControl
                                 addExtractNumItemSubMenu(extractNum, bodyNode.Msg);//"提取号码"项添加子菜单
                                 string strPhoneNum = bodyNode.Msg.ADR;
                                 RealComToolStripMenuItem item1 = Common_s.GetCorrespondingMenuItem(this._conMenu, "inviteItem");//获取菜单中"邀请加入瑞聊"项
-                                ContextMenuHandle();
                                 // The invite item is disabled when the sender address does not
                                 // pass the phone-number check. When it passes and the number has a
                                 // chat state that is null or unRegist, the item is enabled. Any
@@ -275,6 +274,7 @@ namespace PelveRex.userControl
                                     }
                                 }
                                 
+                                ContextMenuHandle();
                                 _conMenu.Show(sender as Control, e.Location);
                             }
                         }
@@ -353,7 +353,10 @@ namespace PelveRex.userControl
                                 (node1.Nodes[i] as MessageChatModeBodyNode).IsCTRLChecked = (node1 as MessageChatModeRootNode).IsChecked;
                                 if ((node1 as MessageChatModeRootNode).IsChecked)
                                 {
-                                    checkedNodeList.Add(node1.Nodes[i] as MessageChatModeBodyNode);
+                                    if (!checkedNodeList.Contains(node1.Nodes[i] as MessageChatModeBodyNode))
+                                    {
+                                        checkedNodeList.Add(node1.Nodes[i] as MessageChatModeBodyNode);
+                                    }
                                 }
                                 else if (!(node1 as MessageChatModeRootNode).IsChecked
                                     && checkedNodeList.Contains(node1.Nodes[i] as MessageChatModeBodyNode))
@@ -1045,7 +1048,7 @@ namespace PelveRex.userControl
                     return;
                 }
 
-                openChatFormAction(node,false);//打开用户聊天会话栏
+                _form1.openChatFormAction(_currGetNum);//打开用户聊天会话栏
             }
         }
         /// <summary>
@@ -1857,8 +1860,12 @@ namespace PelveRex.userControl
                     // list nothing opens and group 0 is selected.
                     for (int i = 0; i < _explanList.Count; i++)
                     {
-                        num = (int)_explanList[0];
                         int num1 = (int)(_explanList[i]);
+                        if (num1 >= messageChatModeTreeView.Nodes.Count)
+                        {
+                            continue;
+                        }
+                        num = (int)_explanList[0];
                         MessageChatModeRootNode root = messageChatModeTreeView.Nodes[num1] as MessageChatModeRootNode;
                         root.Expand();
                     }
