@@ -80,6 +80,7 @@ namespace PelveRex.userControl
             // Example: a width of 300 places the second button at x = 300 / 3 + 10 = 110.
             msb2.Location = new Point(width / 3 + 10, 4);
             msb2.MouseClick += new MouseEventHandler(msb2_Click);
+            this.Controls.Add(msb2);
             freshClick();
         }
 
