@@ -301,6 +301,8 @@ namespace PelveRex.userControl
             rpbsExternCard = new PelveRexgressBarStatic(externCardStorageSpaceSum, externCardStorageSapceUsed);
             rpbsExternCard.Location = new Point(label16.Location.X + 3, label16.Location.Y + label16.Height + 18);
             rpbsExternCard.Size = new Size(Width - 27, 12);
+            // Matches the external card section if it was already collapsed before Load.
+            rpbsExternCard.Visible = label3.Location.Y >= 450;
             this.Controls.Add(rpbsExternCard);
 
             // Each storage area gets three labels: type 0 for the total, 1 for used, 2 for
@@ -414,6 +416,10 @@ namespace PelveRex.userControl
             // The number is drawn in blue and the caption in black, on the same baseline.
             g.DrawString(_sum.ToString(), font, brush, point);
             g.DrawString(_str, font, titleBrush, titlePoint);
+
+            font.Dispose();
+            brush.Dispose();
+            titleBrush.Dispose();
         }
 
         private void pbBackup_MouseMove(object sender, MouseEventArgs e)
@@ -807,14 +813,19 @@ namespace PelveRex.userControl
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>
-        /// Disposes the designer container when one exists, then lets UserControl release the child
-        /// controls.
+        /// Disposes the designer container when one exists and the two card tooltips, then lets
+        /// UserControl release the child controls.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                if (_sdcardPbTooltip != null) { _sdcardPbTooltip.Dispose(); }
+                if (_externSdcardPbTooltip != null) { _externSdcardPbTooltip.Dispose(); }
             }
             base.Dispose(disposing);
         }
