@@ -83,13 +83,15 @@ try{c = this.colors.Colors[(int)x];} catch{}
 bgPen = new Pen(c);
 y = top + i;
 g.DrawLine(bgPen, left, y, right, y);
+bgPen.Dispose();
 }
 // --- draw drop shadow effect ----
 Color clr = ColorRange.Morph( 0.2f, Color.FromArgb(98, 98, 89), this.color );
 Color sht = Color.FromArgb(64, clr.R, clr.G, clr.B);
-bgPen = new Pen(new SolidBrush(sht), 1.0f);
+bgPen = new Pen(sht, 1.0f);
 Rectangle r = box; r.Inflate(-1,-1);
 g.DrawRectangle(bgPen, r);
+bgPen.Dispose();
 
 // --- Add drop shadow ---
 bgPen = new Pen(clr, 1.0f);
@@ -99,6 +101,7 @@ g.DrawLine(bgPen, left+1, top-3, right-1, top-3);
 g.DrawLine(bgPen, left+1, bottom+3, right-1, bottom+3);
 g.DrawLine(bgPen, left-1, top-1, left-1, bottom+1);
 g.DrawLine(bgPen, right+1, top-1, right+1, bottom+1);
+bgPen.Dispose();
 // --- add drop shadow highlight ---
 sht = Color.FromArgb(210, clr.R, clr.G, clr.B);
 bgPen = new Pen(sht, 1.0f);
@@ -108,6 +111,7 @@ g.DrawLine(bgPen, left,   top-3,    left-1, top-2);
 g.DrawLine(bgPen, left,   bottom+3, left-1, bottom+2);
 g.DrawLine(bgPen, right, top-3,    right+1, top-2);
 g.DrawLine(bgPen, right, bottom+3, right+1, bottom+2);
+bgPen.Dispose();
 
 if(this.gloss != null)
 {
