@@ -32,7 +32,7 @@ namespace PelveRex.userControl
         private Form1 _form1;
         private SendPacketToMobileServer _sendPacketToMobileServer;     //发送数据到手机服务端
         /// <summary>
-        /// Set on every non-right click, not on right clicks. chatItem_Click and makeCallItem_Click
+        /// Set on every click, right or not. chatItem_Click and makeCallItem_Click
         /// hit-test this point again as a guard before acting on the selected node.
         /// </summary>
         private Point _mouseRightButtonClickLoc = new Point(0, 0);      //鼠标右击会话列表的位置
@@ -301,8 +301,10 @@ namespace PelveRex.userControl
                     for (int i = 0; i < checkedNodeList.Count; i++)
                     {
                         ContactTreeNode node = (ContactTreeNode)checkedNodeList[i];
+                        node.IsChecked = false;
                         RemoveThisContact(node.PhoneNumber);
                     }
+                    checkedNodeList.Clear();
                 }
             }
             else if (e.KeyCode == Keys.ControlKey)
@@ -338,6 +340,7 @@ namespace PelveRex.userControl
             if (e.Button == MouseButtons.Right)  //右击
             {
                 Point ClickPoint = new Point(e.X, e.Y);
+                _mouseRightButtonClickLoc = ClickPoint;
 
                 TreeNode currentNode = recentlyTreeView.GetNodeAt(ClickPoint);
                 if (currentNode != null)
@@ -1034,7 +1037,11 @@ namespace PelveRex.userControl
                     return null;
                 }
 
-                Image image = System.Drawing.Image.FromStream(fs);
+                Image image;
+                using (Image streamImage = System.Drawing.Image.FromStream(fs))
+                {
+                    image = new Bitmap(streamImage);
+                }
                 fs.Close();
                 return image;
             }
@@ -1158,6 +1165,16 @@ namespace PelveRex.userControl
                 if (recentlyTreeView.Nodes.Count >= Common_s.RecentContactSum)
                 {
                     recentlyTreeView.Nodes.RemoveAt(recentlyTreeView.Nodes.Count - 1);
+                }
+            }
+
+            if (_recentListFromDB != null)
+            {
+                _recentListFromDB.Remove(phoneNum);
+                _recentListFromDB.Insert(0, phoneNum);
+                if (_recentListFromDB.Count > Common_s.RecentContactSum)
+                {
+                    _recentListFromDB.RemoveAt(_recentListFromDB.Count - 1);
                 }
             }
 
