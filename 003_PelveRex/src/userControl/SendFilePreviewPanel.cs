@@ -56,6 +56,7 @@ namespace PelveRex.userControl
             else this.Width = this._previewImage.Size.Width;
 
             g.Dispose();
+            ft.Dispose();
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -69,6 +70,8 @@ namespace PelveRex.userControl
                 Font ft = new Font("宋体", 9.5f);
                 e.Graphics.DrawString(this._fileName, ft, Brushes.Black, 0, this._previewImage.Size.Height  + 5, f);
                 e.Graphics.DrawImage(this._previewImage, (this.Width - this._previewImage.Size.Width) / 2, 0);
+                ft.Dispose();
+                f.Dispose();
             }
             catch (Exception)
             {
