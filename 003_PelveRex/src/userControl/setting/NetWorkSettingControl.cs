@@ -73,8 +73,7 @@ namespace PelveRex.userControl.setting
         private Thread thread_ = null;
         /// <summary>
         /// Volatile because Save and Cancle set it on the UI thread while Run reads it on the
-        /// worker thread. Nothing in this class sets it back to false, so once set it stays true
-        /// for the life of the control.
+        /// worker thread. Save and confirmTestBtn_Click set it back to false before use.
         /// </summary>
         private volatile bool stop_ = false;
 
@@ -287,7 +286,9 @@ namespace PelveRex.userControl.setting
                     errMsgInputForm.ShowDialog();
                     return false;
                 }
-                if (!string.IsNullOrWhiteSpace(txtAddress.Text.Trim()))
+                if (!string.IsNullOrWhiteSpace(txtAddress.Text.Trim())
+                    || info_.Type == Convert.ToInt16(ProxyInfo.ProxyType.HTTP)
+                    || info_.Type == Convert.ToInt16(ProxyInfo.ProxyType.SOCKS5))
                 {
                     IPAddress.Parse(txtAddress.Text);
                     info_.ProxyAddress = txtAddress.Text;
@@ -468,6 +469,7 @@ namespace PelveRex.userControl.setting
                 return true;
             }
 
+            stop_ = false;
             if (thread_ != null)
             {
                 if (thread_.IsAlive)
@@ -541,6 +543,7 @@ namespace PelveRex.userControl.setting
                 confirmTestBtn.Enabled = false;
                 SetEnabled(false);
                 typeComboBox.Enabled = false;
+                stop_ = false;
                 thread_ = new Thread(new ThreadStart(Run));
                 thread_.Start();
             }
