@@ -87,9 +87,10 @@ namespace ComboxEx
             this.backgroundpanel.Location = new Point(1, 1);
 
             Droppanel.Width = Inputpanel.Width;
-            // Droppanel takes whatever height lies below the input row, so this must be read
-            // before the control itself is shrunk on the next lines.
-            Droppanel.Height = this.Height - Inputpanel.Height;
+            // With items, Droppanel is sized to fit them; otherwise it takes whatever height lies
+            // below the input row, so this must be read before the control itself is shrunk on
+            // the next lines.
+            Droppanel.Height = itemNum > 0 ? itemNum * itemHeight + 2 : this.Height - Inputpanel.Height;
             Droppanel.Location = new Point(0, Inputpanel.Height);
 
             // The control is collapsed to the input row; the list only shows again when Droppanel
@@ -295,7 +296,7 @@ namespace ComboxEx
                             int itemTextLen = comboxItem.text.Text.Length;
                             if (itemTextLen < textBoxLen)
                             {
-                                return;
+                                continue;
                             }
                             // Compares the typed text with the same-length start of each row in
                             // turn.
