@@ -168,6 +168,7 @@ namespace CSearchLib
             this.picClose.Size = new System.Drawing.Size(13, 13);
             this.picClose.TabIndex = 0;
             this.picClose.TabStop = false;
+            this.picClose.Click += new System.EventHandler(this.btnCloseSearch_Click);
             // 
             // palFill
             // 
@@ -280,6 +281,9 @@ namespace CSearchLib
             this.Size = new System.Drawing.Size(212, 462);
             this.Load += new System.EventHandler(this.CSearch_Load);
             this.Leave += new System.EventHandler(this.CSearch_Leave);
+            this.txtSearch.Enter += new System.EventHandler(this.txtSearch_Enter);
+            this.txtSearch.MouseUp += new System.Windows.Forms.MouseEventHandler(this.txtSearch_MouseUp);
+            this.txtSearch.Leave += new System.EventHandler(this.txtSearch_Leave);
             ((System.ComponentModel.ISupportInitialize)(this.picClose)).EndInit();
             this.palFill.ResumeLayout(false);
             this.palTopRight.ResumeLayout(false);
