@@ -87,8 +87,8 @@ namespace CSearchLib
             {
                 Control c = (Control)list_[0];
                 // The first control's height stands for all rows. For example, 10 rows of 41
-                // pixels give 410 > 400, so the rows are 16 pixels narrower than Width - 2.
-                if( (c.Height * list_.Count) > 400 )
+                // pixels give 410 > Height of 400, so the rows are 16 pixels narrower than Width - 2.
+                if( (c.Height * list_.Count) > Height )
                 {
                     iw = Width - 18;
                 }
@@ -99,7 +99,7 @@ namespace CSearchLib
                 Control s =(Control)list_[i];
 
                 point_.X = 1;
-                point_.Y = i * s.Height;
+                point_.Y = i * s.Height + AutoScrollPosition.Y;
 
                 s.Location = point_;
                 s.Width = iw;
