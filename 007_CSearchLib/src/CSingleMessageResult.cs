@@ -269,11 +269,11 @@ namespace CSearchLib
             strPhone_ = strPhone;
             strTime_ = strTime;
             strContent_ = strContent;
-            // An empty highlight is replaced by "111". String.IndexOf with an empty string returns
-            // 0, so the content loop would never advance.
+            // An empty highlight is kept empty. String.IndexOf with an empty string returns
+            // 0, so the content loop skips an empty highlight.
             if (strHighLight == "")
             {
-                strHLight_ = "111";
+                strHLight_ = "";
             }
             else
             {
@@ -329,7 +329,7 @@ namespace CSearchLib
                 // off. xStart moves right by each drawn piece's measured width less 8 pixels. For
                 // example, with content "abcXYde" and highlight "XY", "abc" is drawn at x 10, "XY"
                 // follows it, and "de" is left for the tail.
-                for (; (indexOf = remainder.IndexOf(strHLight_)) >= 0 && remainder != string.Empty; remainder = remainder.Substring(indexOf + strHLight_.Length))
+                for (; strHLight_ != string.Empty && (indexOf = remainder.IndexOf(strHLight_)) >= 0 && remainder != string.Empty; remainder = remainder.Substring(indexOf + strHLight_.Length))
                 {
 
                     if (indexOf == 0)
