@@ -310,17 +310,15 @@ namespace PelveRex.userControl
                             if (null != _conMenu)
                             {
                                 string num = clickNodeCall.CallLogObj.ADR;
-                                ContextMenuHandle();
                                 // The item is found by the Name "inviteItem" given to it in
                                 // CreatRightBtnMenu.
                                 RealComToolStripMenuItem inviteItem = Common_s.
                                 GetCorrespondingMenuItem(_conMenu, "inviteItem");//邀请菜单项
                                 // A number that is not a phone number disables invite. A number in
                                 // the contact map enables it only when it has no chat state or its
-                                // state is unRegist. A phone number not in the map keeps whatever
-                                // ContextMenuHandle set. Because this runs after
-                                // ContextMenuHandle, an Enabled = true here overrides that
-                                // method's disabling.
+                                // state is unRegist. A phone number not in the map keeps the
+                                // item as built. ContextMenuHandle runs after these rules, so
+                                // without the phone link the item stays disabled.
                                 if (!Common_s.CheckIsPhoneNum(num))
                                 {
                                     inviteItem.Enabled = false;
@@ -343,6 +341,7 @@ namespace PelveRex.userControl
                                         }
                                     }
                                 }
+                                ContextMenuHandle();
                                 _conMenu.Show(sender as Control, e.Location);
                             }
                         }
