@@ -1331,7 +1331,7 @@ namespace PelveRex.userControl
                     vCard = new vCard();
                     vCard.FormattedName = node.Msg.FN;
                     vCard.Phones.Add(new vCardPhone(node.Msg.ADR));
-                    vCard.UniqueId = htPhoneNumVcards.Count.ToString();
+                    vCard.UniqueId = "tel:" + phoneNum;
                     if (!htPhoneNumVcards.Contains(vCard.UniqueId))
                     {
                         htPhoneNumVcards.Add(vCard.UniqueId, vCard);

@@ -2659,9 +2659,9 @@ namespace PelveRex.userControl
         /// <summary>
         /// Turns the marked messages into a table of vCards keyed by UniqueId. A known number uses
         /// its phone-book card, so several messages from one contact give one entry. An unknown
-        /// number gets a new card with the message's FN as name, the address as phone and the
-        /// current entry count as id; for example, a card added when two entries exist gets id "2".
-        /// Returns null when nothing is marked.
+        /// number gets a new card with the message's FN as name, the address as phone and "tel:"
+        /// plus the address as id, so several messages from one number give one entry and no
+        /// contact's numeric id is taken. Returns null when nothing is marked.
         /// </summary>
         private Hashtable GetCheckedContactsCard()
         {
@@ -2704,7 +2704,7 @@ namespace PelveRex.userControl
                     {
                         vCard = new vCard { FormattedName = nm.Msg.FN };
                         vCard.Phones.Add(new vCardPhone(nm.Msg.ADR));
-                        vCard.UniqueId = hcs.Count + "";
+                        vCard.UniqueId = "tel:" + phoneNum;
                         if (!hcs.Contains(vCard.UniqueId))
                         {
                             hcs.Add(vCard.UniqueId, vCard);
