@@ -3086,8 +3086,8 @@ namespace PelveRex.userControl
         }
 
         /// <summary>
-        /// Runs only after a number entry has been entered, but it opens the chat of the selected
-        /// message's address; _currGetNum only decides whether anything happens.
+        /// Runs only after a number entry has been entered, and opens the chat of that number while a
+        /// message is selected.
         /// </summary>
         private void chatItem_GetNum_Click(object sender, EventArgs e)
         {
@@ -3101,7 +3101,7 @@ namespace PelveRex.userControl
                 MessageBodyTreeNode currClickedNode = GetCurrClickedNode();
                 if (currClickedNode == null) return;
 
-                openChatFormAction(currClickedNode, false);
+                _form1.openChatFormAction(_currGetNum);
             }
         }
 
