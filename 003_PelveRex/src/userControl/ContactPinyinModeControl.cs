@@ -65,8 +65,8 @@ namespace PelveRex.userControl
         private string _currSelectedUserId;
         private IContainer components = null;
         /// <summary>
-        /// Set by clicks of any button but the right one. The chat and call handlers hit-test this
-        /// point and act only when some node lies under it.
+        /// Set by clicks of any button. The chat and call handlers hit-test this point and act only
+        /// when some node lies under it.
         /// </summary>
         private Point _mouseRightButtonClickLoc = new Point(0, 0);
         /// <summary>
@@ -364,6 +364,7 @@ namespace PelveRex.userControl
             if (e.Button == MouseButtons.Right)
             {
                 Point pngLocation = new Point(e.X, e.Y);
+                _mouseRightButtonClickLoc = pngLocation;
                 TreeNode node = contactTreeView.GetNodeAt(pngLocation);
 
                 if (node != null)
