@@ -594,8 +594,10 @@ namespace PelveRex.userControl
             for (int i = 0; i < checkedNodeList.Count; i++)
             {
                 ContactTreeNode node = (ContactTreeNode)checkedNodeList[i];
+                node.IsChecked = false;
                 RemoveThisContact(node.PhoneNumber);
             }
+            checkedNodeList.Clear();
         }
 
         /// <summary>
