@@ -445,7 +445,7 @@ namespace PelveRex.userControl
                                 {
                                     checkedNodeList.Add(clickNode.Nodes[i] as CallBodyNode);
                                 }
-                                else if (!(clickNode as CallRootNode).IsChecked && checkedNodeList.Contains(clickNode.Nodes[i] as ContactTreeNode))
+                                else if (!(clickNode as CallRootNode).IsChecked && checkedNodeList.Contains(clickNode.Nodes[i] as CallBodyNode))
                                 {
                                     checkedNodeList.Remove(clickNode.Nodes[i] as CallBodyNode);
                                 }
