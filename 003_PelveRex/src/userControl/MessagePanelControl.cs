@@ -1224,7 +1224,10 @@ namespace PelveRex.userControl
 
                                     if ((node as DateMessageTreeNode).IsChecked)
                                     {
-                                        checkedNodeList_res.Add(cloudRealTreeNode);
+                                        if (!checkedNodeList_res.Contains(cloudRealTreeNode))
+                                        {
+                                            checkedNodeList_res.Add(cloudRealTreeNode);
+                                        }
                                     }
                                     else if (!(node as DateMessageTreeNode).IsChecked && checkedNodeList_res.Contains(cloudRealTreeNode))
                                     {
@@ -1258,7 +1261,10 @@ namespace PelveRex.userControl
                                 cloudRealTreeNode.IsCTRLChrcked = (node as MessageControlTreeNode).IsChecked;
                                 if ((node as MessageControlTreeNode).IsChecked)
                                 {
-                                    checkedNodeList_res.Add(cloudRealTreeNode);
+                                    if (!checkedNodeList_res.Contains(cloudRealTreeNode))
+                                    {
+                                        checkedNodeList_res.Add(cloudRealTreeNode);
+                                    }
                                 }
                                 else if (!(node as MessageControlTreeNode).IsChecked && checkedNodeList_res.Contains(cloudRealTreeNode))
                                 {
@@ -1515,7 +1521,10 @@ namespace PelveRex.userControl
                                     cloudRealTreeNode.IsCTRLChrcked = ctreenode.IsChecked;
                                     if ((node as DateMessageTreeNode).IsChecked)
                                     {
-                                        checkedNodeList_send.Add(cloudRealTreeNode);
+                                        if (!checkedNodeList_send.Contains(cloudRealTreeNode))
+                                        {
+                                            checkedNodeList_send.Add(cloudRealTreeNode);
+                                        }
                                     }
                                     else if (checkedNodeList_send.Contains(cloudRealTreeNode))
                                     {
@@ -1539,7 +1548,10 @@ namespace PelveRex.userControl
                                 cloudRealTreeNode.IsCTRLChrcked = (node as MessageControlTreeNode).IsChecked;
                                 if ((node as MessageControlTreeNode).IsChecked)
                                 {
-                                    checkedNodeList_send.Add(cloudRealTreeNode);
+                                    if (!checkedNodeList_send.Contains(cloudRealTreeNode))
+                                    {
+                                        checkedNodeList_send.Add(cloudRealTreeNode);
+                                    }
                                 }
                                 else if (!(node as MessageControlTreeNode).IsChecked && checkedNodeList_send.Contains(cloudRealTreeNode))
                                 {
@@ -1763,7 +1775,10 @@ namespace PelveRex.userControl
                                     cloudRealTreeNode.IsCTRLChrcked = ctreenode.IsChecked;
                                     if ((node as DateMessageTreeNode).IsChecked)
                                     {
-                                        checkedNodeList_draft.Add(cloudRealTreeNode);
+                                        if (!checkedNodeList_draft.Contains(cloudRealTreeNode))
+                                        {
+                                            checkedNodeList_draft.Add(cloudRealTreeNode);
+                                        }
                                     }
                                     else if (checkedNodeList_draft.Contains(cloudRealTreeNode))
                                     {
@@ -1787,7 +1802,10 @@ namespace PelveRex.userControl
                                 cloudRealTreeNode.IsCTRLChrcked = (node as MessageControlTreeNode).IsChecked;
                                 if ((node as MessageControlTreeNode).IsChecked)
                                 {
-                                    checkedNodeList_draft.Add(cloudRealTreeNode);
+                                    if (!checkedNodeList_draft.Contains(cloudRealTreeNode))
+                                    {
+                                        checkedNodeList_draft.Add(cloudRealTreeNode);
+                                    }
                                 }
                                 else if (!(node as MessageControlTreeNode).IsChecked && checkedNodeList_draft.Contains(cloudRealTreeNode))
                                 {
@@ -1984,7 +2002,10 @@ namespace PelveRex.userControl
                                     cloudRealTreeNode.IsCTRLChrcked = ctreenode.IsChecked;
                                     if ((node as DateMessageTreeNode).IsChecked)
                                     {
-                                        checkedNodeList_rec.Add(cloudRealTreeNode);
+                                        if (!checkedNodeList_rec.Contains(cloudRealTreeNode))
+                                        {
+                                            checkedNodeList_rec.Add(cloudRealTreeNode);
+                                        }
                                     }
                                     else if (checkedNodeList_rec.Contains(cloudRealTreeNode))
                                     {
@@ -2008,7 +2029,10 @@ namespace PelveRex.userControl
                                 cloudRealTreeNode.IsCTRLChrcked = (node as MessageControlTreeNode).IsChecked;
                                 if ((node as MessageControlTreeNode).IsChecked)
                                 {
-                                    checkedNodeList_rec.Add(cloudRealTreeNode);
+                                    if (!checkedNodeList_rec.Contains(cloudRealTreeNode))
+                                    {
+                                        checkedNodeList_rec.Add(cloudRealTreeNode);
+                                    }
                                 }
                                 else if (!(node as MessageControlTreeNode).IsChecked && checkedNodeList_rec.Contains(cloudRealTreeNode))
                                 {
