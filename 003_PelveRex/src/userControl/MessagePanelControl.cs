@@ -3572,10 +3572,15 @@ namespace PelveRex.userControl
                     int firstNode = 0;
                     for (int i = 0; i < explanList.Count; i++)
                     {
-                        // With an empty list firstNode stays 0, so the first row is selected; the
-                        // inner loop also calls ExpandAll on every top-level CloudRealTreeNode.
-                        firstNode = (int)explanList[0];
+                        // With an empty list, or no saved row that still exists, firstNode stays
+                        // 0, so the first row is selected; the inner loop also calls ExpandAll on
+                        // every top-level CloudRealTreeNode.
                         int currNode = (int)explanList[i];
+                        if (currNode >= crvTemp.Nodes.Count)
+                        {
+                            continue;
+                        }
+                        firstNode = (int)explanList[0];
                         (crvTemp.Nodes[currNode] as DateMessageTreeNode).Expand();
                         for (int k = 0; k < crvTemp.Nodes.Count; k++)
                         {
