@@ -1071,7 +1071,9 @@ namespace PelveRex
                     FileStream myFileStream = new FileStream(myHeadImgPath, FileMode.Open);
                     try
                     {
-                        Image newImg = Image.FromStream(myFileStream);
+                        // A copy, since the file is closed below and a stream-backed image
+                        // needs its stream for as long as it is drawn.
+                        Image newImg = new Bitmap(Image.FromStream(myFileStream));
                         this._imgBigHead_Out =  newImg;
 
                         Bitmap newImage = new Bitmap(newImg, this.pbMyHead.Width-4, this.pbMyHead.Height-4);
@@ -1134,9 +1136,9 @@ namespace PelveRex
                 {
                     return false;
                 }
+                // The stream stays open, since the image is saved and drawn from it later.
                 Image headImg = Image.FromStream(newStream);
 
-                newStream.Close();
                 string imgName = this._userId.ToString() + "_my_head";
                 // From here on myHeadImgPath holds the path of the saved head file.
                 string imgDirectory = Common_s.USER_INFO_DIRECTIONARY + "\\" + this._userId.ToString();
