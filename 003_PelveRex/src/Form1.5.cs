@@ -210,10 +210,11 @@ namespace PelveRex
                 }
                 else if (type == 10)//删除聊吧成员
                 {
-                    // Type 10 is a member leaving. barId must belong to a bar that chatBarControl
-                    // holds, because the returned info is used without a null check and this
-                    // branch has no catch.
+                    // Type 10 is a member leaving. A bar that chatBarControl does not, or no
+                    // longer, holds is passed over.
                     ChatBar.ChatBarInfo barInfo = chatBarControl.GetBarInfoByBarId(barId);
+                    if (barInfo == null)
+                        return;
                     // Only the bar's creator is shown the departure notice.
                     if (barInfo.IsCreator)
                     {
