@@ -152,6 +152,61 @@ namespace Tests
             });
         }
 
+        // A ten-digit account, past the largest account number, is refused with a notice and the panel stays
+        // usable for the next try (the conversion threw after the panel had been disabled).
+        [Fact]
+        public void AnAccountPastTheLargestNumberIsRefusedAndThePanelStaysUsable()
+        {
+            RunClient(form =>
+            {
+                Assert.True(PumpUntil(() => form.loginPanel != null && form.loginPanel.Visible));
+                form.loginPanel.FillText(new LoginParamer { Phone = "13800000001", Password = "111111", Status = 1 });
+                ((ComboxEx.ComboxEx)form.loginPanel.Controls.Find("palAccount", true).Single()).SetText("9999999999");
+                bool told = false;
+                SkinFormsTests.WhenShown<VallaZaExceptionTipForm>(f => { told = f.Controls.Cast<Control>().Any(c => c.Text == "账号不正确,请重新输入。"); f.Close(); });
+                Button login = (Button)form.loginPanel.Controls.Find("loginButton", true).Single();
+                login.PerformClick();
+                Assert.True(told);
+                Assert.True(login.Enabled);
+                Assert.False(form.isLoginSuccessed);
+            });
+        }
+
+        // A number chatted with after login stays first among the recent contacts when the list is drawn again,
+        // as a new load of the phone's contacts does (the redraw went back to the list read at login).
+        [Fact]
+        public void ANumberChattedWithAfterLoginStaysFirstWhenTheRecentContactsAreDrawnAgain()
+        {
+            RunClient(form =>
+            {
+                LogIn(form);
+                Assert.True(PumpUntil(() => form.isLoginSuccessed && WindowsPart2Tests.Field(form.recentlyControlPanel, "_dbop") != null));
+                form.recentlyControlPanel.UpdateRecentTree("13800000003");
+                form.recentlyControlPanel.drawContacts();
+                ((RecentlyDBOperate)WindowsPart2Tests.Field(form.recentlyControlPanel, "_dbop")).deleteRecentlyContactSercive("13800000003");
+                Assert.Equal("13800000003", ((ContactTreeNode)form.recentlyControlPanel.recentlyTreeView.Nodes[0]).PhoneNumber);
+            });
+        }
+
+        // The capture hotkey Ctrl + Alt + NumPad + is saved by the hotkey page (the plus key's "+" was split as a
+        // separator, and the piece left, naming no key, made the save throw).
+        [Fact]
+        public void ACaptureHotkeyOnTheKeypadPlusIsSaved()
+        {
+            RunClient(form =>
+            {
+                string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+                Directory.CreateDirectory(dir);
+                File.WriteAllText(Path.Combine(dir, "RealTalk.ini"), "[HotKeySet]\r\nSendMode=1\r\nCaptureScreen=None\r\n");
+                INIClass ini = new INIClass(dir + "\\RealTalk.ini");
+                PelveRex.userControl.HotKeySetControl page = new PelveRex.userControl.HotKeySetControl(ini);
+                ((TextBox)WindowsPart2Tests.Field(page, "tbHotKeys")).Text = "Ctrl + Alt + NumPad +";
+                Assert.True(page.SaveChange());
+                Assert.Equal("Control#Alt#Add#", ini.IniReadValue("HotKeySet", "CaptureScreen"));
+                Directory.Delete(dir, true);
+            });
+        }
+
         // Logout (退出登录) after the chat server was lost and could not be reached again returns to the login panel.
         [Fact]
         public void ALogoutAfterTheChatConnectionWasLostReturnsToTheLoginPanel()

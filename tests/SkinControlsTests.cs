@@ -30,6 +30,8 @@ namespace Tests
             box.AddItem("13800000002");
             box.AddItem("13900000003");
             Panel list = Field<Panel>(box, "DroppanelVector");
+            box.Width = 200;   // as a layout resizes it: the list still holds its three rows
+            Assert.Equal(3 * 30 + 2, Field<Panel>(box, "Droppanel").Height);
             ComboxEx.ComboxItem second = list.Controls.OfType<ComboxEx.ComboxItem>().Single(i => i.text.Text == "13800000002");
 
             box.selectItem(second);
