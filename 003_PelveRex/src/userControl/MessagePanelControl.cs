@@ -1224,7 +1224,10 @@ namespace PelveRex.userControl
 
                                     if ((node as DateMessageTreeNode).IsChecked)
                                     {
-                                        checkedNodeList_res.Add(cloudRealTreeNode);
+                                        if (!checkedNodeList_res.Contains(cloudRealTreeNode))
+                                        {
+                                            checkedNodeList_res.Add(cloudRealTreeNode);
+                                        }
                                     }
                                     else if (!(node as DateMessageTreeNode).IsChecked && checkedNodeList_res.Contains(cloudRealTreeNode))
                                     {
@@ -1258,7 +1261,10 @@ namespace PelveRex.userControl
                                 cloudRealTreeNode.IsCTRLChrcked = (node as MessageControlTreeNode).IsChecked;
                                 if ((node as MessageControlTreeNode).IsChecked)
                                 {
-                                    checkedNodeList_res.Add(cloudRealTreeNode);
+                                    if (!checkedNodeList_res.Contains(cloudRealTreeNode))
+                                    {
+                                        checkedNodeList_res.Add(cloudRealTreeNode);
+                                    }
                                 }
                                 else if (!(node as MessageControlTreeNode).IsChecked && checkedNodeList_res.Contains(cloudRealTreeNode))
                                 {
@@ -1515,7 +1521,10 @@ namespace PelveRex.userControl
                                     cloudRealTreeNode.IsCTRLChrcked = ctreenode.IsChecked;
                                     if ((node as DateMessageTreeNode).IsChecked)
                                     {
-                                        checkedNodeList_send.Add(cloudRealTreeNode);
+                                        if (!checkedNodeList_send.Contains(cloudRealTreeNode))
+                                        {
+                                            checkedNodeList_send.Add(cloudRealTreeNode);
+                                        }
                                     }
                                     else if (checkedNodeList_send.Contains(cloudRealTreeNode))
                                     {
@@ -1539,7 +1548,10 @@ namespace PelveRex.userControl
                                 cloudRealTreeNode.IsCTRLChrcked = (node as MessageControlTreeNode).IsChecked;
                                 if ((node as MessageControlTreeNode).IsChecked)
                                 {
-                                    checkedNodeList_send.Add(cloudRealTreeNode);
+                                    if (!checkedNodeList_send.Contains(cloudRealTreeNode))
+                                    {
+                                        checkedNodeList_send.Add(cloudRealTreeNode);
+                                    }
                                 }
                                 else if (!(node as MessageControlTreeNode).IsChecked && checkedNodeList_send.Contains(cloudRealTreeNode))
                                 {
@@ -1763,7 +1775,10 @@ namespace PelveRex.userControl
                                     cloudRealTreeNode.IsCTRLChrcked = ctreenode.IsChecked;
                                     if ((node as DateMessageTreeNode).IsChecked)
                                     {
-                                        checkedNodeList_draft.Add(cloudRealTreeNode);
+                                        if (!checkedNodeList_draft.Contains(cloudRealTreeNode))
+                                        {
+                                            checkedNodeList_draft.Add(cloudRealTreeNode);
+                                        }
                                     }
                                     else if (checkedNodeList_draft.Contains(cloudRealTreeNode))
                                     {
@@ -1787,7 +1802,10 @@ namespace PelveRex.userControl
                                 cloudRealTreeNode.IsCTRLChrcked = (node as MessageControlTreeNode).IsChecked;
                                 if ((node as MessageControlTreeNode).IsChecked)
                                 {
-                                    checkedNodeList_draft.Add(cloudRealTreeNode);
+                                    if (!checkedNodeList_draft.Contains(cloudRealTreeNode))
+                                    {
+                                        checkedNodeList_draft.Add(cloudRealTreeNode);
+                                    }
                                 }
                                 else if (!(node as MessageControlTreeNode).IsChecked && checkedNodeList_draft.Contains(cloudRealTreeNode))
                                 {
@@ -1984,7 +2002,10 @@ namespace PelveRex.userControl
                                     cloudRealTreeNode.IsCTRLChrcked = ctreenode.IsChecked;
                                     if ((node as DateMessageTreeNode).IsChecked)
                                     {
-                                        checkedNodeList_rec.Add(cloudRealTreeNode);
+                                        if (!checkedNodeList_rec.Contains(cloudRealTreeNode))
+                                        {
+                                            checkedNodeList_rec.Add(cloudRealTreeNode);
+                                        }
                                     }
                                     else if (checkedNodeList_rec.Contains(cloudRealTreeNode))
                                     {
@@ -2008,7 +2029,10 @@ namespace PelveRex.userControl
                                 cloudRealTreeNode.IsCTRLChrcked = (node as MessageControlTreeNode).IsChecked;
                                 if ((node as MessageControlTreeNode).IsChecked)
                                 {
-                                    checkedNodeList_rec.Add(cloudRealTreeNode);
+                                    if (!checkedNodeList_rec.Contains(cloudRealTreeNode))
+                                    {
+                                        checkedNodeList_rec.Add(cloudRealTreeNode);
+                                    }
                                 }
                                 else if (!(node as MessageControlTreeNode).IsChecked && checkedNodeList_rec.Contains(cloudRealTreeNode))
                                 {
@@ -2659,9 +2683,9 @@ namespace PelveRex.userControl
         /// <summary>
         /// Turns the marked messages into a table of vCards keyed by UniqueId. A known number uses
         /// its phone-book card, so several messages from one contact give one entry. An unknown
-        /// number gets a new card with the message's FN as name, the address as phone and the
-        /// current entry count as id; for example, a card added when two entries exist gets id "2".
-        /// Returns null when nothing is marked.
+        /// number gets a new card with the message's FN as name, the address as phone and "tel:"
+        /// plus the address as id, so several messages from one number give one entry and no
+        /// contact's numeric id is taken. Returns null when nothing is marked.
         /// </summary>
         private Hashtable GetCheckedContactsCard()
         {
@@ -2704,7 +2728,7 @@ namespace PelveRex.userControl
                     {
                         vCard = new vCard { FormattedName = nm.Msg.FN };
                         vCard.Phones.Add(new vCardPhone(nm.Msg.ADR));
-                        vCard.UniqueId = hcs.Count + "";
+                        vCard.UniqueId = "tel:" + phoneNum;
                         if (!hcs.Contains(vCard.UniqueId))
                         {
                             hcs.Add(vCard.UniqueId, vCard);
@@ -3086,8 +3110,8 @@ namespace PelveRex.userControl
         }
 
         /// <summary>
-        /// Runs only after a number entry has been entered, but it opens the chat of the selected
-        /// message's address; _currGetNum only decides whether anything happens.
+        /// Runs only after a number entry has been entered, and opens the chat of that number while a
+        /// message is selected.
         /// </summary>
         private void chatItem_GetNum_Click(object sender, EventArgs e)
         {
@@ -3101,7 +3125,7 @@ namespace PelveRex.userControl
                 MessageBodyTreeNode currClickedNode = GetCurrClickedNode();
                 if (currClickedNode == null) return;
 
-                openChatFormAction(currClickedNode, false);
+                _form1.openChatFormAction(_currGetNum);
             }
         }
 
@@ -3548,10 +3572,15 @@ namespace PelveRex.userControl
                     int firstNode = 0;
                     for (int i = 0; i < explanList.Count; i++)
                     {
-                        // With an empty list firstNode stays 0, so the first row is selected; the
-                        // inner loop also calls ExpandAll on every top-level CloudRealTreeNode.
-                        firstNode = (int)explanList[0];
+                        // With an empty list, or no saved row that still exists, firstNode stays
+                        // 0, so the first row is selected; the inner loop also calls ExpandAll on
+                        // every top-level CloudRealTreeNode.
                         int currNode = (int)explanList[i];
+                        if (currNode >= crvTemp.Nodes.Count)
+                        {
+                            continue;
+                        }
+                        firstNode = (int)explanList[0];
                         (crvTemp.Nodes[currNode] as DateMessageTreeNode).Expand();
                         for (int k = 0; k < crvTemp.Nodes.Count; k++)
                         {
