@@ -562,7 +562,10 @@ namespace PelveRex.userControl
                 return false;
             }
 
-            if (strAccount.Length < 3 || strAccount.Length > 11)
+            // An account that is not 11 characters long must be a number that fits an int.
+            int iAccount = 0;
+            if (strAccount.Length < 3 || strAccount.Length > 11
+                || (strAccount.Length != 11 && !int.TryParse(strAccount, out iAccount)))
             {
                 var form = new RealComExceptionTipForm("账号不正确,请重新输入。");
                 form.ShowDialog();
@@ -587,8 +590,7 @@ namespace PelveRex.userControl
             // phone only.
             param.Account = 0;
 
-            // Only an account that is not a valid number enables the panel again below; otherwise
-            // it stays disabled from here on.
+            // Nothing in this method enables the panel again; it stays disabled from here on.
             SetIsVisable(false);
 
             // Length alone decides the kind: "12345" has 5 characters and becomes Account 12345,
@@ -599,15 +601,6 @@ namespace PelveRex.userControl
             }
             else
             {
-                int iAccount;
-                if (!int.TryParse(strAccount, out iAccount))
-                {
-                    SetIsVisable(true);
-                    var form = new RealComExceptionTipForm("账号不正确,请重新输入。");
-                    form.ShowDialog();
-                    ((Control)palAccount).Focus();
-                    return false;
-                }
                 param.Phone = string.Empty;
                 param.Account = iAccount;
             }
