@@ -195,10 +195,7 @@ namespace Tests
         {
             RunClient(form =>
             {
-                string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-                Directory.CreateDirectory(dir);
-                File.WriteAllText(Path.Combine(dir, "RealTalk.ini"), "[HotKeySet]\r\nSendMode=1\r\nCaptureScreen=None\r\n");
-                INIClass ini = new INIClass(dir + "\\RealTalk.ini");
+                INIClass ini = WindowsPart1Tests.NewIni("[HotKeySet]\r\nSendMode=1\r\nCaptureScreen=None\r\n", out string dir);
                 PelveRex.userControl.HotKeySetControl page = new PelveRex.userControl.HotKeySetControl(ini);
                 ((TextBox)WindowsPart2Tests.Field(page, "tbHotKeys")).Text = "Ctrl + Alt + NumPad +";
                 Assert.True(page.SaveChange());

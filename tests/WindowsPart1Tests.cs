@@ -21,7 +21,7 @@ namespace Tests
 {
     public class WindowsPart1Tests
     {
-        private static INIClass NewIni(string content, out string dir)
+        internal static INIClass NewIni(string content, out string dir)
         {
             dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
