@@ -3,8 +3,8 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build tests/Tests.csproj -nologo -v q
-dotnet build 001_RealTalkApkInstaller/RealTalkApkInstaller.csproj -nologo -v q
-cp 003_PelveRex/System.Data.SQLite.dll.config tests/bin/Debug/net48/
+dotnet build RealTalkApkInstaller/RealTalkApkInstaller.csproj -nologo -v q
+cp PelveRex/System.Data.SQLite.dll.config tests/bin/Debug/net48/
 # the runner runs from the tests' folder, so that the program folder the code reads (Application.StartupPath) is that one
 cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.* tests/bin/Debug/net48/
 set +e
