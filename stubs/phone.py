@@ -2,7 +2,7 @@
 """Stands in for the phone helper app the client reaches over USB through adb: a TCP server on
 127.0.0.1 speaking the client's phone framing (CFusionPacket frames, the same as stubs/chatserver.py)
 after a one-byte handshake (0x06). It holds a phone's contacts (vCards), SMS and call logs (the
-JSON Form1.8.cs parses), contact photos, IMSI, device info and storage in files of its data
+JSON Form1.PhoneData.cs parses), contact photos, IMSI, device info and storage in files of its data
 folder, and changes them for real: add/edit/delete contact, send/delete/mark SMS, delete/clear
 call logs, clear data, restore, dial. A new data folder starts from the sample in stubs/phonedata.
 
