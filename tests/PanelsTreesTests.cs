@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using CRTV;
 using PelveRex;
-using PelveRex.userControl.PelveRexgressBar;
+using PelveRex.userControl.ProgressBar;
 using Xunit;
 
 namespace Tests

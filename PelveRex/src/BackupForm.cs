@@ -14,7 +14,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using PelveRex.userControl.PelveRexgressBar;
+using PelveRex.userControl.ProgressBar;
 
 namespace PelveRex
 {

@@ -16,7 +16,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using CommonLib;
-using PelveRex.userControl.PelveRexgressBar;
+using PelveRex.userControl.ProgressBar;
 using MelsaRia.VallaZaControl.VallaZaButton;
 using MelsaRia.VallaZaControl.VallaZaCheckBox;
 using MelsaRia.VallaZaForm;

@@ -3,7 +3,7 @@
  * capacities as bars and text, and its model, IMEI and USB id. Clicks on its buttons and picture
  * boxes become calls to delegates the host assigns. Values arrive through the value constructor or
  * SetValues and are kept in public fields: pbContactSum_Paint draws the counts from them, and Init
- * builds three PelveRexgressBarStatic bars from them when the control loads. SetValues uses those
+ * builds three ProgressBarStatic bars from them when the control loads. SetValues uses those
  * bars, so it must run only after Load has called Init. When the external card total is zero or
  * less, setExternCardCtrlVisible hides that section and moves the lower rows up by 85 pixels.
  */
@@ -134,9 +134,9 @@ namespace PelveRex.userControl
         /// <summary>
         /// Created and added to Controls in Init, so they stay null until the Load event has run.
         /// </summary>
-        private PelveRexgressBarStatic rpbsMobile = null;
-        private PelveRexgressBarStatic rpbsCard = null;
-        private PelveRexgressBarStatic rpbsExternCard = null;
+        private ProgressBarStatic rpbsMobile = null;
+        private ProgressBarStatic rpbsCard = null;
+        private ProgressBarStatic rpbsExternCard = null;
 
         /// <summary>
         /// Hover flags that limit MouseMove to one image and tooltip change each time the pointer
@@ -288,17 +288,17 @@ namespace PelveRex.userControl
         /// </summary>
         private void Init()
         {
-            rpbsMobile = new PelveRexgressBarStatic(mobileMemorySpaceSum, mobileMemorySpaceUsed);
+            rpbsMobile = new ProgressBarStatic(mobileMemorySpaceSum, mobileMemorySpaceUsed);
             rpbsMobile.Location = new Point(label4.Location.X + 3, label4.Location.Y + label4.Height + 18);
             rpbsMobile.Size = new Size(Width - 27, 12);
             this.Controls.Add(rpbsMobile);
 
-            rpbsCard = new PelveRexgressBarStatic(cardStorageSpaceSum, cardStorageSpaceUsed);
+            rpbsCard = new ProgressBarStatic(cardStorageSpaceSum, cardStorageSpaceUsed);
             rpbsCard.Location = new Point(label5.Location.X + 3, label5.Location.Y + label5.Height + 18);
             rpbsCard.Size = new Size(Width - 27, 12);
             this.Controls.Add(rpbsCard);
 
-            rpbsExternCard = new PelveRexgressBarStatic(externCardStorageSpaceSum, externCardStorageSapceUsed);
+            rpbsExternCard = new ProgressBarStatic(externCardStorageSpaceSum, externCardStorageSapceUsed);
             rpbsExternCard.Location = new Point(label16.Location.X + 3, label16.Location.Y + label16.Height + 18);
             rpbsExternCard.Size = new Size(Width - 27, 12);
             // Matches the external card section if it was already collapsed before Load.

@@ -5,11 +5,11 @@
  */
 using System.Drawing;
 
-namespace PelveRex.userControl.PelveRexgressBar
+namespace PelveRex.userControl.ProgressBar
 {
-    public class PelveRexgressBarStatic : ProgressBarEx
+    public class ProgressBarStatic : ProgressBarEx
     {
-        public PelveRexgressBarStatic(long sum, long used)
+        public ProgressBarStatic(long sum, long used)
         {
             GradientBackgroundPainter ground = new GradientBackgroundPainter();
             ground.TopColor = Color.FromArgb(253, 253, 253);

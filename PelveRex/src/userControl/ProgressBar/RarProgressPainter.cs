@@ -5,7 +5,7 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-namespace PelveRex.userControl.PelveRexgressBar
+namespace PelveRex.userControl.ProgressBar
 {
     public class RarProgressPainter : AbstractProgressPainter, IProgressPainter, System.IDisposable
     {

@@ -7,7 +7,7 @@
 using System;
 using System.Drawing;
 
-namespace PelveRex.userControl.PelveRexgressBar
+namespace PelveRex.userControl.ProgressBar
 {
     public abstract class AbstractProgressPainter : IProgressPainter, IDisposable
     {

@@ -1,7 +1,7 @@
 /*
  * Which edge of the box a gloss painter lights: the top, the bottom or both.
  */
-namespace PelveRex.userControl.PelveRexgressBar
+namespace PelveRex.userControl.ProgressBar
 {
     public enum GlossStyle
     {

@@ -4,7 +4,7 @@
  */
 using System.Drawing;
 
-namespace PelveRex.userControl.PelveRexgressBar
+namespace PelveRex.userControl.ProgressBar
 {
     public class MiddleGlossPainter : AbstractGlossPainter
     {

@@ -6,7 +6,7 @@
 using System;
 using System.Drawing;
 
-namespace PelveRex.userControl.PelveRexgressBar
+namespace PelveRex.userControl.ProgressBar
 {
     public class DualProgressBar : ProgressBarEx
     {

@@ -3,7 +3,7 @@
  */
 using System.Drawing;
 
-namespace PelveRex.userControl.PelveRexgressBar
+namespace PelveRex.userControl.ProgressBar
 {
     public interface IBackgroundPainter
     {

@@ -4,7 +4,7 @@
  * colour set is rebuilt on every paint, so a new Color only has to replace the stored base and
  * call FireChange. Gloss is drawn last, over everything else.
  */
-namespace PelveRex.userControl.PelveRexgressBar
+namespace PelveRex.userControl.ProgressBar
 {
 using System.Drawing;
 using System.ComponentModel;

@@ -5,7 +5,7 @@
  */
 using System.Drawing;
 
-namespace PelveRex.userControl.PelveRexgressBar
+namespace PelveRex.userControl.ProgressBar
 {
     public class PlainProgressPainter : AbstractProgressPainter, IProgressPainter, System.IDisposable
     {

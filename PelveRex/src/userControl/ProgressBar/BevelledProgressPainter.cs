@@ -7,7 +7,7 @@
 using System;
 using System.Drawing;
 using System.ComponentModel;
-namespace PelveRex.userControl.PelveRexgressBar
+namespace PelveRex.userControl.ProgressBar
 {
 	[ToolboxBitmap(typeof(BevelledProgressPainter), "Icons.BevelledProgressPainter.ico")]
 	public class BevelledProgressPainter : AbstractProgressPainter, IProgressPainter,System.IDisposable

@@ -2,7 +2,7 @@
  * Two-layer progress bar over DualProgressBar, with a silver master layer, a gold progress layer
  * and custom border and background painters.
  */
-namespace PelveRex.userControl.PelveRexgressBar
+namespace PelveRex.userControl.ProgressBar
 {
     [System.Drawing.ToolboxBitmap(typeof(RarProgressBar), "Icons.RarProgressBar.ico")]
     public class RarProgressBar : DualProgressBar

@@ -6,7 +6,7 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-namespace PelveRex.userControl.PelveRexgressBar
+namespace PelveRex.userControl.ProgressBar
 {
     public abstract class AbstractGlossPainter : IGlossPainter
     {
