@@ -20,6 +20,5 @@ global using TorraTixUserControl = PelveRex.userControl.CloudRealUserControl;
 global using TorratixCommonTreeView = PelveRex.CloudrealCommonTreeView;
 global using ProgressBarStatic = PelveRex.userControl.ProgressBar.ProgressBarStatic;
 global using DeviceObject = USBCommon.DeviceObject;
-global using CreateTalleToBarForm = PelveRex.ChatBar.CreateRealTalkBarForm;
 global using RealComButtonWithFloat = PelveRex.userControl.VallaZaButtonWithFloat;
 global using CloudRealTree = PelveRex;

@@ -358,11 +358,11 @@ namespace PelveRex {
             }
             // Keeps one creation window. An open one is restored through ShowWindow_InStyle and
             // focused; otherwise a new one is shown modeless.
-            if (Common_s.IsFormExistByFormName("CreateTalleToBarForm") != null) {
-                Common_s.ShowWindow_InStyle((Common_s.IsFormExistByFormName("CreateTalleToBarForm") as CreateTalleToBarForm).Handle, 1);
-                (Common_s.IsFormExistByFormName("CreateTalleToBarForm") as CreateTalleToBarForm).Focus();
+            if (Common_s.IsFormExistByFormName("CreateRealTalkBarForm") != null) {
+                Common_s.ShowWindow_InStyle((Common_s.IsFormExistByFormName("CreateRealTalkBarForm") as CreateRealTalkBarForm).Handle, 1);
+                (Common_s.IsFormExistByFormName("CreateRealTalkBarForm") as CreateRealTalkBarForm).Focus();
             } else {
-                CreateTalleToBarForm form1 = new CreateTalleToBarForm(this.sendPacketToChatServer);
+                CreateRealTalkBarForm form1 = new CreateRealTalkBarForm(this.sendPacketToChatServer);
                 form1.Show();
             }
         }
