@@ -133,7 +133,7 @@ namespace PelveRex
         public Socket chatServer;
         /// <summary>The receive loop reads while this is set, and waits for myResetChatServerEvent otherwise.</summary>
         public bool chatServerThreadOn;
-        private bool createChartServerState = true;
+        private bool chatReceiveLoopRunning = true;
         public AutoResetEvent myResetChatServerEvent = new AutoResetEvent(false);
         private AutoResetEvent myResetSendToChatServerEvent = new AutoResetEvent(false);
         private bool isConnect_ { get { return IsConnect; } }
@@ -152,7 +152,7 @@ namespace PelveRex
         public bool isConnectMobileFinish;
         public bool isNeedPopup = true;
         public bool isFirstConnect = true;
-        private bool createServerState = true;
+        private bool mobileReceiveLoopRunning = true;
         private bool waitedCloseResponse;
         private bool isExcuteADBProcessFlag;
         private bool isAdbServerStarted;
@@ -515,8 +515,8 @@ namespace PelveRex
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
-            createServerState = false;
-            createChartServerState = false;
+            mobileReceiveLoopRunning = false;
+            chatReceiveLoopRunning = false;
             chatServerThreadOn = false;
             packetTimer_.Stop();
             if (_contactCacheLogic != null)

@@ -1032,11 +1032,11 @@ namespace PelveRex
                 // keyed by user id, supplies one if it holds this sender.
                 if (string.IsNullOrWhiteSpace(memberInfo.NameInPhone))
                 {
-                    Hashtable Hashtable_PhoneToIdv = new Hashtable();
-                    Hashtable_PhoneToIdv = GetAllRegistedUser(true);
-                    if (Hashtable_PhoneToIdv.ContainsKey(userId))
+                    Hashtable registeredNamesById = new Hashtable();
+                    registeredNamesById = GetAllRegistedUser(true);
+                    if (registeredNamesById.ContainsKey(userId))
                     {
-                        memberInfo.NameInPhone = (string)(Hashtable_PhoneToIdv[userId]);
+                        memberInfo.NameInPhone = (string)(registeredNamesById[userId]);
                     }
                 }
 
@@ -1400,10 +1400,10 @@ namespace PelveRex
                 // original request, so the request decides which room the list is stored under.
                 barId = sendPacket.GetField(1).GetIntVal();
                 #region //联系人电话
-                Hashtable Hashtable_PhoneToIdv = new Hashtable();
+                Hashtable registeredNamesById = new Hashtable();
                 // Registered users keyed by user id, used below to decide which members are known
                 // contacts and to fill their phone-book names.
-                Hashtable_PhoneToIdv = GetAllRegistedUser(true);
+                registeredNamesById = GetAllRegistedUser(true);
                 #endregion
                 try
                 {
@@ -1440,10 +1440,10 @@ namespace PelveRex
                         // Known contacts and the user themselves are marked as not strangers. For
                         // the user, NameInPhone is null unless their own id is also in the
                         // registered table.
-                        if (Hashtable_PhoneToIdv.ContainsKey(userId0) || userId0 == Common_s.CurrUserId)
+                        if (registeredNamesById.ContainsKey(userId0) || userId0 == Common_s.CurrUserId)
                         {
                             memberInfo.IsStranger = false;
-                            memberInfo.NameInPhone = (string)(Hashtable_PhoneToIdv[userId0]);
+                            memberInfo.NameInPhone = (string)(registeredNamesById[userId0]);
                         }
 
                         // A repeated member id keeps its first record.

@@ -235,7 +235,7 @@ namespace PelveRex
         //服务器端socket接受消息
         private void WaitForChatResponse()
         {
-            while (createChartServerState)
+            while (chatReceiveLoopRunning)
             {
                 myResetChatServerEvent.WaitOne();
                 while (chatServerThreadOn)
@@ -486,11 +486,11 @@ namespace PelveRex
         //---------------手机端socket 接收消息线程
         private void WaitForResponse()
         {
-            while (createServerState)
+            while (mobileReceiveLoopRunning)
             {
                 try
                 {
-                    while (createServerState)
+                    while (mobileReceiveLoopRunning)
                     {
                         if (!isLocalConnect_)
                         {

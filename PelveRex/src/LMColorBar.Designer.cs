@@ -82,7 +82,7 @@ namespace PelveRex
             this.tsbXi.Name = "tsbXi";
             this.tsbXi.Size = new System.Drawing.Size(24, 24);
             this.tsbXi.Text = "细线条";
-            this.tsbXi.Click += new System.EventHandler(this.tsbCu_Click);
+            this.tsbXi.Click += new System.EventHandler(this.tsbLineWidth_Click);
             // 
             // tsbZhong
             // 
@@ -96,7 +96,7 @@ namespace PelveRex
             this.tsbZhong.Name = "tsbZhong";
             this.tsbZhong.Size = new System.Drawing.Size(24, 24);
             this.tsbZhong.Text = "中等线条";
-            this.tsbZhong.Click += new System.EventHandler(this.tsbCu_Click);
+            this.tsbZhong.Click += new System.EventHandler(this.tsbLineWidth_Click);
             // 
             // tsbCu
             // 
@@ -108,7 +108,7 @@ namespace PelveRex
             this.tsbCu.Name = "tsbCu";
             this.tsbCu.Size = new System.Drawing.Size(24, 24);
             this.tsbCu.Text = "粗线条";
-            this.tsbCu.Click += new System.EventHandler(this.tsbCu_Click);
+            this.tsbCu.Click += new System.EventHandler(this.tsbLineWidth_Click);
             // 
             // pictureBox1
             // 

@@ -109,7 +109,7 @@ namespace PelveRex
             Rectangle rect = new Rectangle(0, 0, this.toolStrip1.Width, this.toolStrip1.Height - 2);
             e.Graphics.SetClip(rect);
         }
-        private void tsbCu_Click(object sender, EventArgs e)
+        private void tsbLineWidth_Click(object sender, EventArgs e)
         {
             // All three width buttons share this handler. Clearing every button and then checking
             // the sender keeps exactly one checked, even when CheckOnClick has just unchecked the
