@@ -99,7 +99,7 @@ namespace Tests
             Client a = Login("13800000001", "111111");
             Client b = Login("13800000002", "222222");
             byte[] body = Encoding.UTF8.GetBytes("你好");
-            a.Sender.sendPacketWebchartMsg(1, b.Id, body, "13800000001", "13800000002", 1700000000000, false, 0);
+            a.Sender.sendPacketWebchatMsg(1, b.Id, body, "13800000001", "13800000002", 1700000000000, false, 0);
             CFusionPacket got = Read(b.Sock, 500);
             Assert.Equal(a.Id, got.GetField(2).GetIntVal());
             Assert.Equal(body, got.GetField(3).GetByteArray());

@@ -289,7 +289,7 @@ namespace Tests
             {
                 LogIn(form);
                 Assert.True(PumpUntil(() => form.isLoginSuccessed && form.top != null && form.top.Visible));
-                form.addCharform(2, "李四", "13800000002", null, null);
+                form.addChatform(2, "李四", "13800000002", null, null);
                 ChatForm chat = Application.OpenForms.OfType<ChatForm>().Single();
                 body(chat, (PelveRex.MyRichTextBox.MyExtRichTextBox)WindowsPart2Tests.Field(chat, "crRichTextBox_input"));
                 chat.Close();

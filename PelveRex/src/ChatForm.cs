@@ -58,7 +58,7 @@ namespace PelveRex
 
         #region 成员变量和事件定义
 
-        public S_chartformInfo s_formInfo;
+        public S_chatformInfo s_formInfo;
         private int _receiverId = 0;
         private SendPacketToMobileServer _sendPacketToMobileServer;
         private VallaZaButton_withDrop buttonSend;
@@ -384,7 +384,7 @@ namespace PelveRex
             chatLogPb.TabIndex = 6;
             chatLogPb.TabStop = false;
             chatLogPb.MouseDown += new System.Windows.Forms.MouseEventHandler(this.chatLogPb_MouseDown);
-            chatLogPb.MouseClick += new System.Windows.Forms.MouseEventHandler(this.buttonChartLog_Click);
+            chatLogPb.MouseClick += new System.Windows.Forms.MouseEventHandler(this.buttonChatLog_Click);
             chatLogPb.MouseLeave += new System.EventHandler(this.chatLogPb_MouseLeave);
             chatLogPb.MouseMove += new System.Windows.Forms.MouseEventHandler(this.chatLogPb_MouseMove);
             // 
@@ -677,7 +677,7 @@ namespace PelveRex
             this.TitleHeight = 75;
             this.Activated += new System.EventHandler(this.ChatForm_Activated);
             this.Deactivate += new System.EventHandler(this.ChatForm_Deactivate);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ChartForm_FormClosed);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ChatForm_FormClosed);
             this.Load += new System.EventHandler(this.ChatForm_Load);
             this.Shown += new System.EventHandler(this.ChatForm_Shown);
             this.SizeChanged += new System.EventHandler(this.ChatForm_SizeChanged);
@@ -757,7 +757,7 @@ namespace PelveRex
             this.former_sms = sms;
             this.BackColor = System.Drawing.Color.FromArgb(62, 89, 132);
 
-            this.s_formInfo = new S_chartformInfo(1);
+            this.s_formInfo = new S_chatformInfo(1);
             dbop = new DBOperate(Common_s.PUB_MSGS_DBNAME(Common_s.CurrUserId.ToString()), Common_s.CurrUserId.ToString(), chatconvert);
             if (receiverId != 0)
             {
@@ -1315,8 +1315,8 @@ namespace PelveRex
             tmsg.Isreceviced = false;
             tmsg.Recevierid = this.ReceiverId;
             tmsg.RecevicerNumber = this.contactPhoneNum;
-            this.showChartLog(true, tmsg, true);
-            mainform.sendPacketToChatServer.sendPacketWebchartMsg(1,
+            this.showChatLog(true, tmsg, true);
+            mainform.sendPacketToChatServer.sendPacketWebchatMsg(1,
                 this.ReceiverId, tmsg.Contentbytes, this.myphoneNum, this.contactPhoneNum, tmsg.Sendtime, _isStranger, _fromBarId);
         }
 
@@ -1360,7 +1360,7 @@ namespace PelveRex
         /// <summary>
         /// 打开或者收起右侧的分页界面
         /// </summary>
-        private void buttonChartLog_Click(object sender, MouseEventArgs e)
+        private void buttonChatLog_Click(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Right)
             {
@@ -1378,7 +1378,7 @@ namespace PelveRex
                 this.MinimumSize = new System.Drawing.Size(740, 515);
                 this.initHTML();
                 this.ResumeLayout();
-                initeCharLogView();
+                initeChatLogView();
                 panelLog.Visible = true;
             }
             else
@@ -1435,7 +1435,7 @@ namespace PelveRex
             }
             for (int i = list3.Count - 1; i >= 0; i--)
             {
-                showChartLog(true, list3[i], false);
+                showChatLog(true, list3[i], false);
                 list3[i] = null;
             }
             list3 = null;
@@ -1467,7 +1467,7 @@ namespace PelveRex
             
             for (int i = list3.Count - 1; i >= 0; i--)
             {
-                showChartLog(true, list3[i], false);
+                showChatLog(true, list3[i], false);
             }
             return flag;
         }
@@ -1498,7 +1498,7 @@ namespace PelveRex
             }
             for (int i = list3.Count - 1; i >= 0; i--)
             {
-                showChartLog(true, list3[i], false);
+                showChatLog(true, list3[i], false);
             }
         }
 
@@ -1514,7 +1514,7 @@ namespace PelveRex
             if (smsStack != null && smsStack.Count > 0)
             {
                 SMSMessage sms = smsStack.Pop() as SMSMessage;
-                showChartLog(true, sms);
+                showChatLog(true, sms);
                 return true;
             }
             else
@@ -1523,7 +1523,7 @@ namespace PelveRex
             }
         }
 
-        private void initeCharLogView()
+        private void initeChatLogView()
         {
             this.chatLogWebBroswer.Document.ContextMenuShowing -= new HtmlElementEventHandler(Document_ContextMenuShowing);
             this.chatLogWebBroswer.Document.ContextMenuShowing += new HtmlElementEventHandler(Document_ContextMenuShowing);
@@ -2254,17 +2254,17 @@ namespace PelveRex
             return msg;
         }
 
-        public void showChartLog(bool isThisthread, TalkingMsg tmsg, bool issave) {
+        public void showChatLog(bool isThisthread, TalkingMsg tmsg, bool issave) {
             ChatRecordStruct cs = new ChatRecordStruct(tmsg);
-            showChartLog(isThisthread, cs, issave);
+            showChatLog(isThisthread, cs, issave);
         }
 
-        public void showChartLog(bool isThisthread, SMSMessage sms) {
+        public void showChatLog(bool isThisthread, SMSMessage sms) {
             ChatRecordStruct cs = new ChatRecordStruct(sms);
-            showChartLog(isThisthread, cs, false);
+            showChatLog(isThisthread, cs, false);
         }
 
-        public void showChartLog(bool isThisthread, ChatRecordStruct msg, bool issave) {
+        public void showChatLog(bool isThisthread, ChatRecordStruct msg, bool issave) {
             bool issms = false;
             string info = "";
             perfectCSinfo(msg);
@@ -2482,7 +2482,7 @@ namespace PelveRex
             base.btn_close_Click(sender, e);
         }
 
-        private void ChartForm_FormClosed(object sender, FormClosedEventArgs e)
+        private void ChatForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             this.conMenu.Dispose();
             this.conMenu = null;
@@ -2493,7 +2493,7 @@ namespace PelveRex
             this.chatRcdMenu.Dispose();
             this.chatRcdMenu = null;
             isclosed = true;
-            this.mainform.subCharformlist(this.contactPhoneNum);
+            this.mainform.subChatformlist(this.contactPhoneNum);
             this.crRichTextBox_chatRec.Dispose();
             this.crRichTextBox_chatRec = null;
             this.chatLogWebBroswer.Dispose();
@@ -2547,8 +2547,8 @@ namespace PelveRex
             mainform.SetSendMsgKeyMode(2, false);
         }
 
-        private delegate void callResetInfo(S_chartformInfo info);
-        public void ResetFormInfoNotice(S_chartformInfo info)
+        private delegate void callResetInfo(S_chatformInfo info);
+        public void ResetFormInfoNotice(S_chatformInfo info)
         {
             if (this.InvokeRequired)
             {
@@ -2581,7 +2581,7 @@ namespace PelveRex
             int pageNum = chatFormPages1.Currentpage;
             int totalPages = chatFormPages1.Totalpages;
             deleteChatRecord(pageNum, totalPages);
-            initeCharLogView();
+            initeChatLogView();
         }
 
         private void deleteChatRecord(int pageNum, int totalPages)
@@ -2631,7 +2631,7 @@ namespace PelveRex
         private void deleteAll()
         {
             dbop.DropTable(ReceiverId);
-            initeCharLogView();
+            initeChatLogView();
         }
 
         private void deleteAllChatLogs()
@@ -2672,7 +2672,7 @@ namespace PelveRex
             }
             dbop.DropTable(ReceiverId);
             mainform.htSMSbyID.Remove(contactPhoneNum);
-            initeCharLogView();
+            initeChatLogView();
 
             VallaZaExceptionTipForm rcfErrorInfo = new VallaZaExceptionTipForm("删除成功");
             rcfErrorInfo.ShowDialog();
@@ -3126,7 +3126,7 @@ namespace PelveRex
 
         private void panel1_MouseClick(object sender, MouseEventArgs e)
         {
-            buttonChartLog_Click(sender, e);
+            buttonChatLog_Click(sender, e);
         }
 
         #region 发送按钮右击菜单

@@ -599,12 +599,12 @@ namespace PelveRex {
                     ChatHeadimage = getImageByPhoneNumber(tm.PhoneNumber);
                 }
 
-                // The window is opened hidden and flagged as a stranger window, so addCharform
+                // The window is opened hidden and flagged as a stranger window, so addChatform
                 // queues it in msgBoxlist and skips the isReal query.
-                addCharform(tm.Recevierid, fullName, tm.PhoneNumber, null, ChatHeadimage, false, true, 0);
+                addChatform(tm.Recevierid, fullName, tm.PhoneNumber, null, ChatHeadimage, false, true, 0);
             }
-            (chatFormList[tm.PhoneNumber] as ChatForm).showChartLog(false, tm, true);
-            threadFlashCharform(chatFormList[tm.PhoneNumber] as ChatForm);
+            (chatFormList[tm.PhoneNumber] as ChatForm).showChatLog(false, tm, true);
+            threadFlashChatform(chatFormList[tm.PhoneNumber] as ChatForm);
         }
 
         #region 消息调度方法,新线程中运行(iscroll)
@@ -631,10 +631,10 @@ namespace PelveRex {
                 {
                     ChatHeadimage = getImageByPhoneNumber(tm.PhoneNumber);
                 }
-                addCharform(tm.Recevierid, fullName, tm.PhoneNumber, null, ChatHeadimage, false);
+                addChatform(tm.Recevierid, fullName, tm.PhoneNumber, null, ChatHeadimage, false);
             }
-            (chatFormList[tm.PhoneNumber] as ChatForm).showChartLog(false, tm, true);
-            threadFlashCharform(chatFormList[tm.PhoneNumber] as ChatForm);
+            (chatFormList[tm.PhoneNumber] as ChatForm).showChatLog(false, tm, true);
+            threadFlashChatform(chatFormList[tm.PhoneNumber] as ChatForm);
         }
 
         #endregion
@@ -701,13 +701,13 @@ namespace PelveRex {
                     {
                         ChatHeadimage = getImageByPhoneNumber(pPhonenumber);
                     }
-                    addCharform(userId, fullName, sms.ADR, null, ChatHeadimage, false);
+                    addChatform(userId, fullName, sms.ADR, null, ChatHeadimage, false);
                 }
                 //调用chatform的调用方法
 
-                (chatFormList[sms.ADR] as ChatForm).showChartLog(false, sms);
+                (chatFormList[sms.ADR] as ChatForm).showChatLog(false, sms);
 
-                threadFlashCharform(chatFormList[sms.ADR] as ChatForm);
+                threadFlashChatform(chatFormList[sms.ADR] as ChatForm);
             }
             else
             {
@@ -729,11 +729,11 @@ namespace PelveRex {
                     {
                         ChatHeadimage = getImageByPhoneNumber(pPhonenumber);
                     }
-                    addCharform(0, fullName, sms.ADR, null, ChatHeadimage, false);
+                    addChatform(0, fullName, sms.ADR, null, ChatHeadimage, false);
                 }
-                (chatFormList[sms.ADR] as ChatForm).showChartLog(false, sms);
+                (chatFormList[sms.ADR] as ChatForm).showChatLog(false, sms);
 
-                threadFlashCharform(chatFormList[sms.ADR] as ChatForm);
+                threadFlashChatform(chatFormList[sms.ADR] as ChatForm);
             }
         }
         #endregion
@@ -743,24 +743,24 @@ namespace PelveRex {
         /// Flashes a chat window's taskbar entry, but only when the window is minimized or not
         /// activated. A window the user is looking at is left still.
         /// </summary>
-        public void threadFlashCharform(ChatForm cf) {
+        public void threadFlashChatform(ChatForm cf) {
             if (InvokeRequired) {
 
-                Invoke(new callFlashCharForm(threadFlashCharform), new object[] { cf });
+                Invoke(new callFlashChatForm(threadFlashChatform), new object[] { cf });
             }
             else {
-                bool ifFlashCharForm = false;
+                bool ifFlashChatForm = false;
                 if (cf.WindowState == FormWindowState.Minimized) {
-                    ifFlashCharForm = true;
+                    ifFlashChatForm = true;
                 }
                 else {
                     bool ifFocus = cf.IsFormActivated;
                     if (!ifFocus) {
-                        ifFlashCharForm = true;
+                        ifFlashChatForm = true;
                     }
                 }
 
-                if (ifFlashCharForm) {
+                if (ifFlashChatForm) {
                     IntPtr fHandle = cf.Handle;
                     FlashWindow(fHandle, true);
                 }
@@ -769,7 +769,7 @@ namespace PelveRex {
         }
 
         /// <summary>
-        /// Same flash rule as threadFlashCharform, applied to a group chat window.
+        /// Same flash rule as threadFlashChatform, applied to a group chat window.
         /// </summary>
         public void threadFlashChatBarForm(ChatBarForm cf) {
             if (InvokeRequired) {
@@ -777,18 +777,18 @@ namespace PelveRex {
                 Invoke(new callFlashChatBarForm(threadFlashChatBarForm), new object[] { cf });
             }
             else {
-                bool ifFlashCharForm = false;
+                bool ifFlashChatForm = false;
                 if (cf.WindowState == FormWindowState.Minimized) {
-                    ifFlashCharForm = true;
+                    ifFlashChatForm = true;
                 }
                 else {
                     bool ifFocus = cf.IsFormActivated;
                     if (!ifFocus) {
-                        ifFlashCharForm = true;
+                        ifFlashChatForm = true;
                     }
                 }
 
-                if (ifFlashCharForm) {
+                if (ifFlashChatForm) {
                     IntPtr fHandle = cf.Handle;
                     FlashWindow(fHandle, true);
                 }
@@ -804,7 +804,7 @@ namespace PelveRex {
         public void AddChatBarForm(int barID, ChatBarInfo chatBarInfo, bool isDisplay = true) {
             if (InvokeRequired) {
 
-                Invoke(new callCharBarForm(AddChatBarForm), new object[] { barID, chatBarInfo, isDisplay });
+                Invoke(new callChatBarForm(AddChatBarForm), new object[] { barID, chatBarInfo, isDisplay });
             }
             else {
                 try {
@@ -866,13 +866,13 @@ namespace PelveRex {
         /// <summary>
         /// 添加charform
         /// </summary>
-        public void addCharform(int conid, string fn, string pNumber, SMSMessage sms, Image image, bool display = true, bool isStranger = false, int barid = 0)
+        public void addChatform(int conid, string fn, string pNumber, SMSMessage sms, Image image, bool display = true, bool isStranger = false, int barid = 0)
         {
             if (InvokeRequired)
             {
                 //多线程对UI控件无效,需要特殊处出理
 
-                Invoke(new callCharForm(addCharform), new object[] { conid, fn, pNumber, sms, image, display, isStranger, barid });
+                Invoke(new callChatForm(addChatform), new object[] { conid, fn, pNumber, sms, image, display, isStranger, barid });
             }
             else
             {
@@ -967,7 +967,7 @@ namespace PelveRex {
             {
                 ChatHeadimage = getImageByPhoneNumber(phoneNumber);
             }
-            addCharform(cco.userID, fullName, phoneNumber, null, ChatHeadimage);
+            addChatform(cco.userID, fullName, phoneNumber, null, ChatHeadimage);
         }
         #endregion
 
@@ -978,13 +978,13 @@ namespace PelveRex {
         /// <param name="conid">联系人的ID</param>
         /// <param name="fn">名称</param>
         /// <param name="pNumber">电话号码</param>
-        public void addCharform(int conid, string fn, string pNumber, SMSMessage sms, bool display = true)
+        public void addChatform(int conid, string fn, string pNumber, SMSMessage sms, bool display = true)
         {
             if (InvokeRequired)
             {
                 //多线程对UI控件无效,需要特殊处出理
 
-                Invoke(new callCharForm1(addCharform), new object[] { conid, fn, pNumber, sms, display });
+                Invoke(new callChatForm1(addChatform), new object[] { conid, fn, pNumber, sms, display });
             }
             else
             {
@@ -1062,12 +1062,12 @@ namespace PelveRex {
         /// Drops a phone number from chatFormList. A number that is not listed leaves the list
         /// unchanged.
         /// </summary>
-        public void subCharformlist(string pnum)
+        public void subChatformlist(string pnum)
         {
             if (InvokeRequired)
             {
 
-                Invoke(new callRemoveCharForm(subCharformlist), new object[] { pnum });
+                Invoke(new callRemoveChatForm(subChatformlist), new object[] { pnum });
             }
             else
             {

@@ -62,7 +62,7 @@ namespace PelveRex
         private delegate void callAddControl(Control value);
         private delegate void callRemoveControl(Control value);
 
-        private delegate void callRemoveCharForm(string pnum);
+        private delegate void callRemoveChatForm(string pnum);
         private delegate void callRemoveChatBarForm(int barID);
 
         //通过申请的提示信息
@@ -76,7 +76,7 @@ namespace PelveRex
         /// parameter count error. Here display defaults to true, isStranger to false and barid to
         /// 0.
         /// </summary>
-        private delegate void callCharForm(int conid, string fn, string pNumber, SMSMessage sms, Image image, bool display = true, bool isStranger = false, int barid = 0);
+        private delegate void callChatForm(int conid, string fn, string pNumber, SMSMessage sms, Image image, bool display = true, bool isStranger = false, int barid = 0);
 
         /// <summary>
         /// 不同意单聊添加好友修改备注标识的好友
@@ -86,11 +86,11 @@ namespace PelveRex
         /// <param name="pNumber"></param>
         /// <param name="sms"></param>
         /// <param name="display"></param>
-        private delegate void callCharForm1(int conid, string fn, string pNumber, SMSMessage sms, bool display = true);
+        private delegate void callChatForm1(int conid, string fn, string pNumber, SMSMessage sms, bool display = true);
 
-        private delegate void callFlashCharForm(ChatForm cf);
+        private delegate void callFlashChatForm(ChatForm cf);
 
-        private delegate void callCharBarForm(int barID, ChatBar.ChatBarInfo chatBarInfo, bool isDisplay = true);
+        private delegate void callChatBarForm(int barID, ChatBar.ChatBarInfo chatBarInfo, bool isDisplay = true);
         private delegate void callFlashChatBarForm(ChatBarForm cf);
         
 

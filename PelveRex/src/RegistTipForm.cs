@@ -194,9 +194,9 @@ namespace PelveRex
         private void registBtn_Click(object sender, EventArgs e)
         {
             this.Close();
-            // The registration form is built from the panel's PacketToCharServerObj result and is
+            // The registration form is built from the panel's PacketToChatServerObj result and is
             // then handed the panel itself.
-            RegistForm registForm = new RegistForm(this.parent_.PacketToCharServerObj());
+            RegistForm registForm = new RegistForm(this.parent_.PacketToChatServerObj());
             registForm.SetParent(this.parent_);
             registForm.Show();
         }

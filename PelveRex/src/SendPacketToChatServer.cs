@@ -86,7 +86,7 @@ namespace PelveRex
         /// No connection check and no entry in SendPacketList, so this packet cannot be looked up
         /// by TranId in the shared table.
         /// </summary>
-        public void sendPacketWebchartMsg(byte msgtype, int receiverId, byte[] msg, string mynum, string contraryPnumber, long datetime,bool isStranger,int barid)
+        public void sendPacketWebchatMsg(byte msgtype, int receiverId, byte[] msg, string mynum, string contraryPnumber, long datetime,bool isStranger,int barid)
         {
             CFusionPacket packet = new CFusionPacket(500);
             packet.SetField(new CFusionField(1, msgtype));

@@ -2,7 +2,7 @@
  * Holds one conversation record and fills it either from an instant chat message (TalkingMsg) or
  * from a phone text (SMSMessage). MsgType marks which source was used: the chat
  * constructor sets 0 and the text constructor sets 1. For texts, the numeric TYPE code decides the
- * direction, which end gets the ADR number, and the Isreceived flag. S_chartformInfo carries the
+ * direction, which end gets the ADR number, and the Isreceived flag. S_chatformInfo carries the
  * start-up settings that a conversation window is opened with.
  */
 using System;
@@ -368,7 +368,7 @@ namespace PelveRex
     /// <summary>
     /// Chartform初始化表单
     /// </summary>
-    public struct S_chartformInfo
+    public struct S_chatformInfo
     {
         /// <summary>
         /// 自己当前状态
@@ -388,10 +388,10 @@ namespace PelveRex
         public int itemsPerPage;
 
         /// <summary>
-        /// Only this constructor sets itemsPerPage to 30; new S_chartformInfo() without arguments
+        /// Only this constructor sets itemsPerPage to 30; new S_chatformInfo() without arguments
         /// leaves every member at its default, so itemsPerPage would be 0.
         /// </summary>
-        public S_chartformInfo(int notice)
+        public S_chatformInfo(int notice)
         {
             onlinestate = 0;
             noticetype = notice;

@@ -1050,7 +1050,7 @@ namespace PelveRex.ChatBar
         /// <param name="isThisthread"></param>
         /// <param name="msg"></param>
         /// <param name="issave"></param>
-        public void showChartLog(Boolean isThisthread, ChatRecordStruct msg, Boolean issave)
+        public void showChatLog(Boolean isThisthread, ChatRecordStruct msg, Boolean issave)
         {
             bool imsg = false;
             string title = "";
@@ -1276,7 +1276,7 @@ namespace PelveRex.ChatBar
 
                 ResumeLayout();//开启自动伸缩
 
-                initeCharLogView();//加载聊天记录
+                initeChatLogView();//加载聊天记录
                 chatLogControl.Visible = true;
             }
             //隐藏
@@ -1303,7 +1303,7 @@ namespace PelveRex.ChatBar
             chatLogWebBroswer.Document.InvokeScript("removeAllNode", new object[] { "C#访问JavaScript脚本" });
         }
 
-        private void initeCharLogView()
+        private void initeChatLogView()
         {
             chatLogWebBroswer.Document.ContextMenuShowing -= new HtmlElementEventHandler(Document_ContextMenuShowing);
             chatLogWebBroswer.Document.ContextMenuShowing += new HtmlElementEventHandler(Document_ContextMenuShowing);
@@ -1843,7 +1843,7 @@ namespace PelveRex.ChatBar
             }
 
             dbop.ClearLogService(barID.ToString());
-            initeCharLogView();
+            initeChatLogView();
             VallaZaExceptionTipForm exer = new VallaZaExceptionTipForm("删除成功");
             exer.ShowDialog();
             initHTML();
@@ -1972,7 +1972,7 @@ namespace PelveRex.ChatBar
                 }
             }
              
-            _mainForm.addCharform(barMemInfo.UserId, nickname, PhoneNum, null, barMemInfo.Head, true, barMemInfo.IsStranger, barID);
+            _mainForm.addChatform(barMemInfo.UserId, nickname, PhoneNum, null, barMemInfo.Head, true, barMemInfo.IsStranger, barID);
         }
 
 

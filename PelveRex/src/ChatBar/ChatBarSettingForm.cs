@@ -550,7 +550,7 @@ namespace PelveRex.ChatBar
             {
                 memberName = memInfo.NameInPhone;
             }
-            this.mainForm.addCharform(memInfo.UserId, memberName, memInfo.PhoneNum, null, memInfo.Head, true, false, 0);
+            this.mainForm.addChatform(memInfo.UserId, memberName, memInfo.PhoneNum, null, memInfo.Head, true, false, 0);
         }
 
         /// <summary>

@@ -511,7 +511,7 @@ namespace PelveRex.userControl
         {
             if (node != null && _form1 != null)
             {
-                _form1.addCharform(node.ContactChatObj.userID, node.Card.FormattedName, node.PhoneNumber, null, node.HeadImage, true, false, 0);
+                _form1.addChatform(node.ContactChatObj.userID, node.Card.FormattedName, node.PhoneNumber, null, node.HeadImage, true, false, 0);
             }
         }
 

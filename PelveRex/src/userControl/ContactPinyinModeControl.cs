@@ -284,7 +284,7 @@ namespace PelveRex.userControl
                 if (node is ContactTreeNode)
                 {
                     ContactTreeNode cNode = node as ContactTreeNode;
-                    _form1.addCharform(cNode.ContactChatObj.userID, cNode.Card.FormattedName, cNode.PhoneNumber, null, cNode.HeadImage, true, false, 0);
+                    _form1.addChatform(cNode.ContactChatObj.userID, cNode.Card.FormattedName, cNode.PhoneNumber, null, cNode.HeadImage, true, false, 0);
                 }
             }
         }
@@ -315,7 +315,7 @@ namespace PelveRex.userControl
                     if (contactTreeView.SelectedNode is ContactTreeNode)
                     {
                         ContactTreeNode cNode = contactTreeView.SelectedNode as ContactTreeNode;
-                        _form1.addCharform(cNode.ContactChatObj.userID, cNode.Card.FormattedName, cNode.PhoneNumber, null, cNode.HeadImage, true, false, 0);
+                        _form1.addChatform(cNode.ContactChatObj.userID, cNode.Card.FormattedName, cNode.PhoneNumber, null, cNode.HeadImage, true, false, 0);
                     }
                 }
             }
@@ -973,7 +973,7 @@ namespace PelveRex.userControl
                 if (contactTreeView.SelectedNode is ContactTreeNode)
                 {
                     ContactTreeNode cNode = contactTreeView.SelectedNode as ContactTreeNode;
-                    _form1.addCharform
+                    _form1.addChatform
                         (cNode.ContactChatObj.userID, cNode.Card.FormattedName, cNode.PhoneNumber, null, cNode.HeadImage, true, false, 0);
                 }
             }

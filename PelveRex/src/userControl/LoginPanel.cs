@@ -151,7 +151,7 @@ namespace PelveRex.userControl
 
         /// <summary>
         /// Received from the caller, handed to CLoginHelper, and returned again by
-        /// PacketToCharServerObj.
+        /// PacketToChatServerObj.
         /// </summary>
         private SendPacketToChatServer _sendPacketToChatServer;
 
@@ -761,7 +761,7 @@ namespace PelveRex.userControl
             return helper_;
         }
 
-        public SendPacketToChatServer PacketToCharServerObj()
+        public SendPacketToChatServer PacketToChatServerObj()
         {
             return _sendPacketToChatServer;
         }

@@ -541,11 +541,11 @@ namespace PelveRex.userControl
 
             if (isTakingThisMessage)
             {
-                _form1.addCharform(Contact.userID, name, body.Msg.ADR, body.Msg, imgHead, true, false, 0);
+                _form1.addChatform(Contact.userID, name, body.Msg.ADR, body.Msg, imgHead, true, false, 0);
             }
             else
             {
-                _form1.addCharform(Contact.userID, name, body.Msg.ADR, null, imgHead, true, false, 0);
+                _form1.addChatform(Contact.userID, name, body.Msg.ADR, null, imgHead, true, false, 0);
             }
         }
 

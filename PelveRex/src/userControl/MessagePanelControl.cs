@@ -888,7 +888,7 @@ namespace PelveRex.userControl
             }
         }
         /// <summary>
-        /// Enter on a draft uses the shorter addCharform overload, so no contact photo is looked up
+        /// Enter on a draft uses the shorter addChatform overload, so no contact photo is looked up
         /// and an unread message is not marked read.
         /// </summary>
         private void draftMessageTreeView_KeyDown(object sender, KeyEventArgs e)
@@ -913,7 +913,7 @@ namespace PelveRex.userControl
                             strName = ((vCard)_form1.HtPhoneNumVcards[mp.Msg.ADR]).FormattedName;
                         }
 
-                        _form1.addCharform(contactChatObj.userID, strName, mp.Msg.ADR, mp.Msg, true);
+                        _form1.addChatform(contactChatObj.userID, strName, mp.Msg.ADR, mp.Msg, true);
                     }
                 }
             }
@@ -946,7 +946,7 @@ namespace PelveRex.userControl
                             strName = ((vCard)_form1.HtPhoneNumVcards[mp.Msg.ADR]).FormattedName;
                         }
 
-                        _form1.addCharform(contactChatObj.userID, strName, mp.Msg.ADR, mp.Msg, true);
+                        _form1.addChatform(contactChatObj.userID, strName, mp.Msg.ADR, mp.Msg, true);
                     }
                 }
             }
@@ -1004,11 +1004,11 @@ namespace PelveRex.userControl
             // chat items pass false, which opens the conversation without one.
             if (isTakingThisMessage)
             {
-                _form1.addCharform(contactChatObj.userID, strName, body.Msg.ADR, body.Msg, image, true, false, 0);
+                _form1.addChatform(contactChatObj.userID, strName, body.Msg.ADR, body.Msg, image, true, false, 0);
             }
             else
             {
-                _form1.addCharform(contactChatObj.userID, strName, body.Msg.ADR, null, image, true, false, 0);
+                _form1.addChatform(contactChatObj.userID, strName, body.Msg.ADR, null, image, true, false, 0);
             }
         }
 
@@ -1074,7 +1074,7 @@ namespace PelveRex.userControl
                         strName = ((vCard)_form1.HtPhoneNumVcards[mp.Msg.ADR]).FormattedName;
                     }
 
-                    _form1.addCharform(contactChatObj.userID, strName, mp.Msg.ADR, mp.Msg, true);
+                    _form1.addChatform(contactChatObj.userID, strName, mp.Msg.ADR, mp.Msg, true);
                 }
             }
         }

@@ -248,7 +248,7 @@ namespace PelveRex.userControl
                         chatName = modelContactTreeNode.Card.FormattedName;
                     }
 
-                    _form1.addCharform(modelContactTreeNode.ContactChatObj.userID, chatName, modelContactTreeNode.PhoneNumber, null, modelContactTreeNode.HeadImage, true, false);
+                    _form1.addChatform(modelContactTreeNode.ContactChatObj.userID, chatName, modelContactTreeNode.PhoneNumber, null, modelContactTreeNode.HeadImage, true, false);
                 }
             }
         }
@@ -277,7 +277,7 @@ namespace PelveRex.userControl
                         ContactTreeNode modelContactTreeNode = recentlyTreeView.SelectedNode as ContactTreeNode;
                         // Unlike the double-click path, this reads Card.FormattedName with no null
                         // fallback.
-                        _form1.addCharform(modelContactTreeNode.ContactChatObj.userID, modelContactTreeNode.Card.FormattedName, modelContactTreeNode.PhoneNumber, null, modelContactTreeNode.HeadImage, true, false);
+                        _form1.addChatform(modelContactTreeNode.ContactChatObj.userID, modelContactTreeNode.Card.FormattedName, modelContactTreeNode.PhoneNumber, null, modelContactTreeNode.HeadImage, true, false);
                     }
                 }
             }
@@ -632,7 +632,7 @@ namespace PelveRex.userControl
                         userId = contactChatObj.userID;
                         phone = selectedContactTreeNode.PhoneNumber;
                     }
-                    _form1.addCharform(userId, chatName, phone, null, selectedContactTreeNode.HeadImage, true, false);
+                    _form1.addChatform(userId, chatName, phone, null, selectedContactTreeNode.HeadImage, true, false);
                 }
             }
         }
