@@ -464,31 +464,31 @@ namespace PelveRex
                         string datedata = strOnekey.Substring(0, 5);
                         long longdatedata = long.Parse(datedata);
 
-                        string partmp = strOnekey.Substring(5, 1);
+                        string typeText = strOnekey.Substring(5, 1);
 
-                        ArrayList altmpp = new ArrayList();
-                        altmpp = (ArrayList)htMsgOne[strOnekey];
+                        ArrayList msgList = new ArrayList();
+                        msgList = (ArrayList)htMsgOne[strOnekey];
 
-                        int ijj = 0;
-                        if (partmp.Equals("1"))
+                        int msgType = 0;
+                        if (typeText.Equals("1"))
                         {
-                            ijj = 1;
+                            msgType = 1;
                         }
-                        if (partmp.Equals("2"))
+                        if (typeText.Equals("2"))
                         {
-                            ijj = 2;
+                            msgType = 2;
                         }
-                        if (partmp.Equals("3"))
+                        if (typeText.Equals("3"))
                         {
-                            ijj = 3;
+                            msgType = 3;
                         }
-                        if (partmp.Equals("4"))
+                        if (typeText.Equals("4"))
                         {
-                            ijj = 4;
+                            msgType = 4;
                         }
                         // One date panel is drawn for each date and type, holding one message list
                         // per address and sized to the list panel's width.
-                        messagePanelControl.threadDrawDatePanel(ijj, longdatedata, listPanel.Size.Width, altmpp);
+                        messagePanelControl.threadDrawDatePanel(msgType, longdatedata, listPanel.Size.Width, msgList);
                     }
                 }
                 #endregion 最优处理方案
@@ -648,28 +648,28 @@ namespace PelveRex
                         string datedata = strOnekey.Substring(0, 5);
                         long longdatedata = long.Parse(datedata);
 
-                        string partmp = strOnekey.Substring(5, 1);
-                        ArrayList altmpp = new ArrayList();
-                        altmpp = (ArrayList)htMsgOne[strOnekey];
+                        string typeText = strOnekey.Substring(5, 1);
+                        ArrayList msgList = new ArrayList();
+                        msgList = (ArrayList)htMsgOne[strOnekey];
 
-                        int ijj = 0;
-                        if (partmp.Equals("1"))
+                        int msgType = 0;
+                        if (typeText.Equals("1"))
                         {
-                            ijj = 1;
+                            msgType = 1;
                         }
-                        if (partmp.Equals("2"))
+                        if (typeText.Equals("2"))
                         {
-                            ijj = 2;
+                            msgType = 2;
                         }
-                        if (partmp.Equals("3"))
+                        if (typeText.Equals("3"))
                         {
-                            ijj = 3;
+                            msgType = 3;
                         }
-                        if (partmp.Equals("4"))
+                        if (typeText.Equals("4"))
                         {
-                            ijj = 4;
+                            msgType = 4;
                         }
-                        messagePanelControl.threadDrawDatePanel(ijj, longdatedata, listPanel.Size.Width, altmpp);
+                        messagePanelControl.threadDrawDatePanel(msgType, longdatedata, listPanel.Size.Width, msgList);
                     }
                 }
 
@@ -1005,9 +1005,9 @@ namespace PelveRex
 
                 foreach (DictionaryEntry dicTmp in htVcards)
                 {
-                    DictionaryEntry itemDiic = (DictionaryEntry)dicTmp;
-                    string keyStr = (string)itemDiic.Key;
-                    vCard vcardStance = (vCard)itemDiic.Value;
+                    DictionaryEntry contactEntry = (DictionaryEntry)dicTmp;
+                    string keyStr = (string)contactEntry.Key;
+                    vCard vcardStance = (vCard)contactEntry.Value;
 
                     if (!_alConHasHeadImgInMobile.Contains(keyStr))
                     {
@@ -1098,7 +1098,7 @@ namespace PelveRex
                     string toDelMessageId = old_packet.GetField(1).GetStringVal();
 
                     string toDelMessageadr = "";
-                    int typeoftdeldyes = 0;
+                    int deletedMsgType = 0;
                     if (htMessages[toDelMessageId] != null)
                     {
                         SMSMessage stanceMessage = (SMSMessage)htMessages[toDelMessageId];
@@ -1107,7 +1107,7 @@ namespace PelveRex
                         int messagetype = 0;
                         messagetype = Common.getMessageTypeByMsg(stanceMessage);
                         toDelMessageadr = stanceMessage.ADR;
-                        typeoftdeldyes = stanceMessage.TYPE;
+                        deletedMsgType = stanceMessage.TYPE;
 
                         // The message is removed from htSmsAll only when htMessageSort still holds
                         // that same object.
@@ -1121,7 +1121,7 @@ namespace PelveRex
                     messagePanelControl.threadRemoveMessage(toDelMessageId);
 
                     // Only types 11, 12, 21 and 22 are removed from the chat-mode view.
-                    switch (typeoftdeldyes)
+                    switch (deletedMsgType)
                     {
                         case 11:
                         case 12:

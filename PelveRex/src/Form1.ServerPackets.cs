@@ -1659,7 +1659,7 @@ namespace PelveRex
                             ChatBarInfo barInfo = new ChatBarInfo();
                             int barId = (int)jd["TalkBarId"];
                             int sendType = (int)jd["SendType"];
-                            int txtOargifId = -1;
+                            int contentId = -1;
                             string contentPhone = "";
                             string contentShareProductId = "";
                             // SendType decides what Content holds: an int id for types 1 and 2, a
@@ -1668,7 +1668,7 @@ namespace PelveRex
                             // string "-1".
                             if (sendType == 1 || sendType == 2)
                             {
-                                txtOargifId = (int)jd["Content"];
+                                contentId = (int)jd["Content"];
                             }
                             else if (sendType == 3)
                             {
@@ -1684,7 +1684,7 @@ namespace PelveRex
                             string timeStr = (string)jd["SendTime"];
                             // The same offlineMsgHt instance is passed for every entry of this
                             // reply. An exception in any entry stops the remaining ones.
-                            OfflineMsgsHandle(barId, barName, senderId, nameForMe, timeStr, txtOargifId.ToString(), sendType, receviePacket, offlineMsgHt, contentPhone, contentShareProductId);
+                            OfflineMsgsHandle(barId, barName, senderId, nameForMe, timeStr, contentId.ToString(), sendType, receviePacket, offlineMsgHt, contentPhone, contentShareProductId);
                         }
                     }
                     catch

@@ -222,12 +222,12 @@ namespace PelveRex
                         listVC.Add(strPhoneNum);
                     }
                 }
-                string[] goptstr = new string[listVC.Count];
+                string[] phoneNumbers = new string[listVC.Count];
                 for (int isin = 0; isin < listVC.Count; isin++)
                 {
-                    goptstr[isin] = (string)listVC[isin];
+                    phoneNumbers[isin] = (string)listVC[isin];
                 }
-                sendPacketToChatServer.sendPacketQueryIsReal(goptstr, true);
+                sendPacketToChatServer.sendPacketQueryIsReal(phoneNumbers, true);
             }
 
         }
@@ -1154,12 +1154,12 @@ namespace PelveRex
                                     listVC.Add(strPhoneNum);
                                 }
                             }
-                            string[] goptstr = new string[listVC.Count];
+                            string[] phoneNumbers = new string[listVC.Count];
                             for (int isin = 0; isin < listVC.Count; isin++)
                             {
-                                goptstr[isin] = (string)listVC[isin];
+                                phoneNumbers[isin] = (string)listVC[isin];
                             }
-                            sendPacketToChatServer.sendPacketQueryIsReal(goptstr, true);
+                            sendPacketToChatServer.sendPacketQueryIsReal(phoneNumbers, true);
                         }
                     }
 

@@ -1374,8 +1374,8 @@ namespace PelveRex
             if (gCount >= nSumEachGroup)
             {
                 string str = "该分组下最多可存储 " + nSumEachGroup.ToString() + " 个，已不能添加!";
-                RealComExceptionTipForm exVccor = new RealComExceptionTipForm(str);
-                exVccor.ShowDialog();
+                RealComExceptionTipForm tipForm = new RealComExceptionTipForm(str);
+                tipForm.ShowDialog();
                 return;
             }
             //取得当前控件的菜单选项
@@ -1554,8 +1554,8 @@ namespace PelveRex
             // with a tip.
             if (nGrpCnt <= 1)
             {
-                RealComExceptionTipForm exVccor = new RealComExceptionTipForm("每个分组至少要有一个预留项");
-                exVccor.ShowDialog();
+                RealComExceptionTipForm tipForm = new RealComExceptionTipForm("每个分组至少要有一个预留项");
+                tipForm.ShowDialog();
                 return;
             }
 
@@ -2442,7 +2442,7 @@ namespace PelveRex
             else
             {
                 CONTACTINFO cInfo = GetContactInfo();
-                RealComExceptionTipForm exVccor;
+                RealComExceptionTipForm tipForm;
                 // Refuses to save when every field is unset. Most fields are tested only for null,
                 // while business city, default e-mail and mobile number also count as empty when
                 // "". Name counts as empty when GetName returns null.
@@ -2460,8 +2460,8 @@ namespace PelveRex
                     cInfo.strOtherAddressPostalCode == null && cInfo.strOtherAddressState == null && cInfo.strOtherAddressStreet == null && cInfo.strPager == null &&
                     cInfo.strRadioTelephoneNumber == null && cInfo.strSpouse == null && cInfo.strWebPage == null)
                 {
-                    exVccor = new RealComExceptionTipForm("您未填写任何内容，将无法保存。");
-                    exVccor.ShowDialog();
+                    tipForm = new RealComExceptionTipForm("您未填写任何内容，将无法保存。");
+                    tipForm.ShowDialog();
                     return;
                 }
 
@@ -2508,8 +2508,8 @@ namespace PelveRex
                 if (!(CheckIsEmail(cInfo.strEmailAddress) && CheckIsEmail(cInfo.strEmailAddress_Home) &&
                 CheckIsEmail(cInfo.strEmailAddress_Work) && CheckIsEmail(cInfo.strEmailAddress_Other)))
                 {
-                    exVccor = new RealComExceptionTipForm("Email格式不正确，请重新输入。");
-                    exVccor.ShowDialog();
+                    tipForm = new RealComExceptionTipForm("Email格式不正确，请重新输入。");
+                    tipForm.ShowDialog();
                     return;
                 }
 
@@ -2680,8 +2680,8 @@ namespace PelveRex
                         }
                         if (isHasNoFlag)
                         {
-                            exVccor = new RealComExceptionTipForm("电话号码为空，请重新输入。");
-                            exVccor.ShowDialog();
+                            tipForm = new RealComExceptionTipForm("电话号码为空，请重新输入。");
+                            tipForm.ShowDialog();
                             return;
                         }
                         //已连接手机时直接发送，未连接时记录在本地
@@ -2729,8 +2729,8 @@ namespace PelveRex
                             bool isFlag = contactCacheLogic.ModifyContact_ByUniqueId("&*(", contactCacheObj);
                             if (isFlag)
                             {
-                                exVccor = new RealComExceptionTipForm("未连接手机，已记录在本地。下次连接手机时提示添加。");
-                                exVccor.ShowDialog();
+                                tipForm = new RealComExceptionTipForm("未连接手机，已记录在本地。下次连接手机时提示添加。");
+                                tipForm.ShowDialog();
                                 this.Close();
                                 return;
                             }
