@@ -12,7 +12,7 @@ namespace Tests
     // Chat-window jobs through the client's own code.
     public class ChatJobsTests
     {
-        // J45: a file in a received message is written where the open/save question looks for it,
+        // A file in a received message is written where the open/save question looks for it,
         // Users\<id>\ReceivedFile\<name> (the name without any path the sender gave).
         [Fact]
         public void ReceivedFileLandsWhereOpenAndSaveLookForIt()

@@ -180,10 +180,10 @@ namespace Tests
             RunClient(form =>
             {
                 LogIn(form);
-                Assert.True(PumpUntil(() => form.isLoginSuccessed && WindowsPart2Tests.Field(form.recentlyControlPanel, "_dbop") != null));
+                Assert.True(PumpUntil(() => form.isLoginSuccessed && ChatAndMessageWindowsTests.Field(form.recentlyControlPanel, "_dbop") != null));
                 form.recentlyControlPanel.UpdateRecentTree("13800000003");
                 form.recentlyControlPanel.drawContacts();
-                ((RecentlyDBOperate)WindowsPart2Tests.Field(form.recentlyControlPanel, "_dbop")).deleteRecentlyContactSercive("13800000003");
+                ((RecentlyDBOperate)ChatAndMessageWindowsTests.Field(form.recentlyControlPanel, "_dbop")).deleteRecentlyContactSercive("13800000003");
                 Assert.Equal("13800000003", ((ContactTreeNode)form.recentlyControlPanel.recentlyTreeView.Nodes[0]).PhoneNumber);
             });
         }
@@ -195,9 +195,9 @@ namespace Tests
         {
             RunClient(form =>
             {
-                INIClass ini = WindowsPart1Tests.NewIni("[HotKeySet]\r\nSendMode=1\r\nCaptureScreen=None\r\n", out string dir);
+                INIClass ini = SettingsAndBackupWindowsTests.NewIni("[HotKeySet]\r\nSendMode=1\r\nCaptureScreen=None\r\n", out string dir);
                 PelveRex.userControl.HotKeySetControl page = new PelveRex.userControl.HotKeySetControl(ini);
-                ((TextBox)WindowsPart2Tests.Field(page, "tbHotKeys")).Text = "Ctrl + Alt + NumPad +";
+                ((TextBox)ChatAndMessageWindowsTests.Field(page, "tbHotKeys")).Text = "Ctrl + Alt + NumPad +";
                 Assert.True(page.SaveChange());
                 Assert.Equal("Control#Alt#Add#", ini.IniReadValue("HotKeySet", "CaptureScreen"));
                 Directory.Delete(dir, true);
@@ -218,7 +218,7 @@ namespace Tests
             });
         }
 
-        // J12: the user's custom head, as the chat server's 1031 reply brings it after an avatar change, is kept
+        // The user's custom head, as the chat server's 1031 reply brings it after an avatar change, is kept
         // under Users\HeadImage, where TopControl reads it back at the next login's LoadHead (under Mono
         // the copy was not saved and the read threw, stopping the main view half-way).
         [Fact]
@@ -258,26 +258,26 @@ namespace Tests
                 // the message tab shows the search box
                 typeof(Form1).GetMethod("messagePictureBox_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
                 // 5 "明天的会改到下午三点" is newer than 2 "好的，七点见"
-                List<CSingleMessageResult> rows = WindowsPart2Tests.SearchRows(form.messageSearchTextBox, "点");
+                List<CSingleMessageResult> rows = ChatAndMessageWindowsTests.SearchRows(form.messageSearchTextBox, "点");
                 Assert.Equal(new[] { 5, 2 }, rows.Select(r => r.SmsMessage.ID).ToArray());
 
                 typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(rows[1], new object[] { new KeyEventArgs(Keys.Enter) });
                 Assert.True(PumpUntil(() => Application.OpenForms.OfType<ChatForm>().Any(), 10), "no chat window");
                 ChatForm chat = Application.OpenForms.OfType<ChatForm>().Single();
                 Assert.Equal("13800000002", typeof(ChatForm).GetField("_contactPhoneNum", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chat));
-                Assert.Equal(((Control)WindowsPart2Tests.Field(form.messageSearchTextBox, "palTop")).Height, form.messageSearchTextBox.Height);   // folded back to its strip
+                Assert.Equal(((Control)ChatAndMessageWindowsTests.Field(form.messageSearchTextBox, "palTop")).Height, form.messageSearchTextBox.Height);   // folded back to its strip
                 chat.Close();
 
                 // more hits than a page of 8 get a pager; a word in no message gets the no-result row
                 for (int i = 0; i < 10; i++)
                     form.htMessages.Add("v" + i, new SMSMessage { ID = 100 + i, ADR = "10690000", BODY = "验证码" + i, DATE = (1797600000000 + i).ToString(), TYPE = 11 });
-                Assert.Equal(8, WindowsPart2Tests.SearchRows(form.messageSearchTextBox, "验证码").Count);
-                CSinglePage pager = (CSinglePage)WindowsPart2Tests.Field(form.messageSearchTextBox, "page_");
+                Assert.Equal(8, ChatAndMessageWindowsTests.SearchRows(form.messageSearchTextBox, "验证码").Count);
+                CSinglePage pager = (CSinglePage)ChatAndMessageWindowsTests.Field(form.messageSearchTextBox, "page_");
                 Assert.Equal(2, pager.TotalPage);
                 typeof(CSinglePage).GetMethod("picAfter_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pager, new object[] { null, EventArgs.Empty });
-                Assert.Equal(new[] { 101, 100 }, ((Control)WindowsPart2Tests.Field(form.messageSearchTextBox, "cSearchGroup")).Controls.Cast<CSingleMessageResult>().Select(r => r.SmsMessage.ID).ToArray());
-                Assert.Empty(WindowsPart2Tests.SearchRows(form.messageSearchTextBox, "没有的字"));
-                Assert.IsType<CSearchNoResult>(((Control)WindowsPart2Tests.Field(form.messageSearchTextBox, "cSearchGroup")).Controls[0]);
+                Assert.Equal(new[] { 101, 100 }, ((Control)ChatAndMessageWindowsTests.Field(form.messageSearchTextBox, "cSearchGroup")).Controls.Cast<CSingleMessageResult>().Select(r => r.SmsMessage.ID).ToArray());
+                Assert.Empty(ChatAndMessageWindowsTests.SearchRows(form.messageSearchTextBox, "没有的字"));
+                Assert.IsType<CSearchNoResult>(((Control)ChatAndMessageWindowsTests.Field(form.messageSearchTextBox, "cSearchGroup")).Controls[0]);
             });
         }
 
@@ -291,12 +291,12 @@ namespace Tests
                 Assert.True(PumpUntil(() => form.isLoginSuccessed && form.top != null && form.top.Visible));
                 form.addChatform(2, "李四", "13800000002", null, null);
                 ChatForm chat = Application.OpenForms.OfType<ChatForm>().Single();
-                body(chat, (PelveRex.MyRichTextBox.MyExtRichTextBox)WindowsPart2Tests.Field(chat, "crRichTextBox_input"));
+                body(chat, (PelveRex.MyRichTextBox.MyExtRichTextBox)ChatAndMessageWindowsTests.Field(chat, "crRichTextBox_input"));
                 chat.Close();
             });
         }
 
-        // J43: a picture inserted as a screenshot and a file dropped on the chat window's input box, which the box
+        // A picture inserted as a screenshot and a file dropped on the chat window's input box, which the box
         // holds as child controls on lines of their own, go out in their places between the text parts, without
         // those lines, also after an edit before them; the one-object check sees them too.
         [Fact]
@@ -318,8 +318,8 @@ namespace Tests
                 Assert.True((bool)call("GetRichTextboxContainsObject", new object[] { input }));
 
                 byte withObject = 0;
-                var info = (ChatForm.SENDFILE_INFO)((System.Collections.Hashtable)WindowsPart2Tests.Field(chat, "_pasteFileHt"))[ChatForm.SENDFILE_TYPE.FILE];
-                System.Collections.Hashtable ht = ((ChatBytesConvert)WindowsPart2Tests.Field(chat, "chatconvert")).getObjectHtFromRichTextBox(input, info, ref withObject);
+                var info = (ChatForm.SENDFILE_INFO)((System.Collections.Hashtable)ChatAndMessageWindowsTests.Field(chat, "_pasteFileHt"))[ChatForm.SENDFILE_TYPE.FILE];
+                System.Collections.Hashtable ht = ((ChatBytesConvert)ChatAndMessageWindowsTests.Field(chat, "chatconvert")).getObjectHtFromRichTextBox(input, info, ref withObject);
                 S_inputMsg[] parts = Enumerable.Range(0, ht.Count).Select(i => (S_inputMsg)ht[i]).ToArray();
                 Assert.Equal(new[] { 1, 3, 1, 2, 1 }, parts.Select(p => p.type).ToArray());
                 Assert.Equal(new object[] { "先", null, "和图", null, "完" }, parts.Select(p => p.type == 1 ? p.obj : null).ToArray());
@@ -333,7 +333,7 @@ namespace Tests
             });
         }
 
-        // J43: a file copied in the client's own process (Mono hands the list over as a StringCollection, where
+        // A file copied in the client's own process (Mono hands the list over as a StringCollection, where
         // Windows gives a string[]) is pasted with Ctrl+V as a dropped one is, under its plain name.
         [Fact]
         public void AFileCopiedAndPastedWithCtrlVStandsInTheInputBoxUnderItsPlainName()
@@ -348,7 +348,7 @@ namespace Tests
 
                 object panel = input.getLXBObjects().Cast<object>().Single();
                 Assert.Equal("清单.txt", panel.GetType().GetProperty("FileName").GetValue(panel));
-                var info = (ChatForm.SENDFILE_INFO)((System.Collections.Hashtable)WindowsPart2Tests.Field(chat, "_pasteFileHt"))[ChatForm.SENDFILE_TYPE.FILE];
+                var info = (ChatForm.SENDFILE_INFO)((System.Collections.Hashtable)ChatAndMessageWindowsTests.Field(chat, "_pasteFileHt"))[ChatForm.SENDFILE_TYPE.FILE];
                 Assert.Equal(new[] { "清单.txt", file }, new[] { info.fileName, info.filePath });
                 Clipboard.Clear();
                 File.Delete(file);

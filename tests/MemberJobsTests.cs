@@ -9,7 +9,7 @@ namespace Tests
     // Member jobs run as the user reaches them (DISPLAY must name a running X server).
     public class MemberJobsTests
     {
-        // J12: the profile dialog opens with its birthday lists on their first entries, so what
+        // The profile dialog opens with its birthday lists on their first entries, so what
         // Confirm sends is read back: the nickname and mood as edited, the birthday as shown.
         [Fact]
         public void ProfileDialogReadsBackWhatConfirmSends()

@@ -44,7 +44,7 @@ namespace Tests
             }
         }
 
-        // J30: two contacts added with no phone linked, each saved as the contact editor does it:
+        // Two contacts added with no phone linked, each saved as the contact editor does it:
         // stored under a marker id, read back for its row id, then rewritten under "N" + that id.
         [Fact]
         public void EachContactAddedWithNoPhoneWaitsInTheCacheUnderItsOwnId()

@@ -19,7 +19,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class WindowsPart2Tests
+    public class ChatAndMessageWindowsTests
     {
         internal static object Field(object o, string name)
         {
@@ -95,7 +95,7 @@ namespace Tests
             Assert.Equal("万事如意", picked);
         }
 
-        // J39: the shipped blessingSms.txt holds 春节 (5 texts: pages of 4 and 1), 生日 (3) and 中秋 (2).
+        // The shipped blessingSms.txt holds 春节 (5 texts: pages of 4 and 1), 生日 (3) and 中秋 (2).
         [Fact]
         public void GreetingWindowShowsEveryCategoryAndItsShortLastPage()
         {

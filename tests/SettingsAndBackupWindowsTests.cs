@@ -1,4 +1,4 @@
-// Tests of the windows of part 1 (issue 10): the settings pages keep the INI values in the form
+// Tests of the settings and backup windows: the settings pages keep the INI values in the form
 // their readers (ChatForm, Form1) parse; a backup is listed and restored as it was written.
 using System;
 using System.Collections;
@@ -19,7 +19,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class WindowsPart1Tests
+    public class SettingsAndBackupWindowsTests
     {
         internal static INIClass NewIni(string content, out string dir)
         {
