@@ -71,7 +71,7 @@ namespace PelveRex
             // the first packet only records the code. A repeat of the same code runs the lock
             // handling below. A different code replaces the stored one and calls
             // ChangeMobilePhoneConnectTodo(false).
-            if (cFusionPacket.PacketType == 21)//手机开始啦
+            if (cFusionPacket.PacketType == Common.PACKET_RSP_GET_IMSI)//手机开始啦
             {
                 string imsiCode_tmp = cFusionPacket.GetField(1).GetStringVal();
                 if (currentIMSICode.Equals("000000"))
@@ -119,7 +119,7 @@ namespace PelveRex
                     ChangeMobilePhoneConnectTodo(false);
                 }
             }
-            if (cFusionPacket.PacketType == 1010)
+            if (cFusionPacket.PacketType == Common.PACKET_RES_CONTACT_COUNT)
             {
                 // A full contact load starts here. All five contact collections are emptied before
                 // the 1001 packets refill them, and the count the phone announces is kept in
@@ -133,7 +133,7 @@ namespace PelveRex
                 string packetContactCou = cFusionPacket.GetField(1).GetStringVal();
                 initContactCount = Int32.Parse(packetContactCou);
             }
-            if (cFusionPacket.PacketType == 1001)
+            if (cFusionPacket.PacketType == Common.PACKET_RES_CONTACT_LIST)
             {
                 // Each 1001 packet carries one contact as vCard text. It is normalised by
                 // ParseVCardString and added with the second argument true. The 2701 refresh path
@@ -145,7 +145,7 @@ namespace PelveRex
                 addContactToListPanel(contactInfo,true);
                 contactInfo = null;
             }
-            if (cFusionPacket.PacketType == 1002)
+            if (cFusionPacket.PacketType == Common.PACKET_RES_CONTACT_LIST_OVER)
             {
                 // Type 1002 ends the load. The first-letter list is sorted so the grouped panel
                 // draws its sections in order, and both contact panels are rebuilt. Only then does
@@ -173,7 +173,7 @@ namespace PelveRex
 
                 sendPacketToMobileServer.sendGetMessageListPacket();
             }
-            if (cFusionPacket.PacketType == 2701)//新增联系人 
+            if (cFusionPacket.PacketType == Common.PACKET_RSV_FRESH_CONTACT_LIST)//新增联系人 
             {
                 // Type 2701 adds one contact during a refresh. isBeginFresh is shared with the
                 // 2702, 2703 and 2705 branches. Whichever of them runs first after the flag is set
@@ -192,7 +192,7 @@ namespace PelveRex
 
                 addContactToListPanel(contactInfo,false);
             }
-            if (cFusionPacket.PacketType == 2702)//新增联系人 
+            if (cFusionPacket.PacketType == Common.PACKET_RSV_FRESH_CONTACT_LIST_OVER)//新增联系人 
             {
                 if (isBeginFresh)
                 {
@@ -299,7 +299,7 @@ namespace PelveRex
                 catch { }
                 #endregion
             }
-            if (cFusionPacket.PacketType == 2010)
+            if (cFusionPacket.PacketType == Common.PACKET_RES_MESSAGE_COUNT)
             {
                 // Type 2010 only updates initContactCount. Unlike 1010, it does not clear the
                 // contact collections.
@@ -309,7 +309,7 @@ namespace PelveRex
             #endregion
 
             #region 5000个聊天记录相关
-            if (cFusionPacket.PacketType == 2001)
+            if (cFusionPacket.PacketType == Common.PACKET_RES_MESSAGE_LIST)
             {
                 // Each 2001 packet carries one message for addMsgToMessagePanelControl. The 2002
                 // branch below builds its views only from messageSort and htMessageSort.
@@ -317,7 +317,7 @@ namespace PelveRex
                 addMsgToMessagePanelControl(messageInfo);
                 messageInfo = "";
             }
-            if (cFusionPacket.PacketType == 2002)
+            if (cFusionPacket.PacketType == Common.PACKET_RES_MESSAGE_LIST_OVER)
             {
                 // Type 2002 ends the message load. messageSort is sorted and then walked from its
                 // last entry to its first, and each key finds its SMSMessage in htMessageSort.
@@ -505,7 +505,7 @@ namespace PelveRex
             // Type 2703 adds one message during a refresh. The first such packet after
             // isBeginFresh is set empties every message collection, including htSmsAll, and resets
             // both message views.
-            if (cFusionPacket.PacketType == 2703)//增加短信
+            if (cFusionPacket.PacketType == Common.PACKET_RSV_FRESH_MESSAGE_LIST)//增加短信
             {
                 if (isBeginFresh)
                 {
@@ -524,7 +524,7 @@ namespace PelveRex
                 messageInfo = cFusionPacket.GetField(1).GetStringVal();
                 addMsgToMessagePanelControl(messageInfo);
             }           
-            if (cFusionPacket.PacketType == 2704)
+            if (cFusionPacket.PacketType == Common.PACKET_RSV_FRESH_MESSAGE_LIST_OVER)
             {
                 // Type 2704 ends a message refresh. It repeats the 2002 grouping on the refilled
                 // collections, under the same rules on duplicate IDs and five-digit dates. It
@@ -683,7 +683,7 @@ namespace PelveRex
                 }
                 #endregion 最优处理方案
             }
-            if (cFusionPacket.PacketType == 2005)
+            if (cFusionPacket.PacketType == Common.PACKET_RSV_ADD_MSG)
             {
                 // Type 2005 carries new messages as JSON: an object whose MSGS array holds items
                 // with ADR, BODY, DATE, ID, MP, TYPE and FN. The casts expect ADR, BODY, DATE and
@@ -780,7 +780,7 @@ namespace PelveRex
 
             #region 添加联系人/修改联系人结果包
             // 新建联系人发后返回
-            if (cFusionPacket.PacketType == 1011)
+            if (cFusionPacket.PacketType == Common.PACKET_RSV_ADD_CONTACT_SUCCESS)
             {
                 // Type 1011 answers an add or modify request. The transaction id finds the request
                 // in sendPacketList, and the entry is removed so each answer is handled once.
@@ -791,7 +791,7 @@ namespace PelveRex
 
                 // For an add (request type 1003), the vCard text sent in the request is parsed
                 // again and given the unique id the phone returned in field 1 of the answer.
-                if (old_packet.PacketType == 1003)//1003:iPhoneAddAndModifyContact
+                if (old_packet.PacketType == Common.PACKET_REQ_ADD_CONTACT)//1003:iPhoneAddAndModifyContact
                 {
                     //如果联系人成功添加到android端，则将其一起添加到pc端(内存和本地文件)
 
@@ -925,18 +925,18 @@ namespace PelveRex
             #endregion
 
             #region 通话记录相关
-            if (cFusionPacket.PacketType == 3010)
+            if (cFusionPacket.PacketType == Common.PACKET_RES_CALL_COUNT)
             {
                 string packetCallLogCount = cFusionPacket.GetField(1).GetStringVal();
                 int callLogCount = Int32.Parse(packetCallLogCount);
             }
-            if (cFusionPacket.PacketType == 3001)
+            if (cFusionPacket.PacketType == Common.PACKET_RES_CALL_LIST)
             {
                 string callLogInfo = cFusionPacket.GetField(1).GetStringVal();
                 // Type 3001 carries one call-log entry as text for addCallLogToCallPanel.
                 addCallLogToCallPanel(callLogInfo);
             }
-            if (cFusionPacket.PacketType == 3002)//将服务器存储的手机头像重置到本地，然后进行一次图像显示
+            if (cFusionPacket.PacketType == Common.PACKET_RES_CALL_LIST_OVER)//将服务器存储的手机头像重置到本地，然后进行一次图像显示
             {
                 #region check if not useServerImage request  mobile image every day
                 // Type 3002 requests the phone's head images when IsConnect is false or
@@ -948,7 +948,7 @@ namespace PelveRex
                 #endregion
             }
 
-            if (cFusionPacket.PacketType == 2705)//聊天/通话记录相关的。增加通话记录
+            if (cFusionPacket.PacketType == Common.PACKET_RSV_FRESH_CALL_LIST)//聊天/通话记录相关的。增加通话记录
             {
                 // Type 2705 adds a call log during a refresh. The first one after isBeginFresh is
                 // set resets the four call views and empties htCallLogsAll.
@@ -966,7 +966,7 @@ namespace PelveRex
                 addCallLogToCallPanel(callLogInfo);
             }
 
-            if (cFusionPacket.PacketType == 2706)
+            if (cFusionPacket.PacketType == Common.PACKET_RSV_FRESH_CALL_LIST_OVER)
             {
                 // Type 2706 ends a call-log refresh and only calls top.freshOver(false).
                 if (menuControl.SelectedState == 2 || menuControl.SelectedState == 5)
@@ -981,7 +981,7 @@ namespace PelveRex
             #endregion
 
             #region 手机头像数据传递handles  
-            if (cFusionPacket.PacketType == 1038)//手机某个联系人客户端自定义头像对象
+            if (cFusionPacket.PacketType == Common.PACKET_RSP_HEADIMAGE_MOBILE)//手机某个联系人客户端自定义头像对象
             {
                 // Type 1038 carries a contact's unique id and its custom head image bytes. The id
                 // is recorded in _alConHasHeadImgInMobile so that 1039 can tell which contacts
@@ -995,7 +995,7 @@ namespace PelveRex
                 localContactlistPanel.ThreadSetHeadImage(uniqueId_tmp, ref stanceHead);
                 recentlyControlPanel.ThreadSetHeadImage(uniqueId_tmp, ref stanceHead);
             }
-            if (cFusionPacket.PacketType == 1039)//手机未设置自定义头像的联系人系统头像
+            if (cFusionPacket.PacketType == Common.PACKET_RSP_HEADIMAGE_MOBILE_OVER)//手机未设置自定义头像的联系人系统头像
             {
                 // Type 1039 gives every contact not listed by an earlier 1038 packet the default
                 // head image, so it must arrive after all 1038 packets. The same byte array is
@@ -1079,7 +1079,7 @@ namespace PelveRex
             #endregion
 
             #region 操作响应 logicDealPacket
-            if (cFusionPacket.PacketType == 1)//操作成功
+            if (cFusionPacket.PacketType == Common.PACKET_OK)//操作成功
             {
                 // Type 1 is a success answer. The transaction id finds the request in
                 // sendPacketList and the entry is removed before the request's own type picks the
@@ -1089,7 +1089,7 @@ namespace PelveRex
                 CFusionPacket old_packet = (CFusionPacket)sendPacketList[tranid];
                 sendPacketList.Remove(tranid);
 
-                if (old_packet.PacketType == 2004)//删除聊天记录成功
+                if (old_packet.PacketType == Common.PACKET_REQ_REMOVE_MSG)//删除聊天记录成功
                 {
                     // For a deleted message (request 2004), its address and type are read from
                     // htMessages before removal, because the views and the per-address stack are
@@ -1326,7 +1326,7 @@ namespace PelveRex
                 }
                 #endregion
             }
-            if (cFusionPacket.PacketType == 0)
+            if (cFusionPacket.PacketType == Common.PACKET_ERROR)
             {
                 // Type 0 is a failure answer. The request is looked up and checked for null, and
                 // its entry is removed only for request types 1003, 1005, 2004 and 1004. Add,
@@ -1338,7 +1338,7 @@ namespace PelveRex
                 CFusionPacket old_packet = (CFusionPacket)sendPacketList[tranid];
                 if (old_packet != null)
                 {
-                    if (old_packet.PacketType == 1003)//1003:iPhoneAddAndModifyContact
+                    if (old_packet.PacketType == Common.PACKET_REQ_ADD_CONTACT)//1003:iPhoneAddAndModifyContact
                     {
                         VallaZaExceptionTipForm rExcepForm = new VallaZaExceptionTipForm("新建联系人失败!");
                         rExcepForm.ShowDialog();
@@ -1358,7 +1358,7 @@ namespace PelveRex
                         contactlistPanel.ModifyFailHandle(tranid.ToString());
                     }
 
-                    if (old_packet.PacketType == 2004)
+                    if (old_packet.PacketType == Common.PACKET_REQ_REMOVE_MSG)
                     {
                         sendPacketList.Remove(tranid);
                     }

@@ -430,8 +430,8 @@ namespace PelveRex
                 // parsed, so a later exception cannot leave it pending.
                 short tranId = receviePacket.TranId;
                 sendPacketList.Remove(tranId);
-                int userId = receviePacket.GetField(1).GetIntVal();
-                string phoneNumber = receviePacket.GetField(2).GetStringVal();
+                int userId = receviePacket.GetField((byte)GETUSERINFORPACKET.SOURSEUSERID).GetIntVal();
+                string phoneNumber = receviePacket.GetField((byte)GETUSERINFORPACKET.DIR).GetStringVal();
 
                 // thisUserid is refreshed from the login parameters for every such reply. If that
                 // lookup throws, 0 is used, so the own-user check below fails and the header
@@ -574,7 +574,7 @@ namespace PelveRex
                 BeForcedOfflineHandle();
             }
 
-            if (receviePacket.PacketType == 1)
+            if (receviePacket.PacketType == Common.PACKET_OK)
             {
                 // 操作返回
                 short tranId = receviePacket.TranId;
@@ -585,7 +585,7 @@ namespace PelveRex
                 }
 
                 // 针对操作，请求类型，定义入口处理
-                if (sendPacket.PacketType == 600)
+                if (sendPacket.PacketType == Common.PACKET_REQ_MODIFY_ONLINESTATE)
                 {
                     // A confirmed online-state change is applied locally only through
                     // modifyOnlineState, after the server has accepted it.
@@ -725,7 +725,7 @@ namespace PelveRex
                 #endregion
             }
 
-            if (receviePacket.PacketType == 0)
+            if (receviePacket.PacketType == Common.PACKET_ERROR)
             {
                 // 获取操作结果
                 short tranId = receviePacket.TranId;

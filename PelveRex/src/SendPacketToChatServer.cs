@@ -179,7 +179,7 @@ namespace PelveRex
         /// </summary>
         public int packetOKmsg(string passwordHash)
         {
-            CFusionPacket packet = new CFusionPacket(1);
+            CFusionPacket packet = new CFusionPacket(Common.PACKET_OK);
             packet.SetField(new CFusionField(1, passwordHash));
             byte[] buf = packet.WriteToBuffer(0x400);
             return packet.TranId;
@@ -191,7 +191,7 @@ namespace PelveRex
         /// </summary>
         public byte[] packetERRORmsg(string passwordHash)
         {
-            CFusionPacket packet = new CFusionPacket(0);
+            CFusionPacket packet = new CFusionPacket(Common.PACKET_ERROR);
             packet.SetField(new CFusionField(1, passwordHash));
             byte[] buf = packet.WriteToBuffer(0x400);
             return buf;
@@ -207,7 +207,7 @@ namespace PelveRex
             // packet is tracked and then sent.
             if (_isChatServerConnect)
             {
-                CFusionPacket packetV = new CFusionPacket(300);
+                CFusionPacket packetV = new CFusionPacket(Common.PACKET_REQ_LOGOUT);
                 _sendPacketList.Add(packetV.TranId, packetV);
                 byte[] buf = packetV.WriteToBuffer(0x400);
                 _chatServerSocket.Send(buf);
@@ -241,7 +241,7 @@ namespace PelveRex
         /// </summary>
         public void sendOnlineStatePacket(int stateId)
         {
-            CFusionPacket packet = new CFusionPacket(600);
+            CFusionPacket packet = new CFusionPacket((short)Common.PACKET_REQ_MODIFY_ONLINESTATE);
             packet.SetField(new CFusionField(1, (byte)stateId));
             _sendPacketList.Add(packet.TranId, packet);
             byte[] buf = packet.WriteToBuffer(1024);
@@ -440,7 +440,7 @@ namespace PelveRex
             // repeated heartbeats never add entries or collide on TranId in the table.
             if (_isChatServerConnect)
             {
-                CFusionPacket packet = new CFusionPacket(2);
+                CFusionPacket packet = new CFusionPacket(Common.PACKET_PING);
                 byte[] buf = packet.WriteToBuffer(0x400);
                 _chatServerSocket.Send(buf);
             }
@@ -580,7 +580,7 @@ namespace PelveRex
         {
             // The table insert sits before the try, so a duplicate TranId still throws to the
             // caller; only a failure of the send itself is swallowed. No connection check.
-            CFusionPacket packet = new CFusionPacket(30);
+            CFusionPacket packet = new CFusionPacket((short)Packet_Type.PT_producetService_request);
             byte serverType = 3;//此次为3：聊天，4：存储
             packet.SetField(new CFusionField(1, serverType));
             _sendPacketList.Add(packet.TranId, packet);

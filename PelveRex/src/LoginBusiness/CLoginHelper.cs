@@ -421,14 +421,14 @@ namespace LoginBusiness
             }
 
             //登陆操作
-            if (packetRecv.PacketType == 1)
+            if (packetRecv.PacketType == Common.PACKET_OK)
             {//成功
                 // Types 1 and 0 are generic replies, and OperatePacket finds out which request
                 // they answer from the transaction id.
                 OperatePacket(form, packetRecv, sendPacketList,true);
             }
 
-            if (packetRecv.PacketType == 0)
+            if (packetRecv.PacketType == Common.PACKET_ERROR)
             {//失败
                 OperatePacket(form, packetRecv, sendPacketList, false);
             }
