@@ -1108,7 +1108,7 @@ namespace PelveRex
         {
             if (!pictureBox_sms.Is_on)
             {
-                if (mainform.onlineState == 99)
+                if (mainform.onlineState == (int)Common_s.OnlineState.Offline)
                 {
                     VallaZaConfirmForm rcfErrorInfo = new VallaZaConfirmForm("您未登陆，将转为短信发送。点击\"确定\"将短信发出。");
                     rcfErrorInfo.ShowDialog();
@@ -2751,7 +2751,7 @@ namespace PelveRex
             {
                 return;
             }
-            if (mainform!=null&&mainform.onlineState == 99)
+            if (mainform!=null&&mainform.onlineState == (int)Common_s.OnlineState.Offline)
             {
                 VallaZaExceptionTipForm rcfErrorInfo = new VallaZaExceptionTipForm("请登录邀请。");
                 rcfErrorInfo.ShowDialog(); return;

@@ -106,7 +106,7 @@ namespace PelveRex
         public string contactInfo = "";
         public string messageInfo = "";
         /// <summary>State the user is in (1 online, 2 hidden, 99 offline) and the one asked of the server.</summary>
-        public int onlineState = 99;
+        public int onlineState = (int)Common_s.OnlineState.Offline;
         public int requestState = 1;
         public bool isLoginSuccessed;
         public bool isLoginNoPassword;

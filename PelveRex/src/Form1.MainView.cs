@@ -340,7 +340,7 @@ namespace PelveRex {
             // and created total reaching JoinChatBarMax, then the created count reaching
             // CreateChatBarMax. With a JoinChatBarMax of 10 and CurrUser_JoinBarSum at 10, the
             // second check stops here.
-            if (onlineState == 99) {
+            if (onlineState == (int)Common_s.OnlineState.Offline) {
                 RealComExceptionTipForm tipForm = new RealComExceptionTipForm("未连接服务器，无法创建聊吧。");
                 tipForm.ShowDialog();
                 return;
@@ -373,7 +373,7 @@ namespace PelveRex {
         /// <param name="e">参数</param>
         private void searchBarBtnClick(object sender, EventArgs e) {
             // Same offline guard as bar creation, but with no count limits.
-            if (onlineState == 99) {
+            if (onlineState == (int)Common_s.OnlineState.Offline) {
                 RealComExceptionTipForm tipForm = new RealComExceptionTipForm("未连接服务器，无法搜索聊吧。");
                 tipForm.ShowDialog();
                 return;

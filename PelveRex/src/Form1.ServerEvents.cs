@@ -537,12 +537,12 @@ namespace PelveRex
                 if (tipFrom.IsConfirm)
                 {
                     requestState = 1;
-                    if (onlineState == 99 && chatServer == null)
+                    if (onlineState == (int)Common_s.OnlineState.Offline && chatServer == null)
                     {
                         //连接服务器socket，同时进入online状态
                         reconnectTochatServer();
                     }
-                    else if (onlineState != 1)
+                    else if (onlineState != (int)Common_s.OnlineState.Online)
                     {
                         //发送状态切换请求并根据反馈情况设置客户端状态
                         sendPacketToChatServer.sendOnlineStatePacket(requestState);

@@ -275,7 +275,7 @@ namespace PelveRex
                                     if (!isOffLineByUser)
                                     {
                                         IsConnect = false;
-                                        onlineState = 99;
+                                        onlineState = (int)Common_s.OnlineState.Offline;
                                         PopUpConnectMobileMessageBox("与服务器断开连接，请检查网络连接状态!");
                                         TextLog.GetInstance().WriteLog("与服务器断开连接，请检查网络连接状态!1" + ex.ToString());
                                         modifyOnlineStateByServerException();
@@ -299,7 +299,7 @@ namespace PelveRex
                                     if (!isOffLineByUser)
                                     {
                                         IsConnect = false;
-                                        onlineState = 99;
+                                        onlineState = (int)Common_s.OnlineState.Offline;
                                         TextLog.GetInstance().WriteLog("与服务器断开连接，请检查网络连接状态!bytes==0");
                                         modifyOnlineStateByServerException();
                                     }
@@ -348,7 +348,7 @@ namespace PelveRex
                                         if (!isOffLineByUser)
                                         {
                                             IsConnect = false;
-                                            onlineState = 99;
+                                            onlineState = (int)Common_s.OnlineState.Offline;
                                             modifyOnlineStateByServerException();
                                         }
                                         else
@@ -383,7 +383,7 @@ namespace PelveRex
                                                     IsConnect = false;
                                                     PopUpConnectMobileMessageBox("与服务器断开连接，请检查网络连接状态!");
                                                     TextLog.GetInstance().WriteLog("与服务器断开连接，请检查网络连接状态!2" + ex.ToString());
-                                                    onlineState = 99;
+                                                    onlineState = (int)Common_s.OnlineState.Offline;
                                                     modifyOnlineStateByServerException();
 
                                                 }
@@ -405,7 +405,7 @@ namespace PelveRex
                                                 if (!isOffLineByUser)
                                                 {
                                                     IsConnect = false;
-                                                    onlineState = 99;
+                                                    onlineState = (int)Common_s.OnlineState.Offline;
                                                     TextLog.GetInstance().WriteLog("与服务器断开连接，请检查网络连接状态!bytes2==0");
                                                     modifyOnlineStateByServerException();
                                                 }
@@ -1076,7 +1076,7 @@ namespace PelveRex
                 top.SetCtrlState_ByOnlineState(myPhoneNumber, onlineState);
             }
             freshCurNotifyIcon();
-            if (onlineState == 99)     //离线
+            if (onlineState == (int)Common_s.OnlineState.Offline)     //离线
             {
                 isOffLineByUser = true;
 

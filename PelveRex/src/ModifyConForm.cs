@@ -595,7 +595,7 @@ namespace PelveRex
             string strShowType = ini.IniReadValue("HeadShowAndSyncSet", "ShowType");
             if (strShowType == "1")
             {
-                if (_mainForm != null && _mainForm.onlineState != 99)
+                if (_mainForm != null && _mainForm.onlineState != (int)Common_s.OnlineState.Offline)
                 {
                     btnModifyHead.Enabled = false;
                     pbHead.Enabled = false;

@@ -450,7 +450,7 @@ namespace PelveRex
             string syncShowFlag = ini.IniReadValue("HeadShowAndSyncSet", "ShowType");
             if (syncShowFlag == "1")
             {
-                if (_mainForm != null && _mainForm.onlineState != 99)
+                if (_mainForm != null && _mainForm.onlineState != (int)Common_s.OnlineState.Offline)
                 {
                     this.btnModifyHead.Enabled = false;
                     this.pbHead.Enabled = false;

@@ -1335,7 +1335,7 @@ namespace PelveRex
         private void label_Click(object sender, EventArgs e)
         {
             //需要登录
-            if (_mainForm.onlineState == 99)
+            if (_mainForm.onlineState == (int)Common_s.OnlineState.Offline)
             {
                 VallaZaExceptionTipForm frm = new VallaZaExceptionTipForm("请登录修改心情。");
                 frm.ShowDialog();
@@ -1504,7 +1504,7 @@ namespace PelveRex
 
             // Offline (99) shows a login tip. A pending mood edit is committed before the profile
             // form opens.
-            if (this._mainForm != null && this._mainForm.onlineState == 99)
+            if (this._mainForm != null && this._mainForm.onlineState == (int)Common_s.OnlineState.Offline)
             {
                 VallaZaExceptionTipForm frm = new VallaZaExceptionTipForm("请登录查看个人资料!");
                 frm.ShowDialog();
@@ -1720,7 +1720,7 @@ namespace PelveRex
                 mainWindow.requestState =(short) tag;
                 // With no live chat connection, asking for a different state reconnects instead of
                 // sending a packet.
-                if (mainWindow.onlineState == 99 || mainWindow.chatServer == null)
+                if (mainWindow.onlineState == (int)Common_s.OnlineState.Offline || mainWindow.chatServer == null)
                 {
                     if (mainWindow.onlineState != mainWindow.requestState)
                     {

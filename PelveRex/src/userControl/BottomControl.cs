@@ -461,7 +461,7 @@ namespace PelveRex.userControl
             if (e.Button != MouseButtons.Left)
                 return;
 
-            if (mainForm != null && mainForm.onlineState == 99)
+            if (mainForm != null && mainForm.onlineState == (int)Common_s.OnlineState.Offline)
             {
                 RealComExceptionTipForm realComExceptionTipForm = new RealComExceptionTipForm("请登录邀请!");
                 realComExceptionTipForm.ShowDialog();
@@ -697,7 +697,7 @@ namespace PelveRex.userControl
         private void exitSystemMsgItem_Click(object sender, EventArgs e)
         {
             if (_sendPacketToChatServer != null
-                && _sendPacketToChatServer.IsChatServerConnect && mainForm.onlineState != 99)
+                && _sendPacketToChatServer.IsChatServerConnect && mainForm.onlineState != (int)Common_s.OnlineState.Offline)
             {
                 _sendPacketToChatServer.sendLogOutRequestPacket();
             }
@@ -820,7 +820,7 @@ namespace PelveRex.userControl
                         // The password and profile items are disabled while mainForm.onlineState
                         // is 99 and enabled otherwise. They are looked up after Show, and both are
                         // left alone if either one is missing.
-                        if (mainForm.onlineState == 99)
+                        if (mainForm.onlineState == (int)Common_s.OnlineState.Offline)
                         {
                             modifyPwdItem.Enabled = false;                            
                             userInfoItem.Enabled = false; 

@@ -1969,7 +1969,7 @@ namespace PelveRex.userControl
                     sendSmsItem.Enabled = false;
                 }
             }
-            else if (_form1.onlineState == 99)
+            else if (_form1.onlineState == (int)Common_s.OnlineState.Offline)
             {
                 if (null != inviteItem)
                 {

@@ -384,7 +384,7 @@ namespace PelveRex.userControl
 
 
             //离线处理
-            if (form1.onlineState == 99)
+            if (form1.onlineState == (int)Common_s.OnlineState.Offline)
             {
                 // onlineState 99 is the value every handler in this class treats as offline, and
                 // there both blank-area actions are disabled.
@@ -559,7 +559,7 @@ namespace PelveRex.userControl
                 // OfflineHandle leaves the view item enabled, so this flag is the offline state
                 // handed to a new settings window.
                 bool isOffline = false;
-                if (form1.onlineState == 99)
+                if (form1.onlineState == (int)Common_s.OnlineState.Offline)
                 {
                     isOffline = true;
                 }
@@ -598,7 +598,7 @@ namespace PelveRex.userControl
             else
             {
                 bool isOffline = false;
-                if (form1.onlineState == 99)
+                if (form1.onlineState == (int)Common_s.OnlineState.Offline)
                 {
                     isOffline = true;
                 }
@@ -1468,7 +1468,7 @@ namespace PelveRex.userControl
             // Only disables items: each right-click builds a new menu whose items start enabled,
             // so nothing needs to be re-enabled when back online. The view item is not touched and
             // stays usable offline.
-            if (form1.onlineState == 99)
+            if (form1.onlineState == (int)Common_s.OnlineState.Offline)
             {
                 exitBarItem.Enabled = false;
                 chatItem.Enabled = false;

@@ -390,7 +390,7 @@ namespace PelveRex.userControl
                                 OnlineWithoutMobileMode_Handle();
                             }
                             // In this state only the bulk invite item is turned off.
-                            if (_form1.onlineState == 99)
+                            if (_form1.onlineState == (int)Common_s.OnlineState.Offline)
                             {
                                 OffLineMode_Handle();
                             }
@@ -449,7 +449,7 @@ namespace PelveRex.userControl
                                         // the contact has a chat object and is registered, or when
                                         // the form's state is 99. A contact with a null chat
                                         // object and a state other than 99 keeps invite enabled.
-                                        if (cco != null && !cco.onlineState.Equals(ContactChatObj.OnlineState.unRegist) || _form1.onlineState == 99)
+                                        if (cco != null && !cco.onlineState.Equals(ContactChatObj.OnlineState.unRegist) || _form1.onlineState == (int)Common_s.OnlineState.Offline)
                                         {
                                             inviteItem.Enabled = false;
                                         }

@@ -2129,7 +2129,7 @@ namespace PelveRex.userControl
                     item12.Enabled = false;
                 }
             }
-            else if (_form1.onlineState == 99)
+            else if (_form1.onlineState == (int)Common_s.OnlineState.Offline)
             {
                 if (item0 != null)
                 {

@@ -3809,7 +3809,7 @@ namespace PelveRex.userControl
             {
                 // Even with a local link, invites are turned off in both menus while onlineState
                 // equals 99.
-                if (_form1.onlineState == 99)
+                if (_form1.onlineState == (int)Common_s.OnlineState.Offline)
                 {
                     if (inviteItem != null) inviteItem.Enabled = false;
                     if (invateCheckedItem != null) invateCheckedItem.Enabled = false;

@@ -393,7 +393,7 @@ namespace PelveRex.userControl
                                         ContactChatObj contactChatObj = (currentNode as ContactTreeNode).ContactChatObj;
                                         //不是未注册  或   开机后，初始化好友消息完成
                                         if ((contactChatObj != null && !contactChatObj.onlineState.Equals(ContactChatObj.OnlineState.unRegist))
-                                        || _form1.onlineState == 99)         //从离线/其他状态，到主动重新上线，等初始化完毕时，在右击显示菜单项
+                                        || _form1.onlineState == (int)Common_s.OnlineState.Offline)         //从离线/其他状态，到主动重新上线，等初始化完毕时，在右击显示菜单项
                                         {
                                             menuItem_Invite.Enabled = false;
                                         }
