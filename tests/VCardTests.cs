@@ -55,8 +55,7 @@ namespace Tests
             card.Websites.Add(new vCardWebsite { Url = "http://example.com/w5" });
 
             StringWriter text = new StringWriter();
-            vCardWriter writer = new vCardStandardWriter();
-            writer.Write(card, text);
+            new vCardStandardWriter().Write(card, text);
             vCard back = new vCard(new StringReader(text.ToString()));
 
             Assert.Equal(card.UniqueId, back.UniqueId);

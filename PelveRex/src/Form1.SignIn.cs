@@ -712,8 +712,7 @@ namespace PelveRex
                 rt.ShowDialog();
                 return;
             }
-            Form addContactForm = new ModifyConForm_PermitRepeat(this.sendPacketToMobileServer, addedContact, 0, null) { Name = "AddContactForm" };
-            addContactForm.Show();
+            new ModifyConForm_PermitRepeat(this.sendPacketToMobileServer, addedContact, 0, null) { Name = "AddContactForm" }.Show();
         }
 
         /// <summary>

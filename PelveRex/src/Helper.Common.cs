@@ -116,8 +116,7 @@ namespace PelveRex
         public static Image GetSysImageById(int id, int size)
         {
             int px = size == 2 ? 106 : 50;
-            Image img = CloudRealImage.getImage("image\\sysHeads\\" + px + "px\\" + id + ".png");
-            return img ?? PlainImage(px, id.ToString());
+            return CloudRealImage.getImage("image\\sysHeads\\" + px + "px\\" + id + ".png") ?? PlainImage(px, id.ToString());
         }
 
         /// <summary>The icon of a file, large (32) or small (16); the application icon if it has none.</summary>
@@ -303,8 +302,7 @@ namespace PelveRex
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.Load(file);
-                XmlAttribute num = doc.SelectSingleNode("/AutoUpdater/UpdateInfo/Version").Attributes["Num"];
-                return new Version(num.Value);
+                return new Version(doc.SelectSingleNode("/AutoUpdater/UpdateInfo/Version").Attributes["Num"].Value);
             }
             catch
             {

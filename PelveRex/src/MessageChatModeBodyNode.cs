@@ -107,9 +107,7 @@ namespace PelveRex
 
         public static DateTime GetDateTimeILong(long timeStamp)
         {
-            long paltime = timeStamp;
-            System.DateTime dtStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-            return dtStart.AddSeconds(paltime).ToLocalTime();
+            return new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddSeconds(timeStamp).ToLocalTime();
         }
         public static String GetDate(DateTime dt)
         {

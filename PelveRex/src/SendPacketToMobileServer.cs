@@ -212,8 +212,7 @@ namespace PelveRex
         /// <summary>The message goes as {"MSGS":[...]}; the phone answers 2005 with what it stored.</summary>
         public bool sendNewSMSPacketAndReturn(SMSMessage sms)
         {
-            string json = "{\"MSGS\":[" + JsonMapper.ToJson(sms) + "]}";
-            return Send(PACKET_ADD_MSG, false, new CFusionField(1, json));
+            return Send(PACKET_ADD_MSG, false, new CFusionField(1, "{\"MSGS\":[" + JsonMapper.ToJson(sms) + "]}"));
         }
 
         public void sendRemoveMsgPacket(string msgId)

@@ -1199,8 +1199,7 @@ namespace PelveRex
             {
                 // Only a DIY entry loads an image, from <id>.png in the head image folder;
                 // Image.FromFile throws if that file is missing.
-                Image customImage = Image.FromFile((Common_s.USER_HEADIMAGE_PATH + "\\" + userId.ToString() + ".png").Replace('\\', Path.DirectorySeparatorChar));
-                return customImage;
+                return Image.FromFile((Common_s.USER_HEADIMAGE_PATH + "\\" + userId.ToString() + ".png").Replace('\\', Path.DirectorySeparatorChar));
             }
             else if (headImgData.type == PelbeRia.Common.HEAD_IMAGE_TYPE.SYS)
             {

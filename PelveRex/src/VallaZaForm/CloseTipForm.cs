@@ -41,8 +41,7 @@ namespace MelsaRia.VallaZaForm
             cbNotShow.BackColor = Color.Transparent;
             cbNotShow.Bounds = new Rectangle(20, 146, 100, 22);
             cbNotShow.Text = "不再提示";
-            string closeStyle = new INIClass(Common_s.INICONFIG_FILE_PATH).IniReadValue("CloseSet", "CloseStyle");
-            rbExit.Checked = closeStyle == "exit";
+            rbExit.Checked = new INIClass(Common_s.INICONFIG_FILE_PATH).IniReadValue("CloseSet", "CloseStyle") == "exit";
             rbMinimized.Checked = !rbExit.Checked;
 
             Button btnOK = new Button();

@@ -114,8 +114,8 @@ namespace WMRAPIHelper
                 int byteswritten = 0;
                 while (success != 0x00000000 && bytesread > 0)
                 {
-                    localFile.Write(buffer, 0, (int)bytesread);
-                    byteswritten += (int)bytesread;
+                    localFile.Write(buffer, 0, bytesread);
+                    byteswritten += bytesread;
                     success = CeReadFile(remoteFile, buffer, buffer.Length, ref bytesread, 0);
                 }
                 }

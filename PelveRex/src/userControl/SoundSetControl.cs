@@ -39,8 +39,7 @@ namespace PelveRex.userControl
             InitializeComponent();
             ini = iniclass;
 
-            string defaultSound = Application.StartupPath + "\\sounds\\msg.wav";
-            tbSoundFile.Text = defaultSound;
+            tbSoundFile.Text = Application.StartupPath + "\\sounds\\msg.wav";
             if (ini != null)
             {
                 cbSilent.Checked = ini.IniReadValue("SoundSet", "IsSilent") == "1";

@@ -971,8 +971,7 @@ namespace RealTalkApkInstaller
                                 ms.Seek(0, SeekOrigin.Begin);
                                 using (Image streamImage = Image.FromStream(ms))
                                 {
-                                    Image imagetemp = new Bitmap(streamImage);
-                                    this.pictureBox1.Image = imagetemp;
+                                    this.pictureBox1.Image = new Bitmap(streamImage);
                                 }
 
                                 ms.Close();
