@@ -22,3 +22,6 @@ global using ProgressBarStatic = PelveRex.userControl.ProgressBar.ProgressBarSta
 global using DeviceObject = USBCommon.DeviceObject;
 global using RealComButtonWithFloat = PelveRex.userControl.VallaZaButtonWithFloat;
 global using CloudRealTree = PelveRex;
+global using RealComExceptionTipForm = PelveRex.VallaZaExceptionTipForm;
+global using RealComConfirmForm = PelveRex.VallaZaConfirmForm;
+global using CloudRealPanel = PelveRex.userControl.CloudRealPanel;

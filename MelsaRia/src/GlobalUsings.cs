@@ -1,6 +1,3 @@
 // Other names of one skin class, shared by both programs: each resolves to the fullest.
 global using RealComBaseForm = MelsaRia.VallaZaForm.VallaZaBaseForm;
 global using RealComMainBaseForm = MelsaRia.VallaZaForm.VallaZaMainBaseForm;
-global using RealComExceptionTipForm = PelveRex.VallaZaExceptionTipForm;
-global using RealComConfirmForm = PelveRex.VallaZaConfirmForm;
-global using CloudRealPanel = PelveRex.userControl.CloudRealPanel;
