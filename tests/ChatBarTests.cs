@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using PelbeRia;
 using PelveRex;
 using PelveRex.ChatBar;
+using PelveRex.ChatBar.Controls;
 using Xunit;
 
 namespace Tests
@@ -146,6 +147,37 @@ namespace Tests
                 typeof(ChatBarSearchForm).GetMethod("ViewBarInfo_Clk", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
                 Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.Name == "ChatBarSettingForm1005");
                 form.Dispose();
+            });
+        }
+
+        // An open bar's member list: the online count as status tables and pushes come, and a member who left and was added again.
+        [Fact]
+        public void TheMemberListCountsWhoIsOnlineAndShowsAMemberAddedAgain()
+        {
+            SkinFormsTests.OnUiThread(() =>
+            {
+                ChatBarMembersControl members = new ChatBarMembersControl();
+                Hashtable all = new Hashtable();
+                foreach (int id in new[] { 7, 8, 9 })
+                    all.Add(id, new ChatBarMemberInfo { UserId = id, NickName = "m" + id });
+                members.InitChatBarMembers(all);
+                Label count = members.Controls.OfType<Label>().Single();
+                members.AdjustBarMemberStatus(0, 0, new Hashtable { { 7, (byte)1 }, { 8, (byte)1 } });
+                members.AdjustBarMemberStatus(0, 0, new Hashtable { { 7, (byte)1 }, { 8, (byte)0 } });
+                Assert.Equal("聊吧成员(1/3)", count.Text);
+                // 9 is pushed online twice, then 7 goes offline
+                members.AdjustBarMemberStatus(9, 1);
+                members.AdjustBarMemberStatus(9, 1);
+                members.AdjustBarMemberStatus(7, 0);
+                Assert.Equal("聊吧成员(1/3)", count.Text);
+                // 8 leaves and is added again, then comes online while 9 still is
+                members.DeleteMemberNode(8);
+                members.AddMemberNode((ChatBarMemberInfo)all[8]);
+                members.AdjustBarMemberStatus(8, 1);
+                Assert.Equal("聊吧成员(2/3)", count.Text);
+                TreeView tree = members.Controls.OfType<TreeView>().Single();
+                Assert.Contains(tree.Nodes.Cast<ChatBarMembersTreeNode>(), n => n.ChatBarMemberInfo.UserId == 8);
+                members.Dispose();
             });
         }
 

@@ -104,8 +104,8 @@ namespace PelveRex.ChatBar.Controls
         private Label label1;
 
         /// <summary>
-        /// Shown as the first number in the label. AddMemberNode and DeleteMemberNode reset it to
-        /// 0, and the next status update rebuilds it.
+        /// Shown as the first number in the label. DeleteMemberNode takes out a member that was
+        /// online, and a status table rebuilds it.
         /// </summary>
         public int onlineUserSum = 0;       //聊吧中在线成员数目
         /// <summary>
@@ -539,12 +539,12 @@ namespace PelveRex.ChatBar.Controls
         /// <param name="status"></param>
         public void AdjustBarMemberStatus(int userId, byte status, Hashtable ht = null)
         {
-            // With no table, updates one member: status 0 marks it offline, any other value marks
-            // it online and adds one to the count, then the label is refreshed and the loop stops
-            // at that member. With a table mapping UserId to a byte status, the count restarts at
-            // 0. Each listed member with status 1 adds one; a listed member leaving online lowers
-            // the running count, floored at 0. Members missing from the table keep their state and
-            // are not counted. Both paths end by sorting and repainting.
+            // With no table, updates one member: status 0 marks it offline and takes one from the
+            // count if it was online, any other value marks it online and adds one if it was not,
+            // then the label is refreshed and the loop stops at that member. With a table mapping
+            // UserId to a byte status, the count restarts at 0 and each listed member with status 1
+            // adds one. Members missing from the table keep their state and are not counted. Both
+            // paths end by sorting and repainting.
             if (ht == null)
             {
                 for (int i = 0; i < membersTreeView.Nodes.Count; i++)
@@ -554,6 +554,8 @@ namespace PelveRex.ChatBar.Controls
                     {
                         if (status == 0)
                         {
+                            if (tstreeNode.ChatBarMemberInfo.ContactChatObj.onlineState == ContactChatObj.OnlineState.online)
+                                onlineUserSum--;
                             tstreeNode.ChatBarMemberInfo.ContactChatObj.onlineState = ContactChatObj.OnlineState.offline;
                             if (onlineUserSum <= 0)
                             {
@@ -562,8 +564,9 @@ namespace PelveRex.ChatBar.Controls
                         }
                         else
                         {
+                            if (tstreeNode.ChatBarMemberInfo.ContactChatObj.onlineState != ContactChatObj.OnlineState.online)
+                                onlineUserSum++;
                             tstreeNode.ChatBarMemberInfo.ContactChatObj.onlineState = ContactChatObj.OnlineState.online;
-                            onlineUserSum++;
                         }
                         SetOnlineUserSumLabelText(barMemSum, onlineUserSum);
                         break;
@@ -589,10 +592,7 @@ namespace PelveRex.ChatBar.Controls
                         }
                         else
                         {
-                            if (tstreeNode.ChatBarMemberInfo.ContactChatObj.onlineState == ContactChatObj.OnlineState.online)
-                                onlineUserSum--;
                             tstreeNode.ChatBarMemberInfo.ContactChatObj.onlineState = ContactChatObj.OnlineState.offline;
-                            if (onlineUserSum < 0) onlineUserSum = 0;
                         }
                         SetOnlineUserSumLabelText(barMemSum, onlineUserSum);
                     }
@@ -629,8 +629,9 @@ namespace PelveRex.ChatBar.Controls
         /// <param name="memId"></param>
         public void DeleteMemberNode(int memId)
         {
-            // Ids of 0 or less return at once, and only the first matching node is removed. The
-            // online count resets to 0 and the label is left as it is until the next status
+            // Ids of 0 or less return at once, and only the first matching node is removed, with
+            // its entry in HtAllMembersInfo, so the member can be added again. An online member
+            // leaves the online count, and the label is left as it is until the next status
             // update.
             if (memId <= 0) return;
             for (int i = 0; i < membersTreeView.Nodes.Count; i++)
@@ -640,8 +641,9 @@ namespace PelveRex.ChatBar.Controls
                 if (info.UserId == memId)
                 {
                     membersTreeView.Nodes.RemoveAt(i);
+                    membersTreeView.HtAllMembersInfo.Remove(memId);
                     barMemSum--;
-                    this.onlineUserSum = 0;
+                    if (info.ContactChatObj.onlineState == ContactChatObj.OnlineState.online) this.onlineUserSum--;
                     return;
                 }
             }
@@ -662,7 +664,6 @@ namespace PelveRex.ChatBar.Controls
                 ChatBarMembersTreeNode chatBarMemberNode = new ChatBarMembersTreeNode(info);
                 membersTreeView.Nodes.Add(chatBarMemberNode);
                 barMemSum++;
-                this.onlineUserSum = 0;
             }
         }
     }
