@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -8,6 +9,7 @@ using PelbeRia;
 using PelveRex;
 using PelveRex.ChatBar;
 using PelveRex.ChatBar.Controls;
+using MelsaRia.VallaZaControl.VallaZaListView;
 using Xunit;
 
 namespace Tests
@@ -178,6 +180,57 @@ namespace Tests
                 TreeView tree = members.Controls.OfType<TreeView>().Single();
                 Assert.Contains(tree.Nodes.Cast<ChatBarMembersTreeNode>(), n => n.ChatBarMemberInfo.UserId == 8);
                 members.Dispose();
+            });
+        }
+
+        // The search list's links after a new search listed fewer bars than the one before.
+        [Fact]
+        public void ALinkClickWhereARowOfALongerEarlierResultStoodOpensNothing()
+        {
+            SkinFormsTests.OnUiThread(() =>
+            {
+                Socket far;
+                ChatBarSearchForm form = new ChatBarSearchForm(Connect(out far));
+                form.Show();
+                ChatBarInfo other = Bar();
+                other.BarId = 1006;
+                form.AddBarToListView(1, new ArrayList { Bar(), other }, 2);
+                VallaZaListView list = (VallaZaListView)typeof(ChatBarSearchForm).GetField("resultShowListView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                list.Refresh();
+                Application.DoEvents();
+                RectangleF second = list.listRtLinkLabel1.Cast<RectangleF>().OrderBy(r => r.Y).Last();
+                form.AddBarToListView(1, new ArrayList { Bar() }, 1);
+                list.Refresh();
+                list.Items[0].Selected = true;
+                MethodInfo release = typeof(VallaZaListView).GetMethod("VallaZaListView_MouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+                release.Invoke(list, new object[] { list, new MouseEventArgs(MouseButtons.Left, 1, (int)second.X + 2, (int)second.Y + 2, 0) });
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.Name == "ChatBarSettingForm1005");
+                // the link of the row that stands opens its bar
+                RectangleF first = list.listRtLinkLabel1.Cast<RectangleF>().OrderBy(r => r.Y).First();
+                release.Invoke(list, new object[] { list, new MouseEventArgs(MouseButtons.Left, 1, (int)first.X + 2, (int)first.Y + 2, 0) });
+                Form opened = Application.OpenForms.Cast<Form>().Single(f => f.Name == "ChatBarSettingForm1005");
+                opened.Dispose();
+                form.Dispose();
+            });
+        }
+
+        // A member column the owner widened until the columns fill the list is narrowed again.
+        [Fact]
+        public void AMemberColumnWidenedToFillTheListCanBeNarrowedAgain()
+        {
+            SkinFormsTests.OnUiThread(() =>
+            {
+                Socket far;
+                ChatBarSettingForm form = new ChatBarSettingForm(true, 0, Bar()) { ChatServer = Connect(out far) };
+                form.Show();
+                form.SetShowTag(1);   // the members tab
+                Control members = (Control)typeof(ChatBarSettingForm).GetField("_memSettingCtrl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                VallaZaListView list = members.Controls.OfType<VallaZaListView>().Single();
+                list.Columns[0].Width = list.Width;
+                ColumnWidthChangingEventArgs drag = new ColumnWidthChangingEventArgs(0, list.Width / 2);
+                typeof(VallaZaListView).GetMethod("VallaZaListView_ColumnWidthChanging", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { list, drag });
+                Assert.False(drag.Cancel);
+                form.Dispose();
             });
         }
 

@@ -334,7 +334,7 @@ namespace MelsaRia.VallaZaControl.VallaZaListView
             // Sums the current widths of every column except the last, then adds one character
             // width; the dragged column counts at its old width. For example, with widths 100,
             // 120, 80, a last column of any width and a 12-pixel character, the total is 232, so
-            // resizing is allowed while the control is wider than 232.
+            // widening is allowed while the control is wider than 232; narrowing always is.
             int allColumnWidth = 0;
             for (int i = 0; i < Columns.Count - 1; i++)
             {
@@ -342,7 +342,7 @@ namespace MelsaRia.VallaZaControl.VallaZaListView
             }
             allColumnWidth = allColumnWidth + (int)defaultOneLetterWidth;
             //所有列的文字宽度大于listvie 宽度
-            if (allColumnWidth >= this.Width)
+            if (allColumnWidth >= this.Width && e.NewWidth > Columns[e.ColumnIndex].Width)
             {
                 e.Cancel = true;
             }
@@ -426,7 +426,9 @@ namespace MelsaRia.VallaZaControl.VallaZaListView
         /// </summary>
         private void VallaZaListView_MouseDown(object sender, MouseEventArgs e)
         {
-            if (e.Button != MouseButtons.Left)
+            // A release where no row is now, such as below the last row after the list shrank,
+            // raises nothing.
+            if (e.Button != MouseButtons.Left || GetItemAt(e.X, e.Y) == null)
             {
                 return;
             }
@@ -504,10 +506,10 @@ namespace MelsaRia.VallaZaControl.VallaZaListView
             SizeF stringSize = g.MeasureString(strText, font);
 
             Rectangle imgRt = new System.Drawing.Rectangle();
-            if (this.SmallImageList != null)
+            if (this.SmallImageList != null && item.ImageIndex >= 0)
             {
-                // Runs for every cell whenever SmallImageList is set, so every item's ImageIndex
-                // must be a valid index into that list.
+                // Runs for every cell of an item with an image; its ImageIndex must be a valid
+                // index into SmallImageList.
                 Image image = this.SmallImageList.Images[item.ImageIndex];
                 Bitmap bitmap = new Bitmap(image);
                 imgRt = new Rectangle(bound.Left + 1, bound.Top + 1, image.Width - 2, image.Height - 1);
