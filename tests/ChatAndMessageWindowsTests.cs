@@ -161,6 +161,20 @@ namespace Tests
             Assert.Equal("[未读] 你好", row.Text);
             row.resetMsgState(11);
             Assert.Equal("你好", row.Text);
+
+            // the inbox, told by the conversation view that a message was read, marks the message itself read
+            SkinFormsTests.OnUiThread(() =>
+            {
+                SMSMessage inbox = Sms(2, "在吗", 0);
+                inbox.TYPE = 12;
+                Form1 main = (Form1)FormatterServices.GetUninitializedObject(typeof(Form1));
+                typeof(Form1).GetField("_htPhoneNumVcards", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, new Hashtable());
+                SendPacketToMobileServer mobile = null;
+                MessagePanelControl panel = new MessagePanelControl(ref mobile, null, new Panel { Size = new Size(392, 500) }, new Hashtable(), new Hashtable(), new Hashtable { { "2", inbox } }, main);
+                panel.threadDrawDatePanel(1, 0, 392, new ArrayList { new ArrayList { inbox } });
+                panel.setMessageRead(2);
+                Assert.Equal(11, inbox.TYPE);
+            });
         }
 
         [Fact]

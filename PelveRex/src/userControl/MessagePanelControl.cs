@@ -3696,7 +3696,7 @@ namespace PelveRex.userControl
                         {
                             if (body.Msg.ID == messageId)
                             {
-                                body.Msg.TYPE = 12;
+                                body.Msg.TYPE = 11;
                                 body.resetMsgState(11);
                                 return;
                             }
