@@ -638,12 +638,12 @@ namespace CSearchLib
             if (bwidth)
             {
                 this.Width += width;
-                palTopMiddle.Location = new Point(palTopMiddle.Width += width, palTopMiddle.Height);
+                palTopMiddle.Size = new Size(palTopMiddle.Width + width, palTopMiddle.Height);
             }
             else
             {
                 this.Width -= width;
-                palTopMiddle.Location = new Point(palTopMiddle.Width -= width, palTopMiddle.Height);
+                palTopMiddle.Size = new Size(palTopMiddle.Width - width, palTopMiddle.Height);
             }
 
             if (!string.IsNullOrWhiteSpace(txtSearch.Text))

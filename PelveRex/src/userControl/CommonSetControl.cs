@@ -408,10 +408,11 @@ namespace PelveRex.userControl
         /// </summary>
         public CommonSetControl(bool a_start,bool a_login,int s_loginstate,bool a_close, bool a_hide,bool o_top)
         {
-            // ini is not assigned here or in the struct constructor, so SaveChange needs the
-            // INIClass constructor. isCloseMinimized follows a_close, so InitSetView checks the
-            // radio button that a_close asks for.
+            // Like the struct constructor, SaveChange writes to the client's own INI file.
+            // isCloseMinimized follows a_close, so InitSetView checks the radio button that
+            // a_close asks for.
             InitializeComponent();
+            ini = new INIClass(Common_s.INICONFIG_FILE_PATH);
             s_set.ifStartOnboot = a_start;
             s_set.ifAutoLogin = a_login;
             s_set.loginState = s_loginstate;
@@ -427,6 +428,7 @@ namespace PelveRex.userControl
         public CommonSetControl(S_BasicSet_CommonSet set)
         {
             InitializeComponent();
+            ini = new INIClass(Common_s.INICONFIG_FILE_PATH);
             s_set = set;
         }
 

@@ -84,8 +84,8 @@ namespace PelveRex.userControl
                     this.Height = (imgList[0] as Image).Height + 4;
                 }
                 // For example, with width 282 and three 20-pixel images, x = 282 - (28*3 + 5 + 15)
-                // - 10 = 168. The loop advances x before placing each button, so the first button
-                // sits one step to the right of this value.
+                // - 10 = 168. Each button is placed at x, which then advances past it, so the first
+                // button sits at this value.
                 int x = this.Width - (((imgList[0] as Image).Width + 8) * imgList.Count + _spaceRight + _space * imgList.Count) - 10;
                 for (var i = 0; i < imgList.Count; i++)
                 {
@@ -105,8 +105,8 @@ namespace PelveRex.userControl
                         rcf.MouseMove += new System.Windows.Forms.MouseEventHandler(rcf_MouseMove);
                         rcf.MouseLeave += new EventHandler(rcf_MouseLeave);
                         rcf.Tag = i;
-                        x = x + rcf.Width + _space;
                         rcf.Location = new Point(x, (this.Height - rcf.Height) / 2);
+                        x = x + rcf.Width + _space;
                         _btnWidth = rcf.Width;
                         if (defaultClkIndex == i)
                         {
